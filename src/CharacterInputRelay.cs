@@ -1,0 +1,33 @@
+using System;
+using System.Runtime.CompilerServices;
+using Svelto.ES.Legacy;
+
+/// <summary>
+/// Passes character input on to the registered handlers. The input is dropped when there are none.
+/// </summary>
+internal sealed class CharacterInputRelay : InputRelayBase, CharacterInputBase, IInputComponent, IComponent
+{
+    private Action<InputCharacterData> characterInputHandler;
+
+    [MethodImpl(MethodImplOptions.Synchronized)]
+    public void AddCharacterInputHandler(Action<InputCharacterData> handler)
+    {
+        characterInputHandler += handler;
+    }
+
+    [MethodImpl(MethodImplOptions.Synchronized)]
+    public void RemoveCharacterInputHandler(Action<InputCharacterData> handler)
+    {
+        characterInputHandler -= handler;
+    }
+
+    public void HandleCharacterInput(InputCharacterData input)
+    {
+        // A handler removed by another thread after this check could leave the delegate null when
+        // it is invoked.
+        if (characterInputHandler != null)
+        {
+            characterInputHandler(input);
+        }
+    }
+}

@@ -1,0 +1,634 @@
+using System;
+using System.Collections.Generic;
+using Svelto.Context;
+using Svelto.ES;
+using Svelto.IoC;
+using Svelto.ServiceLayer;
+using UnityEngine;
+
+/// <summary>
+/// Keeps the local cloak in step with the server and with the other players' cloak modules. It
+/// swaps materials through the timer service and keeps local nano, aeroflak and lock-on weapons off
+/// cloaked players.
+/// </summary>
+sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkInitialization, IWaitForFrameworkDestruction
+{
+    /// <summary>
+    /// True while the local player's machine is cloaked.
+    /// </summary>
+    bool m_Cloaked;
+
+    /// <summary>
+    /// Index of the local cloak module that is currently in use.
+    /// </summary>
+    int m_ModuleId;
+
+    /// <summary>
+    /// A dictionary that maps player indices to the cloak modules of the other players.
+    /// </summary>
+    Dictionary<int, CloakModuleNode> m_PlayerIdToSlotDictionary = new Dictionary<int, CloakModuleNode>();
+
+    /// <summary>
+    /// Gets and holds the module statistics from the statistics service.
+    /// </summary>
+    WeaponStatsData m_Statistics;
+
+    /// <summary>
+    /// Actions that apply the invisibility material to the local machine and to the machines
+    /// of the other players.
+    /// </summary>
+    Action<Material, int> m_LocalInvisibleAction;
+    Action<Material, int> m_RemoteInvisibleAction;
+
+    /// <summary>
+    /// A list that keeps track of the local cloak modules.
+    /// </summary>
+    List<CloakModuleNode> m_CloakSlotList = new List<CloakModuleNode>();
+
+    /// <summary>
+    /// A list that keeps track of the nano nodes.
+    /// </summary>
+    List<Simulation.CloakNanoNode> m_CloakNanoNodeList = new List<Simulation.CloakNanoNode>();
+
+    /// <summary>
+    /// A list that keeps track of the aeroflak nodes.
+    /// </summary>
+    List<Simulation.CloakAeroflakNode> m_CloakAeroflakNodeList = new List<Simulation.CloakAeroflakNode>();
+
+    /// <summary>
+    /// A list that keeps track of the lock on target nodes.
+    /// </summary>
+    List<Simulation.CloakLockOnTargetNode> m_CloakLockOnTargetNodeList = new List<Simulation.CloakLockOnTargetNode>();
+
+    /// <summary>
+    /// A message to notify the server of the cloaking state changed.
+    /// </summary>
+    ByteValueMessage m_MachineCloakedStateChangedMessage = new ByteValueMessage();
+
+    /// <summary>
+    /// Message to notify other engines of the change in cloaking state.
+    /// </summary>
+    Simulation.CloakStateInfo m_CloakStateInfo = new Simulation.CloakStateInfo();
+
+    /// <summary>
+    /// Sends the network events.
+    /// </summary>
+    NetworkEventSender m_NetworkSender;
+
+    /// <summary>
+    /// Representation of the player session for the game.
+    /// </summary>
+    ITargetLookup m_PlayerSession;
+
+    /// <summary>
+    /// Maps player ids to player indices.
+    /// </summary>
+    PlayerIdRegistry m_PlayerIdMapper;
+
+    /// <summary>
+    /// Events raised by the simulation.
+    /// </summary>
+    GameEventRegistry m_SimulationEvents;
+
+    /// <summary>
+    /// Used to manage requesting service requests.
+    /// </summary>
+    IServiceRequestFactory m_ServiceRequestFactory;
+
+    /// <summary>
+    /// Service for delaying the fade.
+    /// </summary>
+    MaterialTimerService m_TimerService;
+
+    /// <summary>
+    /// Dispatches the cloak state to the other engines.
+    /// </summary>
+    CloakStateBroadcaster m_CloakStateDispatch;
+
+    /// <summary>
+    /// Raised when a player activates a cloak module.
+    /// </summary>
+    ModuleActionEvent m_ModuleActionEvents;
+
+    /// <summary>
+    /// Raised when a player respawns.
+    /// </summary>
+    PlayerRespawnEvent m_PlayerRespawnEvents;
+
+    /// <summary>
+    /// Reference to the weapon fired observer. Used to automatically decloak the object when
+    /// it fires a weapon.
+    /// </summary>
+    Simulation.WeaponFiredObserver m_WeaponFiredObserver;
+
+    [Inject]
+    internal ITargetLookup LocalPlayer
+    {
+        private get { return m_PlayerSession; }
+        set { m_PlayerSession = value; }
+    }
+
+    [Inject]
+    internal PlayerIdRegistry PlayerIdMapper
+    {
+        private get { return m_PlayerIdMapper; }
+        set { m_PlayerIdMapper = value; }
+    }
+
+    [Inject]
+    internal GameEventRegistry SimulationEvents
+    {
+        private get { return m_SimulationEvents; }
+        set { m_SimulationEvents = value; }
+    }
+
+    [Inject]
+    internal NetworkEventSender NetworkSender
+    {
+        private get { return m_NetworkSender; }
+        set { m_NetworkSender = value; }
+    }
+
+    [Inject]
+    internal IServiceRequestFactory ServiceRequests
+    {
+        private get { return m_ServiceRequestFactory; }
+        set { m_ServiceRequestFactory = value; }
+    }
+
+    [Inject]
+    internal MaterialTimerService TimedVisibility
+    {
+        private get { return m_TimerService; }
+        set { m_TimerService = value; }
+    }
+
+    [Inject]
+    internal CloakStateBroadcaster CloakStateDispatch
+    {
+        private get { return m_CloakStateDispatch; }
+        set { m_CloakStateDispatch = value; }
+    }
+
+    [Inject]
+    internal ModuleActionEvent ModuleActionEvents
+    {
+        private get { return m_ModuleActionEvents; }
+        set { m_ModuleActionEvents = value; }
+    }
+
+    [Inject]
+    internal PlayerRespawnEvent PlayerRespawnEvents
+    {
+        private get { return m_PlayerRespawnEvents; }
+        set { m_PlayerRespawnEvents = value; }
+    }
+
+    [Inject]
+    internal Simulation.WeaponFiredObserver WeaponFiredEvents
+    {
+        private get { return m_WeaponFiredObserver; }
+        set { m_WeaponFiredObserver = value; }
+    }
+
+    /// <summary>
+    /// Called when all engines that are registered are ready and are accepting nodes.
+    /// </summary>
+    void IWaitForFrameworkInitialization.OnFrameworkInitialized()
+    {
+        // Both delegates are cached once here, so the timer service receives the same instance on
+        // every cloak instead of a fresh allocation.
+        m_LocalInvisibleAction = BecomeInvisible;
+        m_RemoteInvisibleAction = BecomeInvisibleRemote;
+        // This is paired with the unsubscribe in OnFrameworkDestroyed, and both calls must pass
+        // the same method group.
+        SimulationEvents.ysm(OnPlayerEvent);
+
+        // The fired value is ignored, so firing any weapon decloaks the local machine.
+        WeaponFiredEvents.AddAction((float value) =>
+            {
+                OnAnyClientSet();
+            });
+        ModuleActionEvents.AddAction(BeginCloak);
+        PlayerRespawnEvents.AddAction(OnPlayerRespawned);
+        
+        // m_Statistics stays default until this request answers, so cloak durations and mana cost
+        // read defaults if a cloak starts before then.
+        GetStatistics();
+    }
+
+    /// <summary>
+    /// Called when the framework is being destroyed.
+    /// </summary>
+    void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
+    {
+        SimulationEvents.ysn(OnPlayerEvent);
+    }
+
+    Type[] INodesEngine.AcceptedNodes()
+    {
+        return new Type[]
+        {
+            typeof(CloakModuleNode), typeof(Simulation.PowerBarNode),
+            typeof(Simulation.CloakNanoNode), typeof(Simulation.CloakAeroflakNode),
+            typeof(Simulation.CloakLockOnTargetNode)
+        };
+    }
+
+    void INodeEngine<INode>.Add(INode node)
+    {
+        var slot = node as CloakModuleNode;
+        if (slot != null)
+        {
+            ModuleItem slotNode = slot.wfm;
+            int ownerId = slot.wfp.ownerId;
+            // Only the first branch checks the item category, so modules of other categories fall
+            // through without being tracked.
+            if (slotNode.__nb4c35a4775a221c90c983882() == ItemCategory.CloakModule)
+            {
+                //get our own cloak module and listen to its activation and to the mana running out
+                if (ownerId == LocalPlayer.ocu())
+                {
+                    // The index in this list is the moduleSlotId that ToggleCloak and m_ModuleId
+                    // use, so the order of Add calls fixes the slot numbering.
+                    m_CloakSlotList.Add(slot);
+
+                    slotNode.__n85b426be30df7b48b41ec0a4(ToggleCloak);
+
+                    slot.wfq.manaDrained.observers += ManaFilledEventHandler; 
+                }
+                else //get other players cloak modules and add them to our dictionary (for synch purpose)
+                {
+                    // The dictionary is keyed by the mapped index and not the raw owner id,
+                    // because BeginCloak and OnPlayerRespawned look it up after the same mapping.
+                    // A repeated add for the same player replaces the earlier slot.
+                    int playerId = PlayerIdMapper.njw(TargetType.Player, ownerId);
+                    m_PlayerIdToSlotDictionary[playerId] = slot;
+                }
+            }
+        }
+        else
+        {
+            var node3 = node as Simulation.CloakNanoNode;
+            if (node3 != null)
+            {
+                // Only weapons owned by the local player are tracked, because the exclusion lists
+                // only matter for shots this client resolves.
+                if (node3.weaponOwnerComponent.weaponOwnedByMe)
+                {
+                    m_CloakNanoNodeList.Add(node3);
+                }
+            }
+            else
+            {
+                var node4 = node as Simulation.CloakAeroflakNode;
+                if (node4 != null)
+                {
+                    // Aeroflak nodes are tracked whatever their owner, unlike the nano and lock-on
+                    // nodes.
+                    m_CloakAeroflakNodeList.Add(node4);
+                }
+                else
+                {
+                    var node5 = node as Simulation.CloakLockOnTargetNode;
+                    if (node5 != null)
+                    {
+                        if (node5.weaponOwnerComponent.weaponOwnedByMe)
+                        {
+                            m_CloakLockOnTargetNodeList.Add(node5);
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    void INodeEngine<INode>.Remove(INode node)
+    {
+        var asNode = node as CloakModuleNode;
+        if (asNode != null)
+        {
+            var asSlotNode = asNode as CloakModuleNode;
+            int ownerId = asSlotNode.wfp.ownerId;
+            ModuleItem slotNode = asSlotNode.wfm;
+
+            //remove our own cloak module from the list on disconnect
+            if (slotNode.__nb4c35a4775a221c90c983882() == ItemCategory.CloakModule &&
+                ownerId == LocalPlayer.ocu())
+            {
+                m_CloakSlotList.Remove(asSlotNode);
+
+                // This unhooks the same ToggleCloak method group that Add registered, so the
+                // module stops driving this engine.
+                slotNode.__na41b80fc59db84f536e37719(ToggleCloak);
+
+                asSlotNode.wfq.manaDrained.observers -= ManaFilledEventHandler;
+            }
+        }
+        else
+        {
+            var node3 = node as Simulation.CloakNanoNode;
+            if (node3 != null)
+            {
+                if (node3.weaponOwnerComponent.weaponOwnedByMe)
+                {
+                    m_CloakNanoNodeList.Remove(node3);
+                }
+            }
+            else
+            {
+                var node4 = node as Simulation.CloakAeroflakNode;
+                if (node4 != null)
+                {
+                    m_CloakAeroflakNodeList.Remove(node4);
+                }
+                else
+                {
+                    var node5 = node as Simulation.CloakLockOnTargetNode;
+                    if (node5 != null)
+                    {
+                        if (node5.weaponOwnerComponent.weaponOwnedByMe)
+                        {
+                            m_CloakLockOnTargetNodeList.Remove(node5);
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Decloaks the local machine when the local player takes part in the event.
+    /// </summary>
+    void OnPlayerEvent(int firstPlayerId, int secondPlayerId)
+    {
+        // Either participant being the local player is enough to force a decloak.
+        if (LocalPlayer.ocy(TargetType.Player, firstPlayerId) ||
+            LocalPlayer.ocy(TargetType.Player, secondPlayerId))
+        {
+            OnAnyClientSet();
+        }
+    }
+
+    /// <summary>
+    /// Cloaks the machine of another player and keeps the local weapons from affecting it.
+    /// </summary>
+    public void BeginCloak(int playerId)
+    {
+        // BeginCloak receives a player id and maps it to an index. Every list and dictionary below
+        // is keyed by that index.
+        int playerIndex = PlayerIdMapper.njw(TargetType.Player, playerId);
+        TimedVisibility.abza(m_Statistics.toInvisibleDuration, playerIndex, m_RemoteInvisibleAction);
+
+        // This throws KeyNotFoundException if the player's cloak module node was never added.
+        ModuleItem module = m_PlayerIdToSlotDictionary[playerIndex].wfm;
+        module.__n3be126e51168b8ab4f908043().SetActive(true);
+        module.__nae8c83dc37b18058c70cc9c7().SetActive(false);
+
+        // Healing is blocked only when ode holds for the player. Aeroflak and lock-on exclusions
+        // apply unconditionally.
+        if (LocalPlayer.ode(TargetType.Player, playerId) && m_CloakNanoNodeList.Count > 0)
+        {
+            for (int i = 0; i < m_CloakNanoNodeList.Count; i++)
+            {
+                // These are adds without a duplicate check, so a repeated BeginCloak for the same
+                // player depends on the collection type to avoid double entries.
+                m_CloakNanoNodeList[i].nanoCanHealComponent.playersCantBeHealed.Add(playerIndex);
+            }
+        }
+
+        if (m_CloakAeroflakNodeList.Count > 0)
+        {
+            for (int i = 0; i < m_CloakAeroflakNodeList.Count; i++)
+            {
+                m_CloakAeroflakNodeList[i].aeroflakNoExplosionDataComponent.machinesExcludedFromExplosion.Add(playerIndex);
+            }
+        }
+
+        if (m_CloakLockOnTargetNodeList.Count > 0)
+        {
+            for (int i = 0; i < m_CloakLockOnTargetNodeList.Count; i++)
+            {
+                m_CloakLockOnTargetNodeList[i].playersExcludedFromLockOn.playersExcludedFromLockOn.Add(playerIndex);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Makes a respawned player visible again and lets the local weapons affect it.
+    /// </summary>
+    void OnPlayerRespawned(int playerId)
+    {
+        int playerIndex = PlayerIdMapper.njw(TargetType.Player, playerId);
+        // This reverses BeginCloak step for step. The checks must stay the same so every index
+        // that was added is also removed.
+        TimedVisibility.abzb(m_Statistics.toVisibleDuration, playerIndex);
+
+        ModuleItem module = m_PlayerIdToSlotDictionary[playerIndex].wfm;
+        module.__n3be126e51168b8ab4f908043().SetActive(false);
+        module.__nae8c83dc37b18058c70cc9c7().SetActive(true);
+
+        // The ode condition has to match BeginCloak, or the player index would stay in
+        // playersCantBeHealed.
+        if (LocalPlayer.ode(TargetType.Player, playerId) && m_CloakNanoNodeList.Count > 0)
+        {
+            for (int i = 0; i < m_CloakNanoNodeList.Count; i++)
+            {
+                m_CloakNanoNodeList[i].nanoCanHealComponent.playersCantBeHealed.Remove(playerIndex);
+            }
+        }
+
+        if (m_CloakAeroflakNodeList.Count > 0)
+        {
+            for (int i = 0; i < m_CloakAeroflakNodeList.Count; i++)
+            {
+                m_CloakAeroflakNodeList[i].aeroflakNoExplosionDataComponent.machinesExcludedFromExplosion.Remove(playerIndex);
+            }
+        }
+
+        if (m_CloakLockOnTargetNodeList.Count > 0)
+        {
+            for (int i = 0; i < m_CloakLockOnTargetNodeList.Count; i++)
+            {
+                m_CloakLockOnTargetNodeList[i].playersExcludedFromLockOn.playersExcludedFromLockOn.Remove(playerIndex);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Uncloaks the local machine if it is cloaked and notifies the other engines.
+    /// </summary>
+    void OnAnyClientSet()
+    {
+        // This is a no-op when already visible, so weapon fire, player events and mana drain only
+        // send a visible broadcast once per cloak.
+        if (m_Cloaked)
+        {
+            BecomeVisible();
+
+            m_CloakStateInfo.visible = true;
+            m_CloakStateInfo.moduleId = m_ModuleId;
+            CloakStateDispatch.Dispatch(ref m_CloakStateInfo);
+        }
+    }
+
+    /// <summary>
+    /// Toggles the cloaked state of the local player when a cloak module is activated.
+    /// </summary>
+    void ToggleCloak(ItemCategory category, int moduleSlotId)
+    {
+        // moduleSlotId indexes m_CloakSlotList, so it must be below the number of local cloak
+        // modules added.
+        ModuleItem slot = m_CloakSlotList[moduleSlotId].wfm;
+        // The module's state is read before the switch. A false result means it is inactive, so it
+        // gets cloaked.
+        if (slot.__n9e03b2d473ce704e1aff4c5f() == false)
+        {
+            // BecomeInvisible runs before m_ModuleId is updated, so it uses the previously stored
+            // module index. With one local cloak module both are 0.
+            BecomeInvisible();
+            m_ModuleId = moduleSlotId;
+        }
+        else
+        {
+            BecomeVisible();
+        }
+    }
+
+    /// <summary>
+    /// Make the machine cloaked and invisible.
+    /// </summary>
+    void BecomeInvisible()
+    {
+        //send the message to network
+        m_MachineCloakedStateChangedMessage.SetByteValue(LocalPlayer.ocu());
+
+        // The owner id goes into a byte message, so ids above 255 would be truncated by
+        // SetByteValue if it narrows.
+        NetworkSender.__n15b1255ecb368f202f242cec(NetworkEvents.NetworkEvent.BroadcastInvisible, m_MachineCloakedStateChangedMessage);
+
+        // This is set before the dispatch below, because activateManaDraining receives m_Cloaked
+        // by ref and reads true to start draining.
+        m_Cloaked = true;
+
+        int playerIndex = PlayerIdMapper.njw(TargetType.Player, LocalPlayer.ocu());
+        TimedVisibility.abza(m_Statistics.toInvisibleDuration, playerIndex, m_LocalInvisibleAction);
+
+        m_CloakSlotList[m_ModuleId].wfm.__n3be126e51168b8ab4f908043().SetActive(true);
+        m_CloakSlotList[m_ModuleId].wfm.__nae8c83dc37b18058c70cc9c7().SetActive(false);
+
+        // The drain rate must be set before draining is activated.
+        m_CloakSlotList[m_ModuleId].wfq.drainRate = m_Statistics.manaCost;
+        m_CloakSlotList[m_ModuleId].wfq.activateManaDraining.Dispatch(ref m_Cloaked);
+
+        m_CloakStateInfo.visible = false;
+        m_CloakStateInfo.moduleId = m_ModuleId;
+        CloakStateDispatch.Dispatch(ref m_CloakStateInfo);
+    }
+
+    /// <summary>
+    /// This is the timer callback for the local machine. It ignores playerId and always uses the
+    /// currently selected local module's asset.
+    /// </summary>
+    void BecomeInvisible(Material mat, int playerId)
+    {
+        Material asset = m_CloakSlotList[m_ModuleId].wfm.__n33b95b9f549494ca771b6ba6();
+
+        // The shader is swapped first so the properties copied next exist on the target material.
+        mat.shader = asset.shader;
+
+        CloneMaterial(mat, asset);
+    } 
+
+    /// <summary>
+    /// This is the timer callback for remote machines. playerIndex must be a key that BeginCloak
+    /// registered.
+    /// </summary>
+    void BecomeInvisibleRemote(Material mat, int playerIndex)
+    {
+        Material asset = m_PlayerIdToSlotDictionary[playerIndex].wfm.__n45cbafd27e3bb277aa7aa7f0();
+
+        mat.shader = asset.shader;
+
+        CloneMaterial(mat, asset);
+    }
+    
+    /// <summary>
+    /// It copies a fixed set of texture, float and colour properties from the cloak asset onto the
+    /// live material.
+    /// </summary>
+    static void CloneMaterial(Material mat, Material asset)
+    {
+        mat.SetTexture(StringLookup.mqu(1839989760), asset.GetTexture(StringLookup.mqu(1839989760)));
+        mat.SetTexture(StringLookup.mqu(1839989786), asset.GetTexture(StringLookup.mqu(1839989786)));
+        mat.SetFloat(StringLookup.mqu(1839989802), asset.GetFloat(StringLookup.mqu(1839989802)));
+        mat.SetFloat(StringLookup.mqu(1839989819), asset.GetFloat(StringLookup.mqu(1839989819)));
+        mat.SetFloat(StringLookup.mqu(1839989841), asset.GetFloat(StringLookup.mqu(1839989841)));
+        mat.SetFloat(StringLookup.mqu(1839989867), asset.GetFloat(StringLookup.mqu(1839989867)));
+        mat.SetFloat(StringLookup.mqu(1839989891), asset.GetFloat(StringLookup.mqu(1839989891)));
+        mat.SetFloat(StringLookup.mqu(1839989915), asset.GetFloat(StringLookup.mqu(1839989915)));
+        mat.SetColor(StringLookup.mqu(1839989939), asset.GetColor(StringLookup.mqu(1839989939)));
+    }
+
+    /// <summary>
+    /// Make the machine uncloaked and visible.
+    /// </summary>
+    void BecomeVisible()
+    {
+        //send the message to server
+        m_MachineCloakedStateChangedMessage.SetByteValue(LocalPlayer.ocu());
+
+        NetworkSender.__n15b1255ecb368f202f242cec(NetworkEvents.NetworkEvent.BroadcastVisible, m_MachineCloakedStateChangedMessage);
+
+        // The flag is cleared before dispatching, so activateManaDraining receives false and stops
+        // draining.
+        m_Cloaked = false;
+
+        int playerIndex = PlayerIdMapper.njw(TargetType.Player, LocalPlayer.ocu());
+        TimedVisibility.abzb(m_Statistics.toVisibleDuration, playerIndex);
+
+        m_CloakSlotList[m_ModuleId].wfm.__n3be126e51168b8ab4f908043().SetActive(false);
+        m_CloakSlotList[m_ModuleId].wfm.__nae8c83dc37b18058c70cc9c7().SetActive(true);
+
+        // Unlike BecomeInvisible, this path sends no CloakStateInfo. OnAnyClientSet dispatches it,
+        // but a toggle through ToggleCloak does not.
+        m_CloakSlotList[m_ModuleId].wfq.activateManaDraining.Dispatch(ref m_Cloaked);
+    }
+
+    /// <summary>
+    /// Decloak the machine when its mana runs out.
+    /// </summary>
+    void ManaFilledEventHandler(Simulation.IManaDrainComponent burnComponent, int playerId)
+    {
+        // Named for mana filled, but it is registered on manaDrained. It decloaks only if
+        // currently cloaked.
+        OnAnyClientSet();
+    }
+
+    void GetStatistics()
+    {
+        var request = ServiceRequests.Create<WeaponStatsRequest>();
+        
+        request.SetAnswer(new ServiceAnswer<Dictionary<int, WeaponStatsData>>(response =>
+        {
+            // Only the medium cloak module entry is read. If that key is missing the lookup throws
+            // inside the callback.
+            m_Statistics = response [ItemDescriptorKey.GenerateKey(ItemCategory.CloakModule, ItemSize.Medium)];
+        },
+        error =>
+        {
+            if (error.exceptionThrown != null)
+            {
+                Debug.LogException(error.exceptionThrown);
+            }
+            else
+            {
+                Debug.LogException(new Exception(StringLookup.mqu(1839989953)));
+            }
+
+            ErrorWindow.ShowStandardErrorWindow(error);
+        }));
+
+        request.Execute();
+    }
+}

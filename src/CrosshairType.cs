@@ -1,0 +1,15 @@
+/// <summary>
+/// Normal is 0, the default.
+/// </summary>
+public enum CrosshairType
+{
+    Normal,
+    Plasma,
+    Rail,
+    NanoBeam,
+    Aeroflak,
+    Tesla,
+    RocketLauncher,
+    Seeker,
+    IonDistorter
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// SC is 0 and the default.
+/// </summary>
+public enum CurrencyType
+{
+    SC,
+    HC,
+    SellSC
+}

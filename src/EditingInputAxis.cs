@@ -1,0 +1,17 @@
+/// <summary>
+/// Values run 0 to 10 in declaration order.
+/// </summary>
+public enum EditingInputAxis
+{
+    ROTATE_CUBE,
+    QUIT,
+    MIRROR_MODE,
+    MOVE_MIRROR_LINE,
+    NUDGE_ROBOT_X,
+    NUDGE_ROBOT_Y,
+    NUDGE_ROBOT_Z,
+    MULTIPLIER_AND_TOGGLE_CURSOR,
+    CUBE_MANIPULATOR,
+    PAINT_APPLICATOR,
+    CENTRE_ROBOT
+}

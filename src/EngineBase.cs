@@ -1,0 +1,7 @@
+/// <summary>
+/// Hook that runs after dependency injection.
+/// </summary>
+internal interface EngineBase
+{
+    void OnDependenciesInjected();
+}

@@ -1,0 +1,86 @@
+using Svelto.IoC;
+
+internal sealed class ErrorDialogScreen : GuiScreenBase, Svelto.ES.Legacy.IComponent
+{
+    GenericInfoDialogue _dialogue;
+    GenericErrorData _errorData;
+
+    [Inject] internal GuiController GuiService { private get; set; }
+
+    /// <summary>
+    /// Opens only when an error was supplied through ShowError beforehand. Otherwise the screen
+    /// transition fails.
+    /// </summary>
+    public MenuTransitionResult TryShow()
+    {
+        if (_errorData != null)
+        {
+            _dialogue.Open(_errorData);
+            return MenuTransitionResult.Succeeded;
+        }
+
+        return MenuTransitionResult.Failed;
+    }
+
+    public bool Hide()
+    {
+        _dialogue.Close();
+        return true;
+    }
+
+    public bool IsActive()
+    {
+        // Before SetDialogue has been called the screen reports itself as inactive instead of
+        // failing.
+        if (_dialogue == null)
+        {
+            return false;
+        }
+
+        return _dialogue.isOpen;
+    }
+
+    public GuiScreens Screen
+    {
+        get { return GuiScreens.Info; }
+    }
+
+    public TopBarStyle TopBarMode
+    {
+        get { return TopBarStyle.OffScreen; }
+    }
+
+    public ShortCutMode ShortcutPolicy
+    {
+        get { return ShortCutMode.NoKeyboardInputAllowed; }
+    }
+
+    public bool IsModal
+    {
+        get { return true; }
+    }
+
+    public bool IsPersistent
+    {
+        get { return false; }
+    }
+
+    public void EnableBackground(bool enable)
+    {
+    }
+
+    internal void SetDialogue(GenericInfoDialogue dialogue)
+    {
+        _dialogue = dialogue;
+    }
+
+    /// <summary>
+    /// The data is stored before the show request is raised, since the show path calls TryShow,
+    /// which reads it.
+    /// </summary>
+    public void ShowError(GenericErrorData errorData)
+    {
+        _errorData = errorData;
+        GuiService.HandleScreenInput(GuiScreens.Info, GuiInputType.Show);
+    }
+}

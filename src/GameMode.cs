@@ -1,0 +1,9 @@
+/// <summary>
+/// Building is 0 and the default.
+/// </summary>
+public enum GameMode
+{
+    Building,
+    Multiplayer,
+    Singleplayer
+}

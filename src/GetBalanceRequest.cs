@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+
+using PlayerIOClient;
+using Svelto.ServiceLayer;
+
+using Simulation;
+
+/// <summary>
+/// Asks the server for the currency balance. It stores the results in GameDataStore and then
+/// answers with primary and secondary values and an item map.
+/// </summary>
+sealed class GetBalanceRequest : NetworkRequest, IServiceRequest<uint>, fn, IAnswerOnComplete<yr>
+{
+	public GetBalanceRequest() : base(StringLookup.mqu(1839992910), StringLookup.mqu(1839992934), 0)
+	{
+	}
+
+	protected override Message __n72d9ccafbffe2408fd8c4639()
+	{
+		Message message = Message.Create(StringLookup.mqu(1839992945));
+		message.Add(GetRequestId());
+		return message;
+	}
+
+	protected override void ReadResponse(Message message)
+	{
+		Balance balance = new Balance();
+		// Field order is fixed: soft, hard, primary, secondary, item count, then id and value
+		// pairs.
+		uint index = 0u;
+		balance.softCurrency = message.GetUInt(index++);
+		balance.hardCurrency = message.GetUInt(index++);
+		GameDataStore.mbg = new uint[]
+		{
+			balance.softCurrency,
+			balance.hardCurrency
+		};
+		uint primaryValue = message.GetUInt(index++);
+		uint secondaryValue = message.GetUInt(index++);
+		Dictionary<uint, uint> items = new Dictionary<uint, uint>();
+		uint itemCount = message.GetUInt(index++);
+		for (int i = 0; i < itemCount; i++)
+		{
+			uint itemId = message.GetUInt(index++);
+			uint itemValue = message.GetUInt(index++);
+			// A duplicate item id throws here, because Dictionary.Add rejects repeated keys.
+			items.Add(itemId, itemValue);
+			if (!GameDataStore.mbo.Contains(itemId))
+			{
+				GameDataStore.mbo.Add(itemId);
+			}
+		}
+		GameDataStore.mba = new uint[]
+		{
+			primaryValue
+		};
+		yr result = new yr(primaryValue, secondaryValue, items);
+		// The answer is deferred into phs instead of being invoked while the message is read.
+		phs = () =>
+		{
+			IServiceAnswer<yr> answer = phq as IServiceAnswer<yr>;
+			if (answer != null && answer.succeed != null)
+				answer.succeed(result);
+		};
+	}
+
+	public uint GetRequestId()
+	{
+		return _requestId;
+	}
+
+	void SetRequestId(uint requestId)
+	{
+		_requestId = requestId;
+	}
+
+	public void Inject(uint requestId)
+	{
+		SetRequestId(requestId);
+	}
+
+	public IServiceRequest SetAnswer(IServiceAnswer<yr> answer)
+	{
+		phq = answer;
+		return this;
+	}
+
+	uint _requestId;
+}

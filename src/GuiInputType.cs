@@ -1,0 +1,9 @@
+/// <summary>
+/// Show is 0, the default.
+/// </summary>
+public enum GuiInputType
+{
+    Show,
+    Hide,
+    Toggle
+}

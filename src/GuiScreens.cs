@@ -1,0 +1,43 @@
+/// <summary>
+/// Values run 0 to 36. None is 12, so default(GuiScreens) is CubeSelector, not None.
+/// </summary>
+public enum GuiScreens
+{
+    CubeSelector,
+    CubeDepot,
+    TechTree,
+    PauseMenu,
+    SettingsScreen,
+    Garage,
+    GalaxyCash,
+    ControlsScreen,
+    BuyPremium,
+    TopBar,
+    EnterPlanetDialogue,
+    BattleCountdown,
+    None,
+    AutoRepairDialogue,
+    DailyPlayBonus,
+    LevelRewards,
+    PracticeMode,
+    Social,
+    Chat,
+    Info,
+    RobotShop,
+    LastBattleScore,
+    EnterCodeScreen,
+    TutorialScreen,
+    BattleStatsScreen,
+    WelcomeScreen,
+    LevelUpScreen,
+    BuildMode,
+    TestMode,
+    NOLONGERUSED_PlayerStatsScreen,
+    LeagueScreen,
+    LeagueRewardsScreen,
+    DebugScreen,
+    LeagueBadgeRewardsScreen,
+    PaintColorSelector,
+    ManageLoadoutScreen,
+    BundleAwardDialog
+}

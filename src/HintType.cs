@@ -1,0 +1,48 @@
+/// <summary>
+/// Values run 0 to 40 in declaration order, so inserting or removing a member renumbers every later
+/// one. Always is 0 and the default.
+/// </summary>
+public enum HintType
+{
+    Always,
+    CharacterMove,
+    CharacterJump,
+    CharacterCrouch,
+    MoveMouseToLook,
+    EnterSimulation,
+    ReturnToWorkshop,
+    MachineMove,
+    DriverSeatIsPlaced,
+    DriverSeatIsDeleted,
+    OpenCubeSelector,
+    PlaceAnyCube,
+    DeleteAnyCube,
+    RotateCube,
+    SelectRotateableCube,
+    SelectNonRotateableCube,
+    AttemptPlaceCube_NoneLeft,
+    ShootWeapon,
+    CauseDamage,
+    MotherShipAfterEarnRPInSim,
+    PlayerIsShot,
+    OpenDepot,
+    OpenTechTree,
+    OwnLevelPoint,
+    SelfShown,
+    RepairRobot,
+    Not_Used,
+    OpenGarage,
+    OpenGalaxyShop,
+    PurchaseCube,
+    REDUNDANT_ActivateWithNoPilotSeat,
+    OpenTopBar,
+    CloseTopBar,
+    SelectACube,
+    AttemptPlaceCube_MultipleGunTypes,
+    DisconnectedFunctionalCubes,
+    AttemptEditDamagedMachine,
+    ShowCursorInBuildMode,
+    EnterBuildMode,
+    Not_Used2,
+    AttemptPlaceCube_MaxWeaponCategories
+}

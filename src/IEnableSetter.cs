@@ -1,0 +1,4 @@
+internal interface IEnableSetter
+{
+    void SetEnabled(bool enabled);
+}

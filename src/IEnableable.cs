@@ -1,0 +1,7 @@
+/// <summary>
+/// One bool call covers both enabling and disabling.
+/// </summary>
+internal interface IEnableable
+{
+    void SetEnabledState(bool enabled);
+}

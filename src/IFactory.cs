@@ -1,0 +1,7 @@
+/// <summary>
+/// The constraint limits products to IMultiArgListenerHost types.
+/// </summary>
+internal interface IFactory<T> where T : IMultiArgListenerHost
+{
+    T Create();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// One bool call both enables and disables the functionals.
+/// </summary>
+internal interface IFunctionalToggle
+{
+    void SetFunctionalsEnabled(bool enabled);
+}

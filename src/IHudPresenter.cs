@@ -1,0 +1,7 @@
+internal interface IHudPresenter
+{
+    /// <summary>
+    /// Takes a whole IHudState in one call.
+    /// </summary>
+    void Apply(IHudState state);
+}

@@ -1,0 +1,11 @@
+using ExitGames.Client.Photon;
+
+/// <summary>
+/// BuildRequest produces the request, and the outcome comes back through OnResponse or OnError.
+/// </summary>
+internal interface IPhotonOperation
+{
+    void OnResponse(OperationResponse response);
+    void OnError(System.Exception exception);
+    OperationRequest BuildRequest();
+}

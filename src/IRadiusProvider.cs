@@ -1,0 +1,7 @@
+/// <summary>
+/// Returns a float multiplier.
+/// </summary>
+internal interface IRadiusProvider
+{
+    float GetRadiusMultiplier();
+}

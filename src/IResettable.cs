@@ -1,0 +1,7 @@
+/// <summary>
+/// A single parameterless Reset, which IValueSource inherits.
+/// </summary>
+internal interface IResettable
+{
+    void Reset();
+}

@@ -1,0 +1,5 @@
+internal interface IShieldable
+{
+    bool isEnemy { get; }
+    void EnableShield(bool enable);
+}

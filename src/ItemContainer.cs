@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+sealed class ItemContainer
+{
+    /// <summary>
+    /// The list is not created here, so it stays null until assigned.
+    /// </summary>
+    public List<ItemDefinition> items;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Members are numbered from zero in order, so reordering changes their integer values.
+/// </summary>
+internal enum LoginResult2
+{
+    DuplicateLogin,
+    GameReady,
+    ErrorJoiningQueue,
+}

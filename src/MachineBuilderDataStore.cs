@@ -1,0 +1,619 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A sparse grid of machine cells keyed by packed coordinates. Each root block owns extra non-root
+/// cells at its connection points.
+/// </summary>
+sealed class MachineBuilderDataStore : CollisionGrid
+{
+    public void AddCellAddedListener(Action<Byte3, GridCell> listener)
+    {
+        m_OnMachinePartAdded += listener;
+    }
+
+    public void RemoveCellAddedListener(Action<Byte3, GridCell> listener)
+    {
+        m_OnMachinePartAdded -= listener;
+    }
+
+    public void AddCellRemovedListener(Action<Byte3, GridCell> listener)
+    {
+        m_OnMachinePartRemoved += listener;
+    }
+
+    public void RemoveOnMachinePartRemovedListener(Action<Byte3, GridCell> listener)
+    {
+        m_OnMachinePartRemoved -= listener;
+    }
+
+    public void SetSize(byte newWidth, byte newHeight, byte newDepth)
+    {
+        // Only the bounds change, so existing cells outside the new size stay stored but become
+        // unreachable through GetMachinePart.
+        m_Width = newWidth;
+        m_Height = newHeight;
+        m_Depth = newDepth;
+    }
+
+    public Byte3 GetSize()
+    {
+        return new Byte3(m_Width, m_Height, m_Depth);
+    }
+
+    public void AddMachinePart(Byte3 machineArrayCoordinates, EquipmentItem machinePart, GameObject staticMesh)
+    {
+        // A null mesh means delete. The coordinate must already hold a cell, or the dictionary
+        // lookup throws.
+        if (staticMesh == null)
+        {
+            RemoveMachinePart(machineArrayCoordinates);
+        }
+        else
+        {
+            GridCell MachineBlock = CreateMachineBlock(ref machineArrayCoordinates, machinePart, staticMesh);
+            AddMachinePart(machineArrayCoordinates, MachineBlock);
+        }
+    }
+
+    GridCell CreateMachineBlock(
+        ref Byte3 machineArrayCoordinates,
+        EquipmentItem machinePart,
+        GameObject staticMesh)
+    {
+        // The root cell, flagged true, sits at the block's own coordinate.
+        GridCell machineBlock = new GridCell(
+            staticMesh,
+            machinePart,
+            machineArrayCoordinates,
+            true);
+        
+        List<ConnectionPoint> connectionPointList = machinePart.tpo().ymf();
+        
+        for (var i = 0; i < connectionPointList.Count; ++i)
+        {
+            ConnectionPoint connectionPoint = connectionPointList[i];
+
+            // Points at or near the block's origin (squared length up to 0.1) are skipped, since
+            // the root cell already covers them.
+            if (connectionPoint.offset.sqrMagnitude <= 0.1f)
+            {
+                continue;
+            }
+
+            // The offset is rotated by the block's orientation and then added. Byte3 arithmetic
+            // can wrap if the result leaves 0..255.
+            Byte3 connectionVector
+                = machineArrayCoordinates + new Byte3(MachineBlockData.fjw(machinePart.toz) * connectionPoint.offset);
+            
+            // Connection cells store the root coordinate rather than their own, so they lead back
+            // to the owning block.
+            AddMachineBlockWithoutListeners(connectionVector, new GridCell(
+                staticMesh,
+                machinePart,
+                machineArrayCoordinates,
+                false));
+            
+            // Recording each connection coordinate lets RemoveMachinePart clear these cells later.
+            machineBlock.lfc().toy.Add(connectionVector);
+        }
+        
+        return machineBlock;
+    }
+
+    void AddMachinePart(Byte3 machineArrayCoordinates, GridCell machineBlock)
+    {
+        // The listener fires for root blocks only. Connection cells are added silently in
+        // CreateMachineBlock.
+        machineArrayCoordinates = AddMachineBlockWithoutListeners(machineArrayCoordinates, machineBlock);
+        
+        m_OnMachinePartAdded(machineArrayCoordinates, machineBlock);
+    }
+
+    Byte3 AddMachineBlockWithoutListeners(Byte3 machineArrayCoordinates, GridCell machineBlock)
+    {
+        uint gridKey = Byte3.GridKey(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
+
+        bool exists = m_MachinePartMap.ContainsKey(gridKey);
+        //an occupied coordinate is only overwritten by a root block
+        if (!exists || (exists && machineBlock.lfe()))
+        {
+            m_MachinePartMap[gridKey] = machineBlock;
+        }
+
+        // m_Parts is a set of items, so repeated adds for a block's cells count the item once.
+        m_Parts.Add(machineBlock.lfc());
+        
+        return machineArrayCoordinates;
+    }
+
+    public void AddMachinePartSilent(Byte3 machineArrayCoordinates, EquipmentItem machinePart, GameObject staticMesh)
+    {
+        // This is the same as AddMachinePart, but no added listener is raised, which suits bulk
+        // loading.
+        GridCell machineBlock = CreateMachineBlock(ref machineArrayCoordinates, machinePart, staticMesh);
+
+        AddMachineBlockWithoutListeners(machineArrayCoordinates, machineBlock);
+    }
+    
+    void RemoveMachinePart(Byte3 machineArrayCoordinates)
+    {
+        uint gridKey = Byte3.GridKey(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
+
+        // This throws if nothing is stored at the coordinate.
+        GridCell machineBlock = m_MachinePartMap[gridKey];
+
+        // Only a root block raises the removed event. A connection cell removes its owning block
+        // silently.
+        if (machineBlock.lfe())
+        {
+            m_OnMachinePartRemoved(machineArrayCoordinates, machineBlock);
+        }
+
+        RemoveMachinePart(machineBlock);
+    }
+
+    public void RemoveMachine(Byte3 machineArrayCoordinates)
+    {
+        // RemoveMachine tolerates empty coordinates and never raises the removed listener.
+        uint gridKey = machineArrayCoordinates.GridKey();
+
+        if (m_MachinePartMap.ContainsKey(gridKey))
+        {
+            GridCell machineBlock = m_MachinePartMap[gridKey];
+            RemoveMachinePart(machineBlock);
+        }
+    }
+    
+    void RemoveMachinePart(GridCell machineBlock)
+    {
+        m_Parts.Remove(machineBlock.lfc());
+        
+        //remove all nipples
+        for (var i = 0; i < machineBlock.lfc().toy.Count; ++i)
+        {
+            uint nippleGridKey = machineBlock.lfc().toy[i].GridKey();
+
+            GridCell nipple;
+            // A connection slot is removed only while its cell still fails lfj, so a cell that has
+            // since been replaced there survives.
+            if (m_MachinePartMap.TryGetValue(nippleGridKey, out nipple) && !nipple.lfj())
+            {
+                m_MachinePartMap.Remove(nippleGridKey);
+            }
+        }
+        machineBlock.lfc().toy.Clear();
+        
+        // The root entry is removed by the block's stored coordinate, which may differ from the
+        // coordinate the caller passed.
+        m_MachinePartMap.Remove(machineBlock.lfc().tov.GridKey());
+    }
+
+    public GridCell GetMachinePart(Byte3 machineArrayCoordinates)
+    {
+        return GetMachinePart(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
+    }
+
+    public GridCell GetMachinePart(Int3 machineArrayCoordinates)
+    {
+        return GetMachinePart(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
+    }
+
+    public GridCell GetMachinePart(int x, int y, int z)
+    {
+        // The bounds check comes before the byte casts, so out-of-range ints cannot wrap onto
+        // valid keys.
+        if (!CheckCoordinates(x, y, z))
+        {
+            return null;
+        }
+
+        uint gridKey = Byte3.GridKey((byte) x, (byte) y, (byte) z);
+
+        if (m_MachinePartMap.ContainsKey(gridKey))
+        {
+            return m_MachinePartMap[gridKey];
+        }
+
+        return null;
+    }
+
+    public GridCell FindCellByObject(GameObject mesh)
+    {
+        foreach (GridCell machinePart in m_MachinePartMap.Values)
+        {
+            // This is a linear scan over all cells, and it can return a connection cell since
+            // those share the mesh.
+            if (machinePart.lez() != null && machinePart.lez() == mesh)
+            {
+                return machinePart;
+            }
+        }
+
+        return null;
+    }
+
+    public GameObject GetStaticMesh(Byte3 machineArrayCoordinates)
+    {
+        return GetStaticMesh(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
+    }
+
+    public GameObject GetStaticMesh(Int3 machineArrayCoordinates)
+    {
+        return GetStaticMesh(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
+    }
+
+    public GameObject GetStaticMesh(int x, int y, int z)
+    {
+        GridCell machinePart = GetMachinePart(x, y, z);
+
+        if (machinePart != null)
+        {
+            return machinePart.lez();
+        }
+
+        return null;
+    }
+
+    public bool ContainsMachinePart(Byte3 machineArrayCoordinates)
+    {
+        return GetMachinePart(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z) != null;
+    }
+
+    public bool ContainsMachinePart(Int3 machineArrayCoordinates)
+    {
+        return GetMachinePart(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z) != null;
+    }
+
+    public bool CheckCoordinates(Int3 machineArrayCoordinates)
+    {
+        return CheckCoordinates(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
+    }
+
+    public bool CheckCoordinates(Byte3 machineArrayCoordinates)
+    {
+        return CheckCoordinates(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
+    }
+
+    public bool CheckCoordinates(int x, int y, int z)
+    {
+        if (
+            x < 0 || y < 0 || z < 0 ||
+            x >= m_Width ||
+            y >= m_Height ||
+            z >= m_Depth)
+        {
+            return false;
+        }
+
+        return true;
+    }
+    
+    public Int3 RaycastToGrid(RaycastHit hit, int blockOffset)
+    {
+        Int3 inCoords
+            = SweepMath.aafe(hit.point + hit.normal * (blockOffset * TargetConfigs.abeq[TargetType.Player].abes),
+                TargetType.Player);
+        
+        return inCoords;
+    }
+
+    public void SetMachine(Byte3 machineArrayCoordinates, EquipmentItem machinePart, GameObject staticMesh)
+    {
+        if (staticMesh == null)
+        {
+            RemoveMachinePart(machineArrayCoordinates);
+        }
+        else
+        {
+            // The cell is stored as non-root, so it can overwrite nothing, has no connection cells
+            // and never fires the removed event.
+            AddMachinePart(machineArrayCoordinates, new GridCell(staticMesh, machinePart, machineArrayCoordinates, false));
+        }
+    }
+
+    public HashSet<EquipmentItem> GetPendingMachines()
+    {
+        return m_PendingMachines;
+    }
+
+    public void AddPendingMachine(EquipmentItem machinePart)
+    {
+        m_PendingMachines.Add(machinePart);
+    }
+
+    public void RemovePendingMachine(EquipmentItem machinePart)
+    {
+        m_PendingMachines.Remove(machinePart);
+    }
+
+    public int GetOccupiedCount()
+    {
+        return m_Parts.Count;
+    }
+    
+    public HashSet<EquipmentItem> GetOccupiedMachines()
+    {
+        // This returns the live set, so callers must not change it while the grid is in use.
+        return m_Parts;
+    }
+
+    public List<GameObject> GetConnectedObjects(Byte3 machineArrayCoordinates, bool includeNippleBuddies, bool ignoreType)
+    {
+        List<GameObject> parts = new List<GameObject>();
+        
+        GameObject gameObject = GetStaticMesh(machineArrayCoordinates);
+        
+        if (gameObject != null)
+        {
+            parts.Add(gameObject);
+
+            if (includeNippleBuddies == true)
+            {
+                GetBlocksConnectedTo(machineArrayCoordinates, ref parts, ignoreType);
+            }
+        }
+
+        return parts;
+    }
+
+    /// <summary>
+    /// A flood fill across face neighbours. Recursion depth grows with the number of connected
+    /// blocks, and ignoreType is not used here.
+    /// </summary>
+    void GetBlocksConnectedTo(Byte3 machineArrayCoordinates, ref List<GameObject> partsConnected, bool ignoreType)
+    {
+        for (int i = 0; i < yf.kzs(); i ++)
+        {
+            Byte3 newCoordinates = machineArrayCoordinates + wa.khx((CubeFace) i);
+            
+            GameObject part = GetStaticMesh(newCoordinates);
+
+            if (part != null)
+            {
+                // The Contains check on the list stops revisits and infinite recursion, but costs
+                // linear time per neighbour.
+                if (!partsConnected.Contains(part))
+                {
+                    partsConnected.Add(part);
+
+                    GetBlocksConnectedTo(newCoordinates, ref partsConnected, ignoreType);
+                }
+            }
+        }
+    }
+
+    public MachineModel BuildMachineModel()
+    {
+        MachineModel newModel = new MachineModel();
+        
+        foreach (GridCell machineblock in m_MachinePartMap.Values)
+        {
+            // Only root cells are serialized. Connection cells are rebuilt from the item data on
+            // load.
+            if (machineblock.lfe() == false)
+            {
+                continue;
+            }
+
+            EquipmentItem item = machineblock.lfc();
+            GameObject mesh = machineblock.lez();
+            
+            // Add to our new macModel
+            MachineBlockData MacBlock = new MachineBlockData();
+            MachineBlockData macModelBlock = MacBlock;
+            macModelBlock.fjo = (uint) item.tpm().cubeType;
+            macModelBlock.fjp = machineblock.lfb();
+            macModelBlock.fjq = (byte) MachineBlockData.fjv(mesh.transform.rotation);
+            macModelBlock.fjr = item.tpg;
+
+            newModel.agca().fkk(macModelBlock);
+        }
+
+        return newModel;
+    }
+
+    public Byte3 FindBoundingBox()
+    {
+        Byte3 size = new Byte3();
+
+        Dictionary<uint, GridCell>.Enumerator enumerator = m_MachinePartMap.GetEnumerator();
+        if (enumerator.MoveNext())
+        {
+            Byte3 position = enumerator.Current.Value.lfb();
+            byte minX = position.x;
+            byte minY = position.y;
+            byte minZ = position.z;
+            byte maxX = minX;
+            byte maxY = minY;
+            byte maxZ = minZ;
+
+            while (enumerator.MoveNext())
+            {
+                position = enumerator.Current.Value.lfb();
+                minX = Math.Min(minX, position.x);
+                minY = Math.Min(minY, position.y);
+                minZ = Math.Min(minZ, position.z);
+                maxX = Math.Max(maxX, position.x);
+                maxY = Math.Max(maxY, position.y);
+                maxZ = Math.Max(maxZ, position.z);
+            }
+
+            // The result is max minus min and not the count of cells. Cells at x 2 and 5 give 3,
+            // and an empty or single-cell grid gives 0.
+            size.x = (byte) (maxX - minX);
+            size.y = (byte) (maxY - minY);
+            size.z = (byte) (maxZ - minZ);
+        }
+        
+        return size;
+    }
+
+    public IEnumerator ComputeBoundsAsync(Action<Bounds> callback)
+    {
+        bool hasBounds = false;
+        Bounds bounds = new Bounds();
+
+        int checkCount = 0;
+        // The map is copied because the loop yields across frames, and the grid may change
+        // meanwhile.
+        Dictionary<uint, GridCell> tempMap = new Dictionary<uint, GridCell>(m_MachinePartMap);
+
+        var enumer = tempMap.GetEnumerator();
+        while (enumer.MoveNext())
+        {
+            GameObject part = enumer.Current.Value.lez();
+            
+            // This throws if a cell's mesh was destroyed between frames.
+            Collider[] colliders = part.GetComponentsInChildren<Collider>();
+
+            for (int i = 0; i < colliders.Length; i ++)
+            {
+                Collider collider = colliders[i];
+                
+                if (hasBounds)
+                {
+                    bounds.Encapsulate(collider.bounds);
+                }
+                else
+                {
+                    // The first collider seeds the bounds directly. Encapsulating into the default
+                    // Bounds would wrongly include the origin.
+                    bounds.center = collider.bounds.center;
+                    bounds.extents = collider.bounds.extents;
+                    bounds.max = collider.bounds.max;
+                    bounds.min = collider.bounds.min;
+                    bounds.size = collider.bounds.size;
+                    hasBounds = true;
+                }
+            }
+            ++checkCount;
+            // The loop yields after every 30 cells to spread the collider work over frames.
+            if (checkCount >= MAXPARTSPERFRAMES)
+            {
+                checkCount = 0;
+                yield return null;
+            }
+        }
+
+        if (hasBounds == false)
+        {
+            // With no colliders, the centre falls back to a fixed grid point, using m_Width and
+            // m_Depth unhalved and half of m_Height.
+            var boundsCenter = new Byte3(m_Width, (byte) (m_Height / 2), m_Depth);
+            bounds.center = SweepMath.aaff(boundsCenter, TargetType.Player);
+        }
+
+        // Make sure the extents have at least one cube.
+        if (bounds.size.x < 1)
+        {
+            bounds.Expand(SweepMath.aaff(new Byte3(1, 0, 0), TargetType.Player));
+        }
+        if (bounds.size.y < 1)
+        {
+            bounds.Expand(SweepMath.aaff(new Byte3(0, 1, 0), TargetType.Player));
+        }
+        if (bounds.size.z < 1)
+        {
+            bounds.Expand(SweepMath.aaff(new Byte3(0, 0, 1), TargetType.Player));
+        }
+
+        callback(bounds);
+    }
+
+    public Vector3 GetModelCenter(MachineModel model)
+    {
+        // Min starts at 255 and max at 0, so an empty model gives max minus min wrapped in byte
+        // arithmetic.
+        var min = new Byte3(255, 255, 255);
+        var max = new Byte3(0, 0, 0);
+
+        foreach (MachineBlockData machbp in model.agca().fki())
+        {
+            if (machbp.fjp.x < min.x)
+            {
+                min.x = machbp.fjp.x;
+            }
+            if (machbp.fjp.y < min.y)
+            {
+                min.y = machbp.fjp.y;
+            }
+            if (machbp.fjp.z < min.z)
+            {
+                min.z = machbp.fjp.z;
+            }
+            if (machbp.fjp.x > max.x)
+            {
+                max.x = machbp.fjp.x;
+            }
+            if (machbp.fjp.y > max.y)
+            {
+                max.y = machbp.fjp.y;
+            }
+            if (machbp.fjp.z > max.z)
+            {
+                max.z = machbp.fjp.z;
+            }
+        }
+
+        var bbsize = max - min;
+
+        // Half sizes in block coordinates
+        float fwidth = bbsize.x * 0.5f;
+        float fdepth = bbsize.z * 0.5f;
+        float width = m_Width * 0.5f;
+        float depth = m_Depth * 0.5f;
+
+        // The extra 0.5 moves from the block corner to the block centre. With min.x 2 and width 4,
+        // fwidth is 2 and xCentPos is 4.5.
+        float xCentPos = min.x + fwidth + 0.5f;
+        float zCentPos = min.z + fdepth + 0.5f;
+        int xDeltaPos = 0, zDeltaPos = 0;
+        if (xCentPos != width || zCentPos != depth)
+        {
+            // The axes are crossed: the x delta comes from depth and z, and the result vector
+            // swaps them again. The int casts truncate toward zero.
+            xDeltaPos = (int) (depth - zCentPos);
+            zDeltaPos = (int) (width - xCentPos);
+        }
+
+        return new Vector3(zDeltaPos, 0, xDeltaPos);
+    }
+
+    /// <summary>
+    /// The number of cells ComputeBoundsAsync handles before yielding a frame.
+    /// </summary>
+    const int MAXPARTSPERFRAMES = 30;
+
+    /// <summary>
+    /// The machines width in blocks
+    /// </summary>
+    byte m_Width = 255;
+
+    /// <summary>
+    /// The machines height in blocks
+    /// </summary>
+    byte m_Height = 255;
+
+    /// <summary>
+    /// The machines depth in blocks
+    /// </summary>
+    byte m_Depth = 255;
+
+    /// <summary>
+    /// Keeps track of the machine blocks inside the machine.
+    /// </summary>
+    Dictionary<uint, GridCell> m_MachinePartMap = new Dictionary<uint, GridCell>();
+
+    HashSet<EquipmentItem> m_Parts = new HashSet<EquipmentItem>();
+    HashSet<EquipmentItem> m_PendingMachines = new HashSet<EquipmentItem>();
+
+    /// <summary>
+    /// Empty delegates let the events be invoked without a null check, even after every listener is
+    /// removed.
+    /// </summary>
+    Action<Byte3, GridCell> m_OnMachinePartAdded = delegate {  };
+    Action<Byte3, GridCell> m_OnMachinePartRemoved = delegate {  };
+}

@@ -1,0 +1,55 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Remove with the same delegate passed to Add; a new lambda is a different delegate.
+/// </summary>
+internal interface MatchEvents
+{
+    void AddOnSizeChanged(Action<int, int, int> listener);
+    void RemoveOnSizeChanged(Action<int, int, int> listener);
+    int GetCount();
+    int GetMaxCount();
+    /// <summary>
+    /// Min, count and max are set in separate calls, and nothing in this contract keeps min ≤ count
+    /// ≤ max between them.
+    /// </summary>
+    void SetCount(int count);
+    void SetMaxCount(int maxCount);
+    void SetMinCount(int minCount);
+    int GetMinCount();
+    /// <summary>
+    /// Position, scale and rotation are structs, so getters return copies and changes need the
+    /// matching setter.
+    /// </summary>
+    void SetPosition(Vector3 position);
+    Vector3 GetPosition();
+    void SetScale(Vector3 scale);
+    Vector3 GetScale();
+    void SetRotation(Quaternion rotation);
+    Quaternion GetRotation();
+    void Clear();
+    void Refresh();
+    void SetVisible(bool visible);
+    bool IsVisible();
+    void SetActive(bool active);
+    bool IsActive();
+    bool IsLocked();
+    void SetLocked(bool locked);
+    bool IsDirty();
+    void SetDirty(bool dirty);
+    float GetSpeed();
+    void SetSpeed(float speed);
+    bool IsBlocked();
+    void SetBlocked(bool blocked);
+    float GetAcceleration();
+    void SetAcceleration(float acceleration);
+    float GetTurnRate();
+    void SetTurnRate(float turnRate);
+    void SetHealthRatio(float healthRatio);
+    float GetHealthRatio();
+    void SetEnergy(float energy);
+    float GetEnergy();
+    float GetShield();
+    void SetShield(float shield);
+}

@@ -1,0 +1,423 @@
+using System;
+using System.Collections.Generic;
+using Fabric;
+using Simulation;
+using Svelto.Context;
+using Svelto.ES;
+using Svelto.IoC;
+using Svelto.ServiceLayer;
+using Svelto.Ticker;
+using UnityEngine;
+
+/// <summary>
+/// Drives readiness, power cost and cooldown for the local player's teleport, shield and cloak
+/// modules, and mirrors active state of modules on other players.
+/// </summary>
+internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFrameworkInitialization,
+                                             IWaitForFrameworkDestruction, ITickable {
+    private IPowerBarDataComponent powerBarDataComponent;
+    private bool hasWeaponInUse;
+    private IServiceRequestFactory factory;
+    private ITargetLookup environmentNetworkDataRepository;
+    private ItemCategoryEventBus itemSelector;
+    private ModuleStatusPanel combatHUDMediator;
+    private NetworkEventSender commandSender;
+    private ItemCategoryDispatcher weaponFiringResultProvider;
+    private CloakStateSource cloakStateInbox;
+    private Dictionary<int, CloakModuleNode> weaponIdToWeaponResourceEngineNodeMap =
+        new Dictionary<int, CloakModuleNode>(10);
+    private Dictionary<ItemCategory, List<ModuleItem>> categoryToWeaponsMap =
+        new Dictionary<ItemCategory, List<ModuleItem>>();
+    private Dictionary<ItemCategory, List<ModuleItem>> categoryToActiveWeaponsMap =
+        new Dictionary<ItemCategory, List<ModuleItem>>();
+    private Dictionary<ItemCategory, float> cooldownsBetweenShotsPerItemCategory = new Dictionary<ItemCategory, float>(3);
+    private Dictionary<ItemCategory, float> manaCostPerItemCategory = new Dictionary<ItemCategory, float>(3);
+    private Dictionary<ItemCategory, float> lastWeaponShoot = new Dictionary<ItemCategory, float>(3);
+    private Dictionary<ItemCategory, bool> isModuleCanBeDisabled = new Dictionary<ItemCategory, bool>(3);
+    private ReadyEffectPayloadBuilder envelopFactory = new ReadyEffectPayloadBuilder();
+    private HashSet<ModuleItem> deactivatedWeapons = new HashSet<ModuleItem>();
+    private Dictionary<int, Dictionary<ItemCategory, List<ModuleItem>>> playerToCategoryToWeaponMap =
+        new Dictionary<int, Dictionary<ItemCategory, List<ModuleItem>>>();
+
+    /// <summary>
+    /// Each tick marks every ready module active and broadcasts the ready effect; CanUseWeapon
+    /// limits each category to one active module at a time.
+    /// </summary>
+    void ITickable.Tick(float deltaSec) {
+        foreach (var item in categoryToWeaponsMap) {
+            var category = item.Key;
+            var weaponList = item.Value;
+            if (!categoryToActiveWeaponsMap.ContainsKey(category)) {
+                categoryToActiveWeaponsMap.Add(category, new List<ModuleItem>());
+            }
+            for (var i = 0; i < weaponList.Count; i++) {
+                var weapon = weaponList[i];
+                // Throws if the category was never seeded in OnFrameworkInitialized; only the
+                // three module categories are.
+                var lastShotTime = lastWeaponShoot[category];
+                if (CanUseWeapon(category, weapon, lastShotTime)) {
+                    weapon.__n2fd8fc718ec1ca2a886d7309(true);
+                    NetworkBroadcaster.__n15b1255ecb368f202f242cec(NetworkEvents.NetworkEvent.BroadcastActivateReadyEffect,
+                                envelopFactory.mqe(true, TargetResolver.ocu(), i, category));
+                    categoryToActiveWeaponsMap[category].Add(weapon);
+                }
+            }
+            CheckAvailableWeaponState(category);
+        }
+    }
+
+    void IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
+        ItemCategoryEvents.vvz(OnWeaponActivated);
+        WeaponEventSource.RemoveCategoryHandler(OnWeaponFiringResultChanged);
+    }
+
+    /// <summary>
+    /// All three categories must be seeded here before any tick, since later code indexes these
+    /// dictionaries directly.
+    /// </summary>
+    void IWaitForFrameworkInitialization.OnFrameworkInitialized() {
+        isModuleCanBeDisabled[ItemCategory.TeleportModule] = true;
+        isModuleCanBeDisabled[ItemCategory.ShieldModule] = true;
+        isModuleCanBeDisabled[ItemCategory.CloakModule] = true;
+
+        // Zero cost and cooldown until server stats arrive, so modules may be ready and free
+        // before then.
+        cooldownsBetweenShotsPerItemCategory[ItemCategory.TeleportModule] = 0f;
+        cooldownsBetweenShotsPerItemCategory[ItemCategory.ShieldModule] = 0f;
+        cooldownsBetweenShotsPerItemCategory[ItemCategory.CloakModule] = 0f;
+
+        manaCostPerItemCategory[ItemCategory.TeleportModule] = 0f;
+        manaCostPerItemCategory[ItemCategory.ShieldModule] = 0f;
+        manaCostPerItemCategory[ItemCategory.CloakModule] = 0f;
+
+        // A last-shot time of 0 means never used, which CanUseWeapon treats as off cooldown.
+        lastWeaponShoot[ItemCategory.TeleportModule] = 0f;
+        lastWeaponShoot[ItemCategory.ShieldModule] = 0f;
+        lastWeaponShoot[ItemCategory.CloakModule] = 0f;
+
+        ItemCategoryEvents.vvy(OnWeaponActivated);
+        WeaponEventSource.AddCategoryHandler(OnWeaponFiringResultChanged);
+        CloakEventSource.AddAction(OnCloakVisible);
+
+        LoadWeaponStatsFromServer();
+    }
+
+    [Inject]
+    internal IServiceRequestFactory ServiceRequestFactory {
+        private get { return factory; }
+        set { factory = value; }
+    }
+
+    [Inject]
+    internal ITargetLookup TargetResolver {
+        private get { return environmentNetworkDataRepository; }
+        set { environmentNetworkDataRepository = value; }
+    }
+
+    [Inject]
+    internal ItemCategoryEventBus ItemCategoryEvents {
+        private get { return itemSelector; }
+        set { itemSelector = value; }
+    }
+
+    [Inject]
+    internal ModuleStatusPanel ModuleStatusView {
+        private get { return combatHUDMediator; }
+        set { combatHUDMediator = value; }
+    }
+
+    [Inject]
+    internal NetworkEventSender NetworkBroadcaster {
+        private get { return commandSender; }
+        set { commandSender = value; }
+    }
+
+    [Inject]
+    internal ItemCategoryDispatcher WeaponEventSource {
+        private get { return weaponFiringResultProvider; }
+        set { weaponFiringResultProvider = value; }
+    }
+
+    [Inject]
+    internal CloakStateSource CloakEventSource {
+        private get { return cloakStateInbox; }
+        set { cloakStateInbox = value; }
+    }
+
+    public Type[] AcceptedNodes() {
+        return new[] {typeof(CloakModuleNode),
+                      typeof(BattleNode),
+                      typeof(PowerBarNode),
+                      typeof(HardwareHealthStatusNode)
+                     };
+    }
+
+    /// <summary>
+    /// Modules owned by this client join the cooldown lists; others are kept per owner only so
+    /// SetWeaponActive can mirror remote state.
+    /// </summary>
+    public void Add(INode node) {
+        if (node is CloakModuleNode) {
+            var weaponResourceNode = node as CloakModuleNode;
+            var weaponContract = weaponResourceNode.wfm;
+            var weaponNetworkDataComponent = weaponResourceNode.wfp;
+            if (weaponNetworkDataComponent.weaponOwnedByMe) {
+                var category = weaponContract.__nb4c35a4775a221c90c983882();
+                if (!categoryToWeaponsMap.ContainsKey(category)) {
+                    categoryToWeaponsMap.Add(category, new List<ModuleItem>());
+                }
+                categoryToWeaponsMap[category].Add(weaponContract);
+            } else {
+                var remoteOwnerId = weaponNetworkDataComponent.ownerId;
+                var category = weaponContract.__nb4c35a4775a221c90c983882();
+                Dictionary<ItemCategory, List<ModuleItem>> container;
+                if (!playerToCategoryToWeaponMap.TryGetValue(remoteOwnerId, out container)) {
+                    container = new Dictionary<ItemCategory, List<ModuleItem>>();
+                    playerToCategoryToWeaponMap[remoteOwnerId] = container;
+                }
+                List<ModuleItem> list;
+                if (!container.TryGetValue(category, out list)) {
+                    list = new List<ModuleItem>();
+                    container[category] = list;
+                }
+                list.Add(weaponContract);
+            }
+            // Add throws on a duplicate node ID.
+            weaponIdToWeaponResourceEngineNodeMap.Add(weaponResourceNode.ID, weaponResourceNode);
+        } else if (node is BattleNode) {
+            var holder = node as BattleNode;
+            holder.eds.__nd4dcdfe8a7754bc36c3b9501(OnItemDescriptorDestroyed);
+        } else if (node is PowerBarNode) {
+            powerBarDataComponent = (node as PowerBarNode).powerBarDataComponent;
+        } else if (node is HardwareHealthStatusNode) {
+            var healthNode = node as HardwareHealthStatusNode;
+            if (healthNode.itemDescriptorComponent.itemDescriptor is ModuleDescriptor) {
+                healthNode.healthStatusComponent.weaponDestroyed.observers +=
+                    OnModuleWeaponDestroyed;
+                healthNode.healthStatusComponent.weaponEnabled.observers +=
+                    OnModuleWeaponEnabled;
+            }
+        }
+    }
+
+    public void Remove(INode node) {
+        if (node is CloakModuleNode) {
+            var weaponResourceNode = node as CloakModuleNode;
+            var contract = weaponResourceNode.wfm;
+            if (weaponResourceNode.wfp.weaponOwnedByMe) {
+                var category = contract.__nb4c35a4775a221c90c983882();
+                // Only local modules are removed; remote entries in playerToCategoryToWeaponMap
+                // stay.
+                categoryToWeaponsMap[category].Remove(contract);
+            }
+            weaponIdToWeaponResourceEngineNodeMap.Remove(weaponResourceNode.ID);
+        } else if (node is BattleNode) {
+            var holder = node as BattleNode;
+            var matchEvents = holder.eds;
+            if (matchEvents != null) {
+                matchEvents.__nab8595339e5260c91beafe10(OnItemDescriptorDestroyed);
+            }
+        } else if (node is PowerBarNode) {
+            powerBarDataComponent = null;
+        } else if (node is HardwareHealthStatusNode) {
+            var healthNode = node as HardwareHealthStatusNode;
+            healthNode.healthStatusComponent.weaponDestroyed.observers -=
+                OnModuleWeaponDestroyed;
+            healthNode.healthStatusComponent.weaponEnabled.observers -=
+                OnModuleWeaponEnabled;
+        }
+    }
+
+    private void LoadWeaponStatsFromServer() {
+        var request = ServiceRequestFactory.Create<WeaponStatsRequest>();
+        request.SetAnswer(new ServiceAnswer<Dictionary<int, WeaponStatsData>>(
+                              stats => OnWeaponStatsReceived(stats),
+                              behaviour => {
+                                  if (behaviour.exceptionThrown != null) {
+                                      Debug.LogException(behaviour.exceptionThrown);
+                                  } else {
+                                      Debug.LogException(new Exception(StringLookup.mqu(1839989953)));
+                                  }
+                                  ErrorWindow.ShowStandardErrorWindow(behaviour);
+                              }));
+        request.Execute();
+    }
+
+    /// <summary>
+    /// Stats are read only for the medium size of each category; a missing key throws and leaves
+    /// the defaults in place.
+    /// </summary>
+    private void OnWeaponStatsReceived(Dictionary<int, WeaponStatsData> weaponStats) {
+        var cloakWeaponStats = weaponStats[ItemDescriptorKey.GenerateKey(ItemCategory.TeleportModule, ItemSize.Medium)];
+        cooldownsBetweenShotsPerItemCategory[ItemCategory.TeleportModule] = cloakWeaponStats.cooldownBetweenShots;
+        manaCostPerItemCategory[ItemCategory.TeleportModule] = cloakWeaponStats.manaCost;
+
+        var shieldWeaponStats = weaponStats[ItemDescriptorKey.GenerateKey(ItemCategory.ShieldModule, ItemSize.Medium)];
+        cooldownsBetweenShotsPerItemCategory[ItemCategory.ShieldModule] = shieldWeaponStats.cooldownBetweenShots;
+        manaCostPerItemCategory[ItemCategory.ShieldModule] = shieldWeaponStats.manaCost;
+
+        var lifeSteelWeaponStats = weaponStats[ItemDescriptorKey.GenerateKey(ItemCategory.CloakModule,
+                                   ItemSize.Medium)];
+        cooldownsBetweenShotsPerItemCategory[ItemCategory.CloakModule] = lifeSteelWeaponStats.cooldownBetweenShots;
+        manaCostPerItemCategory[ItemCategory.CloakModule] = lifeSteelWeaponStats.manaCost;
+    }
+
+    public void SetWeaponActive(bool isActive, int remoteOwnerId, int weaponID,
+                                ItemCategory category) {
+        if (playerToCategoryToWeaponMap.ContainsKey(remoteOwnerId)) {
+            // weaponID is used as a list index within the owner's category list, not as a lookup
+            // id; an unknown category throws.
+            playerToCategoryToWeaponMap[remoteOwnerId][category][weaponID]
+            .__n2fd8fc718ec1ca2a886d7309(isActive);
+        }
+    }
+
+    private void OnCloakVisible(CloakStateInfo cloakInfo) {
+        // A visible cloak ends the active cloak: its toggled state is flipped and it goes into
+        // cooldown.
+        if (cloakInfo.visible && categoryToActiveWeaponsMap[ItemCategory.CloakModule].Count > 0) {
+            var cloakWeapon = categoryToActiveWeaponsMap[ItemCategory.CloakModule][0];
+            cloakWeapon.__n9d716231b418378e5ed385b9(!cloakWeapon.__n9e03b2d473ce704e1aff4c5f());
+            OnWeaponDeactivated(ItemCategory.CloakModule, cloakWeapon);
+        }
+    }
+
+    /// <summary>
+    /// Firing refunds this category's power cost and resets the last-shot time to 0, i.e. no
+    /// cooldown.
+    /// </summary>
+    private void OnWeaponFiringResultChanged(ItemCategory category, int weaponIndex) {
+        lastWeaponShoot[category] = 0f;
+        powerBarDataComponent.powerValue += manaCostPerItemCategory[category];
+        ModuleStatusView.sgg(category);
+        hasWeaponInUse = true;
+    }
+
+    private void OnWeaponActivated(ItemCategory category) {
+        var isModuleCategory = category == ItemCategory.ShieldModule ||
+                               category == ItemCategory.CloakModule;
+        // Pressing with no active module only plays a sound.
+        if (categoryToActiveWeaponsMap[category].Count > 0) {
+            hasWeaponInUse = false;
+            var weapon = categoryToActiveWeaponsMap[category][0];
+            if (!weapon.__n227840708edef0186ba9f4ae()) {
+                // Allowed when power covers the cost, or when a shield or cloak is already on, so
+                // it can be switched off without power.
+                if (powerBarDataComponent.powerValue -
+                        manaCostPerItemCategory[category] >= 0.0f ||
+                        (isModuleCategory && weapon.__n9e03b2d473ce704e1aff4c5f())) {
+                    // Power is charged and the ready effect cleared only when switching on, not
+                    // when switching off.
+                    if (!weapon.__n9e03b2d473ce704e1aff4c5f()) {
+                        powerBarDataComponent.powerValue -=
+                            manaCostPerItemCategory[category];
+                        weapon.__n2fd8fc718ec1ca2a886d7309(false);
+                        var weaponIndex = categoryToWeaponsMap[category].IndexOf(weapon);
+                        NetworkBroadcaster.__n15b1255ecb368f202f242cec(
+                            NetworkEvents.NetworkEvent.BroadcastActivateReadyEffect,
+                            envelopFactory.mqe(false, TargetResolver.ocu(), weaponIndex, category));
+                    }
+
+                    weapon.__n3fa639e77da1cce42d1bba62(categoryToWeaponsMap[category].IndexOf(weapon));
+
+                    if (isModuleCategory) {
+                        weapon.__n9d716231b418378e5ed385b9(!weapon.__n9e03b2d473ce704e1aff4c5f());
+                    }
+
+                    // The module is retired to cooldown once it is off, unless it fired after
+                    // hasWeaponInUse was cleared above.
+                    if (!weapon.__n9e03b2d473ce704e1aff4c5f() && !hasWeaponInUse) {
+                        OnWeaponDeactivated(category, weapon);
+                    }
+                } else if (powerBarDataComponent.powerValue -
+                           manaCostPerItemCategory[category] < 0.0f) {
+                    ModuleStatusView.sgh(category);
+                    powerBarDataComponent.PlayNotEnoughPowerAnimation();
+                    EventManager.Instance.PostEvent(StringLookup.mqu(1840117946), EventAction.PlaySound);
+                }
+            }
+        } else {
+            EventManager.Instance.PostEvent(StringLookup.mqu(1840117963), EventAction.PlaySound);
+        }
+    }
+
+    /// <summary>
+    /// Cooldown starts only once the last active module in the category is gone.
+    /// </summary>
+    private void OnWeaponDeactivated(ItemCategory category, ModuleItem weapon) {
+        categoryToActiveWeaponsMap[category].Remove(weapon);
+        if (categoryToActiveWeaponsMap[category].Count == 0) {
+            // Stored as real time since startup, compared against the cooldown in CanUseWeapon.
+            lastWeaponShoot[category] = Time.realtimeSinceStartup;
+            ModuleStatusView.sge(category, false);
+            ModuleStatusView.sgf(category, cooldownsBetweenShotsPerItemCategory[category]);
+            // Cleared so CheckAvailableWeaponState can re-enable the HUD when the module is next
+            // ready.
+            isModuleCanBeDisabled[category] = false;
+        }
+    }
+
+    private void OnModuleWeaponEnabled(IWeaponHealthStatusComponent component,
+                                       int weaponId) {
+        CloakModuleNode weaponNode;
+        if (weaponIdToWeaponResourceEngineNodeMap.TryGetValue(weaponId, out weaponNode)) {
+            var weaponContract = weaponNode.wfm;
+            deactivatedWeapons.Remove(weaponContract);
+        }
+    }
+
+    private void OnModuleWeaponDestroyed(IWeaponHealthStatusComponent component,
+                                         int weaponId) {
+        CloakModuleNode weaponNode;
+        if (weaponIdToWeaponResourceEngineNodeMap.TryGetValue(weaponId, out weaponNode)) {
+            var weaponContract = weaponNode.wfm;
+            var category = weaponContract.__nb4c35a4775a221c90c983882();
+            if (categoryToActiveWeaponsMap.ContainsKey(category)) {
+                categoryToActiveWeaponsMap[category].Remove(weaponContract);
+            }
+            deactivatedWeapons.Add(weaponContract);
+        }
+    }
+
+    /// <summary>
+    /// isModuleCanBeDisabled holds the HUD's enabled state so sge is called only on a change, not
+    /// every tick.
+    /// </summary>
+    private void CheckAvailableWeaponState(ItemCategory itemCategory) {
+        if (powerBarDataComponent != null) {
+            var manaCost = manaCostPerItemCategory[itemCategory];
+            if (powerBarDataComponent.powerValue - manaCost >= 0.0f &&
+                    categoryToActiveWeaponsMap[itemCategory].Count > 0 && !isModuleCanBeDisabled[itemCategory]) {
+                ModuleStatusView.sge(itemCategory, true);
+                isModuleCanBeDisabled[itemCategory] = true;
+            } else if (isModuleCanBeDisabled[itemCategory] &&
+                       powerBarDataComponent.powerValue - manaCost < 0.0f) {
+                ModuleStatusView.sge(itemCategory, false);
+                isModuleCanBeDisabled[itemCategory] = false;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Ready when off cooldown, no module of the category is active, and this module is not
+    /// destroyed.
+    /// </summary>
+    private bool CanUseWeapon(ItemCategory category, ModuleItem weapon, float lastShotTime) {
+        return (lastShotTime == 0f ||
+                Time.realtimeSinceStartup - lastShotTime >= cooldownsBetweenShotsPerItemCategory[category]) &&
+               !categoryToActiveWeaponsMap[category].Contains(weapon) &&
+               categoryToActiveWeaponsMap[category].Count < 1 &&
+               !deactivatedWeapons.Contains(weapon);
+    }
+
+    /// <summary>
+    /// weaponIndex indexes the local shield list; the event applies only when the target resolves
+    /// as a player.
+    /// </summary>
+    private void OnItemDescriptorDestroyed(int targetId, int weaponIndex, int value) {
+        if (TargetResolver.ocy(TargetType.Player, targetId)) {
+            var shieldWeapon = categoryToWeaponsMap[ItemCategory.ShieldModule][weaponIndex];
+            OnWeaponDeactivated(ItemCategory.ShieldModule, shieldWeapon);
+        }
+    }
+}

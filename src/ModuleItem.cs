@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Listeners get the category and an int; remove with the same delegate instance that was added.
+/// </summary>
+internal interface ModuleItem
+{
+    void AddOnItemAdded(Action<ItemCategory, int> listener);
+    void RemoveOnItemAdded(Action<ItemCategory, int> listener);
+    ItemCategory GetCategory();
+    void SetWeight(float weight);
+    float GetWeight();
+    bool IsEquipped();
+    void SetEquipped(bool equipped);
+    /// <summary>
+    /// The slot index can be written but not read through this interface.
+    /// </summary>
+    void SetSlotIndex(int slotIndex);
+    void SetLocked(bool locked);
+    bool IsLocked();
+    IItemDescriptor GetDescriptor();
+    Material GetNormalMaterial();
+    Material GetHighlightMaterial();
+    GameObject GetIconObject();
+    GameObject GetLabelObject();
+    GameObject GetBackgroundObject();
+    GameObject GetBadgeObject();
+}

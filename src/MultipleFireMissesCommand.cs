@@ -1,0 +1,36 @@
+using Simulation;
+using UnityEngine;
+using Svelto.Command;
+using Svelto.IoC;
+using NetworkEvents;
+
+/// <summary>
+/// Sends the injected miss data as a MultipleFireMisses network event. Each Inject replaces the
+/// payload, so Execute sends the latest one.
+/// </summary>
+internal sealed class MultipleFireMissesCommand : IInjectableCommand<MultipleFireMissData> {
+    private MultipleFireMissData payload;
+
+    [Svelto.IoC.Inject]
+    public NetworkEventSender NetworkDispatcher {
+        private get { return networkDispatcher; }
+        set { networkDispatcher = value; }
+    }
+    private NetworkEventSender networkDispatcher;
+
+    [Svelto.IoC.Inject]
+    public ITeamInfo EventBus {
+        private get { return eventBus; }
+        set { eventBus = value; }
+    }
+    private ITeamInfo eventBus;
+
+    public ICommand Inject(MultipleFireMissData a) {
+        payload = a;
+        return this;
+    }
+
+    public void Execute() {
+        NetworkDispatcher.SendTypedCommand(NetworkEvent.MultipleFireMisses, payload);
+    }
+}

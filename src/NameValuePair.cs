@@ -1,0 +1,8 @@
+/// <summary>
+/// Both strings are null in a default instance.
+/// </summary>
+internal struct NameValuePair
+{
+    public string Key;
+    public string Value;
+}

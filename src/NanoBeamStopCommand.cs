@@ -1,0 +1,83 @@
+using Svelto.Command;
+using Svelto.IoC;
+using UnityEngine;
+
+/// <summary>
+/// Looks up the impacted object and dispatches its local instance id to stop the nano beam.
+/// </summary>
+sealed class NanoBeamStopCommand : Svelto.Command.IInjectableCommand<object>
+{
+    OnGrenadeProjectileImpacted _param;
+
+    ITeamInfo _dataProvider;
+
+    SessionState _teamProvider;
+
+    PlayerIdRegistry _localPlayerProvider;
+
+    CubeViewResolver _objectLocator;
+
+    Simulation.NetworkStopNanoBeamObservable _stopObservable;
+
+    [Inject]
+    public ITeamInfo DataProvider
+    {
+        set { _dataProvider = value; }
+        private get { return _dataProvider; }
+    }
+
+    [Inject]
+    public SessionState TeamProvider
+    {
+        set { _teamProvider = value; }
+        private get { return _teamProvider; }
+    }
+
+    [Inject]
+    public PlayerIdRegistry LocalPlayerProvider
+    {
+        set { _localPlayerProvider = value; }
+        private get { return _localPlayerProvider; }
+    }
+
+    [Inject]
+    public CubeViewResolver ObjectLocator
+    {
+        set { _objectLocator = value; }
+        private get { return _objectLocator; }
+    }
+
+    [Inject]
+    public Simulation.NetworkStopNanoBeamObservable StopObservable
+    {
+        set { _stopObservable = value; }
+        private get { return _stopObservable; }
+    }
+
+    public ICommand Inject(object param)
+    {
+        // A parameter of another type leaves _param null, and Execute then throws.
+        _param = param as OnGrenadeProjectileImpacted;
+        return this;
+    }
+
+    public void Execute()
+    {
+        int projectileId = _param.playerId;
+        Byte3 targetId = _param.victimIdentity;
+
+        GameObject projectile = _objectLocator.GetPlayerCubeObject(targetId, projectileId);
+
+        // Nothing is dispatched when no object was found.
+        if (!RunawayObject(projectile))
+        {
+            int localProjectileID = projectile.GetInstanceID();
+            _stopObservable.Dispatch(ref localProjectileID);
+        }
+    }
+
+    private bool RunawayObject(GameObject projectile)
+    {
+        return projectile == null;
+    }
+}

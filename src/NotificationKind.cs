@@ -1,0 +1,10 @@
+/// <summary>
+/// Warning comes first, so it is the default value, zero.
+/// </summary>
+internal enum NotificationKind
+{
+    Warning,
+    Mute,
+    Suspension,
+    Note,
+}

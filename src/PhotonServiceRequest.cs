@@ -1,0 +1,47 @@
+using Common;
+using Svelto.ServiceLayer;
+using Svelto.ServiceLayer.Async;
+using Utility;
+using ExitGames.Client.Photon;
+using Simulation;
+using Simulation.SinglePlayer;
+
+sealed class PhotonServiceRequest : Service, IServiceRequest
+{
+    /// <summary>
+    /// Registers under the rematchmaking name with a matching "Response" name; operation code 20 is
+    /// sent with no parameters.
+    /// </summary>
+    public PhotonServiceRequest () : base (ServiceNames.Rematchmaking, ServiceNames.Rematchmaking + "Response", 0)
+    {
+    }
+
+    public IServiceRequest SetAnswer(IServiceAnswer a)
+    {
+        _answerOnComplete = a;
+        return this;
+    }
+    
+
+    override protected byte GetOperationCode()
+    {
+        return 20;
+    }
+
+    override protected OperationRequest CreateRequest()
+    {
+        return new OperationRequest()
+        {
+            OperationCode = GetOperationCode(),
+        };
+    }
+
+    override protected void HandleResponse(OperationResponse response)
+    {
+        // The session's connection is cleared before the base handler runs, so any answer callback
+        // reached from there already sees no connection.
+        PhotonSession.connection = null;
+        base.HandleResponse(response);
+    }
+
+}
