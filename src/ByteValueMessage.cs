@@ -3,7 +3,7 @@ using System.IO;
 /// <summary>
 /// Message holding a single byte on the wire.
 /// </summary>
-public class ByteValueMessage : SerializableData
+class ByteValueMessage : SerializableData
 {
     public int ByteValue;
 
