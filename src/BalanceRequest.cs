@@ -31,8 +31,8 @@ internal sealed class BalanceRequest : PhotonRequestBase<BalanceResponse>, IAnsw
         return this;
     }
 
-    protected override OperationRequest BuildOperationRequest() {
-        var request = new OperationRequest();
+    protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest() {
+        var request = new ExitGames.Client.Photon.OperationRequest();
         request.Parameters = new Dictionary<byte, object>();
         var items = new Dictionary<string, int>();
         foreach (var pair in balances) {

@@ -7,5 +7,5 @@ internal interface IPhotonOperation
 {
     void OnResponse(OperationResponse response);
     void OnError(System.Exception exception);
-    OperationRequest BuildRequest();
+    ExitGames.Client.Photon.OperationRequest BuildRequest();
 }

@@ -36,9 +36,9 @@ internal sealed class WeaponStatsRequest2 : ServiceRequestBase, IAnswerOnComplet
         return 47;
     }
 
-    protected override OperationRequest CreateOperationRequest()
+    protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest()
     {
-        return new OperationRequest
+        return new ExitGames.Client.Photon.OperationRequest
         {
             Parameters = new Dictionary<byte, object>(),
             OperationCode = __n65c894d402eace063a2573c8()
@@ -194,9 +194,9 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
         return 3;
     }
 
-    protected override OperationRequest CreateOperationRequest()
+    protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest()
     {
-        return new OperationRequest
+        return new ExitGames.Client.Photon.OperationRequest
         {
             Parameters = new Dictionary<byte, object>(),
             OperationCode = __n65c894d402eace063a2573c8()
@@ -425,9 +425,9 @@ internal sealed class ColorMapRequest : PhotonRequestBase<byte[]>, IAnswerOnComp
         return (byte[])i.Parameters[33];
     }
 
-    protected override OperationRequest __n06003cdf7c0aecbf69e45ebd()
+    protected override ExitGames.Client.Photon.OperationRequest __n06003cdf7c0aecbf69e45ebd()
     {
-        OperationRequest operationRequest = new OperationRequest();
+        ExitGames.Client.Photon.OperationRequest operationRequest = new ExitGames.Client.Photon.OperationRequest();
         operationRequest.OperationCode = __n65c894d402eace063a2573c8();
         Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
         // Parameters 30 and 31 carry the cloud ID and slot index; the index is sent as an int, so

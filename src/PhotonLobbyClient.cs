@@ -186,7 +186,7 @@ internal abstract class PhotonLobbyClient : LoadBalancingClient
         listeners.Clear();
     }
 
-    public void SendOperation(OperationRequest request, Action<Exception> onError, bool encrypt, byte channelId)
+    public void SendOperation(ExitGames.Client.Photon.OperationRequest request, Action<Exception> onError, bool encrypt, byte channelId)
     {
         if (IsInLobby())
             SendOperationInternal(request, onError, encrypt, 0);
@@ -385,7 +385,7 @@ internal abstract class PhotonLobbyClient : LoadBalancingClient
         }
     }
 
-    private void SendOperationInternal(OperationRequest request, Action<Exception> onError, bool encrypt, byte channelId)
+    private void SendOperationInternal(ExitGames.Client.Photon.OperationRequest request, Action<Exception> onError, bool encrypt, byte channelId)
     {
         bool sent = false;
         if (encrypt)

@@ -28,9 +28,9 @@ sealed class PhotonServiceRequest : Service, IServiceRequest
         return 20;
     }
 
-    override protected OperationRequest CreateRequest()
+    override protected ExitGames.Client.Photon.OperationRequest CreateRequest()
     {
-        return new OperationRequest()
+        return new ExitGames.Client.Photon.OperationRequest()
         {
             OperationCode = GetOperationCode(),
         };

@@ -32,9 +32,9 @@ internal sealed class SetPlayerNameRequest : PhotonRequestBase<string>, IAnswerO
         return this;
     }
 
-    protected override OperationRequest CreateOperationRequest()
+    protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest()
     {
-        OperationRequest request = new OperationRequest();
+        ExitGames.Client.Photon.OperationRequest request = new ExitGames.Client.Photon.OperationRequest();
         request.Parameters = new Dictionary<byte, object>();
         // Convert.ToInt32 throws if the player id is outside the int range.
         request.Parameters[45] = Convert.ToInt32(nameData.PlayerId);
