@@ -1,0 +1,6 @@
+/// <summary>
+/// Input plugin for the camera.
+/// </summary>
+sealed class CameraInputPlugin : IInputPlugin
+{
+}

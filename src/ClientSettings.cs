@@ -1,0 +1,6 @@
+/// <summary>
+/// Client settings of the match, one instance in the container.
+/// </summary>
+public class ClientSettings
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Input plugin for debug keys.
+/// </summary>
+sealed class DebugInputPlugin : IInputPlugin
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Input plugin for machine movement.
+/// </summary>
+sealed class MovementInputPlugin : IInputPlugin
+{
+}

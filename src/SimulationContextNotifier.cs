@@ -1,0 +1,8 @@
+using Svelto.Context;
+
+/// <summary>
+/// The match context's framework notifier.
+/// </summary>
+sealed class SimulationContextNotifier : ContextNotifier
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Input plugin for the weapons.
+/// </summary>
+sealed class WeaponInputPlugin : IInputPlugin
+{
+}

@@ -1,0 +1,11 @@
+using Svelto.Observer;
+
+/// <summary>
+/// Hands its actions the ID of each weapon its observable reports as unable to fire.
+/// </summary>
+public class WeaponNoFireObserver : IntraNamespacesObserver<int>
+{
+    public WeaponNoFireObserver(Observable<int> observable) : base(observable)
+    {
+    }
+}
