@@ -1,0 +1,6 @@
+sealed class BattleArenaLoader
+{
+    public void Initialise()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Svelto.Ticker;
+
+sealed class HealthBarUpdater : ITickable
+{
+    void ITickable.Tick(float deltaSec)
+    {
+    }
+}

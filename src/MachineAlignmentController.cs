@@ -1,0 +1,8 @@
+using Svelto.Ticker;
+
+sealed class MachineAlignmentController : ITickable
+{
+    void ITickable.Tick(float deltaSec)
+    {
+    }
+}

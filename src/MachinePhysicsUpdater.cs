@@ -1,0 +1,8 @@
+using Svelto.Ticker;
+
+sealed class MachinePhysicsUpdater : ITickable
+{
+    void ITickable.Tick(float deltaSec)
+    {
+    }
+}

@@ -1,0 +1,5 @@
+using Svelto.ES.Legacy;
+
+sealed class MachineRaycastComponent : IComponent
+{
+}

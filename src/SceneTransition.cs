@@ -1,0 +1,8 @@
+using Svelto.Context;
+
+sealed class SceneTransition : IWaitForFrameworkDestruction
+{
+    void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
+    {
+    }
+}
