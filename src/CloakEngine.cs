@@ -244,16 +244,16 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
             int ownerId = slot.wfp.ownerId;
             // Only the first branch checks the item category, so modules of other categories fall
             // through without being tracked.
-            if (slotNode.__nb4c35a4775a221c90c983882() == ItemCategory.CloakModule)
+            if (slotNode.GetCategory() == ItemCategory.CloakModule)
             {
                 //get our own cloak module and listen to its activation and to the mana running out
-                if (ownerId == LocalPlayer.ocu())
+                if (ownerId == LocalPlayer.GetLocalTargetId())
                 {
                     // The index in this list is the moduleSlotId that ToggleCloak and m_ModuleId
                     // use, so the order of Add calls fixes the slot numbering.
                     m_CloakSlotList.Add(slot);
 
-                    slotNode.__n85b426be30df7b48b41ec0a4(ToggleCloak);
+                    slotNode.AddOnItemAdded(ToggleCloak);
 
                     slot.wfq.manaDrained.observers += ManaFilledEventHandler; 
                 }
@@ -262,7 +262,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
                     // The dictionary is keyed by the mapped index and not the raw owner id,
                     // because BeginCloak and OnPlayerRespawned look it up after the same mapping.
                     // A repeated add for the same player replaces the earlier slot.
-                    int playerId = PlayerIdMapper.njw(TargetType.Player, ownerId);
+                    int playerId = PlayerIdMapper.CalculateSoldierId(TargetType.Player, ownerId);
                     m_PlayerIdToSlotDictionary[playerId] = slot;
                 }
             }
@@ -313,14 +313,14 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
             ModuleItem slotNode = asSlotNode.wfm;
 
             //remove our own cloak module from the list on disconnect
-            if (slotNode.__nb4c35a4775a221c90c983882() == ItemCategory.CloakModule &&
-                ownerId == LocalPlayer.ocu())
+            if (slotNode.GetCategory() == ItemCategory.CloakModule &&
+                ownerId == LocalPlayer.GetLocalTargetId())
             {
                 m_CloakSlotList.Remove(asSlotNode);
 
                 // This unhooks the same ToggleCloak method group that Add registered, so the
                 // module stops driving this engine.
-                slotNode.__na41b80fc59db84f536e37719(ToggleCloak);
+                slotNode.RemoveOnItemAdded(ToggleCloak);
 
                 asSlotNode.wfq.manaDrained.observers -= ManaFilledEventHandler;
             }
@@ -363,8 +363,8 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     void OnPlayerEvent(int firstPlayerId, int secondPlayerId)
     {
         // Either participant being the local player is enough to force a decloak.
-        if (LocalPlayer.ocy(TargetType.Player, firstPlayerId) ||
-            LocalPlayer.ocy(TargetType.Player, secondPlayerId))
+        if (LocalPlayer.IsLocalTarget(TargetType.Player, firstPlayerId) ||
+            LocalPlayer.IsLocalTarget(TargetType.Player, secondPlayerId))
         {
             OnAnyClientSet();
         }
@@ -377,17 +377,17 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     {
         // BeginCloak receives a player id and maps it to an index. Every list and dictionary below
         // is keyed by that index.
-        int playerIndex = PlayerIdMapper.njw(TargetType.Player, playerId);
+        int playerIndex = PlayerIdMapper.CalculateSoldierId(TargetType.Player, playerId);
         TimedVisibility.abza(m_Statistics.toInvisibleDuration, playerIndex, m_RemoteInvisibleAction);
 
         // This throws KeyNotFoundException if the player's cloak module node was never added.
         ModuleItem module = m_PlayerIdToSlotDictionary[playerIndex].wfm;
-        module.__n3be126e51168b8ab4f908043().SetActive(true);
-        module.__nae8c83dc37b18058c70cc9c7().SetActive(false);
+        module.GetBadgeObject().SetActive(true);
+        module.GetIconObject().SetActive(false);
 
-        // Healing is blocked only when ode holds for the player. Aeroflak and lock-on exclusions
+        // Healing is blocked only when the player is an ally. Aeroflak and lock-on exclusions
         // apply unconditionally.
-        if (LocalPlayer.ode(TargetType.Player, playerId) && m_CloakNanoNodeList.Count > 0)
+        if (LocalPlayer.IsAllyTarget(TargetType.Player, playerId) && m_CloakNanoNodeList.Count > 0)
         {
             for (int i = 0; i < m_CloakNanoNodeList.Count; i++)
             {
@@ -419,18 +419,18 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     /// </summary>
     void OnPlayerRespawned(int playerId)
     {
-        int playerIndex = PlayerIdMapper.njw(TargetType.Player, playerId);
+        int playerIndex = PlayerIdMapper.CalculateSoldierId(TargetType.Player, playerId);
         // This reverses BeginCloak step for step. The checks must stay the same so every index
         // that was added is also removed.
         TimedVisibility.abzb(m_Statistics.toVisibleDuration, playerIndex);
 
         ModuleItem module = m_PlayerIdToSlotDictionary[playerIndex].wfm;
-        module.__n3be126e51168b8ab4f908043().SetActive(false);
-        module.__nae8c83dc37b18058c70cc9c7().SetActive(true);
+        module.GetBadgeObject().SetActive(false);
+        module.GetIconObject().SetActive(true);
 
-        // The ode condition has to match BeginCloak, or the player index would stay in
+        // The ally condition has to match BeginCloak, or the player index would stay in
         // playersCantBeHealed.
-        if (LocalPlayer.ode(TargetType.Player, playerId) && m_CloakNanoNodeList.Count > 0)
+        if (LocalPlayer.IsAllyTarget(TargetType.Player, playerId) && m_CloakNanoNodeList.Count > 0)
         {
             for (int i = 0; i < m_CloakNanoNodeList.Count; i++)
             {
@@ -482,7 +482,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         ModuleItem slot = m_CloakSlotList[moduleSlotId].wfm;
         // The module's state is read before the switch. A false result means it is inactive, so it
         // gets cloaked.
-        if (slot.__n9e03b2d473ce704e1aff4c5f() == false)
+        if (slot.IsEquipped() == false)
         {
             // BecomeInvisible runs before m_ModuleId is updated, so it uses the previously stored
             // module index. With one local cloak module both are 0.
@@ -501,7 +501,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     void BecomeInvisible()
     {
         //send the message to network
-        m_MachineCloakedStateChangedMessage.SetByteValue(LocalPlayer.ocu());
+        m_MachineCloakedStateChangedMessage.SetByteValue(LocalPlayer.GetLocalTargetId());
 
         // The owner id goes into a byte message, so ids above 255 would be truncated by
         // SetByteValue if it narrows.
@@ -511,11 +511,11 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         // by ref and reads true to start draining.
         m_Cloaked = true;
 
-        int playerIndex = PlayerIdMapper.njw(TargetType.Player, LocalPlayer.ocu());
+        int playerIndex = PlayerIdMapper.CalculateSoldierId(TargetType.Player, LocalPlayer.GetLocalTargetId());
         TimedVisibility.abza(m_Statistics.toInvisibleDuration, playerIndex, m_LocalInvisibleAction);
 
-        m_CloakSlotList[m_ModuleId].wfm.__n3be126e51168b8ab4f908043().SetActive(true);
-        m_CloakSlotList[m_ModuleId].wfm.__nae8c83dc37b18058c70cc9c7().SetActive(false);
+        m_CloakSlotList[m_ModuleId].wfm.GetBadgeObject().SetActive(true);
+        m_CloakSlotList[m_ModuleId].wfm.GetIconObject().SetActive(false);
 
         // The drain rate must be set before draining is activated.
         m_CloakSlotList[m_ModuleId].wfq.drainRate = m_Statistics.manaCost;
@@ -532,7 +532,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     /// </summary>
     void BecomeInvisible(Material mat, int playerId)
     {
-        Material asset = m_CloakSlotList[m_ModuleId].wfm.__n33b95b9f549494ca771b6ba6();
+        Material asset = m_CloakSlotList[m_ModuleId].wfm.GetNormalMaterial();
 
         // The shader is swapped first so the properties copied next exist on the target material.
         mat.shader = asset.shader;
@@ -546,7 +546,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     /// </summary>
     void BecomeInvisibleRemote(Material mat, int playerIndex)
     {
-        Material asset = m_PlayerIdToSlotDictionary[playerIndex].wfm.__n45cbafd27e3bb277aa7aa7f0();
+        Material asset = m_PlayerIdToSlotDictionary[playerIndex].wfm.GetHighlightMaterial();
 
         mat.shader = asset.shader;
 
@@ -576,7 +576,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     void BecomeVisible()
     {
         //send the message to server
-        m_MachineCloakedStateChangedMessage.SetByteValue(LocalPlayer.ocu());
+        m_MachineCloakedStateChangedMessage.SetByteValue(LocalPlayer.GetLocalTargetId());
 
         NetworkSender.__n15b1255ecb368f202f242cec(NetworkEvents.NetworkEvent.BroadcastVisible, m_MachineCloakedStateChangedMessage);
 
@@ -584,11 +584,11 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         // draining.
         m_Cloaked = false;
 
-        int playerIndex = PlayerIdMapper.njw(TargetType.Player, LocalPlayer.ocu());
+        int playerIndex = PlayerIdMapper.CalculateSoldierId(TargetType.Player, LocalPlayer.GetLocalTargetId());
         TimedVisibility.abzb(m_Statistics.toVisibleDuration, playerIndex);
 
-        m_CloakSlotList[m_ModuleId].wfm.__n3be126e51168b8ab4f908043().SetActive(false);
-        m_CloakSlotList[m_ModuleId].wfm.__nae8c83dc37b18058c70cc9c7().SetActive(true);
+        m_CloakSlotList[m_ModuleId].wfm.GetBadgeObject().SetActive(false);
+        m_CloakSlotList[m_ModuleId].wfm.GetIconObject().SetActive(true);
 
         // Unlike BecomeInvisible, this path sends no CloakStateInfo. OnAnyClientSet dispatches it,
         // but a toggle through ToggleCloak does not.

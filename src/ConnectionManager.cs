@@ -152,7 +152,7 @@ sealed class ConnectionManager : EngineBase, IWaitForFrameworkDestruction
     void OnPlayerDisconnected(int slot, int reason)
     {
         // Disconnects of the local player entity are not handled as slot releases.
-        if (!EntityRegistry.IsOfType(TargetType.Player, slot))
+        if (!EntityRegistry.IsLocalTarget(TargetType.Player, slot))
         {
             string name = _slotNames[slot];
             // Counted so a world switch waits for these requests before reconnecting.

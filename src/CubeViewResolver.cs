@@ -17,14 +17,14 @@ sealed class CubeViewResolver
     {
         if (PlayerRegistry.isType(TargetType.Player, myIndex))
         {
-            int teamID = PlayerRegistry.GetTeamId(TargetType.Player, myIndex);
+            int teamID = PlayerRegistry.CalculatePlayerId(TargetType.Player, myIndex);
             
-            if (ActiveTargets.TryGetStructure(TargetType.Player, teamID))
+            if (ActiveTargets.IsTargetValid(TargetType.Player, teamID))
             {
-                CollisionGrid targEntityStruct = CubeGrid.GetStructure(TargetType.Player, myIndex);
+                CollisionGrid targEntityStruct = CubeGrid.GetCollisionGrid(TargetType.Player, myIndex);
                 GridCell cubeCell = targEntityStruct.GetCubeByPosition(cubePosition);
 
-                if (!cubeCell.SafeReadValue().isNone())
+                if (!cubeCell.GetItem().IsEmpty())
                 {
                     return cubeCell.GetGameObject();
                 }
@@ -38,10 +38,10 @@ sealed class CubeViewResolver
     /// </summary>
     public GameObject GetCubeObject(Byte3 cubePosition, int index)
     {
-        CollisionGrid structure = CubeGrid.GetStructure(TargetType.Player, index);
+        CollisionGrid structure = CubeGrid.GetCollisionGrid(TargetType.Player, index);
         GridCell cubeCell = structure.GetCubeByPosition(cubePosition);
 
-        if (!cubeCell.SafeReadValue().isNone())
+        if (!cubeCell.GetItem().IsEmpty())
         {
             return cubeCell.GetGameObject();
         }

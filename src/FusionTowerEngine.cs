@@ -33,7 +33,7 @@ sealed class FusionTowerEngine : EngineBase, IEngine
 
     void OnPlayerSpawned(PlayerSpawnInfo spawnInfo)
     {
-        if (TargetRegistry.IsOfType(TargetType.Player, spawnInfo.playerId))
+        if (TargetRegistry.IsLocalTarget(TargetType.Player, spawnInfo.playerId))
             playerTeamId = spawnInfo.teamId;
         else
             enemyTeamId = spawnInfo.teamId;

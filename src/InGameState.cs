@@ -71,7 +71,7 @@ internal sealed class InGameState : GameStateBase
 
     private void OnPlayerSpawned(PlayerSpawnInfo spawnInfo)
     {
-        if (TargetLookup.IsAllyTarget(TargetType.Player, spawnInfo.PlayerId))
+        if (TargetLookup.IsAllyTarget(TargetType.Player, spawnInfo.playerId))
         {
             playerNames.Add(spawnInfo.PlayerName);
         }

@@ -79,7 +79,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	}
 
 	[Inject]
-	internal bqr BodyLookup
+	internal RigidbodyRegistry BodyLookup
 	{
 		private get { return _bodyLookup; }
 		set { _bodyLookup = value; }
@@ -112,14 +112,14 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	{
 		_lockOnNodes = new Dictionary<int, LockOnTargetNode>();
 		_lockOnCommand = NodeFactory.Build<dm>();
-		ServiceRegistry.lab(OnWeaponChanged);
+		ServiceRegistry.AddWeaponSelectedListener(OnWeaponChanged);
 		LockOnEvents.yse(OnEquipmentChanged);
 		PlayerEvents.AddAction(OnPlayerEvent);
 	}
 
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		ServiceRegistry.lac(OnWeaponChanged);
+		ServiceRegistry.RemoveWeaponSelectedListener(OnWeaponChanged);
 		_itemSelectedObservable.RemoveAction(OnItemSelected);
 		_itemDeselectedObservable.RemoveAction(OnItemDeselected);
 		LockOnEvents.ysf(OnEquipmentChanged);
@@ -233,9 +233,9 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 			{
 				Transform hitTransform = hit.collider.gameObject.transform;
 				int machineId = GetMachineId(hitTransform);
-				int playerId = TargetMapper.nju(TargetType.Player, machineId);
+				int playerId = TargetMapper.CalculatePlayerId(TargetType.Player, machineId);
 
-				if (TargetFilter.ode(TargetType.Player, playerId) == false)
+				if (TargetFilter.IsAllyTarget(TargetType.Player, playerId) == false)
 					StartLockOn(playerId, machineId, ref hit, ref ray);
 			}
 			else if (_isLooseLock)
@@ -245,7 +245,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 		}
 		else
 		{
-			if (TargetValidator.job(TargetType.Player, _targetPlayerId) == false)
+			if (TargetValidator.IsTargetValid(TargetType.Player, _targetPlayerId) == false)
 			{
 				ResetLockOn();
 				return;
@@ -253,11 +253,11 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 
 			// If the locked item is gone, the first remaining item on the same machine becomes the
 			// target. A machine with no items ends the lock.
-			if (_targetItem == null || _targetItem.tpl())
+			if (_targetItem == null || _targetItem.IsEmpty())
 			{
 				if (_targetMachineId >= 0)
 				{
-					HashSet<EquipmentItem> items = MachineLookup.oln(TargetType.Player, _targetMachineId).__n30de5d1fc649e1fd40a03356();
+					HashSet<EquipmentItem> items = MachineLookup.GetCollisionGrid(TargetType.Player, _targetMachineId).__n30de5d1fc649e1fd40a03356();
 					var itemEnumerator = items.GetEnumerator();
 					if (items.Count > 0 && itemEnumerator.MoveNext())
 					{
@@ -316,16 +316,16 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 		for (int i = 0; i < players.Count; i++)
 		{
 			int p = players[i];
-			int machineId = TargetMapper.njw(TargetType.Player, p);
+			int machineId = TargetMapper.CalculateSoldierId(TargetType.Player, p);
 			bool playerNotLockable = false;
 
 			if (nodeEnumerator.Current.Value.playersExcludedComponent.playersExcludedFromLockOn.Contains(machineId))
 			{
 				playerNotLockable = true;
 			}
-			if (TargetValidator.job(TargetType.Player, p) && playerNotLockable == false)
+			if (TargetValidator.IsTargetValid(TargetType.Player, p) && playerNotLockable == false)
 			{
-				Rigidbody body = BodyLookup.aaod(TargetType.Player, machineId);
+				Rigidbody body = BodyLookup.GetRigidbody(TargetType.Player, machineId);
 				Vector3 direction = (body.worldCenterOfMass - origin).normalized;
 				float dot = Vector3.Dot(heading, direction);
 				// With a cone dot of 0.9, targets within about 25.8 degrees of the view direction
@@ -367,9 +367,9 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 					{
 						Transform hitTransform = hit.collider.gameObject.transform;
 						int machineId = GetMachineId(hitTransform);
-						int playerId = TargetMapper.nju(TargetType.Player, machineId);
+						int playerId = TargetMapper.CalculatePlayerId(TargetType.Player, machineId);
 
-						if (TargetFilter.ode(TargetType.Player, playerId) == false)
+						if (TargetFilter.IsAllyTarget(TargetType.Player, playerId) == false)
 						{
 							StartLockOn(playerId, machineId, ref hit, ref ray);
 							break;
@@ -547,14 +547,14 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 
 	int GetMachineId(Transform transform)
 	{
-		GameObject root = EventTextCodec.mit(transform);
-		return EntityLookup.qrw(TargetType.Player, root);
+		GameObject root = EventTextCodec.FindParentWithTag(transform);
+		return EntityLookup.CalculateAssetID(TargetType.Player, root);
 	}
 
 	bool TryGetHitItem(ref RaycastHit hit, ref Ray ray, int machineId, out EquipmentItem hitItem)
 	{
-		CollisionGrid grid = MachineLookup.oln(TargetType.Player, machineId);
-		Rigidbody body = BodyLookup.aaod(TargetType.Player, machineId);
+		CollisionGrid grid = MachineLookup.GetCollisionGrid(TargetType.Player, machineId);
+		Rigidbody body = BodyLookup.GetRigidbody(TargetType.Player, machineId);
 
 		_sweepRequest.Initialize(hit.point, body, ray.origin, ray.direction, _maxRange, grid, TargetType.Player, null);
 		HitResult[] hits = new HitResult[1];
@@ -562,7 +562,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 
 		if (hitCount > 0)
 		{
-			hitItem = grid.__nee6b3b10046db51cb6881dee(hits[0].aftn.gmo).lfc();
+			hitItem = grid.__nee6b3b10046db51cb6881dee(hits[0].aftn.gmo).GetItem();
 			return true;
 		}
 
@@ -572,7 +572,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 
 	Vector3 GetTargetPoint()
 	{
-		Vector3 targetPoint = _targetBody.position + _targetBody.rotation * SweepMath.aaff(_targetItem.tov, TargetType.Player);
+		Vector3 targetPoint = _targetBody.position + _targetBody.rotation * SweepMath.aaff(_targetItem.gridPosition, TargetType.Player);
 		return targetPoint;
 	}
 
@@ -639,7 +639,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	aep _resourceLoader;
 	ITeamInfo _machineLookup;
 	SessionState _targetValidator;
-	bqr _bodyLookup;
+	RigidbodyRegistry _bodyLookup;
 	GameEventRegistry _lockOnEvents;
 	ModuleActionEvent _playerEvents;
 }

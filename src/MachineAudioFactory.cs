@@ -11,7 +11,7 @@ static class MachineAudioFactory
 	/// </summary>
 	static void AddAudioComponents(IMonoBehaviourFactory factory, PlayerBodyNode node, ref avg machineConfig)
 	{
-		GameObject target = node.qyx.gameObject;
+		GameObject target = node.rigidbody.gameObject;
 		factory.Build<MachineMotorAudio>(delegate { return target.AddComponent<MachineMotorAudio>(); });
 		factory.Build<MachineJetAudio>(delegate { return target.AddComponent<MachineJetAudio>(); });
 		factory.Build<MachineHoverBladeAudio>(delegate { return target.AddComponent<MachineHoverBladeAudio>(); });

@@ -97,7 +97,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
                 false));
             
             // Recording each connection coordinate lets RemoveMachinePart clear these cells later.
-            machineBlock.lfc().toy.Add(connectionVector);
+            machineBlock.GetItem().toy.Add(connectionVector);
         }
         
         return machineBlock;
@@ -124,7 +124,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
         }
 
         // m_Parts is a set of items, so repeated adds for a block's cells count the item once.
-        m_Parts.Add(machineBlock.lfc());
+        m_Parts.Add(machineBlock.GetItem());
         
         return machineArrayCoordinates;
     }
@@ -169,26 +169,26 @@ sealed class MachineBuilderDataStore : CollisionGrid
     
     void RemoveMachinePart(GridCell machineBlock)
     {
-        m_Parts.Remove(machineBlock.lfc());
+        m_Parts.Remove(machineBlock.GetItem());
         
         //remove all nipples
-        for (var i = 0; i < machineBlock.lfc().toy.Count; ++i)
+        for (var i = 0; i < machineBlock.GetItem().toy.Count; ++i)
         {
-            uint nippleGridKey = machineBlock.lfc().toy[i].GridKey();
+            uint nippleGridKey = machineBlock.GetItem().toy[i].GridKey();
 
             GridCell nipple;
-            // A connection slot is removed only while its cell still fails lfj, so a cell that has
+            // A connection slot is removed only while its cell still fails lfe, so a cell that has
             // since been replaced there survives.
-            if (m_MachinePartMap.TryGetValue(nippleGridKey, out nipple) && !nipple.lfj())
+            if (m_MachinePartMap.TryGetValue(nippleGridKey, out nipple) && !nipple.lfe())
             {
                 m_MachinePartMap.Remove(nippleGridKey);
             }
         }
-        machineBlock.lfc().toy.Clear();
+        machineBlock.GetItem().toy.Clear();
         
         // The root entry is removed by the block's stored coordinate, which may differ from the
         // coordinate the caller passed.
-        m_MachinePartMap.Remove(machineBlock.lfc().tov.GridKey());
+        m_MachinePartMap.Remove(machineBlock.GetItem().gridPosition.GridKey());
     }
 
     public GridCell GetMachinePart(Byte3 machineArrayCoordinates)
@@ -226,7 +226,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
         {
             // This is a linear scan over all cells, and it can return a connection cell since
             // those share the mesh.
-            if (machinePart.lez() != null && machinePart.lez() == mesh)
+            if (machinePart.GetGameObject() != null && machinePart.GetGameObject() == mesh)
             {
                 return machinePart;
             }
@@ -251,7 +251,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
 
         if (machinePart != null)
         {
-            return machinePart.lez();
+            return machinePart.GetGameObject();
         }
 
         return null;
@@ -398,8 +398,8 @@ sealed class MachineBuilderDataStore : CollisionGrid
                 continue;
             }
 
-            EquipmentItem item = machineblock.lfc();
-            GameObject mesh = machineblock.lez();
+            EquipmentItem item = machineblock.GetItem();
+            GameObject mesh = machineblock.GetGameObject();
             
             // Add to our new macModel
             MachineBlockData MacBlock = new MachineBlockData();
@@ -464,7 +464,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
         var enumer = tempMap.GetEnumerator();
         while (enumer.MoveNext())
         {
-            GameObject part = enumer.Current.Value.lez();
+            GameObject part = enumer.Current.Value.GetGameObject();
             
             // This throws if a cell's mesh was destroyed between frames.
             Collider[] colliders = part.GetComponentsInChildren<Collider>();

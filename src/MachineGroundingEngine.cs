@@ -21,7 +21,7 @@ sealed class MachineGroundingEngine : SingleManagedNodeEngine<MachineGroundedNod
 	}
 
 	[Inject]
-	public bqr BodyLookup
+	public RigidbodyRegistry BodyLookup
 	{
 		get { return _bodyLookup; }
 		private set { _bodyLookup = value; }
@@ -67,7 +67,7 @@ sealed class MachineGroundingEngine : SingleManagedNodeEngine<MachineGroundedNod
 		{
 			_machineId = obj.ID;
 			_machineConfig = MachineConfigs.uvt(obj.ID);
-			_body = BodyLookup.aaod(TargetType.Player, obj.ID);
+			_body = BodyLookup.GetRigidbody(TargetType.Player, obj.ID);
 		}
 	}
 
@@ -81,5 +81,5 @@ sealed class MachineGroundingEngine : SingleManagedNodeEngine<MachineGroundedNod
 	Rigidbody _body;
 	IEngineNodeDB _nodeDb;
 	bat _machineConfigs;
-	bqr _bodyLookup;
+	RigidbodyRegistry _bodyLookup;
 }

@@ -80,9 +80,9 @@ internal sealed class MirrorController : EditingInputBase, EngineBase, IInputCom
         return mirrorEnabled;
     }
 
-    private void OnCursorModeSwitched(Mode mode)
+    private void OnCursorModeSwitched(global::CursorMode mode)
     {
-        cursorLocked = mode == Mode.Lock;
+        cursorLocked = mode == global::CursorMode.Lock;
         // Listeners see mirroring as enabled only while the cursor is locked.
         onEnabledChanged(mirrorEnabled && cursorLocked);
         if (cursorLocked && !savedStateRestored)

@@ -58,7 +58,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
                 if (CanUseWeapon(category, weapon, lastShotTime)) {
                     weapon.__n2fd8fc718ec1ca2a886d7309(true);
                     NetworkBroadcaster.__n15b1255ecb368f202f242cec(NetworkEvents.NetworkEvent.BroadcastActivateReadyEffect,
-                                envelopFactory.mqe(true, TargetResolver.ocu(), i, category));
+                                envelopFactory.mqe(true, TargetResolver.GetLocalTargetId(), i, category));
                     categoryToActiveWeaponsMap[category].Add(weapon);
                 }
             }
@@ -162,14 +162,14 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
             var weaponContract = weaponResourceNode.wfm;
             var weaponNetworkDataComponent = weaponResourceNode.wfp;
             if (weaponNetworkDataComponent.weaponOwnedByMe) {
-                var category = weaponContract.__nb4c35a4775a221c90c983882();
+                var category = weaponContract.GetCategory();
                 if (!categoryToWeaponsMap.ContainsKey(category)) {
                     categoryToWeaponsMap.Add(category, new List<ModuleItem>());
                 }
                 categoryToWeaponsMap[category].Add(weaponContract);
             } else {
                 var remoteOwnerId = weaponNetworkDataComponent.ownerId;
-                var category = weaponContract.__nb4c35a4775a221c90c983882();
+                var category = weaponContract.GetCategory();
                 Dictionary<ItemCategory, List<ModuleItem>> container;
                 if (!playerToCategoryToWeaponMap.TryGetValue(remoteOwnerId, out container)) {
                     container = new Dictionary<ItemCategory, List<ModuleItem>>();
@@ -205,7 +205,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
             var weaponResourceNode = node as CloakModuleNode;
             var contract = weaponResourceNode.wfm;
             if (weaponResourceNode.wfp.weaponOwnedByMe) {
-                var category = contract.__nb4c35a4775a221c90c983882();
+                var category = contract.GetCategory();
                 // Only local modules are removed; remote entries in playerToCategoryToWeaponMap
                 // stay.
                 categoryToWeaponsMap[category].Remove(contract);
@@ -277,7 +277,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
         // cooldown.
         if (cloakInfo.visible && categoryToActiveWeaponsMap[ItemCategory.CloakModule].Count > 0) {
             var cloakWeapon = categoryToActiveWeaponsMap[ItemCategory.CloakModule][0];
-            cloakWeapon.__n9d716231b418378e5ed385b9(!cloakWeapon.__n9e03b2d473ce704e1aff4c5f());
+            cloakWeapon.SetEquipped(!cloakWeapon.IsEquipped());
             OnWeaponDeactivated(ItemCategory.CloakModule, cloakWeapon);
         }
     }
@@ -300,33 +300,33 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
         if (categoryToActiveWeaponsMap[category].Count > 0) {
             hasWeaponInUse = false;
             var weapon = categoryToActiveWeaponsMap[category][0];
-            if (!weapon.__n227840708edef0186ba9f4ae()) {
+            if (!weapon.IsLocked()) {
                 // Allowed when power covers the cost, or when a shield or cloak is already on, so
                 // it can be switched off without power.
                 if (powerBarDataComponent.powerValue -
                         manaCostPerItemCategory[category] >= 0.0f ||
-                        (isModuleCategory && weapon.__n9e03b2d473ce704e1aff4c5f())) {
+                        (isModuleCategory && weapon.IsEquipped())) {
                     // Power is charged and the ready effect cleared only when switching on, not
                     // when switching off.
-                    if (!weapon.__n9e03b2d473ce704e1aff4c5f()) {
+                    if (!weapon.IsEquipped()) {
                         powerBarDataComponent.powerValue -=
                             manaCostPerItemCategory[category];
                         weapon.__n2fd8fc718ec1ca2a886d7309(false);
                         var weaponIndex = categoryToWeaponsMap[category].IndexOf(weapon);
                         NetworkBroadcaster.__n15b1255ecb368f202f242cec(
                             NetworkEvents.NetworkEvent.BroadcastActivateReadyEffect,
-                            envelopFactory.mqe(false, TargetResolver.ocu(), weaponIndex, category));
+                            envelopFactory.mqe(false, TargetResolver.GetLocalTargetId(), weaponIndex, category));
                     }
 
-                    weapon.__n3fa639e77da1cce42d1bba62(categoryToWeaponsMap[category].IndexOf(weapon));
+                    weapon.SetSlotIndex(categoryToWeaponsMap[category].IndexOf(weapon));
 
                     if (isModuleCategory) {
-                        weapon.__n9d716231b418378e5ed385b9(!weapon.__n9e03b2d473ce704e1aff4c5f());
+                        weapon.SetEquipped(!weapon.IsEquipped());
                     }
 
                     // The module is retired to cooldown once it is off, unless it fired after
                     // hasWeaponInUse was cleared above.
-                    if (!weapon.__n9e03b2d473ce704e1aff4c5f() && !hasWeaponInUse) {
+                    if (!weapon.IsEquipped() && !hasWeaponInUse) {
                         OnWeaponDeactivated(category, weapon);
                     }
                 } else if (powerBarDataComponent.powerValue -
@@ -371,7 +371,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
         CloakModuleNode weaponNode;
         if (weaponIdToWeaponResourceEngineNodeMap.TryGetValue(weaponId, out weaponNode)) {
             var weaponContract = weaponNode.wfm;
-            var category = weaponContract.__nb4c35a4775a221c90c983882();
+            var category = weaponContract.GetCategory();
             if (categoryToActiveWeaponsMap.ContainsKey(category)) {
                 categoryToActiveWeaponsMap[category].Remove(weaponContract);
             }
@@ -415,7 +415,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
     /// as a player.
     /// </summary>
     private void OnItemDescriptorDestroyed(int targetId, int weaponIndex, int value) {
-        if (TargetResolver.ocy(TargetType.Player, targetId)) {
+        if (TargetResolver.IsLocalTarget(TargetType.Player, targetId)) {
             var shieldWeapon = categoryToWeaponsMap[ItemCategory.ShieldModule][weaponIndex];
             OnWeaponDeactivated(ItemCategory.ShieldModule, shieldWeapon);
         }

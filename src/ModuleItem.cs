@@ -19,6 +19,10 @@ internal interface ModuleItem
     void SetSlotIndex(int slotIndex);
     void SetLocked(bool locked);
     bool IsLocked();
+    /// <summary>
+    /// Shows or hides the module's ready effect.
+    /// </summary>
+    void __n2fd8fc718ec1ca2a886d7309(bool ready);
     IItemDescriptor GetDescriptor();
     Material GetNormalMaterial();
     Material GetHighlightMaterial();

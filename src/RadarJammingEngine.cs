@@ -63,7 +63,7 @@ sealed class RadarJammingEngine : ITickable, IWaitForFrameworkDestruction, Engin
 
 	void OnEnemyRadarActivated(int playerId, CubeEnemyRadar radar)
 	{
-		int machineId = TargetMapper.njw(TargetType.Player, playerId);
+		int machineId = TargetMapper.CalculateSoldierId(TargetType.Player, playerId);
 		// Radar power only counts for machines that already have a jammer. Radar activated earlier
 		// is not applied to a jammer added later.
 		if (_jammers.ContainsKey(machineId))
@@ -77,7 +77,7 @@ sealed class RadarJammingEngine : ITickable, IWaitForFrameworkDestruction, Engin
 
 	void OnEnemyRadarDeactivated(int playerId, CubeEnemyRadar radar)
 	{
-		int machineId = TargetMapper.njw(TargetType.Player, playerId);
+		int machineId = TargetMapper.CalculateSoldierId(TargetType.Player, playerId);
 		if (_jammers.ContainsKey(machineId))
 		{
 			JammerState state = _jammers[machineId];
@@ -89,8 +89,8 @@ sealed class RadarJammingEngine : ITickable, IWaitForFrameworkDestruction, Engin
 
 	public void AddJammer(int playerId, int machineId, CubeRadarJammer jammer)
 	{
-		// Jammers are added for unfiltered players or for players that pass the ocy check.
-		if (TargetFilter.ode(TargetType.Player, playerId) == false || TargetFilter.ocy(TargetType.Player, playerId))
+		// Jammers are added for enemy players and for the local player.
+		if (TargetFilter.IsAllyTarget(TargetType.Player, playerId) == false || TargetFilter.IsLocalTarget(TargetType.Player, playerId))
 		{
 			if (_jammers.ContainsKey(machineId))
 			{
@@ -151,7 +151,7 @@ sealed class RadarJammingEngine : ITickable, IWaitForFrameworkDestruction, Engin
 
 	public void RemoveJammer(int playerId, int machineId, bool checkOwner, CubeRadarJammer jammer)
 	{
-		if (checkOwner == false || TargetFilter.ocy(TargetType.Player, playerId))
+		if (checkOwner == false || TargetFilter.IsLocalTarget(TargetType.Player, playerId))
 		{
 			if (_jammers.ContainsKey(machineId))
 			{

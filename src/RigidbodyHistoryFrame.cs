@@ -31,7 +31,7 @@ internal sealed class RigidbodyHistoryFrame : PlayerHistoryFrame {
     public RigidbodyHistoryFrame(List<PlayerBodyNode> nodes, FrameInfo frameInfo) {
         bodies = new List<RigidbodyState>(nodes.Count);
         for (var i = 0; i < nodes.Count; i++) {
-            bodies.Add(new RigidbodyState(nodes[i].qyx));
+            bodies.Add(new RigidbodyState(nodes[i].rigidbody));
         }
 
         this.frameInfo = frameInfo;

@@ -64,13 +64,13 @@ sealed class ShieldChargeInputEngine : IEngine
             // inputs are released.
             if (!_firing)
             {
-                int currSlot = _cooldownService.GetCurrentWeaponSlotIndex(playerIdentity.localID());
+                int currSlot = _cooldownService.GetCurrentWeaponSlotIndex(playerIdentity.GetLocalTargetId());
                 if (currSlot < MaxStacks)
                 {
                     // One tick after the slot's current next tick, so the new cooldown lands
                     // strictly later.
                     float nextCDTick =_cooldownService.GetNextCDTickForSlot(currSlot) + 1;
-                    _cooldownService.DeclareNextCDTime(playerIdentity.localID(), nextCDTick, true);
+                    _cooldownService.DeclareNextCDTime(playerIdentity.GetLocalTargetId(), nextCDTick, true);
                 }
                 _firing = true;
             }
@@ -80,13 +80,13 @@ sealed class ShieldChargeInputEngine : IEngine
             if (!_firing)
             {
                 // Laser looks two slots back; if that is below zero the declared tick stays 0.
-                int lastSlot = _cooldownService.GetCurrentWeaponSlotIndex(playerIdentity.localID()) - 2;
+                int lastSlot = _cooldownService.GetCurrentWeaponSlotIndex(playerIdentity.GetLocalTargetId()) - 2;
                 float nextCDTick = 0;
                 if (lastSlot >= 0)
                 {
                     nextCDTick = _cooldownService.GetNextCDTickForSlot(lastSlot) + 1;
                 }
-                _cooldownService.DeclareNextCDTime(playerIdentity.localID(), nextCDTick, true);
+                _cooldownService.DeclareNextCDTime(playerIdentity.GetLocalTargetId(), nextCDTick, true);
                 _firing = true;
             }
         }

@@ -41,10 +41,10 @@ sealed class ShieldSweepCollector
             cell.z = Mathf.Clamp(cell.z, 0, 255);
 
             GridCell gridCell = request.GetGrid().GetCell(cell);
-            if (gridCell != null && !gridCell.GetContent().IsEmpty())
+            if (gridCell != null && !gridCell.GetItem().IsEmpty())
             {
                 Byte3? excludedTint = request.GetExcludedTint();
-                if (excludedTint.HasValue && excludedTint.Value == gridCell.GetContent().tint)
+                if (excludedTint.HasValue && excludedTint.Value == gridCell.GetItem().tint)
                 {
                     // Cells of the excluded tint are skipped and not counted.
                     continue;

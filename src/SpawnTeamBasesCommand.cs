@@ -52,11 +52,11 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
     private EntityLookup baseViews;
 
     [Svelto.IoC.Inject]
-    public BaseColliderRegistry BaseColliders {
+    public RigidbodyRegistry BaseColliders {
         private get { return baseColliders; }
         set { baseColliders = value; }
     }
-    private BaseColliderRegistry baseColliders;
+    private RigidbodyRegistry baseColliders;
 
     [Svelto.IoC.Inject]
     public SessionState TeamAssignment {
@@ -178,7 +178,7 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
         }
         BaseCollection.AddBase(team, expBase);
         TowerStateEvent stateEvent = new TowerStateEvent(team, team, isCurrentTeam, TargetType.TeamBase, baseView, spawnData);
-        TeamBases.adms(stateEvent);
+        TeamBases.Publish(stateEvent);
     }
 
     private GameObject FindBaseObject(GameObject container) {
@@ -190,8 +190,8 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
     private void AssignTeam(FasterList<EquipmentItem> items, int teamId) {
         for (int i = 0; i < items.Count; i++) {
             // Both fields get the same team id for every item in the list.
-            items[i].tol = teamId;
-            items[i].tom = teamId;
+            items[i].maxHealth = teamId;
+            items[i].health = teamId;
         }
     }
 
@@ -199,15 +199,15 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
         // The base id equals the team index, so team 0's base is id 0 and team 1's base is id 1.
         int id = team;
         baseView.tfo = id;
-        BaseIdRegistry.njq(TargetType.TeamBase, team, id);
-        BaseIdRegistry.njv(TargetType.TeamBase, team, id);
+        BaseIdRegistry.RegisterMachine(TargetType.TeamBase, team, id);
+        BaseIdRegistry.RegisterPlayer(TargetType.TeamBase, team, id);
         BaseLinkRegistry.nam(TargetType.TeamBase, id, baseView.tfk);
-        BaseViews.qrs(TargetType.TeamBase, id, baseView.tfi);
+        BaseViews.RegisterRoot(TargetType.TeamBase, id, baseView.tfi);
         // Only the first entry of tfg supplies the collider registered for the base.
-        BaseColliders.aaob(TargetType.TeamBase, id, baseView.tfg[0].qyx);
-        BaseLayers.oll(TargetType.TeamBase, id, baseView.tfl);
-        TeamAssignment.jnz(TargetType.TeamBase, team);
-        OwnerAssignment.ocz(TargetType.TeamBase, team, team);
+        BaseColliders.RegisterRigidbody(TargetType.TeamBase, id, baseView.tfg[0].rigidbody);
+        BaseLayers.RegisterCollisionGrid(TargetType.TeamBase, id, baseView.tfl);
+        TeamAssignment.AddTarget(TargetType.TeamBase, team);
+        OwnerAssignment.RegisterTarget(TargetType.TeamBase, team, team);
     }
 
     private void AttachBeamEmitter(bool isCurrentTeam, Transform parent) {
@@ -229,7 +229,7 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
         // With identity rotation, local (0,1,0) and position (10,0,5), the target is (10,-1,5) and
         // the root goes to (10,-3.4,5).
         Vector3 target = position - rotation * baseTransform.localPosition;
-        Transform rootTransform = baseView.tfg[0].qyy.transform;
+        Transform rootTransform = baseView.tfg[0].root.transform;
         rootTransform.position = target - new Vector3(0f, BaseHeightOffset, 0f);
         rootTransform.rotation = rotation;
     }
@@ -247,6 +247,6 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
     private bool IsCurrentTeam(int team) {
         // Only team indices 0 and 1 are passed here, so only the one matching the cast value
         // counts as current.
-        return ((int)CurrentTeam.aepo() == team);
+        return ((int)CurrentTeam.GetTeamId() == team);
     }
 }

@@ -40,11 +40,11 @@ internal sealed class WeaponFireTimingEngine : INodeEngine<INode>, IWaitForFrame
     void EngineBase.OnDependenciesInjected() {
         // Subscribed here and unsubscribed on framework destruction, so item assignments stop
         // after teardown.
-        ItemEvents.lab(OnItemAssigned);
+        ItemEvents.AddWeaponSelectedListener(OnItemAssigned);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
-        ItemEvents.lac(OnItemAssigned);
+        ItemEvents.RemoveWeaponSelectedListener(OnItemAssigned);
     }
 
     void ITickable.Tick(float deltaTime) {
@@ -200,7 +200,7 @@ internal sealed class WeaponFireTimingEngine : INodeEngine<INode>, IWaitForFrame
             // wait.
             tracker.remainingCooldowns[item] = tracker.remainingCooldowns[item] + delay;
             if (tracker.GetEnabled()) {
-                PowerController.sgf(item, delay);
+                PowerController.sgf(item.itemCategory, delay);
             }
             weaponReadyObservable.Dispatch(ref machineId);
         }
@@ -212,7 +212,7 @@ internal sealed class WeaponFireTimingEngine : INodeEngine<INode>, IWaitForFrame
             // Power is checked only for enabled trackers. Others always pass.
             if (powerBar.powerValue - cost < 0f) {
                 if (tracker.GetEnabled()) {
-                    PowerController.sgh(tracker.GetCurrentItem());
+                    PowerController.sgh(tracker.GetCurrentItem().itemCategory);
                 }
                 powerBar.PlayNotEnoughPowerAnimation();
                 // The sound needs a deficit beyond 5% of the cost: with cost 40, power must be

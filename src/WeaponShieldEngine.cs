@@ -163,10 +163,10 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, IWaitForFrameworkInitializ
 
             // Only shield modules are tracked and listened to; other cloak module items are
             // ignored.
-            if (module.GetWeaponCategory() == ItemCategory.ShieldModule)
+            if (module.GetCategory() == ItemCategory.ShieldModule)
             {
                 _shieldsOnPlayer.Add(module);
-                module.RegisterListenerForAction(HandlingShieldUse);
+                module.AddOnItemAdded(HandlingShieldUse);
             }
         }
     }
@@ -188,10 +188,10 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, IWaitForFrameworkInitializ
         {
             ModuleItem module = (node as CloakModuleNode).wfm;
 
-            if (module.GetWeaponCategory() == ItemCategory.ShieldModule)
+            if (module.GetCategory() == ItemCategory.ShieldModule)
             {
                 _shieldsOnPlayer.Remove(module);
-                module.RemoveListenerForAction(HandlingShieldUse);
+                module.RemoveOnItemAdded(HandlingShieldUse);
             }
         }
     }
@@ -218,7 +218,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, IWaitForFrameworkInitializ
     /// </summary>
     void HandlingShieldUse(ItemCategory category, int hudModuleIndex)
     {
-        int localID = PlayerIdentity.localID();
+        int localID = PlayerIdentity.GetLocalTargetId();
         if (CanHandleShield(category, hudModuleIndex, localID))
         {
             FasterList<MatchEvents> shieldNodeList = shieldsDictionary[localID];
@@ -240,7 +240,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, IWaitForFrameworkInitializ
         // Checks the index before reading the module so an out-of-range slot returns false instead
         // of throwing.
         return _shieldsOnPlayer.Count > hudModuleIndex &&
-            category == ItemCategory.ShieldModule && _shieldsOnPlayer[hudModuleIndex].IsUsable() &&
+            category == ItemCategory.ShieldModule && _shieldsOnPlayer[hudModuleIndex].IsEquipped() &&
             shieldsDictionary.ContainsKey(playerID) &&
             shieldsDictionary[playerID].Count > 0;
     }

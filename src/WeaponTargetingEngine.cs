@@ -36,14 +36,14 @@ sealed class WeaponTargetingEngine : INodeEngine<INode>, INodesEngine, EngineBas
 
     void EngineBase.OnDependenciesInjected()
     {
-        ItemRegistry.RegisterOnItemSelected(SelectItem);
-        ItemRegistry.RegisterOnItemUpdated(SelectItem);
+        ItemRegistry.AddWeaponSelectedListener(SelectItem);
+        ItemRegistry.AddWeaponChangedListener(SelectItem);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
-        ItemRegistry.UnregisterOnItemSelected(SelectItem);
-        ItemRegistry.UnregisterOnItemUpdated(SelectItem);
+        ItemRegistry.RemoveWeaponSelectedListener(SelectItem);
+        ItemRegistry.RemoveWeaponChangedListener(SelectItem);
         _weaponReadyObserver.RemoveAction(OnWeaponReady);
         _firingObserver.RemoveAction(OnWeaponFired);
     }
@@ -264,7 +264,7 @@ sealed class WeaponTargetingEngine : INodeEngine<INode>, INodesEngine, EngineBas
         if (!EntityLookup.HasEntity(TargetType.Player, machineId))
             return;
 
-        GameObject machine = EntityLookup.GetEntity(TargetType.Player, machineId);
+        GameObject machine = EntityLookup.GetGameObject(TargetType.Player, machineId);
 
         Vector3 positionSum = Vector3.zero;
         int weaponCount = state.selectedWeapons.Count;

@@ -32,7 +32,7 @@ namespace Simulation
         internal ITargetLookup LocalPlayerIds { get; set; }
 
         [Inject]
-        internal BaseColliderRegistry Rigidbodies { get; set; }
+        internal RigidbodyRegistry Rigidbodies { get; set; }
 
         #endregion
 
@@ -114,17 +114,17 @@ namespace Simulation
             // The same factory as Preallocate, so a pool miss builds an identical parented arrow.
             GameObject effect = PoolService.Use(m_lockOnArrow.name, m_createParentedEffect);
             var targetingType = TargetType.Player;
-            int localIndex  = TargetIds.GetEntityIndex(targetingType, LocalPlayerIds.GetLocalId());
-            var parent      = Rigidbodies.FindByIndex(targetingType, localIndex);
+            int localIndex  = TargetIds.CalculateSoldierId(targetingType, LocalPlayerIds.GetLocalTargetId());
+            var parent      = Rigidbodies.GetRigidbody(targetingType, localIndex);
 
             effect.transform.parent        = parent.transform;
             // Centred on the local vehicle's mass centre, in the parent's local space.
             effect.transform.localPosition = parent.centerOfMass;
 
             TargetType lockedOnType   = TargetType.Player;
-            int        lockedOnIndex  = TargetIds.GetEntityIndex(lockedOnType, playerID);
+            int        lockedOnIndex  = TargetIds.CalculateSoldierId(lockedOnType, playerID);
             // Cached so OrientEffects can track the enemy without resolving its index every tick.
-            m_rbs[playerID]               = Rigidbodies.FindByIndex(lockedOnType, lockedOnIndex);
+            m_rbs[playerID]               = Rigidbodies.GetRigidbody(lockedOnType, lockedOnIndex);
             Vector3 lockedOnMachinePos = m_rbs[playerID].worldCenterOfMass;
             effect.transform.LookAt(lockedOnMachinePos, Vector3.up);
             effect.SetActive(true);

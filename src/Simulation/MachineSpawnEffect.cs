@@ -26,7 +26,7 @@ namespace Simulation
         {
             // The same handler is registered for spawn and death events, and both are removed in
             // OnFrameworkDestroyed.
-            EventBus.AddSpawnAction(SetupSpawningMachineEffect);
+            EventBus.AddPlayerSpawnedListener(SetupSpawningMachineEffect);
             EventBus.AddDeathAction(SetupSpawningMachineEffect);
         }
 
@@ -34,7 +34,7 @@ namespace Simulation
         {
             // Unregistering stops EventBus calling into this engine after the framework is torn
             // down.
-            EventBus.RemoveSpawnAction(SetupSpawningMachineEffect);
+            EventBus.RemovePlayerSpawnedListener(SetupSpawningMachineEffect);
             EventBus.RemoveDeathAction(SetupSpawningMachineEffect);
         }
 

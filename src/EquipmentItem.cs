@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// One cube of a machine: its grid position, health, tint and the connection cells it owns.
+/// </summary>
+public sealed class EquipmentItem
+{
+    public Byte3 gridPosition;
+    public int health;
+    public int maxHealth;
+    public Byte3 tint;
+
+    /// <summary>
+    /// The grid coordinates of the cube's connection cells.
+    /// </summary>
+    public readonly List<Byte3> toy = new List<Byte3>();
+
+    /// <summary>
+    /// A cube with no health left counts as empty.
+    /// </summary>
+    public bool IsEmpty()
+    {
+        return health <= 0;
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+
+/// <summary>
+/// Spawn and death notifications for machines. Remove with the same delegate that was added.
+/// </summary>
+sealed class EventBus
+{
+    Action<PlayerSpawnInfo> _playerSpawned;
+    Action<PlayerSpawnInfo> _remotePlayerSpawned;
+    Action<PlayerSpawnInfo> _death;
+
+    public void AddPlayerSpawnedListener(Action<PlayerSpawnInfo> listener)
+    {
+        _playerSpawned += listener;
+    }
+
+    public void RemovePlayerSpawnedListener(Action<PlayerSpawnInfo> listener)
+    {
+        _playerSpawned -= listener;
+    }
+
+    public void AddRemotePlayerSpawnedListener(Action<PlayerSpawnInfo> listener)
+    {
+        _remotePlayerSpawned += listener;
+    }
+
+    public void AddDeathAction(Action<PlayerSpawnInfo> listener)
+    {
+        _death += listener;
+    }
+
+    public void RemoveDeathAction(Action<PlayerSpawnInfo> listener)
+    {
+        _death -= listener;
+    }
+}

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Per-id subscriptions to a base's set-up, damage-change and lost events. Unsubscribe drops every
+/// subscription of the id.
+/// </summary>
+sealed class EventSubscriptionRegistry
+{
+    public delegate void ActionHandler();
+    public delegate void FloatHandler(float value);
+    public delegate void EventHandler();
+
+    readonly Dictionary<int, ActionHandler> _setUp = new Dictionary<int, ActionHandler>();
+    readonly Dictionary<int, FloatHandler> _changed = new Dictionary<int, FloatHandler>();
+    readonly Dictionary<int, EventHandler> _lost = new Dictionary<int, EventHandler>();
+
+    public void krd(int id, ActionHandler handler)
+    {
+        ActionHandler handlers;
+        _setUp.TryGetValue(id, out handlers);
+        _setUp[id] = handlers + handler;
+    }
+
+    public void kre(int id, ActionHandler handler)
+    {
+        ActionHandler handlers;
+        if (_setUp.TryGetValue(id, out handlers))
+        {
+            _setUp[id] = handlers - handler;
+        }
+    }
+
+    public void krb(int id, FloatHandler handler)
+    {
+        FloatHandler handlers;
+        _changed.TryGetValue(id, out handlers);
+        _changed[id] = handlers + handler;
+    }
+
+    public void krc(int id, FloatHandler handler)
+    {
+        FloatHandler handlers;
+        if (_changed.TryGetValue(id, out handlers))
+        {
+            _changed[id] = handlers - handler;
+        }
+    }
+
+    public void krl(int id, EventHandler handler)
+    {
+        EventHandler handlers;
+        _lost.TryGetValue(id, out handlers);
+        _lost[id] = handlers + handler;
+    }
+
+    public void krm(int id, EventHandler handler)
+    {
+        EventHandler handlers;
+        if (_lost.TryGetValue(id, out handlers))
+        {
+            _lost[id] = handlers - handler;
+        }
+    }
+
+    public void Unsubscribe(int id)
+    {
+        _setUp.Remove(id);
+        _changed.Remove(id);
+        _lost.Remove(id);
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The weapon that is firing.
+/// </summary>
+sealed class FiringInfo
+{
+    public int weaponId;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a component as a receiver of player input.
+/// </summary>
+internal interface IInputComponent
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The kind of item a weapon or module is.
+/// </summary>
+public interface IItemDescriptorComponent
+{
+    IItemDescriptor itemDescriptor { get; }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// The local player's id and team.
+/// </summary>
+internal interface IPlayerIdentity
+{
+    int GetPlayerId();
+    int GetTeamId();
+}

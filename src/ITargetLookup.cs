@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Every registered target with its team, and which of them are local or allied.
+/// </summary>
+internal interface ITargetLookup
+{
+    void RegisterTarget(TargetType targetType, int id, int teamId);
+    bool HasTarget(TargetType targetType, int id);
+    bool IsLocalTarget(TargetType targetType, int id);
+    bool IsAllyTarget(TargetType targetType, int id);
+    bool IsTeamBase(int id);
+    int GetTargetCount(TargetType targetType, int teamId);
+    int GetOwnerTeam(int playerId);
+    /// <summary>
+    /// The ids of every target of the type.
+    /// </summary>
+    List<int> odg(TargetType targetType);
+    int GetLocalTargetId();
+    int GetMyTeamId();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Size class of an item.
+/// </summary>
+public enum ItemSize
+{
+    Medium
+}

@@ -1,0 +1,17 @@
+/// <summary>
+/// A machine's cube layout, either built empty or from downloaded model data.
+/// </summary>
+public sealed class MachineModel
+{
+    readonly byte[] _data;
+
+    public MachineModel()
+    {
+        _data = new byte[0];
+    }
+
+    public MachineModel(byte[] data)
+    {
+        _data = data;
+    }
+}

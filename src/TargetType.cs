@@ -1,0 +1,9 @@
+/// <summary>
+/// The kinds of target a machine can hit. Player is 0, so default(TargetType) is Player.
+/// </summary>
+public enum TargetType
+{
+    Player,
+    TeamBase,
+    FusionTower
+}
