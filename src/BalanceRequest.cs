@@ -14,7 +14,7 @@ internal sealed class BalanceRequest : PhotonRequestBase<BalanceResponse>, IAnsw
     public BalanceRequest() : base(StringLookup.mqu(1840040879), StringLookup.mqu(1839997995), 0) {
     }
 
-    protected override byte __n65c894d402eace063a2573c8() {
+    protected override byte GetOperationCode() {
         return 64;
     }
 
@@ -27,11 +27,11 @@ internal sealed class BalanceRequest : PhotonRequestBase<BalanceResponse>, IAnsw
     }
 
     public IServiceRequest SetAnswer(IServiceAnswer<BalanceResponse> answer) {
-        tbc = answer;
+        this.answer = answer;
         return this;
     }
 
-    protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest() {
+    protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest() {
         var request = new ExitGames.Client.Photon.OperationRequest();
         request.Parameters = new Dictionary<byte, object>();
         var items = new Dictionary<string, int>();
@@ -41,7 +41,7 @@ internal sealed class BalanceRequest : PhotonRequestBase<BalanceResponse>, IAnsw
             items.Add(ToHexKey(pair.Key), Convert.ToInt32(pair.Value));
         }
         request.Parameters[72] = items;
-        request.OperationCode = __n65c894d402eace063a2573c8();
+        request.OperationCode = GetOperationCode();
         return request;
     }
 

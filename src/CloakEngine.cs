@@ -505,7 +505,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
 
         // The owner id goes into a byte message, so ids above 255 would be truncated by
         // SetByteValue if it narrows.
-        NetworkSender.__n15b1255ecb368f202f242cec(NetworkEvents.NetworkEvent.BroadcastInvisible, m_MachineCloakedStateChangedMessage);
+        NetworkSender.SendTypedCommand(NetworkEvents.NetworkEvent.BroadcastInvisible, m_MachineCloakedStateChangedMessage);
 
         // This is set before the dispatch below, because activateManaDraining receives m_Cloaked
         // by ref and reads true to start draining.
@@ -578,7 +578,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         //send the message to server
         m_MachineCloakedStateChangedMessage.SetByteValue(LocalPlayer.ocu());
 
-        NetworkSender.__n15b1255ecb368f202f242cec(NetworkEvents.NetworkEvent.BroadcastVisible, m_MachineCloakedStateChangedMessage);
+        NetworkSender.SendTypedCommand(NetworkEvents.NetworkEvent.BroadcastVisible, m_MachineCloakedStateChangedMessage);
 
         // The flag is cleared before dispatching, so activateManaDraining receives false and stops
         // draining.

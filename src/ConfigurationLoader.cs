@@ -67,7 +67,7 @@ sealed class ConfigurationLoader : IWaitForFrameworkInitialization
             },
             err =>
             {
-                ErrorReporter.Log("DoGetLoadingStageData", "Failed to Fetch Loading Stage Data", null, null);
+                ErrorReporter.ReportError("DoGetLoadingStageData", "Failed to Fetch Loading Stage Data", null, null);
                 Utility.Console.LogWarning("Failed to Fetch Loading Stage Data");
             }));
 

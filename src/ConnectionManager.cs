@@ -130,7 +130,7 @@ sealed class ConnectionManager : EngineBase, IWaitForFrameworkDestruction
         {
             // With no free slot the player is not registered; the error is logged and reported.
             Utility.Console.LogError(StringLookup.Get(1840115710));
-            ErrorReporter.Report(StringLookup.Get(1840115710), string.Empty, null, null);
+            ErrorReporter.ReportError(StringLookup.Get(1840115710), string.Empty, null, null);
         }
     }
 
@@ -211,7 +211,7 @@ sealed class ConnectionManager : EngineBase, IWaitForFrameworkDestruction
     void OnReconnectRequestFailed(ServiceBehaviour behaviour)
     {
         _reconnectFinished = true;
-        ErrorReporter.Report(StringLookup.Get(1840114712), behaviour.exceptionThrown.Message, null, null);
+        ErrorReporter.ReportError(StringLookup.Get(1840114712), behaviour.exceptionThrown.Message, null, null);
     }
 
     IEnumerator ReconnectOnWorldSwitch()

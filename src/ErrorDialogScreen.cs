@@ -81,6 +81,6 @@ internal sealed class ErrorDialogScreen : GuiScreenBase, Svelto.ES.Legacy.ICompo
     public void ShowError(GenericErrorData errorData)
     {
         _errorData = errorData;
-        GuiService.HandleScreenInput(GuiScreens.Info, GuiInputType.Show);
+        GuiService.HandleGuiInput(GuiScreens.Info, GuiInputType.Show);
     }
 }

@@ -28,7 +28,7 @@ sealed class FetchShieldStatsRequest : NetworkRequest, IAnswerOnComplete<ShieldS
 
     public IServiceRequest SetAnswer(IServiceAnswer<ShieldStatsAnswer> answer)
     {
-        _answer = answer;
+        this.answer = answer;
         return this;
     }
 
@@ -41,7 +41,7 @@ sealed class FetchShieldStatsRequest : NetworkRequest, IAnswerOnComplete<ShieldS
         }
         else
         {
-            var serviceAnswer = _answer as IServiceAnswer<ShieldStatsAnswer>;
+            var serviceAnswer = answer as IServiceAnswer<ShieldStatsAnswer>;
             // Cached answer runs synchronously on the calling thread.
             serviceAnswer.succeed.Invoke(new ShieldStatsAnswer(
                 GameDataStore.shieldLifetime,
@@ -82,9 +82,9 @@ sealed class FetchShieldStatsRequest : NetworkRequest, IAnswerOnComplete<ShieldS
         GameDataStore.shieldvfx = shieldvfx;
         GameDataStore.ID = ID;
 
-        _delayedAction = () => // So that this executes on the main thread
+        succeedCallback = () => // So that this executes on the main thread
         {
-            var serviceAnswer = _answer as IServiceAnswer<ShieldStatsAnswer>;
+            var serviceAnswer = answer as IServiceAnswer<ShieldStatsAnswer>;
             if (serviceAnswer != null && serviceAnswer.succeed != null)
             {
                 serviceAnswer.succeed.Invoke(new ShieldStatsAnswer(

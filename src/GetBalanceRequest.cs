@@ -16,14 +16,14 @@ sealed class GetBalanceRequest : NetworkRequest, IServiceRequest<uint>, fn, IAns
 	{
 	}
 
-	protected override Message __n72d9ccafbffe2408fd8c4639()
+	protected override Message CreateMessage()
 	{
 		Message message = Message.Create(StringLookup.mqu(1839992945));
 		message.Add(GetRequestId());
 		return message;
 	}
 
-	protected override void ReadResponse(Message message)
+	protected override void HandleResponse(Message message)
 	{
 		Balance balance = new Balance();
 		// Field order is fixed: soft, hard, primary, secondary, item count, then id and value
@@ -56,10 +56,11 @@ sealed class GetBalanceRequest : NetworkRequest, IServiceRequest<uint>, fn, IAns
 			primaryValue
 		};
 		yr result = new yr(primaryValue, secondaryValue, items);
-		// The answer is deferred into phs instead of being invoked while the message is read.
-		phs = () =>
+		// The answer is deferred into succeedCallback instead of being invoked while the message is
+		// read.
+		succeedCallback = () =>
 		{
-			IServiceAnswer<yr> answer = phq as IServiceAnswer<yr>;
+			IServiceAnswer<yr> answer = this.answer as IServiceAnswer<yr>;
 			if (answer != null && answer.succeed != null)
 				answer.succeed(result);
 		};
@@ -82,7 +83,7 @@ sealed class GetBalanceRequest : NetworkRequest, IServiceRequest<uint>, fn, IAns
 
 	public IServiceRequest SetAnswer(IServiceAnswer<yr> answer)
 	{
-		phq = answer;
+		this.answer = answer;
 		return this;
 	}
 

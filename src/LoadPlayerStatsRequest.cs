@@ -37,7 +37,7 @@ sealed class LoadPlayerStatsRequest : ServiceRequestBase, IAnswerOnComplete<Chea
         return this;
     }
 
-    protected override byte __GetOpCode()
+    protected override byte GetOperationCode()
     {
         return 56;
     }
@@ -67,12 +67,12 @@ sealed class LoadPlayerStatsRequest : ServiceRequestBase, IAnswerOnComplete<Chea
         }
     }
 
-    protected override ExitGames.Client.Photon.OperationRequest CreateRequest()
+    protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest()
     {
         ExitGames.Client.Photon.OperationRequest request = new ExitGames.Client.Photon.OperationRequest
         {
             Parameters = new System.Collections.Generic.Dictionary<byte, object>(),
-            OperationCode = __GetOpCode()
+            OperationCode = GetOperationCode()
 
         };
 

@@ -198,6 +198,7 @@ public abstract class MainSimulation: ICompositionRoot
         container.Bind<ITotalRPEarned>().AsSingle<TotalRPEarned>();
         container.Bind<IPlayerLevelAdvancementController>().AsSingle<PlayerLevelAdvancementController>();
         container.Bind<ServiceFactoryHost>().AsSingle<SimulationServiceFactory>();
+        container.Bind<IServiceRequestFactory>().AsSingle(container.Build<ServiceFactoryHost>());
         container.Bind<IMachineStats>().AsSingle<MachineStats>();
         container.Bind<IHealthStatus>().AsSingle<HealthStatus>();
         container.Bind<IWeaponOrderProvider>().AsSingle<WeaponOrderProvider>();
@@ -455,6 +456,7 @@ public abstract class MainSimulation: ICompositionRoot
         var serviceRequestFactory = container.Build<IServiceRequestFactory>();
         // Stored for the RegisterCommands call at the end of this method.
         SceneController = container.Build<GuiController>();
+        enginesRoot.AddEngine(SceneController);
         // The plugin order is the order the input engine receives them in.
         var inputEngine = new InputEngine(container.Build<InputFocusState>(), 
                                           new IInputPlugin[]

@@ -17,7 +17,7 @@ sealed class MatchStateRequest : NetworkRequest, IAnswerOnComplete<MatchState>, 
 
     public IServiceRequest SetAnswer(IServiceAnswer<MatchState> r)
     {
-        onCallBack = r;
+        answer = r;
 
         return this;
     }
@@ -32,12 +32,12 @@ sealed class MatchStateRequest : NetworkRequest, IAnswerOnComplete<MatchState>, 
         }
         else
         {
-            var answer = onCallBack as IServiceAnswer<MatchState>;
+            var answer = this.answer as IServiceAnswer<MatchState>;
             answer.succeed(new MatchState(GameDataStore.matchState));
         }
     }
 
-    protected override Message EncodeRequest()
+    protected override Message CreateMessage()
     {
         Message message = Message.Create(WorldServiceConstants.PLAYER_KILLED_METHOD);
 
@@ -48,7 +48,7 @@ sealed class MatchStateRequest : NetworkRequest, IAnswerOnComplete<MatchState>, 
     /// Wire layout: piece count, then for each piece a count followed by that many uint times, then
     /// the server time as a float. The index must advance in exactly this order.
     /// </summary>
-    protected override void ReadResponse(Message message)
+    protected override void HandleResponse(Message message)
     {
         GameDataStore.matchState = new MatchState();
 
@@ -77,7 +77,7 @@ sealed class MatchStateRequest : NetworkRequest, IAnswerOnComplete<MatchState>, 
 
     void DispatchSucceedServerAnswer()
     {
-        var answer = onCallBack as IServiceAnswer<MatchState>;
+        var answer = this.answer as IServiceAnswer<MatchState>;
         if (answer != null && answer.succeed != null)
             answer.succeed(new MatchState(GameDataStore.matchState));
     }

@@ -39,11 +39,11 @@ internal sealed class MatchmakingStatusTracker : IWaitForFrameworkDestruction, I
     public void OnQueueUpdated(NetworkStatus status) {
         // When the status reports no party data, counts are set to 0 queued of 1 total, which
         // makes the tracker solo and the status None.
-        if (!status.iau()) {
+        if (!status.IsInPlatoon()) {
             SetQueueCounts(0, 1);
         } else {
             QueueEntry[] entries = status.iat();
-            int queuedCount = entries.Count(entry => entry.ctk == QueueEntryState.InQueue);
+            int queuedCount = entries.Count(entry => entry.ctk == QueueEntry.QueueEntryState.InQueue);
             int totalCount = status.iav();
             SetQueueCounts(queuedCount, totalCount);
         }

@@ -57,7 +57,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
                 var lastShotTime = lastWeaponShoot[category];
                 if (CanUseWeapon(category, weapon, lastShotTime)) {
                     weapon.__n2fd8fc718ec1ca2a886d7309(true);
-                    NetworkBroadcaster.__n15b1255ecb368f202f242cec(NetworkEvents.NetworkEvent.BroadcastActivateReadyEffect,
+                    NetworkBroadcaster.SendTypedCommand(NetworkEvents.NetworkEvent.BroadcastActivateReadyEffect,
                                 envelopFactory.mqe(true, TargetResolver.ocu(), i, category));
                     categoryToActiveWeaponsMap[category].Add(weapon);
                 }
@@ -313,7 +313,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
                             manaCostPerItemCategory[category];
                         weapon.__n2fd8fc718ec1ca2a886d7309(false);
                         var weaponIndex = categoryToWeaponsMap[category].IndexOf(weapon);
-                        NetworkBroadcaster.__n15b1255ecb368f202f242cec(
+                        NetworkBroadcaster.SendTypedCommand(
                             NetworkEvents.NetworkEvent.BroadcastActivateReadyEffect,
                             envelopFactory.mqe(false, TargetResolver.ocu(), weaponIndex, category));
                     }

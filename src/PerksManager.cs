@@ -27,11 +27,11 @@ internal sealed class WeaponStatsRequest2 : ServiceRequestBase, IAnswerOnComplet
 
     public IServiceRequest SetAnswer(IServiceAnswer<Dictionary<int, WeaponStatsData>> a)
     {
-        tbc = a;
+        answer = a;
         return this;
     }
 
-    protected override byte __n65c894d402eace063a2573c8()
+    protected override byte GetOperationCode()
     {
         return 47;
     }
@@ -41,7 +41,7 @@ internal sealed class WeaponStatsRequest2 : ServiceRequestBase, IAnswerOnComplet
         return new ExitGames.Client.Photon.OperationRequest
         {
             Parameters = new Dictionary<byte, object>(),
-            OperationCode = __n65c894d402eace063a2573c8()
+            OperationCode = GetOperationCode()
         };
     }
 
@@ -51,7 +51,7 @@ internal sealed class WeaponStatsRequest2 : ServiceRequestBase, IAnswerOnComplet
         // sent; the cached dictionary is passed as is, not copied.
         if (GameDataStore.mcn != null)
         {
-            IServiceAnswer<Dictionary<int, WeaponStatsData>> iServiceAnswer = tbc as IServiceAnswer<Dictionary<int, WeaponStatsData>>;
+            IServiceAnswer<Dictionary<int, WeaponStatsData>> iServiceAnswer = answer as IServiceAnswer<Dictionary<int, WeaponStatsData>>;
             
 			if (iServiceAnswer != null && iServiceAnswer.succeed != null)
             {
@@ -179,7 +179,7 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
 
     public IServiceRequest SetAnswer(IServiceAnswer<List<LevelUpData>> a)
     {
-        tbc = a;
+        answer = a;
         return this;
     }
 
@@ -189,7 +189,7 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
         return this;
     }
 
-    protected override byte __n65c894d402eace063a2573c8()
+    protected override byte GetOperationCode()
     {
         return 3;
     }
@@ -199,7 +199,7 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
         return new ExitGames.Client.Photon.OperationRequest
         {
             Parameters = new Dictionary<byte, object>(),
-            OperationCode = __n65c894d402eace063a2573c8()
+            OperationCode = GetOperationCode()
         };
     }
 
@@ -209,7 +209,7 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
         // to null so the next Execute fetches again.
         if (GameDataStore.mbp != null)
         {
-            IServiceAnswer<List<LevelUpData>> iServiceAnswer = tbc as IServiceAnswer<List<LevelUpData>>;
+            IServiceAnswer<List<LevelUpData>> iServiceAnswer = answer as IServiceAnswer<List<LevelUpData>>;
             isDone = true;
             progress = 1f;
             
@@ -242,7 +242,7 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
         SortedDictionary<string, Hashtable> sortedDictionary;
         SortedDictionary<string, Hashtable>.Enumerator enumerator;
 
-        iServiceAnswer = tbc as IServiceAnswer<List<LevelUpData>>;
+        iServiceAnswer = answer as IServiceAnswer<List<LevelUpData>>;
         list = new List<LevelUpData>();
         // The server keys arrive as decimal strings; sorting with a numeric comparer puts "10"
         // after "9" rather than after "1", so the list comes out in ascending level order. A key
@@ -276,9 +276,9 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
         // The cache holds its own copy, and every answer gets a fresh copy, so a caller changing
         // its list never alters GameDataStore.mbp.
         GameDataStore.mbp = new List<LevelUpData>(list);
-        // The success callback is stored in ylb rather than called here, so the answer runs
-        // wherever the base class invokes ylb, after OnCompleted below has already fired.
-        ylb = () =>
+        // The success callback is stored in onDeserializedCallback rather than called here, so the
+        // answer runs wherever the base class invokes it, after OnCompleted below has already fired.
+        onDeserializedCallback = () =>
         {
             if (iServiceAnswer != null && iServiceAnswer.succeed != null)
             {
@@ -347,14 +347,14 @@ internal sealed class ColorMapRequest : PhotonRequestBase<byte[]>, IAnswerOnComp
 
     public float progress { get; private set; }
 
-    protected override byte __n65c894d402eace063a2573c8()
+    protected override byte GetOperationCode()
     {
         return 33;
     }
 
     public IServiceRequest SetAnswer(IServiceAnswer<byte[]> a)
     {
-        tbc = a;
+        answer = a;
         return this;
     }
 
@@ -378,14 +378,14 @@ internal sealed class ColorMapRequest : PhotonRequestBase<byte[]>, IAnswerOnComp
     {
         // The stored colour map is used only for the current cloud ID and only when it is already
         // loaded; a different ID, a null map or _skip always goes to the server.
-        if (_skip || AppContext.aakh().aakf() != _cloudID ||
+        if (_skip || AppContext.GetInstance().GetRegion() != _cloudID ||
             GameDataStore.mbb[_index].colorMap == null)
         {
             base.Execute();
         }
         else
         {
-            IServiceAnswer<byte[]> iServiceAnswer = tbc as IServiceAnswer<byte[]>;
+            IServiceAnswer<byte[]> iServiceAnswer = answer as IServiceAnswer<byte[]>;
             
 			if (iServiceAnswer != null && iServiceAnswer.succeed != null)
             {
@@ -404,11 +404,11 @@ internal sealed class ColorMapRequest : PhotonRequestBase<byte[]>, IAnswerOnComp
         }
     }
 
-    protected override byte[] __n7e98bd4b5af16fea5a841788(OperationResponse i)
+    protected override byte[] ParseResponse(OperationResponse i)
     {
         // The response is cached only if the cloud ID still matches when it arrives, so a reply
         // for another ID is returned to the caller but never stored in that slot.
-        if (AppContext.aakh().aakf() == _cloudID)
+        if (AppContext.GetInstance().GetRegion() == _cloudID)
         {
             GameDataStore.mbb[_index].colorMap = (byte[])i.Parameters[33];
         }
@@ -425,10 +425,10 @@ internal sealed class ColorMapRequest : PhotonRequestBase<byte[]>, IAnswerOnComp
         return (byte[])i.Parameters[33];
     }
 
-    protected override ExitGames.Client.Photon.OperationRequest __n06003cdf7c0aecbf69e45ebd()
+    protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest()
     {
         ExitGames.Client.Photon.OperationRequest operationRequest = new ExitGames.Client.Photon.OperationRequest();
-        operationRequest.OperationCode = __n65c894d402eace063a2573c8();
+        operationRequest.OperationCode = GetOperationCode();
         Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
         // Parameters 30 and 31 carry the cloud ID and slot index; the index is sent as an int, so
         // a uint above int.MaxValue makes Convert.ToInt32 throw.
@@ -481,7 +481,7 @@ internal sealed class SessionService : ServiceBase
         // reused; a later change of ID does not rebuild it.
         if (esr == null)
         {
-            esr = new SessionServiceImpl(AppContext.aakh().aakf());
+            esr = new SessionServiceImpl(AppContext.GetInstance().GetRegion());
         }
 
         // Callbacks run once the session is connected, or onFail receives the exception.
@@ -492,7 +492,7 @@ internal sealed class SessionService : ServiceBase
     {
         if (esr == null)
         {
-            esr = new SessionServiceImpl(AppContext.aakh().aakf());
+            esr = new SessionServiceImpl(AppContext.GetInstance().GetRegion());
         }
 
         // Builds the session if needed, so this never returns null from the construction path.

@@ -100,7 +100,7 @@ internal abstract class PhotonLobbyClient : LoadBalancingClient
         if (!string.IsNullOrEmpty(region))
             return region;
 
-        return AppContext.Instance().GetRegion();
+        return AppContext.GetInstance().GetRegion();
     }
 
     void CreateGameObject()

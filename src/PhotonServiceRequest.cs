@@ -6,7 +6,7 @@ using ExitGames.Client.Photon;
 using Simulation;
 using Simulation.SinglePlayer;
 
-sealed class PhotonServiceRequest : Service, IServiceRequest
+sealed class PhotonServiceRequest : ServiceRequestBase, IServiceRequest
 {
     /// <summary>
     /// Registers under the rematchmaking name with a matching "Response" name; operation code 20 is
@@ -18,7 +18,7 @@ sealed class PhotonServiceRequest : Service, IServiceRequest
 
     public IServiceRequest SetAnswer(IServiceAnswer a)
     {
-        _answerOnComplete = a;
+        answer = a;
         return this;
     }
     
@@ -28,7 +28,7 @@ sealed class PhotonServiceRequest : Service, IServiceRequest
         return 20;
     }
 
-    override protected ExitGames.Client.Photon.OperationRequest CreateRequest()
+    override protected ExitGames.Client.Photon.OperationRequest CreateOperationRequest()
     {
         return new ExitGames.Client.Photon.OperationRequest()
         {

@@ -25,7 +25,7 @@ internal sealed class PlayerProfileRequest : NetworkRequest, IServiceRequest<str
     {
         // The response is only read inside this deferred callback, and only when the answer has a
         // succeed handler.
-        onResponse = () =>
+        succeedCallback = () =>
         {
             IServiceAnswer<LoginResult> serviceAnswer = answer as IServiceAnswer<LoginResult>;
             if (serviceAnswer != null && serviceAnswer.succeed != null)

@@ -28,6 +28,6 @@ internal sealed class RequestSpawnPointCommand : ICommand
     {
         string userName = AppContext.GetInstance().GetUserName();
         SpawnRequestData data = new SpawnRequestData(userName);
-        NetworkDispatcher.SendEvent(NetworkEvents.NetworkEvent.RequestSpawnPoint, data);
+        NetworkDispatcher.SendTypedCommand(NetworkEvents.NetworkEvent.RequestSpawnPoint, data);
     }
 }

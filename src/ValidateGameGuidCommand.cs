@@ -25,6 +25,6 @@ internal sealed class ValidateGameGuidCommand : ICommand
 
     public void Execute()
     {
-        NetworkDispatcher.SendEvent(NetworkEvents.NetworkEvent.ValidateGameGuid, new GameGuidData(GameSession.GetGameGuid(), AppContext.GetInstance().GetUserName()));
+        NetworkDispatcher.SendTypedCommand(NetworkEvents.NetworkEvent.ValidateGameGuid, new GameGuidData(GameSession.GetGameGuid(), AppContext.GetInstance().GetUserName()));
     }
 }

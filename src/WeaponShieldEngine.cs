@@ -229,7 +229,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, IWaitForFrameworkInitializ
                 {
                     OpenShield(node);
                     OpenShieldEventData e = new OpenShieldEventData(localID, hudModuleIndex, node.GetShieldRotation());
-                    NetworkEventSender.BroadcastOpenShield(NetworkEvents.NetworkEvent.BroadcastOpenShield, e);
+                    NetworkEventSender.SendTypedCommand(NetworkEvents.NetworkEvent.BroadcastOpenShield, e);
                 }
             }
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 public class PayloadTests
@@ -35,5 +36,29 @@ public class PayloadTests
         Assert.Equal(primary, copy.GetPrimary());
         Assert.Equal(secondary, copy.GetSecondary());
         Assert.Equal(5, copy.GetRevision());
+    }
+
+    [Fact]
+    public void MachineRotationRoundTripsToByteStepsAndWrapsItsSlot()
+    {
+        byte[] bytes = new MachineRotationData(258, 90f, -45f).Serialize();
+        var copy = new MachineRotationData(bytes);
+        Assert.Equal(3, bytes.Length);
+        Assert.Equal(2, copy.SlotIndex);
+        Assert.Equal(90f, copy.RotationX, 1f);
+        Assert.Equal(-45f, copy.RotationY, 1f);
+    }
+
+    [Fact]
+    public void TransformSnapshotRoundTripsQuantizedPositionAndRotation()
+    {
+        var rotation = Quaternion.Euler(10f, 200f, -30f);
+        byte[] bytes = new CompressedTransformSnapshot(new Vector3(12.5f, -3f, 400f), rotation, 300).Serialize();
+        var copy = new CompressedTransformSnapshot(bytes);
+        Assert.Equal(13, bytes.Length);
+        Assert.True(Vector3.Distance(new Vector3(12.5f, -3f, 400f), copy.Position) < 0.1f);
+        Assert.True(Quaternion.Angle(rotation, copy.Rotation) < 0.1f);
+        Assert.Equal(44, copy.State);
+        Assert.Equal(Vector3.zero, copy.Velocity);
     }
 }

@@ -82,12 +82,12 @@ namespace Login
 			_loginFunnel.RequestingMaintenanceMode();
 			ChangeLoginState("LoginTextIsMaintenanceMode");
 			string previousMaintenanceCheckResponse = string.Empty;
-			if (ConfigStore.InitComplete())
+			if (ConfigStore.IsLoaded())
 			{
-				ConfigStore.GetString("maintenanceMode", out previousMaintenanceCheckResponse);
+				ConfigStore.TryGetValue("maintenanceMode", out previousMaintenanceCheckResponse);
 			}
 			string maintenanceMode;
-			if (FallbackConfig.GetString(GameDataKeys.SYSTEM_MODE, out maintenanceMode))
+			if (FallbackConfig.TryGet(GameDataKeys.SYSTEM_MODE, out maintenanceMode))
 			{
 				if (maintenanceMode == GameConstants.MAINTENANCE_MODE && previousMaintenanceCheckResponse != GameConstants.OFF)
 				{
@@ -280,7 +280,7 @@ namespace Login
 			global::Authentication.User.Initialize(this._username, steamID, userData, isModerator, permissions);
 			ChangeLoginState("LoginTextPlayerIO");
 			var accountInfo = response[Constants.AUTHENTICATION_PLAYER_IO] as Dictionary<string, object>;
-			AppContext.Instance().Authenticate(
+			AppContext.GetInstance().Authenticate(
 				accountInfo[Constants.AUTHENTICATION_PLAYER_IO_USERID] as string,
 				accountInfo[Constants.AUTHENTICATION_PLAYER_IO_AUTH_TOKEN] as string,
 				OnLoginSuccess,
@@ -347,7 +347,7 @@ namespace Login
 
 		private void ConnectToPlayerIOUsingSimple()
 		{
-			AppContext.Instance().SimpleConnect(_username, _password, client =>
+			AppContext.GetInstance().SimpleConnect(_username, _password, client =>
 			{
 				GatherAuthInfo(LoginWithUsername);
 			}, OnLoginError);
@@ -398,7 +398,7 @@ namespace Login
 		private void GatherAuthInfo(Action callback = null)
 		{
 			var hashedPassword = BCrypt.Net.BCrypt.HashPassword(_password, 8);
-			RoboAuthService.Migrate(AppContext.Instance().GetGameId(), hashedPassword, callback);
+			RoboAuthService.Migrate(AppContext.GetInstance().GetGameId(), hashedPassword, callback);
 		}
 
 		private void OnEACConnected(Client client)
@@ -473,7 +473,7 @@ namespace Login
 		{
 			if (_errorLogReady)
 			{
-				ErrorReporter.LogUsingErrorCode(errorCode, message, stackTrace, null);
+				ErrorReporter.ReportError(errorCode, message, stackTrace, null);
 			}
 			if (_loadingRoutine != null)
 			{

@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using PlayerIOClient;
+
+/// <summary>
+/// The application's context across scenes: the PlayerIO game it signs in to, the client it
+/// signed in with, and the region it plays in.
+/// </summary>
+internal sealed class AppContext
+{
+    const string GameIdKey = "PlayerIOGameId";
+    const string ConnectionId = "public";
+
+    static AppContext _instance;
+
+    Client _client;
+
+    public static AppContext GetInstance()
+    {
+        if (_instance == null)
+            _instance = new AppContext();
+        return _instance;
+    }
+
+    /// <summary>
+    /// The PlayerIO game id, from the server config or else the fallback config.
+    /// </summary>
+    public string GetGameId()
+    {
+        string gameId;
+        if (ConfigStore.IsLoaded() && ConfigStore.TryGetValue(GameIdKey, out gameId))
+            return gameId;
+        FallbackConfig.TryGet(GameIdKey, out gameId);
+        return gameId;
+    }
+
+    public string GetRegion()
+    {
+        return AppSettingsCache.Region;
+    }
+
+    /// <summary>
+    /// The PlayerIO user id of the signed-in client; null before sign-in.
+    /// </summary>
+    public string GetUserName()
+    {
+        return _client != null ? _client.ConnectUserId : null;
+    }
+
+    /// <summary>
+    /// Signs in to PlayerIO with the user id and token the sign-in service gave.
+    /// </summary>
+    public void Authenticate(string userId, string authToken, Action<Client> onSuccess, Action<Exception> onError)
+    {
+        Connect(new Dictionary<string, string> { { "userId", userId }, { "auth", authToken } }, onSuccess, onError);
+    }
+
+    /// <summary>
+    /// Signs in to PlayerIO with a plain user name and password.
+    /// </summary>
+    public void SimpleConnect(string username, string password, Action<Client> onSuccess, Action<Exception> onError)
+    {
+        Connect(new Dictionary<string, string> { { "username", username }, { "password", password } }, onSuccess, onError);
+    }
+
+    void Connect(Dictionary<string, string> authenticationArguments, Action<Client> onSuccess, Action<Exception> onError)
+    {
+        PlayerIO.Authenticate(GetGameId(), ConnectionId, authenticationArguments, null,
+            client =>
+            {
+                _client = client;
+                onSuccess(client);
+            },
+            error => onError(error));
+    }
+}

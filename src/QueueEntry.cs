@@ -1,0 +1,20 @@
+/// <summary>
+/// A platoon member and whether they are in the matchmaking queue.
+/// </summary>
+internal sealed class QueueEntry
+{
+    public enum QueueEntryState
+    {
+        NotInQueue,
+        InQueue
+    }
+
+    public QueueEntry(string name, QueueEntryState state)
+    {
+        this.name = name;
+        ctk = state;
+    }
+
+    public string name { get; private set; }
+    public QueueEntryState ctk { get; private set; }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The match scene's request factory.
+/// </summary>
+internal sealed class SimulationServiceFactory : ServiceFactoryHost
+{
+}
