@@ -1,0 +1,4 @@
+internal static class EntryHandlerHost
+{
+    public delegate void EntryHandler();
+}

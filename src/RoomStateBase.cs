@@ -1,0 +1,4 @@
+abstract class RoomStateBase
+{
+    public abstract SlotState GetKey();
+}
