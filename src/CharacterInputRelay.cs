@@ -10,13 +10,13 @@ internal sealed class CharacterInputRelay : InputRelayBase, CharacterInputBase, 
     private Action<InputCharacterData> characterInputHandler;
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddCharacterInputHandler(Action<InputCharacterData> handler)
+    public void AddCharacterInputListener(Action<InputCharacterData> handler)
     {
         characterInputHandler += handler;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveCharacterInputHandler(Action<InputCharacterData> handler)
+    public void RemoveCharacterInputListener(Action<InputCharacterData> handler)
     {
         characterInputHandler -= handler;
     }

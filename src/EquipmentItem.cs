@@ -16,10 +16,27 @@ public sealed class EquipmentItem
     public readonly List<Byte3> toy = new List<Byte3>();
 
     /// <summary>
+    /// The cube's rotation index (see MachineBlockData).
+    /// </summary>
+    public byte toz;
+
+    /// <summary>
+    /// The cube's paint index.
+    /// </summary>
+    public byte tpg;
+
+    public CubeInfo cubeInfo;
+
+    /// <summary>
     /// A cube with no health left counts as empty.
     /// </summary>
     public bool IsEmpty()
     {
         return health <= 0;
+    }
+
+    public CubeInfo GetCubeInfo()
+    {
+        return cubeInfo;
     }
 }

@@ -33,4 +33,20 @@ sealed class EventBus
     {
         _death -= listener;
     }
+
+    public void RaisePlayerSpawned(PlayerSpawnInfo info)
+    {
+        if (_playerSpawned != null)
+        {
+            _playerSpawned(info);
+        }
+    }
+
+    public void RaiseRemotePlayerSpawned(PlayerSpawnInfo info)
+    {
+        if (_remotePlayerSpawned != null)
+        {
+            _remotePlayerSpawned(info);
+        }
+    }
 }

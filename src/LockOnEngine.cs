@@ -257,7 +257,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 			{
 				if (_targetMachineId >= 0)
 				{
-					HashSet<EquipmentItem> items = MachineLookup.GetCollisionGrid(TargetType.Player, _targetMachineId).__n30de5d1fc649e1fd40a03356();
+					HashSet<EquipmentItem> items = MachineLookup.GetCollisionGrid(TargetType.Player, _targetMachineId).GetActiveCubes();
 					var itemEnumerator = items.GetEnumerator();
 					if (items.Count > 0 && itemEnumerator.MoveNext())
 					{
@@ -562,7 +562,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 
 		if (hitCount > 0)
 		{
-			hitItem = grid.__nee6b3b10046db51cb6881dee(hits[0].aftn.gmo).GetItem();
+			hitItem = grid.GetCubeData(hits[0].aftn.gmo).GetItem();
 			return true;
 		}
 

@@ -9,22 +9,22 @@ using UnityEngine;
 /// </summary>
 sealed class MachineBuilderDataStore : CollisionGrid
 {
-    public void AddCellAddedListener(Action<Byte3, GridCell> listener)
+    public void AddCubeChangedListener(Action<Byte3, GridCell> listener)
     {
         m_OnMachinePartAdded += listener;
     }
 
-    public void RemoveCellAddedListener(Action<Byte3, GridCell> listener)
+    public void RemoveCubeChangedListener(Action<Byte3, GridCell> listener)
     {
         m_OnMachinePartAdded -= listener;
     }
 
-    public void AddCellRemovedListener(Action<Byte3, GridCell> listener)
+    public void AddCubeRemovedListener(Action<Byte3, GridCell> listener)
     {
         m_OnMachinePartRemoved += listener;
     }
 
-    public void RemoveOnMachinePartRemovedListener(Action<Byte3, GridCell> listener)
+    public void RemoveCubeRemovedListener(Action<Byte3, GridCell> listener)
     {
         m_OnMachinePartRemoved -= listener;
     }
@@ -32,7 +32,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
     public void SetSize(byte newWidth, byte newHeight, byte newDepth)
     {
         // Only the bounds change, so existing cells outside the new size stay stored but become
-        // unreachable through GetMachinePart.
+        // unreachable through GetCubeData.
         m_Width = newWidth;
         m_Height = newHeight;
         m_Depth = newDepth;
@@ -43,7 +43,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
         return new Byte3(m_Width, m_Height, m_Depth);
     }
 
-    public void AddMachinePart(Byte3 machineArrayCoordinates, EquipmentItem machinePart, GameObject staticMesh)
+    public void RegisterCube(Byte3 machineArrayCoordinates, EquipmentItem machinePart, GameObject staticMesh)
     {
         // A null mesh means delete. The coordinate must already hold a cell, or the dictionary
         // lookup throws.
@@ -70,7 +70,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
             machineArrayCoordinates,
             true);
         
-        List<ConnectionPoint> connectionPointList = machinePart.tpo().ymf();
+        List<ConnectionPoint> connectionPointList = machinePart.GetCubeInfo().ymf();
         
         for (var i = 0; i < connectionPointList.Count; ++i)
         {
@@ -131,7 +131,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
 
     public void AddMachinePartSilent(Byte3 machineArrayCoordinates, EquipmentItem machinePart, GameObject staticMesh)
     {
-        // This is the same as AddMachinePart, but no added listener is raised, which suits bulk
+        // This is the same as RegisterCube, but no added listener is raised, which suits bulk
         // loading.
         GridCell machineBlock = CreateMachineBlock(ref machineArrayCoordinates, machinePart, staticMesh);
 
@@ -155,7 +155,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
         RemoveMachinePart(machineBlock);
     }
 
-    public void RemoveMachine(Byte3 machineArrayCoordinates)
+    public void ClearCube(Byte3 machineArrayCoordinates)
     {
         // RemoveMachine tolerates empty coordinates and never raises the removed listener.
         uint gridKey = machineArrayCoordinates.GridKey();
@@ -191,17 +191,17 @@ sealed class MachineBuilderDataStore : CollisionGrid
         m_MachinePartMap.Remove(machineBlock.GetItem().gridPosition.GridKey());
     }
 
-    public GridCell GetMachinePart(Byte3 machineArrayCoordinates)
+    public GridCell GetCubeData(Byte3 machineArrayCoordinates)
     {
-        return GetMachinePart(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
+        return GetCubeData(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
     }
 
-    public GridCell GetMachinePart(Int3 machineArrayCoordinates)
+    public GridCell GetCubeData(Int3 machineArrayCoordinates)
     {
-        return GetMachinePart(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
+        return GetCubeData(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
     }
 
-    public GridCell GetMachinePart(int x, int y, int z)
+    public GridCell GetCubeData(int x, int y, int z)
     {
         // The bounds check comes before the byte casts, so out-of-range ints cannot wrap onto
         // valid keys.
@@ -235,19 +235,19 @@ sealed class MachineBuilderDataStore : CollisionGrid
         return null;
     }
 
-    public GameObject GetStaticMesh(Byte3 machineArrayCoordinates)
+    public GameObject GetCubeObject(Byte3 machineArrayCoordinates)
     {
-        return GetStaticMesh(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
+        return GetCubeObject(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
     }
 
-    public GameObject GetStaticMesh(Int3 machineArrayCoordinates)
+    public GameObject GetCubeObject(Int3 machineArrayCoordinates)
     {
-        return GetStaticMesh(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
+        return GetCubeObject(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z);
     }
 
-    public GameObject GetStaticMesh(int x, int y, int z)
+    public GameObject GetCubeObject(int x, int y, int z)
     {
-        GridCell machinePart = GetMachinePart(x, y, z);
+        GridCell machinePart = GetCubeData(x, y, z);
 
         if (machinePart != null)
         {
@@ -257,14 +257,14 @@ sealed class MachineBuilderDataStore : CollisionGrid
         return null;
     }
 
-    public bool ContainsMachinePart(Byte3 machineArrayCoordinates)
+    public bool HasCube(Byte3 machineArrayCoordinates)
     {
-        return GetMachinePart(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z) != null;
+        return GetCubeData(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z) != null;
     }
 
-    public bool ContainsMachinePart(Int3 machineArrayCoordinates)
+    public bool HasCube(Int3 machineArrayCoordinates)
     {
-        return GetMachinePart(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z) != null;
+        return GetCubeData(machineArrayCoordinates.x, machineArrayCoordinates.y, machineArrayCoordinates.z) != null;
     }
 
     public bool CheckCoordinates(Int3 machineArrayCoordinates)
@@ -291,16 +291,16 @@ sealed class MachineBuilderDataStore : CollisionGrid
         return true;
     }
     
-    public Int3 RaycastToGrid(RaycastHit hit, int blockOffset)
+    public Int3 RaycastToCube(RaycastHit hit, int blockOffset)
     {
         Int3 inCoords
-            = SweepMath.aafe(hit.point + hit.normal * (blockOffset * TargetConfigs.abeq[TargetType.Player].abes),
+            = SweepMath.aafe(hit.point + hit.normal * (blockOffset * TargetConfigs.configs[TargetType.Player].halfValue),
                 TargetType.Player);
         
         return inCoords;
     }
 
-    public void SetMachine(Byte3 machineArrayCoordinates, EquipmentItem machinePart, GameObject staticMesh)
+    public void ReplaceCube(Byte3 machineArrayCoordinates, EquipmentItem machinePart, GameObject staticMesh)
     {
         if (staticMesh == null)
         {
@@ -329,22 +329,22 @@ sealed class MachineBuilderDataStore : CollisionGrid
         m_PendingMachines.Remove(machinePart);
     }
 
-    public int GetOccupiedCount()
+    public int GetCubeCount()
     {
         return m_Parts.Count;
     }
     
-    public HashSet<EquipmentItem> GetOccupiedMachines()
+    public HashSet<EquipmentItem> GetActiveCubes()
     {
         // This returns the live set, so callers must not change it while the grid is in use.
         return m_Parts;
     }
 
-    public List<GameObject> GetConnectedObjects(Byte3 machineArrayCoordinates, bool includeNippleBuddies, bool ignoreType)
+    public List<GameObject> GetCubeObjects(Byte3 machineArrayCoordinates, bool includeNippleBuddies, bool ignoreType)
     {
         List<GameObject> parts = new List<GameObject>();
         
-        GameObject gameObject = GetStaticMesh(machineArrayCoordinates);
+        GameObject gameObject = GetCubeObject(machineArrayCoordinates);
         
         if (gameObject != null)
         {
@@ -369,7 +369,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
         {
             Byte3 newCoordinates = machineArrayCoordinates + wa.khx((CubeFace) i);
             
-            GameObject part = GetStaticMesh(newCoordinates);
+            GameObject part = GetCubeObject(newCoordinates);
 
             if (part != null)
             {
@@ -385,7 +385,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
         }
     }
 
-    public MachineModel BuildMachineModel()
+    public MachineModel GetMachineModel()
     {
         MachineModel newModel = new MachineModel();
         
@@ -404,7 +404,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
             // Add to our new macModel
             MachineBlockData MacBlock = new MachineBlockData();
             MachineBlockData macModelBlock = MacBlock;
-            macModelBlock.fjo = (uint) item.tpm().cubeType;
+            macModelBlock.fjo = (uint) item.GetCubeInfo().cubeType;
             macModelBlock.fjp = machineblock.lfb();
             macModelBlock.fjq = (byte) MachineBlockData.fjv(mesh.transform.rotation);
             macModelBlock.fjr = item.tpg;
@@ -451,7 +451,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
         return size;
     }
 
-    public IEnumerator ComputeBoundsAsync(Action<Bounds> callback)
+    public IEnumerator BuildBoundsAsync(Action<Bounds> callback)
     {
         bool hasBounds = false;
         Bounds bounds = new Bounds();
@@ -523,7 +523,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
         callback(bounds);
     }
 
-    public Vector3 GetModelCenter(MachineModel model)
+    public Vector3 GetCenter(MachineModel model)
     {
         // Min starts at 255 and max at 0, so an empty model gives max minus min wrapped in byte
         // arithmetic.
@@ -583,7 +583,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
     }
 
     /// <summary>
-    /// The number of cells ComputeBoundsAsync handles before yielding a frame.
+    /// The number of cells BuildBoundsAsync handles before yielding a frame.
     /// </summary>
     const int MAXPARTSPERFRAMES = 30;
 

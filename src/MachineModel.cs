@@ -14,4 +14,14 @@ public sealed class MachineModel
     {
         _data = data;
     }
+
+    /// <summary>
+    /// The model's cubes.
+    /// </summary>
+    public MachineBlockList agca()
+    {
+        return _blocks;
+    }
+
+    readonly MachineBlockList _blocks = new MachineBlockList();
 }

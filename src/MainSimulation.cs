@@ -183,7 +183,7 @@ public abstract class MainSimulation: ICompositionRoot
         container.Bind<IEntitySystemContext>().AsSingle(this);
         container.Bind<ITicker>().AsSingle(_tickEngine);
         container.Bind<ICubeCatalog>().AsSingle<CubeCatalog>();
-        container.Bind<CollisionGrid>().AsSingle<MachineCollisionGrid>();
+        container.Bind<CollisionGrid>().AsSingle<MachineBuilderDataStore>();
         container.Bind<ICubeFactory>().AsSingle<CubeFactory>();
         container.Bind<ICursorMode>().AsSingle<SimulationCursorMode>();
         container.Bind<CommandBuilder>().AsSingle<Svelto.IoC.CommandFactory>();

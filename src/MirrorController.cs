@@ -139,7 +139,7 @@ internal sealed class MirrorController : EditingInputBase, EngineBase, IInputCom
         mirrorOffset += step;
         int line, side;
         // The offset is clamped to ±(gridX−1). With a grid 10 wide, that is -9..9.
-        mirrorOffset = Mathf.Clamp(mirrorOffset, -GameServices.GetGridSize().x + 1, GameServices.GetGridSize().x - 1);
+        mirrorOffset = Mathf.Clamp(mirrorOffset, -GameServices.GetSize().x + 1, GameServices.GetSize().x - 1);
         ComputeMirrorLine(mirrorOffset, out line, out side);
         onMirrorLineChanged(line, side);
         savedMirrorOffset = mirrorOffset;

@@ -23,4 +23,12 @@ sealed class SceneEvents
     {
         _localPlayerSetup += listener;
     }
+
+    public void RaiseLocalPlayerSetup(int playerId)
+    {
+        if (_localPlayerSetup != null)
+        {
+            _localPlayerSetup(playerId);
+        }
+    }
 }

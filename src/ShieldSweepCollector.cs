@@ -40,7 +40,7 @@ sealed class ShieldSweepCollector
             cell.y = Mathf.Clamp(cell.y, 0, 255);
             cell.z = Mathf.Clamp(cell.z, 0, 255);
 
-            GridCell gridCell = request.GetGrid().GetCell(cell);
+            GridCell gridCell = request.GetGrid().GetCubeData(cell);
             if (gridCell != null && !gridCell.GetItem().IsEmpty())
             {
                 Byte3? excludedTint = request.GetExcludedTint();

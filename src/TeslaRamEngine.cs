@@ -343,7 +343,7 @@ internal sealed class TeslaRamEngine : SingleManagedNodeEngine<TeslaRamNode>, En
     {
         EquipmentItem targetCube = null;
         float shortestDistanceSqrd = float.MaxValue;
-        HashSet<EquipmentItem> cubes = targetMachine.GetCubes();
+        HashSet<EquipmentItem> cubes = targetMachine.GetActiveCubes();
 
         foreach (EquipmentItem c in cubes)
         {

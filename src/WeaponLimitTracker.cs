@@ -30,8 +30,8 @@ internal sealed class WeaponLimitTracker : IWaitForFrameworkInitialization
                 itemCounts[ItemDescriptorKey.GenerateKey(category, size)] = 0u;
             }
         }
-        GameServices.AddItemAddedListener(OnItemAdded);
-        GameServices.AddItemRemovedListener((Byte3 position, GridCell cell) =>
+        GameServices.AddCubeChangedListener(OnItemAdded);
+        GameServices.AddCubeRemovedListener((Byte3 position, GridCell cell) =>
         {
             IItemDescriptor descriptor = cell.GetItem().GetCubeInfo().itemDescriptor;
             if (descriptor != null && descriptor.isActivable)
@@ -117,7 +117,7 @@ internal sealed class WeaponLimitTracker : IWaitForFrameworkInitialization
 
     private void CountExistingItems()
     {
-        ICollection<EquipmentItem> items = GameServices.GetAllItems();
+        ICollection<EquipmentItem> items = GameServices.GetActiveCubes();
         foreach (EquipmentItem item in items)
         {
             AddItem(item);

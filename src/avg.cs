@@ -1,0 +1,7 @@
+/// <summary>
+/// A machine's configuration.
+/// </summary>
+sealed class avg
+{
+    public MachineInfo tfm;
+}
