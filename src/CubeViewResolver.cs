@@ -22,7 +22,7 @@ sealed class CubeViewResolver
             if (ActiveTargets.IsTargetValid(TargetType.Player, teamID))
             {
                 CollisionGrid targEntityStruct = CubeGrid.GetCollisionGrid(TargetType.Player, myIndex);
-                GridCell cubeCell = targEntityStruct.GetCubeByPosition(cubePosition);
+                GridCell cubeCell = targEntityStruct.GetCubeData(cubePosition);
 
                 if (!cubeCell.GetItem().IsEmpty())
                 {
@@ -39,7 +39,7 @@ sealed class CubeViewResolver
     public GameObject GetCubeObject(Byte3 cubePosition, int index)
     {
         CollisionGrid structure = CubeGrid.GetCollisionGrid(TargetType.Player, index);
-        GridCell cubeCell = structure.GetCubeByPosition(cubePosition);
+        GridCell cubeCell = structure.GetCubeData(cubePosition);
 
         if (!cubeCell.GetItem().IsEmpty())
         {

@@ -7,6 +7,10 @@ using Svelto.ES;
 /// </summary>
 sealed class FireButtonAudioEngine : IEngine, IWaitForFrameworkDestruction
 {
+    public FireButtonAudioEngine(FirePressedObservable firePressedObservable)
+    {
+    }
+
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
     }

@@ -6,6 +6,10 @@ using Svelto.Ticker;
 /// </summary>
 sealed class FireInputEngine : IEngine, ITickable
 {
+    public FireInputEngine(FirePressedObservable firePressedObservable)
+    {
+    }
+
     void ITickable.Tick(float deltaSec)
     {
     }

@@ -71,4 +71,12 @@ sealed class GameEventRegistry
     {
         _playersEvent -= listener;
     }
+
+    public void NotifyItemsDamaged(int shooterId, int targetId, FasterList<EquipmentItem> items)
+    {
+        if (_itemsDamaged != null)
+        {
+            _itemsDamaged(shooterId, targetId, items);
+        }
+    }
 }

@@ -7,4 +7,6 @@ public interface IWeaponOwnerComponent
     int ownerId { get; }
     int machineId { get; }
     bool weaponOwnedByMe { get; }
+    bool ownedByAi { get; }
+    bool isEnemy { get; }
 }

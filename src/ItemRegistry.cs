@@ -28,4 +28,12 @@ sealed class ItemRegistry
     {
         _weaponChanged -= listener;
     }
+
+    public void NotifyWeaponSelected(int machineId, IItemDescriptor item)
+    {
+        if (_weaponSelected != null)
+        {
+            _weaponSelected(machineId, item);
+        }
+    }
 }

@@ -599,7 +599,7 @@ public abstract class MainSimulation: ICompositionRoot
         // WeaponFireEngine publishes no-fire events that WeaponNoFireFeedbackEngine observes
         // through this shared instance.
         var weaponNoFireObservable = new WeaponNoFireObservable();
-        WeaponFireEngine weaponFireEngine = container.Inject(new WeaponFireEngine(weaponReadyObservable, weaponNoFireObservable, container.Build<FirePressedObserver>()));
+        WeaponFireTimingEngine weaponFireEngine = container.Inject(new WeaponFireTimingEngine(weaponReadyObservable, weaponNoFireObservable, container.Build<FirePressedObserver>()));
         _nodeEnginesRoot.AddEngine(weaponFireEngine);
         _tickEngine.Add(weaponFireEngine);
         _contextNotifier.AddFrameworkDestructionListener(weaponFireEngine);

@@ -8,6 +8,10 @@ using Svelto.Ticker;
 /// </summary>
 sealed class NanoBeamEngine : IEngine, ITickable, IWaitForFrameworkDestruction
 {
+    public NanoBeamEngine(Simulation.NetworkStopNanoBeamObserver networkStopNanoBeamObserver, FiringObserver firingObserver)
+    {
+    }
+
     void ITickable.Tick(float deltaSec)
     {
     }

@@ -5,4 +5,7 @@ using Svelto.ES;
 /// </summary>
 sealed class PlasmaWeaponEngine : IEngine
 {
+    public PlasmaWeaponEngine(WeaponFiredObservable weaponFiredObservable)
+    {
+    }
 }

@@ -5,4 +5,7 @@ using Svelto.ES;
 /// </summary>
 sealed class RailWeaponEngine : IEngine
 {
+    public RailWeaponEngine(WeaponFiredObservable weaponFiredObservable)
+    {
+    }
 }

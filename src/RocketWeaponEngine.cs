@@ -5,4 +5,7 @@ using Svelto.ES;
 /// </summary>
 sealed class RocketWeaponEngine : IEngine
 {
+    public RocketWeaponEngine(WeaponFiredObservable weaponFiredObservable)
+    {
+    }
 }

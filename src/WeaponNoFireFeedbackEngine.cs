@@ -8,6 +8,10 @@ using Svelto.Ticker;
 /// </summary>
 sealed class WeaponNoFireFeedbackEngine : IEngine, ITickable, IWaitForFrameworkDestruction
 {
+    public WeaponNoFireFeedbackEngine(WeaponNoFireObserver weaponNoFireObserver, FiringObserver firingObserver)
+    {
+    }
+
     void ITickable.Tick(float deltaSec)
     {
     }

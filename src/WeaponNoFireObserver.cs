@@ -5,7 +5,7 @@ using Svelto.Observer;
 /// </summary>
 public class WeaponNoFireObserver : IntraNamespacesObserver<int>
 {
-    public WeaponNoFireObserver(Observable<int> observable) : base(observable)
+    public WeaponNoFireObserver(WeaponNoFireObservable observable) : base(observable)
     {
     }
 }

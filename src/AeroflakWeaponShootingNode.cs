@@ -1,0 +1,6 @@
+/// <summary>
+/// A aeroflak weapon.
+/// </summary>
+public class AeroflakWeaponShootingNode : WeaponShootingNode
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The catalog of cube types.
+/// </summary>
+public interface ICubeCatalog
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The network (Bolt) state as an observable.
+/// </summary>
+public interface INetworkBoltStateObservable
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Controls the transforms of the cubes.
+/// </summary>
+public interface ITransformController
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A laser (or nano beam) projectile.
+/// </summary>
+public class LaserProjectileMonoBehaviour : ProjectileMonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A nano beam weapon.
+/// </summary>
+public class NanoWeaponShootingNode : WeaponShootingNode
+{
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// A projectile hit a cube: the id of the machine that was hit and the cube's grid position.
+/// </summary>
+sealed class OnGrenadeProjectileImpacted
+{
+    public int playerId;
+    public Byte3 victimIdentity;
+
+    public OnGrenadeProjectileImpacted(int playerId, Byte3 victimIdentity)
+    {
+        this.playerId = playerId;
+        this.victimIdentity = victimIdentity;
+    }
+}

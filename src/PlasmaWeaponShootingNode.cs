@@ -1,0 +1,6 @@
+/// <summary>
+/// A plasma weapon.
+/// </summary>
+public class PlasmaWeaponShootingNode : WeaponShootingNode
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A rocket launcher weapon.
+/// </summary>
+public class RocketLauncherShootingNode : WeaponShootingNode
+{
+}

@@ -1,0 +1,11 @@
+using Svelto.ObjectPool;
+
+namespace Simulation.Weapons.IonDistorter
+{
+    /// <summary>
+    /// The ion distorter projectiles, pooled by prefab name.
+    /// </summary>
+    public class IonDistorterProjectileObjectPool : ObjectPool<IonDistorterProjectileMonoBehaviour>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Simulation.Weapons.IonDistorter
+{
+    /// <summary>
+    /// An ion distorter weapon.
+    /// </summary>
+    public class IonDistorterShootingNode : WeaponShootingNode
+    {
+    }
+}

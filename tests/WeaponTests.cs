@@ -1,0 +1,553 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using NetworkEvents;
+using Simulation;
+using Svelto.Command;
+using Svelto.Context;
+using Svelto.DataStructures;
+using Svelto.ES;
+using Svelto.Factories;
+using Svelto.IoC.Extensions.Context;
+using Svelto.Observer;
+using Svelto.Ticker;
+using UnityEngine;
+using Xunit;
+
+public class WeaponTests : SceneTest
+{
+    static readonly IItemDescriptor Laser = new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Medium);
+    static readonly IItemDescriptor Plasma = new WeaponDescriptor(ItemCategory.PlasmaCannon, ItemSize.Medium);
+
+    readonly ContextContainer _container = new ContextContainer(new ContextNotifier());
+    readonly UnityTicker _ticker;
+    readonly UnityEnginesRoot _nodeRoot;
+    readonly List<int> _ready = new List<int>();
+    readonly List<int> _noFire = new List<int>();
+
+    public WeaponTests()
+    {
+        // Made after the scene is reset. As MainSimulation.BindTypes: the node root is ticked first,
+        // then the engines.
+        _ticker = new UnityTicker();
+        var nodeEngines = new Svelto.ES.EnginesRoot();
+        _ticker.Add(nodeEngines);
+        _nodeRoot = new UnityEnginesRoot(nodeEngines);
+        _container.Bind<UnityEnginesRoot>().AsSingle(_nodeRoot);
+        _container.Bind<IGameObjectFactory>().AsSingle(new GameObjectFactory(new Hierarchy { container = _container }));
+        _container.BindSelf<ItemRegistry>();
+        _container.BindSelf<ModuleStatusPanel>();
+        _container.BindSelf<FirePressedObservable>();
+        _container.Bind<FirePressedObserver>().AsSingle(new FirePressedObserver(_container.Build<FirePressedObservable>()));
+        _container.Bind<IPlayerIdentity>().AsSingle<PlayerIdentityProvider>();
+        _container.Bind<ITeamInfo>().AsSingle<TeamInfo>();
+        _container.Bind<NetworkEventSender>().AsSingle<SentEvents>();
+        _container.Bind<CommandBuilder>().AsSingle<Svelto.IoC.CommandFactory>();
+    }
+
+    void AddFireTimingEngine()
+    {
+        // As MainSimulation.SetUpEntitySystem joins the fire timing engine and its observers.
+        var weaponReadyObservable = new WeaponReadyObservable();
+        var weaponNoFireObservable = new WeaponNoFireObservable();
+        WeaponFireTimingEngine weaponFireEngine = _container.Inject(new WeaponFireTimingEngine(weaponReadyObservable, weaponNoFireObservable, _container.Build<FirePressedObserver>()));
+        _nodeRoot.AddEngine(weaponFireEngine);
+        _ticker.Add(weaponFireEngine);
+        new WeaponReadyObserver(weaponReadyObservable).AddAction(_ready.Add);
+        new WeaponNoFireObserver(weaponNoFireObservable).AddAction(_noFire.Add);
+    }
+
+    Weapon BuildWeapon<THolder>(int id, IItemDescriptor item) where THolder : Component
+    {
+        var gameObject = new GameObject("weapon" + id);
+        Weapon weapon = gameObject.AddComponent<Weapon>();
+        weapon.itemDescriptor = item;
+        weapon.machineId = 4;
+        weapon.weaponOwnedByMe = true;
+        weapon.weaponFireCost = 10f;
+        gameObject.AddComponent<THolder>();
+        _nodeRoot.BuildEntity(id, gameObject);
+        return weapon;
+    }
+
+    PowerBar BuildPowerBar(float power)
+    {
+        var gameObject = new GameObject("power");
+        PowerBar powerBar = gameObject.AddComponent<PowerBar>();
+        powerBar.powerValue = power;
+        gameObject.AddComponent<PowerBarHolder>();
+        _nodeRoot.BuildEntity(99, gameObject);
+        return powerBar;
+    }
+
+    void PressFire(int machineId)
+    {
+        _container.Build<FirePressedObservable>().Dispatch(ref machineId);
+    }
+
+    List<string> PostedSounds()
+    {
+        return Fabric.EventManager.Instance.postedEvents.ConvertAll(posted => posted.name);
+    }
+
+    [Fact]
+    public void AFirePressOnACooledDownItemAddsTheShotDelayAndAnnouncesTheWeaponReady()
+    {
+        AddFireTimingEngine();
+        Weapon first = BuildWeapon<FireTimingHolder>(11, Laser);
+        Weapon second = BuildWeapon<FireTimingHolder>(12, Laser);
+        first.delayBetweenShots = second.delayBetweenShots = 0.5f;
+        first.groupFirePeriod = second.groupFirePeriod = new[] { 1f, 2f, 3f };
+        BuildPowerBar(100f);
+        PlayerLoop.Frame(Frame);
+
+        _container.Build<ItemRegistry>().NotifyWeaponSelected(4, Laser);
+        // Two live weapons pick the second multiplier of the group fire period.
+        Assert.Equal(1f, first.weaponCooldown);
+        Assert.Equal(1f, second.weaponCooldown);
+
+        PressFire(4);
+        Assert.Equal(new[] { 4 }, _ready);
+
+        PlayerLoop.Frames(15, Frame);
+        PressFire(4);
+        Assert.Equal(new[] { 4 }, _ready);
+        Assert.Equal(new[] { 11 }, _noFire);
+
+        PlayerLoop.Frames(40, Frame);
+        PressFire(4);
+        Assert.Equal(new[] { 4, 4 }, _ready);
+
+        // With every weapon of the item destroyed, a cooled-down press is refused too.
+        PlayerLoop.Frames(60, Frame);
+        int id = 11;
+        first.weaponDestroyed.Dispatch(ref id);
+        id = 12;
+        second.weaponDestroyed.Dispatch(ref id);
+        PressFire(4);
+        Assert.Equal(new[] { 4, 4 }, _ready);
+    }
+
+    [Fact]
+    public void WithoutPowerThePressFlashesThePowerBarAndPlaysTheSoundOnceUntilAShotGoesThrough()
+    {
+        AddFireTimingEngine();
+        Weapon laser = BuildWeapon<FireTimingHolder>(11, Laser);
+        laser.delayBetweenShots = 0.5f;
+        PowerBar powerBar = BuildPowerBar(5f);
+        PlayerLoop.Frame(Frame);
+        _container.Build<ItemRegistry>().NotifyWeaponSelected(4, Laser);
+        string noPowerSound = StringLookup.mqu(1840117946);
+
+        PressFire(4);
+        PlayerLoop.Frames(15, Frame);
+        PressFire(4);
+        Assert.Empty(_ready);
+        Assert.Equal(2, powerBar.flashes);
+        Assert.Equal(new[] { noPowerSound }, PostedSounds());
+
+        powerBar.powerValue = 100f;
+        PressFire(4);
+        Assert.Equal(new[] { 4 }, _ready);
+
+        // A deficit of no more than 5 % of the cost flashes the bar without the sound.
+        PlayerLoop.Frames(30, Frame);
+        powerBar.powerValue = 9.6f;
+        PressFire(4);
+        Assert.Equal(3, powerBar.flashes);
+        Assert.Single(PostedSounds());
+
+        powerBar.powerValue = 2f;
+        PlayerLoop.Frames(15, Frame);
+        PressFire(4);
+        Assert.Equal(new[] { noPowerSound, noPowerSound }, PostedSounds());
+        Assert.Equal(new[] { 4 }, _ready);
+    }
+
+    [Fact]
+    public void ASwitchedAwayItemsCooldownShrinksByTheTimeSpentAway()
+    {
+        AddFireTimingEngine();
+        BuildWeapon<FireTimingHolder>(11, Laser).delayBetweenShots = 3f;
+        BuildWeapon<FireTimingHolder>(21, Plasma).delayBetweenShots = 0.5f;
+        BuildPowerBar(100f);
+        PlayerLoop.Frame(Frame);
+        ItemRegistry items = _container.Build<ItemRegistry>();
+
+        items.NotifyWeaponSelected(4, Laser);
+        PressFire(4);
+        items.NotifyWeaponSelected(4, Plasma);
+        PlayerLoop.Frames(100, Frame);
+        items.NotifyWeaponSelected(4, Laser);
+
+        PlayerLoop.Frames(25, Frame);
+        PressFire(4);
+        Assert.Equal(new[] { 11 }, _noFire);
+        PlayerLoop.Frames(30, Frame);
+        PressFire(4);
+        Assert.Equal(new[] { 4, 4 }, _ready);
+    }
+
+    [Fact]
+    public void ALaserShotLaunchesAPooledProjectileFromTheMuzzleAndPublishesItsCost()
+    {
+        _container.BindSelf<LaserProjectileObjectPool>();
+        _container.BindSelf<ProjectileFactory>();
+        _container.BindSelf<WeaponFiredObservable>();
+        var weaponFiredObservable = _container.Build<WeaponFiredObservable>();
+        LaserWeaponEngine laserWeaponEngine = _container.Inject(new LaserWeaponEngine(weaponFiredObservable));
+        _nodeRoot.AddEngine(laserWeaponEngine);
+        LaserTrailEngine laserTrailEngine = _container.Inject(new LaserTrailEngine());
+        _nodeRoot.AddEngine(laserTrailEngine);
+        _ticker.Add(laserTrailEngine);
+        var costs = new List<float>();
+        new IntraNamespacesObserver<float>(weaponFiredObservable).AddAction(costs.Add);
+
+        var prefab = new GameObject("laserShot");
+        prefab.SetActive(false);
+        prefab.AddComponent<LaserProjectileMonoBehaviour>();
+        prefab.AddComponent<TrailRenderer>().time = 0.5f;
+        prefab.AddComponent<Trail>();
+        prefab.AddComponent<TrailHolder>();
+        Weapon weapon = BuildWeapon<LaserHolder>(11, Laser);
+        weapon.projectilePrefab = prefab;
+        weapon.muzzleFlashLocation = new GameObject("muzzle").transform;
+        weapon.muzzleFlashLocation.position = new Vector3(1f, 2f, 3f);
+        weapon.launchDirection = Vector3.right;
+        PlayerLoop.Frame(Frame);
+
+        int id = 11;
+        weapon.createProjectile.Dispatch(ref id);
+        Func<List<GameObject>> shots = () => new List<GameObject>(PlayerLoop.objects).FindAll(
+            shotObject => shotObject != prefab && shotObject.GetComponent<LaserProjectileMonoBehaviour>() != null);
+        LaserProjectileMonoBehaviour shot = Assert.Single(shots()).GetComponent<LaserProjectileMonoBehaviour>();
+        Assert.Equal("laserShot", shot.name);
+        Assert.Equal(new Vector3(1f, 2f, 3f), shot.transform.position);
+        Assert.True((shot.transform.forward - Vector3.right).magnitude < 1e-4f);
+        Assert.Equal(new[] { 10f }, costs);
+        Assert.Equal(new[] { "recoil11", "shake11", "flash11", "sound11" }, weapon.effects);
+
+        // The trail is cleared on the first tick after spawn and gets its time back on the next.
+        TrailRenderer trail = shot.GetComponent<TrailRenderer>();
+        PlayerLoop.Frame(Frame);
+        Assert.Equal(-1f, trail.time);
+        PlayerLoop.Frame(Frame);
+        Assert.Equal(0.5f, trail.time);
+
+        int shotId = shot.gameObject.GetInstanceID();
+        shot.GetComponent<Trail>().resetProjectile.Dispatch(ref shotId);
+        PlayerLoop.Frames(45, Frame);
+        Assert.True(shot.gameObject.activeSelf);
+        PlayerLoop.Frames(10, Frame);
+        Assert.False(shot.gameObject.activeSelf);
+
+        // Hidden, it went back to its pool: the next shot takes the same projectile.
+        weapon.launchDirection = Vector3.forward;
+        weapon.createProjectile.Dispatch(ref id);
+        Assert.True(shot.gameObject.activeSelf);
+        Assert.True((shot.transform.forward - Vector3.forward).magnitude < 1e-4f);
+        Assert.Single(shots());
+
+        // Remote weapons publish no fire cost.
+        weapon.weaponOwnedByMe = false;
+        weapon.createProjectile.Dispatch(ref id);
+        Assert.Equal(new[] { 10f, 10f }, costs);
+    }
+
+    [Fact]
+    public void TheWeaponSwitchSoundFollowsTheSelectedCategory()
+    {
+        _container.Inject(new WeaponSwitchSoundPlayer());
+        ItemRegistry items = _container.Build<ItemRegistry>();
+
+        items.NotifyWeaponSelected(4, Plasma);
+        items.NotifyWeaponSelected(4, new WeaponDescriptor(ItemCategory.Seeker, ItemSize.Medium));
+        items.NotifyWeaponSelected(4, new ModuleDescriptor(ItemCategory.ShieldModule, ItemSize.Medium));
+
+        Assert.Equal(new[] { "WeaponSwitch_Plasma", "WeaponSwitch_Seeker", "WeaponSwitch_Laser" }, PostedSounds());
+    }
+
+    [Fact]
+    public void BulletHolesAndSmokeAreDestroyedOnceTheirDelayHasPassed()
+    {
+        var announcer = new DespawnAnnouncer();
+        _container.Bind<INetworkDelayedDespawnObservable>().AsSingle(announcer);
+        _container.Bind<INetworkBoltStateObservable>().AsSingle<BoltState>();
+        _container.BindSelf<GameObjectPool>();
+        ExpiringObjectEngine engine = _container.Inject(new ExpiringObjectEngine());
+        var legacyRoot = new Svelto.ES.Legacy.EnginesRoot();
+        legacyRoot.AddEngine(engine);
+        _ticker.Add(engine);
+        Despawns despawns = new GameObject("despawns").AddComponent<Despawns>();
+        despawns.countdown = 0.1f;
+        legacyRoot.AddComponent(despawns);
+
+        var hole = new GameObject("hole");
+        announcer.Announce(hole);
+        PlayerLoop.Frames(50, Frame);
+        var smoke = new GameObject("smoke");
+        despawns.bulletSmokeTimingList[smoke] = Time.time;
+
+        PlayerLoop.Frames(45, Frame);
+        Assert.True(hole != null);
+        Assert.InRange(despawns.countdown, -2 * Frame, 0f);
+        PlayerLoop.Frames(10, Frame);
+        Assert.True(hole == null);
+        Assert.Empty(despawns.bulletHoleTimingList);
+        Assert.True(smoke != null);
+        PlayerLoop.Frames(50, Frame);
+        Assert.True(smoke == null);
+        Assert.Empty(despawns.bulletSmokeTimingList);
+    }
+
+    [Fact]
+    public void TheShotAndMissesCommandsSendTheirDataToTheServer()
+    {
+        var shot = new ShotDataPacket();
+        var misses = new MultipleFireMissData();
+        misses.missPoints.Add(new Vector3(1f, 2f, 3f));
+        misses.missPoints.Add(Vector3.zero);
+        CommandBuilder commands = _container.Build<CommandBuilder>();
+
+        commands.Build<FireWeaponEffectCommand>().Inject(shot).Execute();
+        commands.Build<MultipleFireMissesCommand>().Inject(misses).Execute();
+
+        var sent = (SentEvents)_container.Build<NetworkEventSender>();
+        Assert.Equal(new[] { NetworkEvent.FireWeaponEffect, NetworkEvent.MultipleFireMisses }, sent.events);
+        Assert.Same(shot, sent.data[0]);
+        Assert.Same(misses, sent.data[1]);
+        Assert.Equal(1 + 2 * 6, misses.Serialize().Length);
+    }
+
+    [Fact]
+    public void AWeaponIsEnsuredOnlyForAPlayerWithNoTargetYet()
+    {
+        _container.Bind<ITargetLookup>().AsSingle<TargetingService>();
+        _container.BindSelf<PlayerWeaponService>();
+        _container.Build<ITargetLookup>().RegisterTarget(TargetType.Player, 3, 1);
+        var ensured = new List<int>();
+        new IntraNamespacesObserver<int>(_container.Build<PlayerWeaponService>()).AddAction(ensured.Add);
+        CommandBuilder commands = _container.Build<CommandBuilder>();
+
+        commands.Build<EnsurePlayerWeaponCommand>().Inject(new ByteMessage(3)).Execute();
+        commands.Build<EnsurePlayerWeaponCommand>().Inject(new ByteMessage(5)).Execute();
+
+        Assert.Equal(new[] { 5 }, ensured);
+    }
+
+    [Fact]
+    public void ANanoBeamStopFindsTheHitCubeOnAPlayersMachineAndDispatchesItsObject()
+    {
+        _container.BindSelf<SessionState>();
+        _container.BindSelf<PlayerIdRegistry>();
+        _container.BindSelf<CubeViewResolver>();
+        _container.Bind<ITransformController>().AsSingle<Transforms>();
+        _container.BindSelf<NetworkStopNanoBeamObservable>();
+        var stopped = new List<int>();
+        new NetworkStopNanoBeamObserver(_container.Build<NetworkStopNanoBeamObservable>()).AddAction(stopped.Add);
+        var cube = new GameObject("cube");
+        var item = new EquipmentItem { health = 10 };
+        var position = new Byte3(1, 2, 3);
+        CollisionGrid grid = Grid.With(position, new GridCell(cube, item, position, true));
+        _container.Build<ITeamInfo>().RegisterCollisionGrid(TargetType.Player, 2, grid);
+        _container.Build<PlayerIdRegistry>().RegisterPlayer(TargetType.Player, 7, 2);
+        CommandBuilder commands = _container.Build<CommandBuilder>();
+        Action stop = () => commands.Build<NanoBeamStopCommand>().Inject(new OnGrenadeProjectileImpacted(2, position)).Execute();
+
+        // The player's machine is not yet a valid target of the session.
+        stop();
+        _container.Build<SessionState>().AddTarget(TargetType.Player, 7);
+        stop();
+        item.health = 0;
+        stop();
+        Assert.Equal(new[] { cube.GetInstanceID() }, stopped);
+        Assert.Null(_container.Build<CubeViewResolver>().GetPlayerCubeObject(position, 3));
+        Assert.Null(_container.Build<CubeViewResolver>().GetCubeObject(position, 2));
+    }
+
+    [Fact]
+    public void HitsAreNotifiedBeforeTheyDamageTheCubes()
+    {
+        _container.BindSelf<GameEventRegistry>();
+        _container.BindSelf<PlayerIdRegistry>();
+        var cubeA = new EquipmentItem { health = 50 };
+        var cubeB = new EquipmentItem { health = 60 };
+        var heard = new List<string>();
+        _container.Build<GameEventRegistry>().RegisterItemsDamagedListener((shooter, target, items) =>
+            heard.Add(shooter + ">" + target + ":" + string.Join(",", items.ConvertAll(cube => cube.health))));
+        var hits = new HitsData { shooterId = 1, targetId = 2, itemDescriptor = Laser };
+        CommandBuilder commands = _container.Build<CommandBuilder>();
+
+        commands.Build<ApplyHitsCommand>().Inject(hits).Execute();
+        hits.hits[cubeA] = 30;
+        hits.hits[cubeB] = 100;
+        commands.Build<ApplyHitsCommand>().Inject(hits).Execute();
+
+        Assert.Equal(new[] { "1>2:50,60" }, heard);
+        Assert.Equal(20, cubeA.health);
+        Assert.Equal(0, cubeB.health);
+    }
+
+    sealed class Weapon : MonoBehaviour, IWeaponOwnerComponent, IWeaponHealthStatusComponent, IItemDescriptorComponent,
+        IFireTimingComponent, IWeaponFireCostComponent, IWeaponCooldownComponent, IProjectilePrefabComponent,
+        IProjectileCreationComponent, IMuzzleFlashComponent, IAfterEffectsComponent
+    {
+        public readonly List<string> effects = new List<string>();
+
+        public int ownerId { get; set; }
+        public int machineId { get; set; }
+        public bool weaponOwnedByMe { get; set; }
+        public bool ownedByAi { get; set; }
+        public bool isEnemy { get; set; }
+        public Dispatcher<IWeaponHealthStatusComponent, int> weaponDestroyed { get; private set; }
+        public Dispatcher<IWeaponHealthStatusComponent, int> weaponEnabled { get; private set; }
+        public IItemDescriptor itemDescriptor { get; set; }
+        public Dispatcher<IFireTimingComponent, IItemDescriptor> timingsLoaded { get; private set; }
+        public float delayBetweenShots { get; set; }
+        public float[] groupFirePeriod { get; set; }
+        public float weaponFireCost { get; set; }
+        public float weaponCooldown { get; set; }
+        public GameObject projectilePrefab { get; set; }
+        public GameObject projectilePrefabEnemy { get; set; }
+        public Dispatcher<IProjectileCreationComponent, int> createProjectile { get; private set; }
+        public Vector3 launchDirection { get; set; }
+        public Transform muzzleFlashLocation { get; set; }
+        public Dispatcher<IAfterEffectsComponent, int> applyRecoil { get; private set; }
+        public Dispatcher<IAfterEffectsComponent, int> applyCamShake { get; private set; }
+        public Dispatcher<IAfterEffectsComponent, int> playMuzzleFlash { get; private set; }
+        public Dispatcher<IAfterEffectsComponent, int> playFiringSound { get; private set; }
+
+        Weapon()
+        {
+            weaponDestroyed = new Dispatcher<IWeaponHealthStatusComponent, int>(this);
+            weaponEnabled = new Dispatcher<IWeaponHealthStatusComponent, int>(this);
+            timingsLoaded = new Dispatcher<IFireTimingComponent, IItemDescriptor>(this);
+            createProjectile = new Dispatcher<IProjectileCreationComponent, int>(this);
+            applyRecoil = Effect("recoil");
+            applyCamShake = Effect("shake");
+            playMuzzleFlash = Effect("flash");
+            playFiringSound = Effect("sound");
+        }
+
+        Dispatcher<IAfterEffectsComponent, int> Effect(string name)
+        {
+            var effect = new Dispatcher<IAfterEffectsComponent, int>(this);
+            effect.observers += (sender, weaponId) => effects.Add(name + weaponId);
+            return effect;
+        }
+    }
+
+    sealed class Trail : MonoBehaviour, IProjectileAliveComponent, ILaserProjectileTrailEffects, ITransformComponent
+    {
+        public Dispatcher<IProjectileAliveComponent, int> resetProjectile { get; private set; }
+        public TrailRenderer trailRenderer { get { return GetComponent<TrailRenderer>(); } }
+        public float defaultTrailTime { get { return 0.5f; } }
+        public bool trailResetNeeded { get; set; }
+        public float disableCountdown { get; set; }
+        public Transform T { get { return transform; } }
+
+        // Made on wake, so a copy of the prefab gets its own.
+        void Awake()
+        {
+            resetProjectile = new Dispatcher<IProjectileAliveComponent, int>(this);
+        }
+    }
+
+    sealed class PowerBar : MonoBehaviour, IPowerBarDataComponent
+    {
+        public int flashes;
+        public float powerValue { get; set; }
+
+        public void PlayNotEnoughPowerAnimation()
+        {
+            flashes++;
+        }
+    }
+
+    sealed class Despawns : MonoBehaviour, IDelayedDespawnComponent
+    {
+        public float countdown { get; set; }
+        public float despawnDelay { get { return 2f; } }
+        public Dictionary<GameObject, float> bulletHoleTimingList { get; } = new Dictionary<GameObject, float>();
+        public Dictionary<GameObject, float> bulletSmokeTimingList { get; } = new Dictionary<GameObject, float>();
+
+        public void AddBulletObject(GameObject bulletObject, float time)
+        {
+            bulletHoleTimingList[bulletObject] = time;
+        }
+    }
+
+    sealed class FireTimingHolder : UnityNodeHolder<WeaponFireTimingNode> { }
+    sealed class PowerBarHolder : UnityNodeHolder<PowerBarNode> { }
+    sealed class LaserHolder : UnityNodeHolder<LaserWeaponShootingNode> { }
+    sealed class TrailHolder : UnityNodeHolder<LaserProjectileTrailNode> { }
+    sealed class BoltState : INetworkBoltStateObservable { }
+    sealed class Transforms : ITransformController { }
+
+    sealed class DespawnAnnouncer : INetworkDelayedDespawnObservable
+    {
+        Action<GameObject> _listeners;
+
+        public void AddListener(Action<GameObject> listener)
+        {
+            _listeners += listener;
+        }
+
+        public void Announce(GameObject bulletObject)
+        {
+            _listeners(bulletObject);
+        }
+    }
+
+    sealed class Hierarchy : IUnityContextHierarchyChangedListener
+    {
+        public ContextContainer container;
+
+        public void OnMonobehaviourAdded(MonoBehaviour component)
+        {
+            container.Inject(component);
+        }
+
+        public void OnMonobehaviourRemoved(MonoBehaviour component)
+        {
+        }
+    }
+
+    sealed class SentEvents : NetworkEventSender
+    {
+        public readonly List<NetworkEvent> events = new List<NetworkEvent>();
+        public readonly List<SerializableData> data = new List<SerializableData>();
+
+        public void SendTypedCommand(NetworkEvent networkEvent, SerializableData sent)
+        {
+            events.Add(networkEvent);
+            data.Add(sent);
+        }
+
+        public void SendCommand(NetworkEvent networkEvent, ICommand command) { throw new NotSupportedException(); }
+        public void SendCommand<T>(NetworkEvent networkEvent, ICommand command) where T : SerializableData { throw new NotSupportedException(); }
+        public void SendRawCommand<T>(NetworkEvent networkEvent, T sent, byte[] payload) { throw new NotSupportedException(); }
+    }
+
+    /// <summary>
+    /// A machine grid that answers cell lookups by position.
+    /// </summary>
+    public class Grid : DispatchProxy
+    {
+        Dictionary<Byte3, GridCell> _cells;
+
+        internal static CollisionGrid With(Byte3 position, GridCell cell)
+        {
+            CollisionGrid grid = Create<CollisionGrid, Grid>();
+            ((Grid)(object)grid)._cells = new Dictionary<Byte3, GridCell> { { position, cell } };
+            return grid;
+        }
+
+        protected override object Invoke(MethodInfo method, object[] args)
+        {
+            if (method.Name == "GetCubeData" && args[0] is Byte3)
+                return _cells[(Byte3)args[0]];
+            throw new NotSupportedException(method.Name);
+        }
+    }
+}
