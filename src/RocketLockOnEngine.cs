@@ -6,6 +6,10 @@ using Svelto.Ticker;
 /// </summary>
 sealed class RocketLockOnEngine : IEngine, ITickable
 {
+    public RocketLockOnEngine(WeaponFiredObservable weaponFiredObservable, Simulation.LockOnStateObserver lockOnStateObserver)
+    {
+    }
+
     void ITickable.Tick(float deltaSec)
     {
     }

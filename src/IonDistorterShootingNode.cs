@@ -1,0 +1,6 @@
+/// <summary>
+/// An ion distorter weapon.
+/// </summary>
+public class IonDistorterShootingNode : WeaponShootingNode
+{
+}

@@ -1,9 +1,0 @@
-namespace Simulation.Weapons.IonDistorter
-{
-    /// <summary>
-    /// An ion distorter weapon.
-    /// </summary>
-    public class IonDistorterShootingNode : WeaponShootingNode
-    {
-    }
-}
