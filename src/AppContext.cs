@@ -4,12 +4,14 @@ using PlayerIOClient;
 
 /// <summary>
 /// The application's context across scenes: the PlayerIO game it signs in to, the client it
-/// signed in with, and the region it plays in.
+/// signed in with (a sign-in opens the client's service room, the connection the requests use),
+/// and the region it plays in.
 /// </summary>
 internal sealed class AppContext
 {
     const string GameIdKey = "PlayerIOGameId";
     const string ConnectionId = "public";
+    const string ServiceRoomType = "Service";
 
     static AppContext _instance;
 
@@ -69,7 +71,13 @@ internal sealed class AppContext
             client =>
             {
                 _client = client;
-                onSuccess(client);
+                client.Multiplayer.CreateJoinRoom(client.ConnectUserId, ServiceRoomType, false, null, null,
+                    connection =>
+                    {
+                        NetworkRequest.connection = connection;
+                        onSuccess(client);
+                    },
+                    error => onError(error));
             },
             error => onError(error));
     }

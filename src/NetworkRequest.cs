@@ -63,7 +63,7 @@ internal abstract class NetworkRequest : ServiceBehaviour, IServiceRequest
         server.Send(request);
     }
 
-    void Fail(Exception exception)
+    protected virtual void Fail(Exception exception)
     {
         exceptionThrown = exception;
         ServiceAnswer serviceAnswer = answer as ServiceAnswer;

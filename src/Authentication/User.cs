@@ -16,10 +16,12 @@ namespace Authentication
         }
 
         public string AuthToken { get; private set; }
+        public string Username { get; private set; }
 
         public static void Initialize(string username, string steamId, string userData, bool isModerator, List<object> permissions)
         {
             _instance = new User(userData);
+            _instance.Username = username;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ using LogType = UnityEngine.LogType;
 
 namespace Login
 {
-	public class Login : MonoBehaviour
+	public class Login : MonoBehaviour, IChainListener
 	{
 		public static bool SteamLoginEnabled = true;
 		public UIInput username;
@@ -230,6 +230,12 @@ namespace Login
 			{
 				PreAuthentication(LoginWithUsername);
 			}
+		}
+
+		public void Listen(object message)
+		{
+			if (LoginSignals.LoginButtonClicked.Equals(message))
+				OnClickLoginButton();
 		}
 
 		public void PreAuthentication(Action action)

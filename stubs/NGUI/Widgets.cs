@@ -123,11 +123,16 @@ public class UIButton : MonoBehaviour
     public Action onClick;
 
     /// <summary>
-    /// A click reaches onClick only while the button is enabled and its object active.
+    /// A click reaches the scripts on the button's object (their OnClick) and onClick, only while
+    /// the button is enabled and its object active.
     /// </summary>
     public void Click()
     {
-        if (isActiveAndEnabled && onClick != null)
+        if (!isActiveAndEnabled)
+            return;
+        foreach (MonoBehaviour script in GetComponents<MonoBehaviour>())
+            PlayerLoop.SendMessage(script, "OnClick");
+        if (onClick != null)
             onClick();
     }
 }
