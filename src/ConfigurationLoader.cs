@@ -102,7 +102,7 @@ sealed class ConfigurationLoader : IWaitForFrameworkInitialization
             }
 
             // Get current sequence Id and time slower than it
-            int curSeqId = ConfigStore.GetCurLoadingSeqId();
+            int curSeqId = _curLoadingSeqId;
 
             // IndexOfKey returns -1 when the current sequence id was never recorded, which gives a
             // count of 0 on the next line.

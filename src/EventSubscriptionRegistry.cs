@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Per-id subscriptions to a base's set-up, damage-change and lost events. Unsubscribe drops every
-/// subscription of the id.
+/// Per-id subscriptions to a base's set-up, damage-change and lost events, which BaseSetUp,
+/// BaseChanged and BaseLost raise. Unsubscribe drops every subscription of the id.
 /// </summary>
 sealed class EventSubscriptionRegistry
 {
@@ -67,5 +67,32 @@ sealed class EventSubscriptionRegistry
         _setUp.Remove(id);
         _changed.Remove(id);
         _lost.Remove(id);
+    }
+
+    public void BaseSetUp(int id)
+    {
+        ActionHandler handlers;
+        if (_setUp.TryGetValue(id, out handlers) && handlers != null)
+        {
+            handlers();
+        }
+    }
+
+    public void BaseChanged(int id, float change)
+    {
+        FloatHandler handlers;
+        if (_changed.TryGetValue(id, out handlers) && handlers != null)
+        {
+            handlers(change);
+        }
+    }
+
+    public void BaseLost(int id)
+    {
+        EventHandler handlers;
+        if (_lost.TryGetValue(id, out handlers) && handlers != null)
+        {
+            handlers();
+        }
     }
 }

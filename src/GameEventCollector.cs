@@ -30,12 +30,12 @@ sealed class GameEventCollector : OWRunTimeDataCollector
         string[] data;
 
         // Players get reference ID and name; everything else is logged as a bot with its ID only.
-        if (TargetFilter.GetID(TargetType.Player, playerID))
+        if (TargetFilter.IsLocalTarget(TargetType.Player, playerID))
         {
             const string msg = "player_data_received";
             data = new string[] {
                         DataCollector.QUESTION, "event1=", "player_referenceid", "=",
-                        playerID.ToString(), "&", "player_name", "=", OrbitClient.Instance.playerName,
+                        playerID.ToString(), "&", "player_name", "=", AppContext.GetInstance().GetUserName(),
                         DataCollector.DATA };
             eventName = msg;
 
@@ -104,8 +104,8 @@ sealed class GameEventCollector : OWRunTimeDataCollector
 
     protected override void HandleOnPlayerHealthChanged(int playerID, int attackerID, int transitionData, TargetType type)
     {
-        bool playerIsLocal = TargetFilter.GetID(TargetType.Player, playerID);
-        bool attackerIsLocal = TargetFilter.GetID(TargetType.Player, attackerID);
+        bool playerIsLocal = TargetFilter.IsLocalTarget(TargetType.Player, playerID);
+        bool attackerIsLocal = TargetFilter.IsLocalTarget(TargetType.Player, attackerID);
 
         // Cleared here even when no damage is handled.
         _builder.Length = 0;

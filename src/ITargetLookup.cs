@@ -18,4 +18,16 @@ internal interface ITargetLookup
     List<int> odg(TargetType targetType);
     int GetLocalTargetId();
     int GetMyTeamId();
+    /// <summary>
+    /// Whether a base of the local player's team is in the battle.
+    /// </summary>
+    bool ocv();
+    /// <summary>
+    /// Whether a base of another team is in the battle.
+    /// </summary>
+    bool ocw();
+    /// <summary>
+    /// The map has loaded once the local player's machine is registered in it.
+    /// </summary>
+    bool IsMapLoadCompleted();
 }

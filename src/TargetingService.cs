@@ -88,4 +88,30 @@ sealed class TargetingService : ITargetLookup
     {
         return PlayerIdentity.GetTeamId();
     }
+
+    public bool ocv()
+    {
+        return GetTargetCount(TargetType.TeamBase, GetMyTeamId()) > 0;
+    }
+
+    public bool ocw()
+    {
+        Dictionary<int, int> teams;
+        if (_teams.TryGetValue(TargetType.TeamBase, out teams))
+        {
+            foreach (int team in teams.Values)
+            {
+                if (team != GetMyTeamId())
+                {
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
+
+    public bool IsMapLoadCompleted()
+    {
+        return HasTarget(TargetType.Player, GetLocalTargetId());
+    }
 }

@@ -63,7 +63,7 @@ internal sealed class TeamEventRelay : OWRunTimeDataCollector {
         // Unsubscribing does not reuse the ids from the server answer; the enemy id is derived as
         // 1 - own id, so this assumes exactly two teams numbered 0 and 1 (own 0 gives enemy 1, own
         // 1 gives enemy 0).
-        var myTeamId = TargetFilter.odh();
+        var myTeamId = TargetFilter.GetMyTeamId();
         var enemyTeamId = 1 - myTeamId;
         Subscriptions.kre(myTeamId, new EventSubscriptionRegistry.ActionHandler(MyBaseSetUpCallback));
         Subscriptions.kre(enemyTeamId, new EventSubscriptionRegistry.ActionHandler(EnemyBaseSetUpCallback));
@@ -142,7 +142,7 @@ internal sealed class TeamEventRelay : OWRunTimeDataCollector {
             var ev = new OwGameEventsDllWrapper.OwGameEvent();
             ev.SetName(EventTextCodec.mja(msg));
             ev.SetData(EventTextCodec.mja(_builder.ToString()));
-            OwGameEventsDllWrapper.owgame_events_trigger_event(amkt.__n08f5ae6f5d20772b84187358(), ref ev);
+            OwGameEventsDllWrapper.owgame_events_trigger_event(instance.GetHandle(), ref ev);
         }
     }
 }
