@@ -13,7 +13,7 @@ using Svelto.IoC;
 using Svelto.Tasks;
 using Svelto.ServiceLayer;
 using Svelto.Context;
-using Svelto.ECS.Legacy;
+using Svelto.ES.Legacy;
 
 /// <summary>
 /// Tracks live AI minds and path controllers; kills are queued and the minds removed one frame

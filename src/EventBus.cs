@@ -33,4 +33,38 @@ sealed class EventBus
     {
         _death -= listener;
     }
+
+    Action<TowerStateEvent> _towerSpawned;
+    Action<TowerStateEvent> _towerDestroyed;
+
+    public void AddTowerSpawnedListener(Action<TowerStateEvent> listener)
+    {
+        _towerSpawned += listener;
+    }
+
+    public void AddTowerDestroyedListener(Action<TowerStateEvent> listener)
+    {
+        _towerDestroyed += listener;
+    }
+
+    /// <summary>
+    /// Tells the tower-spawned listeners that a tower or team base spawned.
+    /// </summary>
+    public void Publish(TowerStateEvent towerEvent)
+    {
+        if (_towerSpawned != null)
+            _towerSpawned(towerEvent);
+    }
+
+    public void PublishTowerDestroyed(TowerStateEvent towerEvent)
+    {
+        if (_towerDestroyed != null)
+            _towerDestroyed(towerEvent);
+    }
+
+    public void PublishPlayerSpawned(PlayerSpawnInfo spawnInfo)
+    {
+        if (_playerSpawned != null)
+            _playerSpawned(spawnInfo);
+    }
 }

@@ -83,8 +83,8 @@ sealed class FusionTowerEngine : EngineBase, IEngine
         if (towerEvent.targetType != TargetType.FusionTower)
             return;
 
-        // Only the first component's transform is used as the parent for the base.
-        CreateBase(((UnityEngine.Component)towerEvent.tower.components[0].transformComponent).transform);
+        // Only the first body's root is used as the parent for the base.
+        CreateBase(towerEvent.tower.bodies[0].root.transform);
     }
 
     public System.Type[] AcceptedComponents()

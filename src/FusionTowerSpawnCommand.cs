@@ -52,12 +52,12 @@ internal sealed class FusionTowerSpawnCommand : IInjectableCommand<object>
         healthSettings.maxHealthScale = _spawnData.maxHealthScale;
         healthSettings.neutralHealthScale = _spawnData.neutralHealthScale;
 
-        SpawnTower(TowerLane.top, modelData, healthSettings);
-        SpawnTower(TowerLane.mid, modelData, healthSettings);
-        SpawnTower(TowerLane.bot, modelData, healthSettings);
+        SpawnTower(VerticalSlot.top, modelData, healthSettings);
+        SpawnTower(VerticalSlot.mid, modelData, healthSettings);
+        SpawnTower(VerticalSlot.bot, modelData, healthSettings);
     }
 
-    void SpawnTower(TowerLane lane, byte[] modelData, TowerHealthSettings healthSettings)
+    void SpawnTower(VerticalSlot lane, byte[] modelData, TowerHealthSettings healthSettings)
     {
         TowerBuildData buildData = new TowerBuildData();
         buildData.model = new MachineModel(modelData);

@@ -14,4 +14,12 @@ public sealed class MachineModel
     {
         _data = data;
     }
+
+    /// <summary>
+    /// The model's bytes as downloaded or built.
+    /// </summary>
+    public byte[] GetData()
+    {
+        return _data;
+    }
 }

@@ -24,11 +24,11 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
     private PlayerIdRegistry baseIdRegistry;
 
     [Svelto.IoC.Inject]
-    public BaseTransformRegistry BaseLinkRegistry {
+    public MachineStateRegistry BaseLinkRegistry {
         private get { return baseLinkRegistry; }
         set { baseLinkRegistry = value; }
     }
-    private BaseTransformRegistry baseLinkRegistry;
+    private MachineStateRegistry baseLinkRegistry;
 
     [Svelto.IoC.Inject]
     public TeamBaseIndex TeamBaseRegistry {
@@ -122,11 +122,11 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
     private PrefabPool prefabSource;
 
     [Svelto.IoC.Inject]
-    public VisibilityController BaseVisibility {
+    public TowerEffects BaseVisibility {
         private get { return baseVisibility; }
         set { baseVisibility = value; }
     }
-    private VisibilityController baseVisibility;
+    private TowerEffects baseVisibility;
 
     [Svelto.IoC.Inject]
     public IPlayerIdentity CurrentTeam {
@@ -149,7 +149,7 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
         BaseSpawnData spawnData = new BaseSpawnData();
         spawnData.tnl = setupData.nnl;
         spawnData.tnn = setupData.nnn;
-        spawnData.tnm = setupData.nnn;
+        spawnData.tnm = setupData.nnm;
         spawnData.tno = setupData.nnp;
         SpawnTeamBase(0, spawnData);
         SpawnTeamBase(1, spawnData);
@@ -157,13 +157,13 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
 
     private void SpawnTeamBase(int team, BaseSpawnData spawnData) {
         bool isCurrentTeam = IsCurrentTeam(team);
-        BaseView baseView = PrefabSource.acxs(team);
+        TowerBuildData baseView = PrefabSource.acxs(team);
         // Activate before FindBaseObject, because GetComponentInChildren skips inactive objects by
         // default.
-        baseView.tfi.SetActive(true);
-        AssignTeam(baseView.tfe, spawnData.tnl);
+        baseView.root.SetActive(true);
+        AssignTeam(baseView.cubes, spawnData.tnl);
         RegisterBase(baseView, team);
-        GameObject expBase = FindBaseObject(baseView.tfi);
+        GameObject expBase = FindBaseObject(baseView.root);
         Transform expTransform = expBase.transform;
         // This must follow FindBaseObject: the placement offset comes from that cube's local
         // position.
@@ -195,17 +195,17 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
         }
     }
 
-    private void RegisterBase(BaseView baseView, int team) {
+    private void RegisterBase(TowerBuildData baseView, int team) {
         // The base id equals the team index, so team 0's base is id 0 and team 1's base is id 1.
         int id = team;
-        baseView.tfo = id;
+        baseView.index = id;
         BaseIdRegistry.RegisterMachine(TargetType.TeamBase, team, id);
         BaseIdRegistry.RegisterPlayer(TargetType.TeamBase, team, id);
-        BaseLinkRegistry.nam(TargetType.TeamBase, id, baseView.tfk);
-        BaseViews.RegisterRoot(TargetType.TeamBase, id, baseView.tfi);
-        // Only the first entry of tfg supplies the collider registered for the base.
-        BaseColliders.RegisterRigidbody(TargetType.TeamBase, id, baseView.tfg[0].rigidbody);
-        BaseLayers.RegisterCollisionGrid(TargetType.TeamBase, id, baseView.tfl);
+        BaseLinkRegistry.Register(TargetType.TeamBase, id, baseView.machineState);
+        BaseViews.RegisterRoot(TargetType.TeamBase, id, baseView.root);
+        // Only the first body supplies the collider registered for the base.
+        BaseColliders.RegisterRigidbody(TargetType.TeamBase, id, baseView.bodies[0].rigidbody);
+        BaseLayers.RegisterCollisionGrid(TargetType.TeamBase, id, baseView.collisionGrid);
         TeamAssignment.AddTarget(TargetType.TeamBase, team);
         OwnerAssignment.RegisterTarget(TargetType.TeamBase, team, team);
     }
@@ -224,19 +224,19 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
         emitter.transform.localRotation = Quaternion.identity;
     }
 
-    private void PositionBase(BaseView baseView, Vector3 position, Quaternion rotation, Transform baseTransform) {
+    private void PositionBase(TowerBuildData baseView, Vector3 position, Quaternion rotation, Transform baseTransform) {
         // The cube's rotated local offset is subtracted so the cube lands on the setup position.
         // With identity rotation, local (0,1,0) and position (10,0,5), the target is (10,-1,5) and
         // the root goes to (10,-3.4,5).
         Vector3 target = position - rotation * baseTransform.localPosition;
-        Transform rootTransform = baseView.tfg[0].root.transform;
+        Transform rootTransform = baseView.bodies[0].root.transform;
         rootTransform.position = target - new Vector3(0f, BaseHeightOffset, 0f);
         rootTransform.rotation = rotation;
     }
 
-    private void UpdateVisibility(bool isCurrentTeam, BaseView baseView) {
+    private void UpdateVisibility(bool isCurrentTeam, TowerBuildData baseView) {
         // The flag is inverted, so true is passed only for the opposing team's base.
-        BaseVisibility.tba(!isCurrentTeam, baseView.tfi);
+        BaseVisibility.SetEnemy(!isCurrentTeam, baseView.root);
     }
 
     private void SwitchBeam(bool isCurrentTeam, Transform baseTransform) {

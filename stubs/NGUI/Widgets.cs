@@ -8,6 +8,7 @@ using UnityEngine;
 public class UILabel : MonoBehaviour
 {
     public string text = string.Empty;
+    public Color color = Color.white;
 }
 
 public class UISprite : MonoBehaviour

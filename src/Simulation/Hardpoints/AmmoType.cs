@@ -1,0 +1,11 @@
+namespace Simulation.Hardpoints
+{
+    /// <summary>
+    /// How much ammo a resource carries.
+    /// </summary>
+    internal enum AmmoType
+    {
+        Limited,
+        Infinite
+    }
+}

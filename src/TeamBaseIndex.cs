@@ -1,0 +1,6 @@
+/// <summary>
+/// The team bases' index, one instance in the container.
+/// </summary>
+internal sealed class TeamBaseIndex
+{
+}
