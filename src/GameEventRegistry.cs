@@ -71,4 +71,16 @@ sealed class GameEventRegistry
     {
         _playersEvent -= listener;
     }
+
+    public void NotifyObjectKilled(int killedId, int killerId)
+    {
+        if (_objectKilled != null)
+            _objectKilled(killedId, killerId);
+    }
+
+    public void NotifyItemsDamaged(int shooterId, int targetId, FasterList<EquipmentItem> items)
+    {
+        if (_itemsDamaged != null)
+            _itemsDamaged(shooterId, targetId, items);
+    }
 }

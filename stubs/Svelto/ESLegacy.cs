@@ -52,15 +52,16 @@ namespace Svelto.ES.Legacy
                 engine.Remove(component);
         }
     }
+}
 
-    /// <summary>
-    /// The legacy name of Svelto.Tasks.TaskRunner.
-    /// </summary>
-    public static class TaskRunner
+/// <summary>
+/// The legacy name of Svelto.Tasks.TaskRunner. It stands in the global namespace, so the scripts
+/// that use it with Svelto.ES.Legacy alone and those that also import Svelto.Tasks both find it.
+/// </summary>
+public static class TaskRunner
+{
+    public static Svelto.Tasks.TaskRunner Instance
     {
-        public static Svelto.Tasks.TaskRunner Instance
-        {
-            get { return Svelto.Tasks.TaskRunner.Instance; }
-        }
+        get { return Svelto.Tasks.TaskRunner.Instance; }
     }
 }
