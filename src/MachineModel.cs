@@ -24,4 +24,12 @@ public sealed class MachineModel
     }
 
     readonly MachineBlockList _blocks = new MachineBlockList();
+
+    /// <summary>
+    /// The model's bytes as downloaded or built.
+    /// </summary>
+    public byte[] GetData()
+    {
+        return _data;
+    }
 }
