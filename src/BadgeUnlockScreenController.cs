@@ -66,7 +66,7 @@ internal sealed class BadgeUnlockScreenController : GuiScreenBase, IWaitForFrame
         set { cubeService = value; }
     }
 
-    public GuiScreens GetGuiScreen()
+    public GuiScreens GetScreen()
     {
         return GuiScreens.LeagueBadgeRewardsScreen;
     }
@@ -81,12 +81,12 @@ internal sealed class BadgeUnlockScreenController : GuiScreenBase, IWaitForFrame
         return ShortCutMode.AnyKeyClear;
     }
 
-    public bool GetIsBlocking()
+    public bool IsInteractable()
     {
         return true;
     }
 
-    public bool GetShowsBackground()
+    public bool IsBackgroundEnabled()
     {
         return false;
     }
@@ -143,7 +143,7 @@ internal sealed class BadgeUnlockScreenController : GuiScreenBase, IWaitForFrame
         BadgeScreen = screen;
     }
 
-    public MenuTransitionResult ShowScreen()
+    public MenuTransitionResult GetMenuState()
     {
         // Assumes the badge screen has been set; IsReadyToShow checks this.
         BadgeScreen.Show(slotState.Slot);

@@ -23,14 +23,14 @@ internal sealed class CubeGunPresenter : EngineBase, IWaitForFrameworkDestructio
             cubesLoaded = true;
         });
         CubeHolder.OnCubeSelectedChanged += OnSelectedCubeChanged;
-        CubeService.AddCubeCountChangedListener(OnCubeCountChanged);
+        CubeService.AddCountChangedListener(OnCubeCountChanged);
         StateNotifier.AddListener(OnStateChanged);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
         CubeHolder.OnCubeSelectedChanged -= OnSelectedCubeChanged;
-        CubeService.RemoveCubeCountChangedListener(OnCubeCountChanged);
+        CubeService.RemoveCountChangedListener(OnCubeCountChanged);
     }
 
     [Inject]
@@ -93,7 +93,7 @@ internal sealed class CubeGunPresenter : EngineBase, IWaitForFrameworkDestructio
         // until a later event arrives.
         if (cubesLoaded && viewSet)
         {
-            uint cubesLeft = CubeService.GetCubeCount(cubeId);
+            uint cubesLeft = CubeService.GetCount(cubeId);
             GunView.SetNumCubesLeft(cubesLeft);
         }
     }

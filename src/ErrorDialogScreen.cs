@@ -2,7 +2,7 @@ using Svelto.IoC;
 
 internal sealed class ErrorDialogScreen : GuiScreenBase, Svelto.ES.Legacy.IComponent
 {
-    GenericInfoDialogue _dialogue;
+    GenericErrorDialogue _dialogue;
     GenericErrorData _errorData;
 
     [Inject] internal GuiController GuiService { private get; set; }
@@ -11,7 +11,7 @@ internal sealed class ErrorDialogScreen : GuiScreenBase, Svelto.ES.Legacy.ICompo
     /// Opens only when an error was supplied through ShowError beforehand. Otherwise the screen
     /// transition fails.
     /// </summary>
-    public MenuTransitionResult TryShow()
+    public MenuTransitionResult GetMenuState()
     {
         if (_errorData != null)
         {
@@ -40,42 +40,42 @@ internal sealed class ErrorDialogScreen : GuiScreenBase, Svelto.ES.Legacy.ICompo
         return _dialogue.isOpen;
     }
 
-    public GuiScreens Screen
+    public GuiScreens GetScreen()
     {
-        get { return GuiScreens.Info; }
+        return GuiScreens.Info;
     }
 
-    public TopBarStyle TopBarMode
+    public TopBarStyle GetTopBarStyle()
     {
-        get { return TopBarStyle.OffScreen; }
+        return TopBarStyle.OffScreen;
     }
 
-    public ShortCutMode ShortcutPolicy
+    public ShortCutMode GetShortCutMode()
     {
-        get { return ShortCutMode.NoKeyboardInputAllowed; }
+        return ShortCutMode.NoKeyboardInputAllowed;
     }
 
-    public bool IsModal
+    public bool IsInteractable()
     {
-        get { return true; }
+        return true;
     }
 
-    public bool IsPersistent
+    public bool IsBackgroundEnabled()
     {
-        get { return false; }
+        return false;
     }
 
     public void EnableBackground(bool enable)
     {
     }
 
-    internal void SetDialogue(GenericInfoDialogue dialogue)
+    internal void SetDialogue(GenericErrorDialogue dialogue)
     {
         _dialogue = dialogue;
     }
 
     /// <summary>
-    /// The data is stored before the show request is raised, since the show path calls TryShow,
+    /// The data is stored before the show request is raised, since the show path calls GetMenuState,
     /// which reads it.
     /// </summary>
     public void ShowError(GenericErrorData errorData)

@@ -10,6 +10,7 @@ using Svelto.ES.Legacy;
 internal sealed class GuiController : IEngine
 {
     readonly Dictionary<GuiScreens, GuiScreenBase> _screens = new Dictionary<GuiScreens, GuiScreenBase>();
+    readonly List<GuiCommandHandler> _commandHandlers = new List<GuiCommandHandler>();
     GuiScreens _activeScreen = GuiScreens.None;
     ShortCutMode _shortCutMode;
 
@@ -53,16 +54,6 @@ internal sealed class GuiController : IEngine
                     Show(screen);
                 break;
         }
-    }
-
-    public void ShowScreen(GuiScreens screen, GuiInputType inputType)
-    {
-        HandleGuiInput(screen, inputType);
-    }
-
-    public void DoTransition(GuiScreens screen, GuiInputType inputType)
-    {
-        HandleGuiInput(screen, inputType);
     }
 
     public void ToggleScreen(GuiScreens screen)
@@ -109,13 +100,25 @@ internal sealed class GuiController : IEngine
     }
 
     /// <summary>
-    /// A screen whose Hide answers false stays active.
+    /// A screen whose Hide answers false stays active until it reports itself inactive; it is not
+    /// asked to hide again then.
     /// </summary>
     void HideActiveScreen()
     {
-        if (_activeScreen == GuiScreens.None || !_screens[_activeScreen].Hide())
+        if (_activeScreen == GuiScreens.None)
+            return;
+        GuiScreenBase screen = _screens[_activeScreen];
+        if (screen.IsActive() && !screen.Hide())
             return;
         _activeScreen = GuiScreens.None;
         _shortCutMode = default(ShortCutMode);
+    }
+
+    /// <summary>
+    /// Keeps the handlers of the screens' commands for as long as the controller lives.
+    /// </summary>
+    public void RegisterCommands(GuiCommandHandler[] handlers)
+    {
+        _commandHandlers.AddRange(handlers);
     }
 }

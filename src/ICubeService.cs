@@ -25,4 +25,12 @@ internal interface ICubeService
     void Sort();
     bool Contains(CubeTypeID cubeType);
     void RemoveChangedListener(Action listener);
+    /// <summary>
+    /// The listener runs once the counts have been loaded.
+    /// </summary>
+    void AddLoadedListener(Action listener);
+    /// <summary>
+    /// Reloads the counts from the inventory and calls back when done.
+    /// </summary>
+    void RefreshInventory(Action onRefreshed);
 }

@@ -1,3 +1,7 @@
+/// <summary>
+/// The local player's weapon order, in the order the weapons spawn.
+/// </summary>
 internal interface IWeaponOrderProvider
 {
+    WeaponOrder GetSpawnSortedItems();
 }

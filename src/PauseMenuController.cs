@@ -58,29 +58,29 @@ internal sealed class PauseMenuController : GuiScreenBase, IPauseMenuController,
 
     #region IMenuController
 
-    public GuiScreens ScreenId
+    public GuiScreens GetScreen()
     {
-        get { return GuiScreens.PauseMenu; }
+        return GuiScreens.PauseMenu;
     }
 
-    public TopBarStyle TopBarMode
+    public TopBarStyle GetTopBarStyle()
     {
-        get { return TopBarStyle.OffScreen; }
+        return TopBarStyle.OffScreen;
     }
 
-    public ShortCutMode ShortcutMode
+    public ShortCutMode GetShortCutMode()
     {
-        get { return ShortCutMode.OnlyEsc; }
+        return ShortCutMode.OnlyEsc;
     }
 
-    public bool IsModal
+    public bool IsInteractable()
     {
-        get { return true; }
+        return true;
     }
 
-    public bool IsPersistent
+    public bool IsBackgroundEnabled()
     {
-        get { return false; }
+        return false;
     }
 
     public void EnableBackground(bool enable)
@@ -88,12 +88,12 @@ internal sealed class PauseMenuController : GuiScreenBase, IPauseMenuController,
 
     }
 
-    public MenuTransitionResult ShowTestMenu()
+    public MenuTransitionResult GetMenuState()
     {
         _widget.Show(PauseMenuWidgetSimulation.MenuType.TestMode);
         _onShown.Invoke();
 
-        InteractionBlocker.SetBlocking(true);
+        InteractionBlocker.SetBlocked(true);
 
         return MenuTransitionResult.None;
     }
@@ -101,7 +101,7 @@ internal sealed class PauseMenuController : GuiScreenBase, IPauseMenuController,
     public bool Hide()
     {
         _widget.Hide();
-        InteractionBlocker.SetBlocking(false);
+        InteractionBlocker.SetBlocked(false);
         return true;
     }
 
@@ -143,14 +143,14 @@ internal sealed class PauseMenuController : GuiScreenBase, IPauseMenuController,
         CommandBuilder.Build<ResumeGameCommand>().Inject(true)
             .Execute();
 
-        GuiInputService.ShowScreen(GuiScreens.None, GuiInputType.Toggle);
+        GuiInputService.HandleGuiInput(GuiScreens.None, GuiInputType.Toggle);
         GuiInputService.SetShortCutMode(ShortCutMode.NoKeyboardInputAllowed);
     }
 
     private void HandleCancel()
     {
         Fabric.EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.UIButtonSelect));
-        GuiInputService.ShowScreen(GuiScreens.None, GuiInputType.Toggle);
+        GuiInputService.HandleGuiInput(GuiScreens.None, GuiInputType.Toggle);
     }
 
     private void HandleTeleport()
@@ -164,7 +164,7 @@ internal sealed class PauseMenuController : GuiScreenBase, IPauseMenuController,
             teleportCommand.Execute();
         }
 
-        GuiInputService.ShowScreen(GuiScreens.None, GuiInputType.Toggle);
+        GuiInputService.HandleGuiInput(GuiScreens.None, GuiInputType.Toggle);
 
         TaskRunner.Instance.Run(TeleportCooldownRoutine(), true);
     }

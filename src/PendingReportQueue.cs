@@ -42,9 +42,9 @@ sealed class PendingReportQueue : EngineBase
                 _vecDetectMsg = new List<ItemDefinition>();
                 // The list is copied in reverse so that popping from the end yields messages in
                 // their original order.
-                for (int i = data._vecDetectMsg.Count - 1; i >= 0; --i)
+                for (int i = data.items.Count - 1; i >= 0; --i)
                 {
-                    _vecDetectMsg.Add(data._vecDetectMsg[i]);
+                    _vecDetectMsg.Add(data.items[i]);
                 }
             },
             HandleConfigRequestFailed

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 sealed class TimeScaleController : InteractionBlocker
 {
-    public void SetInteractionBlocked(bool blocked)
+    public void SetBlocked(bool blocked)
     {
         if (!VisibilityUtility.IsNetworkGame())
         {

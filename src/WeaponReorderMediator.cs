@@ -14,34 +14,34 @@ using Svelto.Ticker;
 sealed class WeaponReorderMediator : GuiScreenBase, Svelto.ES.Legacy.IComponent, ITickable
 {
 
-    public GuiScreens Screen()
+    public GuiScreens GetScreen()
     {
         return GuiScreens.ManageLoadoutScreen;
     }
 
-    public TopBarStyle TopBar()
+    public TopBarStyle GetTopBarStyle()
     {
         return TopBarStyle.OffScreen;
     }
 
-    public ShortCutMode ShortCuts()
+    public ShortCutMode GetShortCutMode()
     {
         return ShortCutMode.OnlyEsc;
     }
 
-    public bool KeepsStack()
+    public bool IsInteractable()
     {
         return true;
     }
 
-    public bool ClosesOnBack()
+    public bool IsBackgroundEnabled()
     {
         return false;
     }
 
     [Inject] internal WeaponSubCategoryUtility    SubCategoryUtility { private get; set; }
     [Inject] internal GuiController               LoadoutScreenManager { private get; set; }
-    [Inject] internal PlayerService               WeaponOrderProvider { private get; set; }
+    [Inject] internal IWeaponOrderProvider        WeaponOrderProvider { private get; set; }
 
     WeaponReorderButton               _selectedWeaponReorderButton;
     WeaponReorderCursor               _weaponReorderCursor;
@@ -90,7 +90,7 @@ sealed class WeaponReorderMediator : GuiScreenBase, Svelto.ES.Legacy.IComponent,
         _onNewEquipment -= a;
     }
 
-    MenuTransitionResult GuiScreenBase.Show2()
+    MenuTransitionResult GuiScreenBase.GetMenuState()
     {
         refreshButtons();
         _weaponReorderView.Show();
@@ -141,7 +141,7 @@ sealed class WeaponReorderMediator : GuiScreenBase, Svelto.ES.Legacy.IComponent,
 
         _weaponReorderCursor.ShowSpriteAndActivate(weaponSprite);
 
-        LoadoutScreenManager.DoTransition(GuiScreens.ManageLoadoutScreen, GuiInputType.Show);
+        LoadoutScreenManager.HandleGuiInput(GuiScreens.ManageLoadoutScreen, GuiInputType.Show);
     }
 
     public void OnButtonClicked(ButtonType type)
@@ -155,7 +155,7 @@ sealed class WeaponReorderMediator : GuiScreenBase, Svelto.ES.Legacy.IComponent,
                 _weaponReorderView.HideConfirmDeleteDialog();
                 break;
             case ButtonType.Confirm:
-                LoadoutScreenManager.DoTransition(GuiScreens.None, GuiInputType.Hide);
+                LoadoutScreenManager.HandleGuiInput(GuiScreens.None, GuiInputType.Hide);
                 break;
             case ButtonType.WeaponReorderDeleteCancel:
                 _selectedWeaponReorderButton.CancelDelete();
@@ -319,9 +319,9 @@ sealed class WeaponReorderMediator : GuiScreenBase, Svelto.ES.Legacy.IComponent,
     void ITickable.Tick(float dt)
     {
         // Cancel toggles this screen only when the controller is ready and some screen is active.
-        if(InputWrapper.Instance().GetButtonDown("Cancel") && LoadoutScreenManager.IsReady() && LoadoutScreenManager.GetActiveScreen() != GuiScreens.None)
+        if(InputManager.GetInstance().GetButtonDown("Cancel") && LoadoutScreenManager.IsReady() && LoadoutScreenManager.GetActiveScreen() != GuiScreens.None)
         {
-            LoadoutScreenManager.DoTransition(GuiScreens.ManageLoadoutScreen, GuiInputType.Toggle);
+            LoadoutScreenManager.HandleGuiInput(GuiScreens.ManageLoadoutScreen, GuiInputType.Toggle);
         }
     }
 }

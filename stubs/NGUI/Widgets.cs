@@ -13,6 +13,8 @@ public class UILabel : MonoBehaviour
 public class UISprite : MonoBehaviour
 {
     public int height;
+    public string spriteName = string.Empty;
+    public float fillAmount = 1f;
 }
 
 public class UIPanel : MonoBehaviour

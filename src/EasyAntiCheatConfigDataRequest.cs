@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using Svelto.ServiceLayer;
+
+/// <summary>
+/// Loads the anti-cheat detection messages to show the player, in the server's order.
+/// </summary>
+internal sealed class EasyAntiCheatConfigDataRequest : PhotonRequestBase<ItemContainer>, IAnswerOnComplete<ItemContainer>
+{
+    public EasyAntiCheatConfigDataRequest() : base("EasyAntiCheat", "GetDetectionConfig", 0)
+    {
+    }
+
+    protected override byte GetOperationCode()
+    {
+        return 91;
+    }
+
+    public IServiceRequest SetAnswer(IServiceAnswer<ItemContainer> answer)
+    {
+        this.answer = answer;
+        return this;
+    }
+
+    protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest()
+    {
+        var request = new ExitGames.Client.Photon.OperationRequest();
+        request.Parameters = new Dictionary<byte, object>();
+        request.OperationCode = GetOperationCode();
+        return request;
+    }
+
+    protected override ItemContainer ParseResponse(OperationResponse response)
+    {
+        var container = new ItemContainer();
+        container.items = new List<ItemDefinition>();
+        foreach (string message in (string[])response.Parameters[1])
+        {
+            var definition = new ItemDefinition();
+            definition.commMsg = message;
+            container.items.Add(definition);
+        }
+        return container;
+    }
+}

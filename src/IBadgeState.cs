@@ -1,0 +1,7 @@
+/// <summary>
+/// Is told when the player's league badge has been unlocked.
+/// </summary>
+internal interface IBadgeState
+{
+    void NotifyBadgeUnlocked();
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The pause menu's view, as its controller is handed it.
+/// </summary>
+internal interface IPauseMenuWidget
+{
+}

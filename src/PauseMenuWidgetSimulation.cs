@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// The in-match pause menu window; it opens on the menu of the type asked for.
+/// </summary>
+internal sealed class PauseMenuWidgetSimulation : MonoBehaviour, IPauseMenuWidget
+{
+    public enum MenuType
+    {
+        TestMode
+    }
+
+    /// <summary>
+    /// One menu per MenuType, in its order.
+    /// </summary>
+    public GameObject[] menus;
+
+    public void Show(MenuType menuType)
+    {
+        for (int i = 0; i < menus.Length; i++)
+        {
+            menus[i].SetActive(i == (int)menuType);
+        }
+        gameObject.SetActive(true);
+    }
+
+    public void Hide()
+    {
+        gameObject.SetActive(false);
+    }
+
+    public bool IsActive()
+    {
+        return gameObject.activeSelf;
+    }
+}
