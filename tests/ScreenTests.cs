@@ -186,7 +186,7 @@ public class ScreenTests : SceneTest
     [Fact]
     public void AntiCheatQueueHasNothingToShowWhenItsConfigFails()
     {
-        ServePhoton(92, request => new Dictionary<byte, object>());
+        ServePhoton(91, request => { throw new InvalidOperationException("no detection config"); });
         var scene = new ScreenScene();
         var queue = scene.container.Build<PendingReportQueue>();
 
