@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using PlayerIOClient;
+using Svelto.Factories;
 
 /// <summary>
 /// The application's context across scenes: the PlayerIO game it signs in to, the client it
@@ -14,6 +15,7 @@ internal sealed class AppContext
     static AppContext _instance;
 
     Client _client;
+    IGameObjectFactory _gameObjectFactory;
 
     public static AppContext GetInstance()
     {
@@ -72,5 +74,27 @@ internal sealed class AppContext
                 onSuccess(client);
             },
             error => onError(error));
+    }
+
+    /// <summary>
+    /// The client signed in with; null before sign-in.
+    /// </summary>
+    public Client GetClient()
+    {
+        return _client;
+    }
+
+    /// <summary>
+    /// The factory of the objects kept across scenes, such as the server connection's error window;
+    /// the application's start sets it.
+    /// </summary>
+    public IGameObjectFactory GetGameObjectFactory()
+    {
+        return _gameObjectFactory;
+    }
+
+    public void SetGameObjectFactory(IGameObjectFactory gameObjectFactory)
+    {
+        _gameObjectFactory = gameObjectFactory;
     }
 }

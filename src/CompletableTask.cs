@@ -70,7 +70,7 @@ internal partial class CompletableTask : IAbstractTask
 		return this;
 	}
 
-	protected override void OnMessage(Message a)
+	protected override void HandleResponse(Message a)
 	{
 		Complete();
 	}

@@ -15,7 +15,7 @@ sealed class ConnectionManager : EngineBase, IWaitForFrameworkDestruction
     [Inject]
     internal SaveService SaveService { get; set; }
     [Inject]
-    internal RequestFactory RequestFactory { private get; set; }
+    internal ServiceFactoryHost RequestFactory { private get; set; }
     [Inject]
     internal GameEventRegistry NetworkEvents { private get; set; }
     [Inject]
@@ -54,10 +54,10 @@ sealed class ConnectionManager : EngineBase, IWaitForFrameworkDestruction
 
         _session = SessionFactory.Create();
         _session.AddDisconnectedListener(OnDisconnected);
-        ((EventListener)_session).Listen<SlotReadyEvent, SlotAssignment>(OnSlotAssigned);
-        ((EventListener)_session).Listen<LoginErrorEvent, string>(OnLoginError);
-        ((EventListener)_session).Listen<RecordSelectedEvent, int>(OnRecordSelected);
-        ((EventListener)_session).Listen<ReconnectFailedEvent, string>(OnReconnectFailed);
+        ((EventListener)_session).AttachListener<SlotReadyEvent, SlotAssignment>(OnSlotAssigned);
+        ((EventListener)_session).AttachListener<LoginErrorEvent, string>(OnLoginError);
+        ((EventListener)_session).AttachListener<RecordSelectedEvent, int>(OnRecordSelected);
+        ((EventListener)_session).AttachListener<ReconnectFailedEvent, string>(OnReconnectFailed);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()

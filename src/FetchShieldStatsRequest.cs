@@ -7,7 +7,7 @@ using Svelto.Tasks;
 /// Fetches shield stats once and caches them, later requests answer from the cache without network
 /// traffic.
 /// </summary>
-sealed class FetchShieldStatsRequest : NetworkRequest, IAnswerOnComplete<ShieldStatsAnswer>
+sealed class FetchShieldStatsRequest : NetworkRequest, IAnswerOnComplete<ShieldStatsAnswer>, IAbstractTask
 {
     Action<bool> _onComplete;
 

@@ -20,4 +20,29 @@ internal static class GameDataStore
     public static Dictionary<uint, uint> mbn;
     public static List<uint> mbo = new List<uint>();
     public static Dictionary<int, WeaponStatsData> mcn;
+    public static CheatReportAnswer TEMP_CACHED_RESPONSE_ANSWER;
+    public static List<LevelUpData> mbp;
+
+    /// <summary>
+    /// The colour maps fetched, by slot index (0 to 9).
+    /// </summary>
+    public static readonly ColorMapSlot[] mbb = CreateColorMapSlots(10);
+
+    /// <summary>
+    /// The players registered in the match, by player id.
+    /// </summary>
+    public static readonly Dictionary<uint, ConfigEntry> Players = new Dictionary<uint, ConfigEntry>();
+
+    internal sealed class ColorMapSlot
+    {
+        public byte[] colorMap;
+    }
+
+    static ColorMapSlot[] CreateColorMapSlots(int count)
+    {
+        ColorMapSlot[] slots = new ColorMapSlot[count];
+        for (int i = 0; i < count; i++)
+            slots[i] = new ColorMapSlot();
+        return slots;
+    }
 }

@@ -71,4 +71,10 @@ sealed class GameEventRegistry
     {
         _playersEvent -= listener;
     }
+
+    public void NotifyPlayerDisconnected(int playerId, int reason)
+    {
+        if (_playerDisconnected != null)
+            _playerDisconnected(playerId, reason);
+    }
 }

@@ -7,7 +7,7 @@ using Svelto.ES.Legacy;
 /// screen hides the active one and takes the shown screen's shortcut mode; hiding goes back to
 /// the default mode.
 /// </summary>
-internal sealed class GuiController : IEngine
+internal sealed class GuiController : IEngine, IScreenManager
 {
     readonly Dictionary<GuiScreens, GuiScreenBase> _screens = new Dictionary<GuiScreens, GuiScreenBase>();
     GuiScreens _activeScreen = GuiScreens.None;
@@ -117,5 +117,10 @@ internal sealed class GuiController : IEngine
             return;
         _activeScreen = GuiScreens.None;
         _shortCutMode = default(ShortCutMode);
+    }
+
+    void IScreenManager.SwitchScreen(ScreenRequest request)
+    {
+        HandleGuiInput(request.screen, request.inputType);
     }
 }

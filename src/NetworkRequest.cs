@@ -70,4 +70,11 @@ internal abstract class NetworkRequest : ServiceBehaviour, IServiceRequest
         if (serviceAnswer != null && serviceAnswer.failed != null)
             serviceAnswer.failed(this);
     }
+
+    /// <summary>
+    /// A request with no error text of its own.
+    /// </summary>
+    protected NetworkRequest() : this(null, null)
+    {
+    }
 }

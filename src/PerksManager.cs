@@ -67,6 +67,31 @@ internal sealed class WeaponStatsRequest2 : ServiceRequestBase, IAnswerOnComplet
         }
     }
 
+    /// <summary>
+    /// Parameter 1 holds each item's stats under its number as a decimal string; they are cached in
+    /// GameDataStore.mcn before the answer runs.
+    /// </summary>
+    protected override void HandleResponse(OperationResponse i)
+    {
+        Dictionary<int, WeaponStatsData> stats = new Dictionary<int, WeaponStatsData>();
+        foreach (KeyValuePair<string, Hashtable> item in (Dictionary<string, Hashtable>)i.Parameters[1])
+        {
+            stats[Convert.ToInt32(item.Key)] = ParseWeaponStats(item.Value);
+        }
+
+        GameDataStore.mcn = stats;
+        onDeserializedCallback = () =>
+        {
+            IServiceAnswer<Dictionary<int, WeaponStatsData>> iServiceAnswer = answer as IServiceAnswer<Dictionary<int, WeaponStatsData>>;
+            if (iServiceAnswer != null && iServiceAnswer.succeed != null)
+            {
+                iServiceAnswer.succeed(GameDataStore.mcn);
+            }
+
+            SetSuccessfulCompletion();
+        };
+    }
+
     private void SetSuccessfulCompletion()
     {
         isDone = true;

@@ -4,7 +4,6 @@ using Svelto.ServiceLayer.Async;
 using Utility;
 using ExitGames.Client.Photon;
 using Simulation;
-using Simulation.SinglePlayer;
 
 sealed class PhotonServiceRequest : ServiceRequestBase, IServiceRequest
 {

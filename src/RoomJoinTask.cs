@@ -16,9 +16,9 @@ internal sealed class RoomJoinTask : ServiceTask
         ConnectToRoom();
     }
 
-    public override ServiceTaskKind GetConnectionKind()
+    public override ServiceTaskKind CurrentMode
     {
-        return ServiceTaskKind.Mothership;
+        get { return ServiceTaskKind.Mothership; }
     }
 
     protected override void ConnectToRoom()
@@ -31,7 +31,7 @@ internal sealed class RoomJoinTask : ServiceTask
     {
         if (connection != null)
         {
-            connection.Leave(OnDisconnected);
+            connection.LeaveRoom(roomName);
         }
         // The id is removed from the registry even when the connection is null.
         ConnectionRegistry.Remove(connectionId);

@@ -23,4 +23,10 @@ sealed class SceneEvents
     {
         _localPlayerSetup += listener;
     }
+
+    public void NotifySceneReady(int localSlot)
+    {
+        if (_sceneReady != null)
+            _sceneReady(localSlot);
+    }
 }

@@ -3,4 +3,8 @@
 /// </summary>
 internal sealed class SimulationServiceFactory : ServiceFactoryHost
 {
+    public SimulationServiceFactory()
+    {
+        AddRelation<WeaponStatsRequest, WeaponStatsRequest2>();
+    }
 }

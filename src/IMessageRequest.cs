@@ -1,0 +1,8 @@
+using Svelto.ServiceLayer;
+
+/// <summary>
+/// Asks for the match state.
+/// </summary>
+internal interface IMessageRequest : IAnswerOnComplete<MatchState>, IServiceRequest
+{
+}

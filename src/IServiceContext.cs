@@ -1,0 +1,6 @@
+/// <summary>
+/// The service a task runs for.
+/// </summary>
+internal interface IServiceContext
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The request codes of the servers' hosts.
+/// </summary>
+internal static class NetworkHost
+{
+    public const int COMMON = 0;
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// How far the player's platoon is in the matchmaking queue.
+/// </summary>
+internal enum QueueStatus
+{
+    None,
+    MembersQueued,
+    PartiallyQueued,
+    AllQueued
+}

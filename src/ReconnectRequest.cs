@@ -1,0 +1,6 @@
+/// <summary>
+/// Joins the world's room again, after a world switch.
+/// </summary>
+internal sealed class ReconnectRequest : StartupRequest
+{
+}

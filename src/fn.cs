@@ -1,0 +1,8 @@
+using Svelto.ServiceLayer;
+
+/// <summary>
+/// Asks for the wallet of a request id.
+/// </summary>
+internal interface fn : IServiceRequest<uint>, IAnswerOnComplete<yr>
+{
+}
