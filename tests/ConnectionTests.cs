@@ -50,15 +50,25 @@ internal static class Servers
     }
 
     /// <summary>
-    /// Answers the operation with the parameters computed from the request, tagged with its call id.
+    /// Answers the operation with the parameters computed from the request, or with an error when the
+    /// computation throws; either way tagged with the request's call id.
     /// </summary>
     public static void Handle(byte operationCode, Func<Dictionary<byte, object>, Dictionary<byte, object>> reply)
     {
         PhotonServer.Handle(operationCode, request =>
         {
-            Dictionary<byte, object> parameters = reply(request.Parameters);
-            parameters[0] = request.Parameters[0];
-            return new OperationResponse { Parameters = parameters };
+            var response = new OperationResponse { Parameters = { { 0, request.Parameters[0] } } };
+            try
+            {
+                foreach (KeyValuePair<byte, object> parameter in reply(request.Parameters))
+                    response.Parameters[parameter.Key] = parameter.Value;
+            }
+            catch (Exception error)
+            {
+                response.ReturnCode = PhotonServer.InternalServerError;
+                response.DebugMessage = error.Message;
+            }
+            return response;
         });
     }
 
@@ -358,14 +368,16 @@ public class ConnectionTests : SceneTest
     }
 
     [Fact]
-    public void ConnectionManagerShowsTheErrorDialogOnALoginErrorOrADisconnect()
+    public void ConnectionManagerSelectsRecordsAndShowsTheErrorDialogOnALoginErrorOrADisconnect()
     {
         var container = new ContextContainer(new ContextNotifier());
         var blocker = Recorder.Create<InteractionBlocker>();
         StartConnectionManager(container, blocker);
 
+        PhotonServer.PushEvent(new EventData { Code = (byte)SocialEventCode.RecordSelected, Parameters = { { 1, 12 } } });
         PhotonServer.PushEvent(new EventData { Code = (byte)SocialEventCode.LoginError, Parameters = { { 1, "banned" } } });
         Servers.Run(2);
+        Assert.Equal(12u, container.Build<RecordService>().GetSelectedRecord());
         GenericErrorDialogue dialogue = Servers.Dialogue();
         Assert.True(dialogue.isOpen);
         Assert.Equal(StringLookup.Get(1840115678), dialogue.errorData.body);

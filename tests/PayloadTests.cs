@@ -61,4 +61,19 @@ public class PayloadTests
         Assert.Equal(44, copy.State);
         Assert.Equal(Vector3.zero, copy.Velocity);
     }
+
+    [Fact]
+    public void ShotDataPacketRoundTripsItsShot()
+    {
+        var shot = new ShotDataPacket();
+        shot.Initialize(new Vector3(3f, 1.5f, -20f), new Vector3(0f, 0.6f, 0.8f), 120, 300, new Byte3(255, 128, 0));
+        byte[] bytes = shot.Serialize();
+        var copy = new ShotDataPacket(bytes);
+        Assert.Equal(17, bytes.Length);
+        Assert.True(Vector3.Distance(shot.origin, copy.origin) < 0.1f);
+        Assert.True(Vector3.Distance(shot.direction, copy.direction) < 0.1f);
+        Assert.Equal(120, copy.damage);
+        Assert.Equal(44, copy.penetration);
+        Assert.Equal(128, copy.tint.y);
+    }
 }

@@ -35,6 +35,7 @@ namespace SocialServiceLayer.Photon
         {
             if (photonEvent.Code == (byte)EventCode())
                 OnEventReceived(photonEvent);
+            base.onPhotonEvent(photonEvent);
         }
     }
 }
