@@ -83,4 +83,10 @@ sealed class GameEventRegistry
         if (_itemsDamaged != null)
             _itemsDamaged(shooterId, targetId, items);
     }
+
+    public void NotifyPlayerDisconnected(int playerId, int reason)
+    {
+        if (_playerDisconnected != null)
+            _playerDisconnected(playerId, reason);
+    }
 }

@@ -7,7 +7,7 @@ using Svelto.ES.Legacy;
 /// screen hides the active one and takes the shown screen's shortcut mode; hiding goes back to
 /// the default mode.
 /// </summary>
-internal sealed class GuiController : IEngine
+internal sealed class GuiController : IEngine, IScreenManager
 {
     readonly Dictionary<GuiScreens, GuiScreenBase> _screens = new Dictionary<GuiScreens, GuiScreenBase>();
     readonly List<GuiCommandHandler> _commandHandlers = new List<GuiCommandHandler>();
@@ -120,5 +120,10 @@ internal sealed class GuiController : IEngine
     public void RegisterCommands(GuiCommandHandler[] handlers)
     {
         _commandHandlers.AddRange(handlers);
+    }
+
+    void IScreenManager.SwitchScreen(ScreenRequest request)
+    {
+        HandleGuiInput(request.screen, request.inputType);
     }
 }

@@ -31,4 +31,10 @@ sealed class SceneEvents
             _localPlayerSetup(playerId);
         }
     }
+
+    public void NotifySceneReady(int localSlot)
+    {
+        if (_sceneReady != null)
+            _sceneReady(localSlot);
+    }
 }

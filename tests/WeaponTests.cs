@@ -57,7 +57,7 @@ public class WeaponTests : SceneTest
         new WeaponNoFireObserver(weaponNoFireObservable).AddAction(_noFire.Add);
     }
 
-    Weapon BuildWeapon<THolder>(int id, IItemDescriptor item) where THolder : Component
+    Weapon BuildWeapon<THolder>(int id, IItemDescriptor item) where THolder : UnityEngine.Component
     {
         var gameObject = new GameObject("weapon" + id);
         Weapon weapon = gameObject.AddComponent<Weapon>();

@@ -130,7 +130,7 @@ namespace Svelto.Context
             GameObject copy = Copy(prefab, null, copies);
             copy.name = prefab.name + "(Clone)";
             foreach (var pair in copies)
-                if (pair.Key is Component && !(pair.Key is Transform))
+                if (pair.Key is UnityEngine.Component && !(pair.Key is Transform))
                     CopyFields(pair.Key, pair.Value, copies);
             copy.SetActive(true);
             return Register(copy);
@@ -162,7 +162,7 @@ namespace Svelto.Context
             copy.transform.localScale = original.transform.localScale;
             copies[original] = copy;
             copies[original.transform] = copy.transform;
-            foreach (Component component in original.GetComponents<Component>())
+            foreach (UnityEngine.Component component in original.GetComponents<UnityEngine.Component>())
                 if (!(component is Transform))
                     copies[component] = copy.AddComponent(component.GetType());
             foreach (Transform child in original.transform.Children())
@@ -176,7 +176,7 @@ namespace Svelto.Context
         static void CopyFields(UnityEngine.Object original, UnityEngine.Object copy, Dictionary<UnityEngine.Object, UnityEngine.Object> copies)
         {
             for (Type type = original.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour)
-                 && type != typeof(Component); type = type.BaseType)
+                 && type != typeof(UnityEngine.Component); type = type.BaseType)
                 foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
                     | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                 {

@@ -177,9 +177,9 @@ namespace Svelto.ES
             return _node;
         }
 
-        Component FindComponent(Type type)
+        UnityEngine.Component FindComponent(Type type)
         {
-            foreach (Component component in GetComponents<Component>())
+            foreach (UnityEngine.Component component in GetComponents<UnityEngine.Component>())
                 if (type.IsInstanceOfType(component))
                     return component;
             throw new InvalidOperationException("Svelto.ES: " + name + " has no component implementing "
