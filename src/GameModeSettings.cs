@@ -1,6 +1,6 @@
 /// <summary>
 /// Game mode settings of the match, one instance in the container.
 /// </summary>
-public class GameModeSettings
+public class GameModeSettings : IGameModeSettings
 {
 }

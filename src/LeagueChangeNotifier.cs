@@ -1,6 +1,6 @@
 /// <summary>
 /// Notifies league changes; one instance in the container.
 /// </summary>
-sealed class LeagueChangeNotifier
+sealed class LeagueChangeNotifier : ILeagueChangeNotifier
 {
 }

@@ -1,6 +1,6 @@
 /// <summary>
 /// Player settings of the match, one instance in the container.
 /// </summary>
-public class PlayerSettings
+public class PlayerSettings : IPlayerSettings
 {
 }

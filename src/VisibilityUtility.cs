@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Tells what kind of world is running (a network game; a static lobby with a start countdown) and
 /// runs the routines queued on OnWorldIsSwitching when the world switches.
 /// </summary>
-internal sealed class VisibilityUtility
+internal sealed class VisibilityUtility : IDispatchWorldSwitching
 {
     static bool _isNetworkGame;
     static bool _isStatic;
