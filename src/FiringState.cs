@@ -1,6 +1,9 @@
+using Svelto.Observer;
+
 /// <summary>
-/// The local player's firing state, shared by the engines that read it.
+/// The local player's firing state, shared by the engines that read it: it dispatches the weapon
+/// that is firing.
 /// </summary>
-public class FiringState
+class FiringState : Observable<FiringInfo>
 {
 }

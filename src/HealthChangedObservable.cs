@@ -1,8 +1,8 @@
 using Svelto.Observer;
 
 /// <summary>
-/// Dispatches health changes to its HealthChangedObservers.
+/// Dispatches the item of each health change to its HealthChangedObservers.
 /// </summary>
-public class HealthChangedObservable : Observable<int>
+public class HealthChangedObservable : Observable<IItemDescriptor>
 {
 }

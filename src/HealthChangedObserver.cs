@@ -1,9 +1,9 @@
 using Svelto.Observer;
 
 /// <summary>
-/// Hands its actions each health change its observable dispatches.
+/// Hands its actions the item of each health change its observable dispatches.
 /// </summary>
-public class HealthChangedObserver : IntraNamespacesObserver<int>
+public class HealthChangedObserver : IntraNamespacesObserver<IItemDescriptor>
 {
     public HealthChangedObserver(HealthChangedObservable observable) : base(observable)
     {

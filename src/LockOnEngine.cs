@@ -99,7 +99,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 		set { _playerEvents = value; }
 	}
 
-	public LockOnEngine(LockOnStateObservable lockOnObservable, bce itemDescriptorSelectedObservable, bkj itemDescriptorDeselectedObservable)
+	public LockOnEngine(LockOnStateObservable lockOnObservable, HealthChangedObserver itemDescriptorSelectedObservable, MachineDestroyedObserver itemDescriptorDeselectedObservable)
 	{
 		_lockOnObservable = lockOnObservable;
 		_itemSelectedObservable = itemDescriptorSelectedObservable;
@@ -562,7 +562,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 
 		if (hitCount > 0)
 		{
-			hitItem = grid.GetCubeData(hits[0].aftn.gmo).GetItem();
+			hitItem = grid.GetCubeData(hits[0].hitData.Tint).GetItem();
 			return true;
 		}
 
@@ -627,8 +627,8 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	Dictionary<IItemDescriptor, List<LockOnTargetNode>> _nodesByItem = new Dictionary<IItemDescriptor, List<LockOnTargetNode>>(24);
 	FasterList<ConeCandidate> _coneCandidates = new FasterList<ConeCandidate>(12);
 	LockOnStateObservable _lockOnObservable;
-	bce _itemSelectedObservable;
-	bkj _itemDeselectedObservable;
+	HealthChangedObserver _itemSelectedObservable;
+	MachineDestroyedObserver _itemDeselectedObservable;
 
 	EntityLookup _entityLookup;
 	PlayerIdRegistry _targetMapper;

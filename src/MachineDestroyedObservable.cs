@@ -1,8 +1,8 @@
 using Svelto.Observer;
 
 /// <summary>
-/// Dispatches machine destructions to its MachineDestroyedObservers.
+/// Dispatches the item of each machine destruction to its MachineDestroyedObservers.
 /// </summary>
-public class MachineDestroyedObservable : Observable<int>
+public class MachineDestroyedObservable : Observable<IItemDescriptor>
 {
 }

@@ -1,9 +1,9 @@
 using Svelto.Observer;
 
 /// <summary>
-/// Hands its actions each machine destruction its observable dispatches.
+/// Hands its actions the item of each machine destruction its observable dispatches.
 /// </summary>
-public class MachineDestroyedObserver : IntraNamespacesObserver<int>
+public class MachineDestroyedObserver : IntraNamespacesObserver<IItemDescriptor>
 {
     public MachineDestroyedObserver(MachineDestroyedObservable observable) : base(observable)
     {

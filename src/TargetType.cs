@@ -5,5 +5,9 @@ public enum TargetType
 {
     Player,
     TeamBase,
-    FusionTower
+    FusionTower,
+    /// <summary>
+    /// Not a target: ground and scenery.
+    /// </summary>
+    None
 }

@@ -12,6 +12,7 @@ namespace NetworkEvents
         BroadcastActivateReadyEffect,
         BroadcastInvisible,
         BroadcastVisible,
-        BroadcastOpenShield
+        BroadcastOpenShield,
+        LockOn
     }
 }

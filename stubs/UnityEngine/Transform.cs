@@ -139,9 +139,14 @@ namespace UnityEngine
 
         public void LookAt(Vector3 worldPosition)
         {
+            LookAt(worldPosition, Vector3.up);
+        }
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
             Vector3 direction = worldPosition - position;
             if (direction.sqrMagnitude > 0f)
-                rotation = Quaternion.LookRotation(direction);
+                rotation = Quaternion.LookRotation(direction, worldUp);
         }
 
         public IEnumerator GetEnumerator()

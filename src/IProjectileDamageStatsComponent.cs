@@ -1,0 +1,7 @@
+/// <summary>
+/// The damage one hit of a weapon deals.
+/// </summary>
+public interface IProjectileDamageStatsComponent
+{
+    int damage { get; }
+}

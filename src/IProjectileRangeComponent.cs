@@ -1,0 +1,7 @@
+/// <summary>
+/// How far a weapon reaches.
+/// </summary>
+public interface IProjectileRangeComponent
+{
+    float maxRange { get; }
+}
