@@ -388,6 +388,45 @@ public class WeaponTests : SceneTest
         Assert.Equal(0, cubeB.health);
     }
 
+    [Fact]
+    public void TheNextWeaponToFireAlternatesBetweenTheLeftAndRightGroupsOfTheSelectedItem()
+    {
+        // As MainSimulation.SetUpEntitySystem joins the targeting engine.
+        _container.BindSelf<EntityLookup>();
+        var weaponReadyObservable = new WeaponReadyObservable();
+        WeaponTargetingEngine weaponTargetingEngine = _container.Inject(new WeaponTargetingEngine(new WeaponReadyObserver(weaponReadyObservable), new FiringObserver(new FiringState())));
+        _nodeRoot.AddEngine(weaponTargetingEngine);
+        _container.Build<EntityLookup>().RegisterRoot(TargetType.Player, 4, new GameObject("machine"));
+        var next = new List<int>();
+        var announced = new List<int>();
+        int[] ids = { 11, 12, 13, 21 };
+        float[] sides = { -1f, 1f, -2f, 5f };
+        for (int i = 0; i < ids.Length; i++)
+        {
+            var gameObject = new GameObject("weapon" + ids[i]);
+            RotationWeapon weapon = gameObject.AddComponent<RotationWeapon>();
+            weapon.itemDescriptor = ids[i] < 20 ? Laser : Plasma;
+            weapon.position = new Vector3(sides[i], 0f, 0f);
+            weapon.isPaused = ids[i] == 13;
+            weapon.nextElegibleWeaponToFire.observers += (sender, id) => next.Add(id);
+            weapon.shotIsGoingToBeFired.observers += (sender, id) => announced.Add(id);
+            gameObject.AddComponent<NextWeaponHolder>();
+            _nodeRoot.BuildEntity(ids[i], gameObject);
+        }
+        PlayerLoop.Frame(Frame);
+
+        _container.Build<ItemRegistry>().NotifyWeaponSelected(4, Laser);
+        for (int shot = 0; shot < 3; shot++)
+        {
+            int machineId = 4;
+            weaponReadyObservable.Dispatch(ref machineId);
+        }
+
+        // Left of the weapons' centre: 11 and 13; right: 12. The paused 13 is not announced.
+        Assert.Equal(new[] { 11, 12, 13, 12 }, next);
+        Assert.Equal(new[] { 11, 12 }, announced);
+    }
+
     sealed class Weapon : MonoBehaviour, IWeaponOwnerComponent, IWeaponHealthStatusComponent, IItemDescriptorComponent,
         IFireTimingComponent, IWeaponFireCostComponent, IWeaponCooldownComponent, IProjectilePrefabComponent,
         IProjectileCreationComponent, IMuzzleFlashComponent, IAfterEffectsComponent
@@ -477,10 +516,32 @@ public class WeaponTests : SceneTest
         }
     }
 
+    sealed class RotationWeapon : MonoBehaviour, IWeaponOwnerComponent, IItemDescriptorComponent, IAlignmentRectifierComponent,
+        IShootingComponent, IFireOrderComponent, ICubePositionComponent
+    {
+        public int ownerId { get { return 1; } }
+        public int machineId { get { return 4; } }
+        public bool weaponOwnedByMe { get { return true; } }
+        public bool ownedByAi { get { return false; } }
+        public bool isEnemy { get { return false; } }
+        public IItemDescriptor itemDescriptor { get; set; }
+        public bool isPaused { get; set; }
+        public Dispatcher<IShootingComponent, int> shotIsGoingToBeFired { get; private set; }
+        public Dispatcher<IFireOrderComponent, int> nextElegibleWeaponToFire { get; private set; }
+        public Vector3 position { get; set; }
+
+        RotationWeapon()
+        {
+            shotIsGoingToBeFired = new Dispatcher<IShootingComponent, int>(this);
+            nextElegibleWeaponToFire = new Dispatcher<IFireOrderComponent, int>(this);
+        }
+    }
+
     sealed class FireTimingHolder : UnityNodeHolder<WeaponFireTimingNode> { }
     sealed class PowerBarHolder : UnityNodeHolder<PowerBarNode> { }
     sealed class LaserHolder : UnityNodeHolder<LaserWeaponShootingNode> { }
     sealed class TrailHolder : UnityNodeHolder<LaserProjectileTrailNode> { }
+    sealed class NextWeaponHolder : UnityNodeHolder<NextWeaponToFireNode> { }
     sealed class BoltState : INetworkBoltStateObservable { }
     sealed class Transforms : ITransformController { }
 

@@ -1,0 +1,244 @@
+using System;
+using System.Collections.Generic;
+using Svelto.Context;
+using Svelto.DataStructures;
+using Svelto.ES;
+using Svelto.IoC.Extensions.Context;
+using Svelto.Observer;
+using Svelto.Ticker;
+using UnityEngine;
+using Xunit;
+
+public class TeslaRamTests : SceneTest
+{
+    static readonly IItemDescriptor Tesla = new WeaponDescriptor(ItemCategory.TeslaRam, ItemSize.Medium);
+
+    readonly ContextContainer _container = new ContextContainer(new ContextNotifier());
+    readonly UnityEnginesRoot _nodeRoot;
+    readonly FiringState _firingState = new FiringState();
+    readonly TeslaRamEngine _engine;
+    readonly List<int> _pressed = new List<int>();
+    readonly List<float> _costs = new List<float>();
+    readonly List<string> _damaged = new List<string>();
+    readonly List<string> _shakes = new List<string>();
+
+    public TeslaRamTests()
+    {
+        var ticker = new UnityTicker();
+        var nodeEngines = new Svelto.ES.EnginesRoot();
+        ticker.Add(nodeEngines);
+        _nodeRoot = new UnityEnginesRoot(nodeEngines);
+        _container.Bind<CommandBuilder>().AsSingle<Svelto.IoC.CommandFactory>();
+        _container.Bind<ITeamInfo>().AsSingle<TeamInfo>();
+        _container.BindSelf<RigidbodyRegistry>();
+        _container.BindSelf<SessionState>();
+        _container.BindSelf<GameEventRegistry>();
+        _container.BindSelf<ItemRegistry>();
+        _container.BindSelf<FirePressedObservable>();
+        _container.BindSelf<WeaponFiredObservable>();
+
+        // As MainSimulation.SetUpEntitySystem joins the engine.
+        var firingObserver = new FiringObserver(_firingState);
+        _engine = _container.Inject(new TeslaRamEngine(_container.Build<WeaponFiredObservable>(), _container.Build<FirePressedObservable>(), firingObserver));
+        _nodeRoot.AddEngine(_engine);
+        ticker.Add(_engine);
+
+        new FirePressedObserver(_container.Build<FirePressedObservable>()).AddAction(_pressed.Add);
+        new IntraNamespacesObserver<float>(_container.Build<WeaponFiredObservable>()).AddAction(_costs.Add);
+        _container.Build<GameEventRegistry>().RegisterItemsDamagedListener((shooter, target, items) =>
+            _damaged.Add(shooter + ">" + target + ":" + string.Join(",", items.ConvertAll(cube => cube.gridPosition.z))));
+        _engine.CameraShakeService.onShake += (hitTaken, weaponFired) => _shakes.Add(hitTaken + "," + weaponFired);
+    }
+
+    /// <summary>
+    /// A target at the position with cubes of 20 health in the given cells along z, added in that
+    /// order; its player is in the session.
+    /// </summary>
+    Collider Target(TargetType targetType, int playerId, int machineId, Vector3 position, params byte[] cells)
+    {
+        var root = new GameObject("target" + machineId);
+        root.transform.position = position;
+        Rigidbody body = root.AddComponent<Rigidbody>();
+        var grid = new MachineBuilderDataStore();
+        grid.SetSize(1, 1, 21);
+        foreach (byte z in cells)
+            grid.AddMachinePartSilent(new Byte3(0, 0, z), new EquipmentItem { gridPosition = new Byte3(0, 0, z), health = 20, cubeInfo = new CubeInfo(1, null, new List<ConnectionPoint>()) }, root);
+        _container.Build<ITeamInfo>().RegisterCollisionGrid(targetType, machineId, grid);
+        _container.Build<RigidbodyRegistry>().RegisterRigidbody(targetType, machineId, body);
+        _container.Build<SessionState>().AddTarget(targetType, playerId);
+        return root.AddComponent<BoxCollider>();
+    }
+
+    /// <summary>
+    /// Machine 4's ram, at rest one unit ahead of the machine, touching the collider.
+    /// </summary>
+    Ram RamTouching(Collider collider, TargetType targetType, int playerId, int machineId)
+    {
+        var machine = new GameObject("machine4");
+        var ramObject = new GameObject("ram");
+        ramObject.transform.SetParent(machine.transform, false);
+        Ram ram = ramObject.AddComponent<Ram>();
+        ramObject.AddComponent<TeslaRamHolder>();
+        ram.cameraShake = new GameObject("camera").AddComponent<CameraShake>();
+        ram.targetColliders.Add(collider);
+        ram.hasTarget = true;
+        ram.targetType = targetType;
+        ram.playerId = playerId;
+        ram.targetMachineId = machineId;
+        _nodeRoot.BuildEntity(21, ramObject);
+        PlayerLoop.Frame(Frame);
+        return ram;
+    }
+
+    [Fact]
+    public void ARamInContactPressesFireAndItsShotDamagesTheNearestCubeWithBeamHitShakeAndCost()
+    {
+        Collider target = Target(TargetType.Player, 7, 2, new Vector3(0f, 0f, 2f), 20, 0, 10);
+        Ram ram = RamTouching(target, TargetType.Player, 7, 2);
+        CollisionGrid grid = _container.Build<ITeamInfo>().GetCollisionGrid(TargetType.Player, 2);
+        ram.transform.localPosition = new Vector3(0f, 1f, 1f);
+
+        PlayerLoop.Frame(Frame);
+        Assert.Equal(new[] { 4 }, _pressed);
+        Assert.Equal(new Vector3(0f, 0f, 1f), ram.transform.localPosition);
+
+        // The weapon about to fire is announced, as WeaponTargetingEngine does.
+        Vector3 rest = ram.cameraShake.transform.localPosition;
+        int weaponId = 21;
+        ram.shotIsGoingToBeFired.Dispatch(ref weaponId);
+
+        // Cube 0 lies within two units and takes 20 of the 30 damage; the rest goes to the next
+        // nearest cube.
+        Assert.Equal(new[] { 0, 10, 20 }, Array.ConvertAll(new byte[] { 0, 10, 20 }, z => grid.GetCubeData(new Byte3(0, 0, z)).GetItem().health));
+        Assert.Equal(new[] { "4>2:0,10" }, _damaged);
+        HitInfo hit = Assert.Single(ram.enemyHits);
+        Assert.Equal(TargetType.Player, hit.targetType);
+        Assert.Equal(new Vector3(0f, 0f, 1f), hit.position);
+        Assert.True(hit.ownedByMe && hit.hasRigidbody && !hit.targetIsOwner);
+        Assert.Empty(ram.protoniumHits);
+        Assert.Equal(new[] { 15f }, _costs);
+        Assert.Equal(new[] { "False,True" }, _shakes);
+        PlayerLoop.Frame(Frame);
+        Assert.NotEqual(rest, ram.cameraShake.transform.localPosition);
+        Assert.InRange((ram.cameraShake.transform.localPosition - rest).magnitude, 0f, 0.9f);
+        PlayerLoop.Frames(5, Frame);
+        Assert.Equal(rest, ram.cameraShake.transform.localPosition);
+
+        // The target leaves: its collider is dropped on the next physics tick and fire stops.
+        target.gameObject.SetActive(false);
+        PlayerLoop.Frames(2, Frame);
+        Assert.False(ram.hasTarget);
+        Assert.Empty(ram.targetColliders);
+        Assert.Equal(7, _pressed.Count);
+    }
+
+    [Fact]
+    public void IgnoredInactiveAndInvalidTargetsAreDroppedAndAnInactiveRamOnlyReturnsToRest()
+    {
+        Collider target = Target(TargetType.Player, 7, 2, new Vector3(0f, 0f, 2f), 0);
+        var ignored = new GameObject("ignored") { layer = Layers.IGNORETIBERIUMCLICK }.AddComponent<BoxCollider>();
+        var gone = new GameObject("gone").AddComponent<BoxCollider>();
+        gone.gameObject.SetActive(false);
+        Ram ram = RamTouching(ignored, TargetType.Player, 7, 2);
+        ram.targetColliders.Add(target);
+        ram.targetColliders.Add(gone);
+
+        PlayerLoop.Frame(Frame);
+        Assert.Equal(new[] { target }, ram.targetColliders);
+        Assert.Equal(new[] { 4 }, _pressed);
+
+        ram.playerId = 8;
+        PlayerLoop.Frame(Frame);
+        Assert.False(ram.hasTarget);
+        Assert.Empty(ram.targetColliders);
+
+        ram.playerId = 7;
+        ram.hasTarget = true;
+        ram.targetColliders.Add(target);
+        ram.active = false;
+        ram.transform.localPosition = Vector3.up;
+        PlayerLoop.Frame(Frame);
+        Assert.Equal(new Vector3(0f, 0f, 1f), ram.transform.localPosition);
+        Assert.Equal(new[] { 4 }, _pressed);
+    }
+
+    [Fact]
+    public void ARemoteRamFiringOnABaseDamagesItWithTheProtoniumHitAndNoShakeOrCostButNotOutOfReach()
+    {
+        Collider teamBase = Target(TargetType.TeamBase, 30, 30, new Vector3(0f, 0f, 2f), 0, 1);
+        Ram ram = RamTouching(teamBase, TargetType.TeamBase, 30, 30);
+        ram.weaponOwnedByMe = false;
+        ItemRegistry items = _container.Build<ItemRegistry>();
+        items.NotifyWeaponSelected(4, Tesla);
+        items.NotifyWeaponSelected(4, new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Medium));
+        Assert.Equal(new[] { "on21", "off21" }, ram.effects);
+
+        var firing = new FiringInfo { weaponId = 21 };
+        _firingState.Dispatch(ref firing);
+        Assert.Equal(new[] { "4>30:0,1" }, _damaged);
+        Assert.Equal(TargetType.TeamBase, Assert.Single(ram.protoniumHits).targetType);
+        Assert.Single(ram.enemyHits);
+        Assert.Empty(_costs);
+        Assert.Empty(_shakes);
+
+        // No cube within ten units of the ram: nothing is hit.
+        teamBase.transform.position = new Vector3(0f, 0f, 12f);
+        _firingState.Dispatch(ref firing);
+        Assert.Single(_damaged);
+        Assert.Single(ram.enemyHits);
+    }
+
+    sealed class Ram : MonoBehaviour, ITransformComponent, IInitialTeslaPositionComponent, IWeaponActiveComponent,
+        ITeslaTargetComponent, IWeaponOwnerComponent, ITeslaEffectComponent, IItemDescriptorComponent, IShootingComponent,
+        ICameraShakeComponent, IWeaponFireCostComponent, IProjectileDamageStatsComponent, ICubePositionComponent,
+        IHitSomethingComponent
+    {
+        public readonly List<HitInfo> enemyHits = new List<HitInfo>();
+        public readonly List<HitInfo> protoniumHits = new List<HitInfo>();
+        public readonly List<string> effects = new List<string>();
+        public int targetMachineId;
+
+        public Transform T { get { return transform; } }
+        public Vector3 initialPosition { get { return new Vector3(0f, 0f, 1f); } }
+        public Quaternion initialRotation { get { return Quaternion.identity; } }
+        public bool active { get; set; } = true;
+        public bool hasTarget { get; set; }
+        public FasterList<Collider> targetColliders { get; } = new FasterList<Collider>();
+        public TargetType targetType { get; set; }
+        public int playerId { get; set; }
+        int ITeslaTargetComponent.machineId { get { return targetMachineId; } }
+        public Vector3 hitPoint { get { return transform.position; } }
+        public int ownerId { get { return 1; } }
+        public int machineId { get { return 4; } }
+        public bool weaponOwnedByMe { get; set; } = true;
+        public bool ownedByAi { get { return false; } }
+        public bool isEnemy { get { return false; } }
+        public Dispatcher<ITeslaEffectComponent, int> teslaEnabled { get; private set; }
+        public Dispatcher<ITeslaEffectComponent, int> teslaDisabled { get; private set; }
+        public IItemDescriptor itemDescriptor { get { return Tesla; } }
+        public Dispatcher<IShootingComponent, int> shotIsGoingToBeFired { get; private set; }
+        public CameraShake cameraShake { get; set; }
+        public float cameraShakeDuration { get { return 0.1f; } }
+        public float cameraShakeMagnitude { get { return 0.5f; } }
+        public float weaponFireCost { get { return 15f; } }
+        public int damage { get { return 30; } }
+        public Vector3 position { get { return new Vector3(0f, 0f, 3f); } }
+        public Dispatcher<IHitSomethingComponent, HitInfo> hitEnemy { get; private set; }
+        public Dispatcher<IHitSomethingComponent, HitInfo> hitProtonium { get; private set; }
+
+        Ram()
+        {
+            teslaEnabled = new Dispatcher<ITeslaEffectComponent, int>(this);
+            teslaDisabled = new Dispatcher<ITeslaEffectComponent, int>(this);
+            teslaEnabled.observers += (sender, id) => effects.Add("on" + id);
+            teslaDisabled.observers += (sender, id) => effects.Add("off" + id);
+            shotIsGoingToBeFired = new Dispatcher<IShootingComponent, int>(this);
+            hitEnemy = new Dispatcher<IHitSomethingComponent, HitInfo>(this);
+            hitProtonium = new Dispatcher<IHitSomethingComponent, HitInfo>(this);
+            hitEnemy.observers += (sender, hit) => enemyHits.Add(hit);
+            hitProtonium.observers += (sender, hit) => protoniumHits.Add(hit);
+        }
+    }
+
+    sealed class TeslaRamHolder : UnityNodeHolder<TeslaRamNode> { }
+}
