@@ -21,6 +21,8 @@ public class LockOnTests : SceneTest
     readonly UnityEnginesRoot _nodeRoot;
     readonly List<LockOnData> _heard = new List<LockOnData>();
     readonly SentEvents _sent = new SentEvents();
+    readonly HealthChangedObservable _healthChangedObservable = new HealthChangedObservable();
+    readonly MachineDestroyedObservable _machineDestroyedObservable = new MachineDestroyedObservable();
 
     public LockOnTests()
     {
@@ -94,8 +96,8 @@ public class LockOnTests : SceneTest
     /// </summary>
     LockOnWeapon SelectLockOnWeapon()
     {
-        var healthChangedObserver = new HealthChangedObserver(new HealthChangedObservable());
-        var machineDestroyedObserver = new MachineDestroyedObserver(new MachineDestroyedObservable());
+        var healthChangedObserver = new HealthChangedObserver(_healthChangedObservable);
+        var machineDestroyedObserver = new MachineDestroyedObserver(_machineDestroyedObservable);
         var lockOnStateObservable = _container.Build<LockOnStateObservable>();
         LockOnEngine lockOnEngine = _container.Inject(new LockOnEngine(lockOnStateObservable, healthChangedObserver, machineDestroyedObserver));
         _nodeRoot.AddEngine(lockOnEngine);
@@ -177,7 +179,7 @@ public class LockOnTests : SceneTest
     }
 
     [Fact]
-    public void AlliesAndExcludedMachinesGetNoLock()
+    public void AlliesExcludedMachinesAndAPausedWeaponGetNoLock()
     {
         Machine(5, 3, 1, new Vector3(0f, 0f, 10f), new Byte3(1, 1, 0));
         Machine(7, 2, 2, new Vector3(5f, 0f, 10f), new Byte3(1, 1, 0));
@@ -191,9 +193,17 @@ public class LockOnTests : SceneTest
         PlayerLoop.Frames(3, Frame);
         Assert.Empty(_heard);
 
+        // Another item of the selected category, told through the health-changed observer,
+        // ends the lock and pauses locking until the machine-destroyed observer tells it gone.
         weapon.playersExcludedFromLockOn.Clear();
         PlayerLoop.Frame(Frame);
-        Assert.Equal(new[] { "7/2" }, Locks());
+        IItemDescriptor other = new WeaponDescriptor(ItemCategory.RocketLauncher, ItemSize.Medium);
+        _healthChangedObservable.Dispatch(ref other);
+        PlayerLoop.Frames(3, Frame);
+        Assert.Equal(new[] { "7/2", "7/-1" }, Locks());
+        _machineDestroyedObservable.Dispatch(ref other);
+        PlayerLoop.Frame(Frame);
+        Assert.Equal(new[] { "7/2", "7/-1", "7/2" }, Locks());
     }
 
     [Fact]
