@@ -13,6 +13,7 @@ namespace NetworkEvents
         BroadcastInvisible,
         BroadcastVisible,
         BroadcastOpenShield,
-        RequestTeleport
+        RequestTeleport,
+        LockOn
     }
 }
