@@ -304,7 +304,7 @@ public class ConnectionTests : SceneTest
     /// <summary>
     /// The start's server connection, then a connection manager injected as the match would.
     /// </summary>
-    static ConnectionManager StartConnectionManager(ContextContainer container, InteractionBlocker blocker)
+    internal static ConnectionManager StartConnectionManager(ContextContainer container, InteractionBlocker blocker)
     {
         new ServerConnectionImpl(AppContext.GetInstance().GetGameObjectFactory());
         container.Bind<ServiceFactoryHost>().AsSingle<SimulationServiceFactory>();
@@ -323,7 +323,7 @@ public class ConnectionTests : SceneTest
         return manager;
     }
 
-    static void ReportPlayer(uint playerId)
+    internal static void ReportPlayer(uint playerId)
     {
         PhotonServer.PushEvent(new EventData { Code = (byte)SocialEventCode.SlotReady,
             Parameters = { { 1, playerId }, { 2, "Pilot " + playerId }, { 3, "pilot" + playerId }, { 4, (int)playerId % 2 } } });

@@ -2,12 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using ExitGames.Client.Photon;
+using Lobby;
 using NetworkEvents;
 using PlayerIOClient;
 using Simulation;
 using Simulation.Hardpoints;
+using Simulation.SinglePlayer.AIState;
 using Svelto.Command;
 using Svelto.Context;
+using Svelto.DataStructures;
 using Svelto.ES.Legacy;
 using Svelto.Factories;
 using Svelto.IoC;
@@ -24,14 +27,18 @@ public class MatchFlowTests : SceneTest
     /// </summary>
     sealed class MatchContext : IUnityContextHierarchyChangedListener
     {
-        public readonly ContextContainer container = new ContextContainer(new ContextNotifier());
+        public readonly ContextNotifier notifier = new ContextNotifier();
+        public readonly ContextContainer container;
         public readonly Svelto.ES.Legacy.EnginesRoot engines = new Svelto.ES.Legacy.EnginesRoot();
         public readonly PlayerIdentityProvider identity = new PlayerIdentityProvider();
 
         public MatchContext()
         {
+            container = new ContextContainer(notifier);
             identity.SetLocalPlayer(7, 0);
             container.Bind<IGameObjectFactory>().AsSingle(new Svelto.Context.GameObjectFactory(this));
+            container.Bind<IMonoBehaviourFactory>().AsSingle(new MonoBehaviourFactory(this));
+            container.Bind<ITransformController>().AsSingle<CubeTransforms>();
             container.Bind<CommandBuilder>().AsSingle<CommandFactory>();
             container.Bind<IPlayerIdentity>().AsSingle(identity);
             container.Bind<ITargetLookup>().AsSingle<TargetingService>();
@@ -57,6 +64,9 @@ public class MatchFlowTests : SceneTest
             container.BindSelf<GuiController>();
             container.BindSelf<HudController>();
             container.BindSelf<InputController>();
+            container.BindSelf<GameEventRegistry>();
+            container.BindSelf<ConnectionManager>();
+            container.BindSelf<AIMindRegistry>();
         }
 
         public T Build<T>()
@@ -76,6 +86,10 @@ public class MatchFlowTests : SceneTest
             if (behaviour is IComponent)
                 engines.RemoveComponent((IComponent)behaviour);
         }
+    }
+
+    sealed class CubeTransforms : ITransformController
+    {
     }
 
     sealed class Resettable : IResettable, IComponent
@@ -271,6 +285,57 @@ public class MatchFlowTests : SceneTest
     }
 
     [Fact]
+    public void TeamBasesArePlacedRegisteredColouredAndPublished()
+    {
+        var match = new MatchContext();
+        var published = new List<TowerStateEvent>();
+        match.Build<EventBus>().AddTowerSpawnedListener(published.Add);
+        var setup = new TeamBaseSetupData();
+        setup.nnj = new[] { new Vector3(10f, 0f, 5f), new Vector3(-10f, 0f, 5f) };
+        setup.nnk = new[] { Quaternion.identity, Quaternion.identity };
+        setup.nnl = 500;
+        setup.nno = true;
+
+        match.Build<CommandBuilder>().Build<SpawnTeamBasesCommand>().Inject(setup).Execute();
+
+        Assert.Equal(2, published.Count);
+        TowerBuildData mine = published[0].tower;
+        Assert.Equal(TargetType.TeamBase, published[1].targetType);
+        Assert.True(mine.root.activeSelf);
+        Assert.Equal(500, mine.cubes[0].health);
+        Assert.Equal(new Vector3(10f, -2.4f, 5f), mine.root.transform.position);
+        Assert.Same(published[1].tower.root, match.Build<EntityLookup>().GetGameObject(TargetType.TeamBase, 1));
+        Assert.True(match.Build<ITargetLookup>().IsTeamBase(1));
+        Assert.Equal(Color.blue, mine.root.GetComponentInChildren<Renderer>().material.color);
+        Assert.Equal(Color.red, published[1].tower.root.GetComponentInChildren<Renderer>().material.color);
+        Transform core = mine.root.GetComponentInChildren<CubeInstance>().transform;
+        Assert.Equal(StringLookup.mqu(1840112083), core.GetChild(0).name);
+    }
+
+    [Fact]
+    public void DamageToABasePlaysTheUnderAttackAlertAtMostEveryTenSeconds()
+    {
+        var match = new MatchContext();
+        match.Build<TeamBaseAudioAlerts>();
+        match.notifier.NotifyFrameworkInitialized();
+        match.Build<ITargetLookup>().RegisterTarget(TargetType.TeamBase, 1, 1);
+        var events = match.Build<GameEventRegistry>();
+        var posted = Fabric.EventManager.Instance.postedEvents;
+        posted.Clear();
+
+        PlayerLoop.Frames(510, Frame);
+        events.NotifyItemsDamaged(7, 1, new FasterList<EquipmentItem>());
+        events.NotifyItemsDamaged(7, 5, new FasterList<EquipmentItem>());
+        PlayerLoop.Frames(250, Frame);
+        events.NotifyItemsDamaged(7, 1, new FasterList<EquipmentItem>());
+        PlayerLoop.Frames(260, Frame);
+        events.NotifyItemsDamaged(7, 1, new FasterList<EquipmentItem>());
+
+        Assert.Equal(2, posted.Count);
+        Assert.Equal(AudioFabricEvent.Name(AudioFabricGameEvents.TeamBaseUnderAttack), posted[0].name);
+    }
+
+    [Fact]
     public void MatchStartResetsThenPreparesTheLocalPlayerAndResumes()
     {
         var match = new MatchContext();
@@ -460,5 +525,77 @@ public class MatchFlowTests : SceneTest
 
         Assert.Equal(GameModeAvailabilityState.Enabled, match.Build<GameModeAvailability>().GetAvailability());
         Assert.Equal(GameModeAvailabilityState.Enabled, match.Build<GameModeAvailabilityGate>().GetAvailability());
+    }
+
+    /// <summary>
+    /// A bot of the given index at an entry node, and its machine registered under the index.
+    /// </summary>
+    static AIMind StartBot(MatchContext match, int index, float lifeTime, out GameObject machine)
+    {
+        var bot = new GameObject("bot");
+        machine = new GameObject("machine");
+        machine.transform.parent = bot.transform;
+        match.Build<EntityLookup>().RegisterRoot(TargetType.Player, index, machine);
+        var data = new Common.SingletonData.AIMindData { maxSpeed = 5f };
+        var entries = new FasterList<Transform>();
+        entries.Add(new GameObject("entry").transform);
+        AIMind mind = match.Build<AIMindRegistry>().CreateAIMind(bot, entries, data, lifeTime, 100f, 0.1f);
+        mind.aiIndex = index;
+        match.Build<AIMindRegistry>().AddAIMind(mind);
+        return mind;
+    }
+
+    [Fact]
+    public void AIBotsDriveToFreePathNodesAndAreRemovedTheFrameAfterTheyDie()
+    {
+        Servers.Start();
+        var match = new MatchContext();
+        var registry = match.Build<AIMindRegistry>();
+        var path = new GameObject("path").AddComponent<PathController>();
+        var node = new GameObject("node").AddComponent<PathNode>();
+        node.transform.parent = path.transform;
+        node.transform.position = new Vector3(0f, 0f, 10f);
+        registry.AddPathController(path);
+        GameObject machine;
+        AIMind mind = StartBot(match, 3, 100f, out machine);
+
+        PlayerLoop.Frames(10, Frame);
+        Assert.Same(node, mind.nextPathNode);
+        Assert.InRange(mind.transform.position.z, 0.9f, 1.1f);
+        Assert.Null(registry.PickRandomPathNode(false));
+
+        match.Build<GameEventRegistry>().NotifyObjectKilled(3, 7);
+        Assert.Equal(1, registry.GetAIMindCount());
+        PlayerLoop.Frames(2, Frame);
+        Assert.Equal(0, registry.GetAIMindCount());
+        Assert.True(machine == null);
+    }
+
+    [Fact]
+    public void BotsAreReleasedAfterTheirLifetimeAndTheirSlotIsReportedFree()
+    {
+        Servers.Start();
+        var freed = new List<string>();
+        Servers.Handle(21, request =>
+        {
+            freed.Add(request[42] + ((bool)request[43] ? " disconnected" : " released"));
+            return new Dictionary<byte, object>();
+        });
+        var match = new MatchContext();
+        ConnectionTests.StartConnectionManager(match.container, Recorder.Create<InteractionBlocker>());
+        match.Build<SceneEvents>().NotifySceneReady(5);
+        ConnectionTests.ReportPlayer(4);
+        Servers.Run(3);
+        int slot = GameDataStore.Players[4].id;
+        GameObject machine;
+        StartBot(match, slot, 0.5f, out machine);
+
+        Servers.Run(20);
+        Assert.Equal(1, match.Build<AIMindRegistry>().GetAIMindCount());
+        Servers.Run(10);
+        Assert.Equal(0, match.Build<AIMindRegistry>().GetAIMindCount());
+        Assert.True(machine == null);
+        Assert.True(match.Build<SessionState>().IsTargetValid(TargetType.Player, slot));
+        Assert.Equal(new[] { "pilot4 released" }, freed);
     }
 }

@@ -1,6 +1,7 @@
 using Simulation.SinglePlayer;
 using Simulation.SinglePlayer.AIState;
 using Svelto.DataStructures;
+using Svelto.IoC;
 using UnityEngine;
 
 namespace Lobby
@@ -23,11 +24,28 @@ namespace Lobby
 
         public PathNode nextPathNode { get; private set; }
 
+        [Inject] internal AIMindRegistry Registry { private get; set; }
+
         public void Initialise(FasterList<Transform> entryNodes)
         {
             Transform entryNode = entryNodes[Random.Range(0, entryNodes.Count)];
             transform.position = entryNode.position;
             transform.rotation = entryNode.rotation;
+        }
+
+        /// <summary>
+        /// Heads for a free node of a path of its size, and picks the next one on arrival.
+        /// </summary>
+        void Update()
+        {
+            if (nextPathNode == null)
+                nextPathNode = Registry.PickRandomPathNode(largeMachine);
+            if (nextPathNode == null)
+                return;
+            Vector3 target = nextPathNode.transform.position;
+            transform.position = Vector3.MoveTowards(transform.position, target, maxSpeed * Time.deltaTime);
+            if (transform.position == target)
+                nextPathNode = null;
         }
     }
 }

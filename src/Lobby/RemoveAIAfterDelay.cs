@@ -1,3 +1,4 @@
+using Svelto.IoC;
 using UnityEngine;
 
 namespace Lobby
@@ -12,5 +13,32 @@ namespace Lobby
         public float respawnAfterStuck;
         public float respawnDistance;
         public AIMind mind;
+
+        [Inject] internal AIMindRegistry Registry { private get; set; }
+
+        float _startTime;
+        float _lastMoveTime;
+        Vector3 _lastPosition;
+
+        void Start()
+        {
+            _startTime = Time.time;
+            _lastMoveTime = Time.time;
+            _lastPosition = transform.position;
+        }
+
+        void Update()
+        {
+            if ((transform.position - _lastPosition).magnitude >= respawnDistance)
+            {
+                _lastPosition = transform.position;
+                _lastMoveTime = Time.time;
+            }
+            if (Time.time - _startTime >= totalLifeTime || Time.time - _lastMoveTime >= respawnAfterStuck)
+            {
+                Registry.ReleaseAIMind(mind);
+                Destroy(this);
+            }
+        }
     }
 }
