@@ -673,7 +673,6 @@ public abstract class MainSimulation: ICompositionRoot
         _nodeEnginesRoot.AddEngine(moduleVisualsEngine);
         CloakEngine cloakEngine = container.Inject(new CloakEngine());
         _nodeEnginesRoot.AddEngine(cloakEngine);
-        _tickEngine.Add(cloakEngine);
         RadarEngine radarEngine = container.Inject(new RadarEngine());
         _nodeEnginesRoot.AddEngine(radarEngine);
         _tickEngine.Add(radarEngine);

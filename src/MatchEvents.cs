@@ -52,4 +52,25 @@ internal interface MatchEvents
     float GetEnergy();
     float GetShield();
     void SetShield(float shield);
+    /// <summary>
+    /// A shield is available until it opens; it flies toward targetPos meanwhile.
+    /// </summary>
+    bool available();
+    void SetShieldAsUnavailable(bool unavailable);
+    Vector3 targetPos();
+    int GetPlayerID();
+    int GetSlotIndex();
+    /// <summary>
+    /// Times are in seconds: the start is when the shield opened, the end (its lifetime) and the
+    /// animation limit count from the start.
+    /// </summary>
+    void SetStartTime(float startTime);
+    float GetStartTime();
+    void SetShieldLifetime(float lifetime);
+    float GetEndTime();
+    float GetAnimationDurationLimit();
+    void SetShieldDepth(float depth);
+    void SetShieldScale(float scale);
+    void SetPlayState(bool playing);
+    void SetInteractableState(bool interactable);
 }

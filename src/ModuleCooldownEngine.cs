@@ -13,7 +13,7 @@ using UnityEngine;
 /// Drives readiness, power cost and cooldown for the local player's teleport, shield and cloak
 /// modules, and mirrors active state of modules on other players.
 /// </summary>
-internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFrameworkInitialization,
+internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, IWaitForFrameworkInitialization,
                                              IWaitForFrameworkDestruction, ITickable {
     private IPowerBarDataComponent powerBarDataComponent;
     private bool hasWeaponInUse;
@@ -186,7 +186,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
             weaponIdToWeaponResourceEngineNodeMap.Add(weaponResourceNode.ID, weaponResourceNode);
         } else if (node is BattleNode) {
             var holder = node as BattleNode;
-            holder.eds.__nd4dcdfe8a7754bc36c3b9501(OnItemDescriptorDestroyed);
+            holder.eds.AddOnSizeChanged(OnItemDescriptorDestroyed);
         } else if (node is PowerBarNode) {
             powerBarDataComponent = (node as PowerBarNode).powerBarDataComponent;
         } else if (node is HardwareHealthStatusNode) {
@@ -215,7 +215,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFramewo
             var holder = node as BattleNode;
             var matchEvents = holder.eds;
             if (matchEvents != null) {
-                matchEvents.__nab8595339e5260c91beafe10(OnItemDescriptorDestroyed);
+                matchEvents.RemoveOnSizeChanged(OnItemDescriptorDestroyed);
             }
         } else if (node is PowerBarNode) {
             powerBarDataComponent = null;

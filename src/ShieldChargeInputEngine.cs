@@ -39,7 +39,7 @@ sealed class ShieldChargeInputEngine : IEngine
     {
         if (component is ShieldInputComponent)
         {
-            (component as ShieldInputComponent).RegisterInputListener(InputListener);
+            (component as ShieldInputComponent).AddCharacterInputListener(InputListener);
         }
     }
 
@@ -47,7 +47,7 @@ sealed class ShieldChargeInputEngine : IEngine
     {
         if (component is ShieldInputComponent)
         {
-            (component as ShieldInputComponent).UnregisterInputListener(InputListener);
+            (component as ShieldInputComponent).RemoveCharacterInputListener(InputListener);
         }
     }
 

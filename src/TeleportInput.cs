@@ -28,7 +28,7 @@ sealed class TeleportInput : ComponentBase, IInputComponent, Svelto.ES.Legacy.IC
             // mode. The attempt always ends before this check.
             if (_cooldownController.TeleportIsAllowed() && _cursorMode.currentMode == CursorMode.Default)
             {
-                TeleportCommand2 command = _commandFactory.Build<TeleportCommand2>();
+                TeleportCommand command = _commandFactory.Build<TeleportCommand>();
                 command.Execute();
             }
         }

@@ -8,6 +8,10 @@ using Svelto.Ticker;
 /// </summary>
 sealed class WeaponFireEffectsEngine : IEngine, ITickable, IWaitForFrameworkDestruction
 {
+    public WeaponFireEffectsEngine(Simulation.WeaponFiredObserver weaponFiredObserver, WeaponSwitchObserver weaponSwitchObserver)
+    {
+    }
+
     void ITickable.Tick(float deltaSec)
     {
     }

@@ -12,7 +12,7 @@ using UnityEngine;
 /// Moves each player's shields toward their target, opens them on arrival, then shrinks and hides
 /// them over their lifetime.
 /// </summary>
-sealed class WeaponShieldEngine : INodeEngine<INode>, IWaitForFrameworkInitialization, ITickable
+sealed class WeaponShieldEngine : INodeEngine<INode>, INodesEngine, IWaitForFrameworkInitialization, ITickable
 {
     /// <summary>
     /// Shields grouped by owning player ID.
@@ -45,18 +45,18 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, IWaitForFrameworkInitializ
             for (int i = 0; i < shieldNodeList.Count; i++)
             {
                 MatchEvents node = shieldNodeList[i];
-                if (!node.hasBeenRemoved())
+                if (node.IsActive())
                 {
                     if (node.available())
                     {
-                        Vector3 currentPos = node.shieldPos();
+                        Vector3 currentPos = node.GetPosition();
                         Vector3 goalPos = node.targetPos();
                         // Within 0.1 units (squared 0.01) the shield counts as arrived and opens.
                         if (Vector3.SqrMagnitude(goalPos - currentPos) > 0.01f)
                         {
                             // 60 units per second, frame-rate independent.
-                            Vector3 pos = Vector3.MoveTowards(node.shieldPos(), node.targetPos(), 60 * Time.deltaTime);
-                            node.SetShieldPosition(pos);
+                            Vector3 pos = Vector3.MoveTowards(node.GetPosition(), node.targetPos(), 60 * Time.deltaTime);
+                            node.SetPosition(pos);
                         }
                         else
                         {
@@ -96,7 +96,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, IWaitForFrameworkInitializ
         }
         foreach (MatchEvents node in _toRemove)
         {
-            node.DisableVisuals();
+            node.SetVisible(false);
             node.SetShieldDepth(0);
             node.SetShieldScale(0);
 
@@ -115,7 +115,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, IWaitForFrameworkInitializ
             if (node.available() && node.GetSlotIndex() == slotIndex)
             {
                 OpenShield(node);
-                node.SetShieldRotation(rotation);
+                node.SetRotation(rotation);
                 // Only the first available shield in the slot is opened.
                 break;
             }
@@ -203,10 +203,10 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, IWaitForFrameworkInitializ
     void OpenShield(MatchEvents node)
     {
         node.SetShieldAsUnavailable(true);
-        node.SetNodeAsVisible(true);
+        node.SetActive(true);
         node.SetStartTime(Time.realtimeSinceStartup);
         node.SetPlayState(true);
-        node.EnableVisuals();
+        node.SetVisible(true);
 
         node.SetInteractableState(false);
         SHIELD_DISABLING.Add(node);
@@ -228,7 +228,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, IWaitForFrameworkInitializ
                 if (node.available() && node.GetSlotIndex() == hudModuleIndex)
                 {
                     OpenShield(node);
-                    OpenShieldEventData e = new OpenShieldEventData(localID, hudModuleIndex, node.GetShieldRotation());
+                    OpenShieldEventData e = new OpenShieldEventData(localID, hudModuleIndex, node.GetRotation());
                     NetworkEventSender.SendTypedCommand(NetworkEvents.NetworkEvent.BroadcastOpenShield, e);
                 }
             }

@@ -12,6 +12,8 @@ namespace NetworkEvents
         BroadcastActivateReadyEffect,
         BroadcastInvisible,
         BroadcastVisible,
-        BroadcastOpenShield
+        BroadcastOpenShield,
+        RequestTeleport,
+        LockOn
     }
 }

@@ -1,0 +1,9 @@
+using Svelto.ES;
+
+/// <summary>
+/// A shield entity.
+/// </summary>
+sealed class BattleNode : NodeWithID
+{
+    public MatchEvents eds;
+}

@@ -1,0 +1,11 @@
+using Svelto.ES;
+
+/// <summary>
+/// A module item (cloak, shield or teleport) with its owner and its power drain.
+/// </summary>
+sealed class CloakModuleNode : NodeWithID
+{
+    public ModuleItem wfm;
+    public IWeaponOwnerComponent wfp;
+    public Simulation.IManaDrainComponent wfq;
+}
