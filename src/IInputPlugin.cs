@@ -1,6 +1,7 @@
 /// <summary>
-/// A source of player input that the InputEngine is given.
+/// A source of player input that the InputEngine is given: it fills its axes of each frame's input.
 /// </summary>
-public interface IInputPlugin
+internal interface IInputPlugin
 {
+    void Fill(InputCharacterData input);
 }

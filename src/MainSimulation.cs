@@ -272,13 +272,13 @@ public abstract class MainSimulation: ICompositionRoot
         container.BindSelf<RespawnLocationProvider>();
         container.BindSelf<EnemyMarkerManager>();
         container.BindSelf<AllyMarkerManager>();
-        container.BindSelf<IStatsEventBus>();
+        container.Bind<IStatsEventBus>().AsSingle<StatsEventBus>();
         container.BindSelf<CrosshairController>();
         container.BindSelf<LockOnNotifierEngine>();
         container.BindSelf<WeaponAimController>();
         container.BindSelf<AimAssistController>();
         container.BindSelf<GroundHeight>();
-        container.BindSelf<IGameReset>();
+        container.Bind<IGameReset>().AsSingle<GameReset>();
         container.BindSelf<MachineStunHandler>();
         container.BindSelf<MachineEffectsManager>();
         container.BindSelf<InGameState>();
@@ -354,7 +354,6 @@ public abstract class MainSimulation: ICompositionRoot
         container.BindSelf<FlakFactory>();
         container.BindSelf<IonFactory>();
         container.BindSelf<GuiCommandHandler>();
-        container.BindSelf<MineFactory>();
         container.BindSelf<ModuleFactory>();
         container.BindSelf<ItemRegistry>();
         container.BindSelf<ModuleStatusPanel>();
@@ -383,7 +382,7 @@ public abstract class MainSimulation: ICompositionRoot
         _tickEngine.Add(nodeEngines);
         _nodeEnginesRoot = new Svelto.ES.UnityEnginesRoot(nodeEngines);
         container.Bind<Svelto.ES.UnityEnginesRoot>().AsSingle<Svelto.ES.UnityEnginesRoot>(_nodeEnginesRoot);
-        container.BindSelf<IPlayerIdentity>();
+        container.Bind<IPlayerIdentity>().AsSingle<PlayerIdentityProvider>();
         container.BindSelf<PlayerIdentityProvider>();
     }
 
@@ -392,14 +391,14 @@ public abstract class MainSimulation: ICompositionRoot
         container.BindSelf<NetworkMachineManager>();
         container.BindSelf<NetworkPlayerRegistry>();
         container.BindSelf<NetworkMessageDispatcher>();
-        container.BindSelf<ITargetLookup>();
+        container.Bind<ITargetLookup>().AsSingle<TargetingService>();
         container.BindSelf<PlayerIdRegistry>();
         container.BindSelf<SessionState>();
         container.BindSelf<EntityLookup>();
         container.BindSelf<NetworkDamageSender>();
         container.BindSelf<NetworkHealthReceiver>();
         container.BindSelf<WeaponRaycastContainer>();
-        container.BindSelf<ITeamInfo>();
+        container.Bind<ITeamInfo>().AsSingle<TeamInfo>();
         container.BindSelf<NetworkWeaponFireSender>();
         container.BindSelf<NetworkWeaponFireReceiver>();
         container.BindSelf<NetworkSpawnHandler>();
@@ -746,7 +745,7 @@ public abstract class MainSimulation: ICompositionRoot
         // Registered for both phases, so it hears OnContextInitialized and OnContextDestroyed.
         _contextNotifier.AddFrameworkInitializationListener(_sceneLoader);
         _contextNotifier.AddFrameworkDestructionListener(_sceneLoader);
-        container.Inject(new WeaponSwitchSoundPlayer());
+        container.Build<WeaponSwitchSoundPlayer>();
 
         BuildClassesForContext();
     }
