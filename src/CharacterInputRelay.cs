@@ -5,7 +5,7 @@ using Svelto.ES.Legacy;
 /// <summary>
 /// Passes character input on to the registered handlers. The input is dropped when there are none.
 /// </summary>
-internal sealed class CharacterInputRelay : InputRelayBase, CharacterInputBase, IInputComponent, IComponent
+internal sealed class CharacterInputRelay : InputRelayBase, ShieldInputComponent, CharacterInputBase, IInputComponent, IComponent
 {
     private Action<InputCharacterData> characterInputHandler;
 

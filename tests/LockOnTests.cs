@@ -94,7 +94,7 @@ public class LockOnTests : SceneTest
     /// The local machine's rocket launcher, selected, with the lock-on engine joined as
     /// MainSimulation.SetUpEntitySystem joins it.
     /// </summary>
-    LockOnWeapon SelectLockOnWeapon()
+    WeaponComponents SelectLockOnWeapon()
     {
         var healthChangedObserver = new HealthChangedObserver(_healthChangedObservable);
         var machineDestroyedObserver = new MachineDestroyedObserver(_machineDestroyedObservable);
@@ -105,8 +105,16 @@ public class LockOnTests : SceneTest
         new LockOnStateObserver(lockOnStateObservable).AddAction(_heard.Add);
 
         var weaponObject = new GameObject("rocket");
-        LockOnWeapon weapon = weaponObject.AddComponent<LockOnWeapon>();
-        weaponObject.AddComponent<LockOnHolder>();
+        var weapon = weaponObject.AddComponent<WeaponComponents>();
+        weapon.lockTime = 1f;
+        weapon.changeLockTime = weapon.fullLockReleaseTime = 0.5f;
+        weapon.lockOnConeDot = 0.9f;
+        weapon.ownerId = 1;
+        weapon.machineId = 4;
+        weapon.weaponOwnedByMe = true;
+        weapon.maxRange = 100f;
+        weapon.itemDescriptor = Rocket;
+        weaponObject.AddComponent<LockOnTargetNodeHolder>();
         _nodeRoot.BuildEntity(11, weaponObject);
         PlayerLoop.Frame(Frame);
         _container.Build<ItemRegistry>().NotifyWeaponSelected(4, Rocket);
@@ -184,7 +192,7 @@ public class LockOnTests : SceneTest
         Machine(5, 3, 1, new Vector3(0f, 0f, 10f), new Byte3(1, 1, 0));
         Machine(7, 2, 2, new Vector3(5f, 0f, 10f), new Byte3(1, 1, 0));
         Camera camera = Camera(new Vector3(0.3f, 0.3f, 0f));
-        LockOnWeapon weapon = SelectLockOnWeapon();
+        var weapon = SelectLockOnWeapon();
         PlayerLoop.Frames(3, Frame);
         Assert.Empty(_heard);
 
@@ -301,27 +309,6 @@ public class LockOnTests : SceneTest
         Assert.Equal(3, lockOn.targetMachineId);
         Assert.True(lockOn.hasAcquiredLock);
     }
-
-    sealed class LockOnWeapon : MonoBehaviour, ILockOnTargetingParametersComponent, IWeaponOwnerComponent,
-        IProjectileRangeComponent, IItemDescriptorComponent, IPlayersExcludedFromLockOnComponent
-    {
-        public float lockTime { get { return 1f; } }
-        public float changeLockTime { get { return 0.5f; } }
-        public float lockOnConeDot { get { return 0.9f; } }
-        public float fullLockReleaseTime { get { return 0.5f; } }
-        public bool isLooseLock { get { return false; } }
-        public bool notifyTargetOfLock { get { return false; } }
-        public int ownerId { get { return 1; } }
-        public int machineId { get { return 4; } }
-        public bool weaponOwnedByMe { get { return true; } }
-        public bool ownedByAi { get { return false; } }
-        public bool isEnemy { get { return false; } }
-        public float maxRange { get { return 100f; } }
-        public IItemDescriptor itemDescriptor { get { return Rocket; } }
-        public HashSet<int> playersExcludedFromLockOn { get; } = new HashSet<int>();
-    }
-
-    sealed class LockOnHolder : UnityNodeHolder<LockOnTargetNode> { }
 
     sealed class Hierarchy : IUnityContextHierarchyChangedListener
     {

@@ -92,16 +92,22 @@ public class ModuleTests : SceneTest
         return moduleCooldownEngine;
     }
 
-    ModuleSlot AddModule(int id, ItemCategory category, int ownerId)
+    ModuleComponents AddModule(int id, ItemCategory category, int ownerId)
     {
         var gameObject = new GameObject("module" + id);
-        ModuleSlot slot = gameObject.AddComponent<ModuleSlot>();
-        slot.category = category;
-        slot.ownerId = ownerId;
-        slot.weaponOwnedByMe = ownerId == Me;
-        gameObject.AddComponent<ModuleHolder>();
+        var owner = gameObject.AddComponent<WeaponComponents>();
+        owner.ownerId = ownerId;
+        owner.weaponOwnedByMe = ownerId == Me;
+        var module = gameObject.AddComponent<ModuleComponents>();
+        module.descriptor = new ModuleDescriptor(category, ItemSize.Medium);
+        module.icon = new GameObject("icon");
+        module.badge = new GameObject("badge");
+        module.badge.SetActive(false);
+        module.readyEffect = new GameObject("ready");
+        module.readyEffect.SetActive(false);
+        gameObject.AddComponent<CloakModuleNodeHolder>();
         _nodeRoot.BuildEntity(id, gameObject);
-        return slot;
+        return module;
     }
 
     PowerBar AddPowerBar(float power)
@@ -109,7 +115,8 @@ public class ModuleTests : SceneTest
         var gameObject = new GameObject("power");
         PowerBar powerBar = gameObject.AddComponent<PowerBar>();
         powerBar.powerValue = power;
-        gameObject.AddComponent<PowerBarHolder>();
+        powerBar.notEnoughPowerWarning = new GameObject("warning");
+        gameObject.AddComponent<PowerBarNodeHolder>();
         _nodeRoot.BuildEntity(99, gameObject);
         return powerBar;
     }
@@ -165,13 +172,6 @@ public class ModuleTests : SceneTest
         return cloak;
     }
 
-    static void GiveHud(ModuleSlot slot)
-    {
-        slot.icon = new GameObject("icon");
-        slot.badge = new GameObject("badge");
-        slot.badge.SetActive(false);
-    }
-
     List<NetworkEvent> CloakBroadcasts()
     {
         return Sent().events.FindAll(sent => sent == NetworkEvent.BroadcastInvisible || sent == NetworkEvent.BroadcastVisible);
@@ -184,17 +184,18 @@ public class ModuleTests : SceneTest
         AddCloakEngine();
         Material own = new Material(Shader.Find("cubes"));
         Renderer renderer = AddMachine(Me, MyMachine, own);
-        ModuleSlot cloak = AddModule(31, ItemCategory.CloakModule, Me);
+        ModuleComponents cloak = AddModule(31, ItemCategory.CloakModule, Me);
         cloak.normalMaterial = CloakMaterial();
-        GiveHud(cloak);
-        AddPowerBar(100f);
+        cloak.powerBar = AddPowerBar(100f);
+        var draining = new List<bool>();
+        cloak.activateManaDraining.observers += (sender, on) => draining.Add(on);
         _notifier.NotifyFrameworkInitialized();
         PlayerLoop.Frame(Frame);
 
         Use(ItemCategory.CloakModule);
         Assert.Equal(new[] { NetworkEvent.BroadcastInvisible }, CloakBroadcasts());
         Assert.Equal(Me, ((ByteValueMessage)Sent().data[Sent().events.IndexOf(NetworkEvent.BroadcastInvisible)]).ByteValue);
-        Assert.Equal(new[] { true }, cloak.draining);
+        Assert.Equal(new[] { true }, draining);
         Assert.Equal(5f, cloak.drainRate);
         Assert.True(cloak.badge.activeSelf);
         Assert.False(cloak.icon.activeSelf);
@@ -207,7 +208,7 @@ public class ModuleTests : SceneTest
         Assert.Equal(0.7f, renderer.material.GetFloat(CloakFloat));
 
         Use(ItemCategory.CloakModule);
-        Assert.Equal(new[] { true, false }, cloak.draining);
+        Assert.Equal(new[] { true, false }, draining);
         PlayerLoop.Frames(15, Frame);
         Assert.Equal("cubes", renderer.material.shader.name);
         Assert.True(cloak.icon.activeSelf);
@@ -219,9 +220,12 @@ public class ModuleTests : SceneTest
         _container.Build<WeaponFiredObservable>().Dispatch(ref cost);
         PlayerLoop.Frames(55, Frame);
         Use(ItemCategory.CloakModule);
-        int id = 31;
-        cloak.manaDrained.Dispatch(ref id);
-        Assert.Equal(new[] { true, false, true, false, true, false }, cloak.draining);
+        // Drained at 5 a second, 0.45 power lasts five frames.
+        cloak.powerBar.powerValue = 0.45f;
+        PlayerLoop.Frames(4, Frame);
+        Assert.Equal(5, draining.Count);
+        PlayerLoop.Frame(Frame);
+        Assert.Equal(new[] { true, false, true, false, true, false }, draining);
         Assert.Equal(new[]
         {
             NetworkEvent.BroadcastInvisible, NetworkEvent.BroadcastVisible, NetworkEvent.BroadcastInvisible,
@@ -239,11 +243,10 @@ public class ModuleTests : SceneTest
         _container.Build<ITargetLookup>().RegisterTarget(TargetType.Player, Ally, 1);
         Material own = new Material(Shader.Find("cubes"));
         Renderer renderer = AddMachine(Ally, 50, own);
-        ModuleSlot cloak = AddModule(51, ItemCategory.CloakModule, Ally);
+        ModuleComponents cloak = AddModule(51, ItemCategory.CloakModule, Ally);
         cloak.highlightMaterial = CloakMaterial();
-        GiveHud(cloak);
-        LocalWeapon mine = AddWeapon(61, true);
-        LocalWeapon theirs = AddWeapon(62, false);
+        var mine = AddWeapon(61, true);
+        var theirs = AddWeapon(62, false);
         _notifier.NotifyFrameworkInitialized();
         PlayerLoop.Frame(Frame);
 
@@ -270,12 +273,14 @@ public class ModuleTests : SceneTest
     public void AModuleUseChargesItsPowerStartsItsCooldownAndWithTooLittlePowerOnlyFlashes()
     {
         AddModuleCooldownEngine();
-        ModuleSlot teleport = AddModule(11, ItemCategory.TeleportModule, Me);
+        ModuleComponents teleport = AddModule(11, ItemCategory.TeleportModule, Me);
         PowerBar powerBar = AddPowerBar(50f);
+        var uses = new List<int>();
+        teleport.AddOnItemAdded((category, slot) => uses.Add(slot));
         _notifier.NotifyFrameworkInitialized();
         PlayerLoop.Frame(Frame);
 
-        Assert.True(teleport.readyEffect);
+        Assert.True(teleport.readyEffect.activeSelf);
         var ready = (ReadyEffectPayloadBuilder)Assert.Single(Sent().data);
         Assert.Equal(NetworkEvent.BroadcastActivateReadyEffect, Sent().events[0]);
         Assert.Equal(new object[] { true, Me, 0, ItemCategory.TeleportModule }, new object[] { ready.ready, ready.playerId, ready.slotIndex, ready.category });
@@ -283,24 +288,24 @@ public class ModuleTests : SceneTest
         // The cost and cooldown are the medium teleport's stats.
         Use(ItemCategory.TeleportModule);
         Assert.Equal(20f, powerBar.powerValue);
-        Assert.False(teleport.readyEffect);
+        Assert.False(teleport.readyEffect.activeSelf);
         Assert.False(ready.ready);
-        Assert.Equal(new[] { 0 }, teleport.uses);
+        Assert.Equal(new[] { 0 }, uses);
         Assert.False(Hud<bool>("_usable", ItemCategory.TeleportModule));
         Assert.Equal(Time.time + 2f, Hud<float>("_cooldownEnd", ItemCategory.TeleportModule));
 
         // Cooling down, a press finds no module ready.
         PlayerLoop.Frames(50, Frame);
-        Assert.False(teleport.readyEffect);
+        Assert.False(teleport.readyEffect.activeSelf);
         Use(ItemCategory.TeleportModule);
         Assert.Equal(new[] { StringLookup.mqu(1840117963) }, PostedSounds());
 
         // Ready again, but 20 power does not cover 30.
         PlayerLoop.Frames(55, Frame);
-        Assert.True(teleport.readyEffect);
+        Assert.True(teleport.readyEffect.activeSelf);
         Use(ItemCategory.TeleportModule);
         Assert.Equal(20f, powerBar.powerValue);
-        Assert.Equal(1, powerBar.flashes);
+        Assert.True(powerBar.notEnoughPowerWarning.activeSelf);
         Assert.Equal(Time.time, Hud<float>("_noPowerTime", ItemCategory.TeleportModule));
         Assert.Equal(StringLookup.mqu(1840117946), PostedSounds()[1]);
         Assert.False(Hud<bool>("_usable", ItemCategory.TeleportModule));
@@ -327,7 +332,7 @@ public class ModuleTests : SceneTest
         shield.animationDurationLimit = 0.5f;
         prefab.AddComponent<MeshRenderer>();
         prefab.AddComponent<BoxCollider>();
-        prefab.AddComponent<ShieldHolder>();
+        prefab.AddComponent<BattleNodeHolder>();
         Resources.Register("shield", prefab);
         ShieldEntityFactory shields = _container.Build<ShieldEntityFactory>();
         shields.Preallocate("shield", 2);
@@ -422,26 +427,33 @@ public class ModuleTests : SceneTest
     {
         var legacyRoot = new Svelto.ES.Legacy.EnginesRoot();
         legacyRoot.AddEngine(_container.Inject(new ShieldChargeInputEngine()));
-        var input = new ShieldInput();
+        var input = new CharacterInputRelay();
         legacyRoot.AddComponent(input);
+        Action<int> press = axis =>
+        {
+            var data = new InputCharacterData();
+            if (axis > 0)
+                data.data[axis] = 1f;
+            input.HandleCharacterInput(data);
+        };
         ChargeStore charges = _container.Build<ChargeStore>();
         charges.SetCurrentWeaponSlotIndex(Me, 2);
 
-        input.Press(21);
-        input.Press(21);
+        press(21);
+        press(21);
         Assert.Equal(1f, charges.GetNextCDTickForSlot(2));
-        input.Press();
-        input.Press(21);
+        press(0);
+        press(21);
         Assert.Equal(2f, charges.GetNextCDTickForSlot(2));
 
         // The laser takes the tick two slots back; slot 0 has none yet.
-        input.Press();
-        input.Press(22);
+        press(0);
+        press(22);
         Assert.Equal(1f, charges.GetNextCDTickForSlot(2));
 
         charges.SetCurrentWeaponSlotIndex(Me, ShieldChargeInputEngine.MaxStacks);
-        input.Press();
-        input.Press(21);
+        press(0);
+        press(21);
         Assert.Equal(0f, charges.GetNextCDTickForSlot(ShieldChargeInputEngine.MaxStacks));
     }
 
@@ -475,133 +487,17 @@ public class ModuleTests : SceneTest
         Assert.Equal(2, requests());
     }
 
-    LocalWeapon AddWeapon(int id, bool mine)
+    WeaponComponents AddWeapon(int id, bool mine)
     {
         var gameObject = new GameObject("weapon" + id);
-        LocalWeapon weapon = gameObject.AddComponent<LocalWeapon>();
+        var weapon = gameObject.AddComponent<WeaponComponents>();
         weapon.weaponOwnedByMe = mine;
-        gameObject.AddComponent<NanoHolder>();
-        gameObject.AddComponent<AeroflakHolder>();
-        gameObject.AddComponent<LockOnHolder>();
+        gameObject.AddComponent<CloakNanoNodeHolder>();
+        gameObject.AddComponent<CloakAeroflakNodeHolder>();
+        gameObject.AddComponent<CloakLockOnTargetNodeHolder>();
         _nodeRoot.BuildEntity(id, gameObject);
         return weapon;
     }
-
-    /// <summary>
-    /// A weapon of the nano, aeroflak and lock-on kinds at once.
-    /// </summary>
-    sealed class LocalWeapon : MonoBehaviour, IWeaponOwnerComponent, INanoCanHealComponent, IAeroflakNoExplosionDataComponent,
-        IPlayersExcludedFromLockOnComponent
-    {
-        public int ownerId { get; set; }
-        public int machineId { get; set; }
-        public bool weaponOwnedByMe { get; set; }
-        public bool ownedByAi { get; set; }
-        public bool isEnemy { get; set; }
-        public HashSet<int> playersCantBeHealed { get; } = new HashSet<int>();
-        public HashSet<int> machinesExcludedFromExplosion { get; } = new HashSet<int>();
-        public HashSet<int> playersExcludedFromLockOn { get; } = new HashSet<int>();
-    }
-
-    sealed class NanoHolder : UnityNodeHolder<CloakNanoNode> { }
-    sealed class AeroflakHolder : UnityNodeHolder<CloakAeroflakNode> { }
-    sealed class LockOnHolder : UnityNodeHolder<CloakLockOnTargetNode> { }
-
-    /// <summary>
-    /// A HUD module slot: the cooldown engine uses its module at a slot index, which tells the
-    /// module's listeners.
-    /// </summary>
-    sealed class ModuleSlot : MonoBehaviour, ModuleItem, IWeaponOwnerComponent, IManaDrainComponent
-    {
-        public ItemCategory category;
-        public bool equipped;
-        public bool locked;
-        public bool readyEffect;
-        public Material normalMaterial;
-        public Material highlightMaterial;
-        public GameObject icon;
-        public GameObject badge;
-        public readonly List<int> uses = new List<int>();
-        public readonly List<bool> draining = new List<bool>();
-        Action<ItemCategory, int> _used;
-
-        public int ownerId { get; set; }
-        public int machineId { get; set; }
-        public bool weaponOwnedByMe { get; set; }
-        public bool ownedByAi { get; set; }
-        public bool isEnemy { get; set; }
-        public float drainRate { get; set; }
-        public Dispatcher<IManaDrainComponent, bool> activateManaDraining { get; private set; }
-        public Dispatcher<IManaDrainComponent, int> manaDrained { get; private set; }
-
-        ModuleSlot()
-        {
-            activateManaDraining = new Dispatcher<IManaDrainComponent, bool>(this);
-            activateManaDraining.observers += (sender, on) => draining.Add(on);
-            manaDrained = new Dispatcher<IManaDrainComponent, int>(this);
-        }
-
-        public void AddOnItemAdded(Action<ItemCategory, int> listener) { _used += listener; }
-        public void RemoveOnItemAdded(Action<ItemCategory, int> listener) { _used -= listener; }
-        public ItemCategory GetCategory() { return category; }
-        public bool IsEquipped() { return equipped; }
-        public void SetEquipped(bool isEquipped) { equipped = isEquipped; }
-        public bool IsLocked() { return locked; }
-        public void SetLocked(bool isLocked) { locked = isLocked; }
-        public void __n2fd8fc718ec1ca2a886d7309(bool ready) { readyEffect = ready; }
-        public Material GetNormalMaterial() { return normalMaterial; }
-        public Material GetHighlightMaterial() { return highlightMaterial; }
-        public GameObject GetIconObject() { return icon; }
-        public GameObject GetBadgeObject() { return badge; }
-
-        public void SetSlotIndex(int slotIndex)
-        {
-            uses.Add(slotIndex);
-            if (_used != null)
-                _used(category, slotIndex);
-        }
-
-        public void SetWeight(float weight) { throw new NotSupportedException(); }
-        public float GetWeight() { throw new NotSupportedException(); }
-        public IItemDescriptor GetDescriptor() { throw new NotSupportedException(); }
-        public GameObject GetLabelObject() { throw new NotSupportedException(); }
-        public GameObject GetBackgroundObject() { throw new NotSupportedException(); }
-    }
-
-    sealed class PowerBar : MonoBehaviour, IPowerBarDataComponent
-    {
-        public int flashes;
-        public float powerValue { get; set; }
-
-        public void PlayNotEnoughPowerAnimation()
-        {
-            flashes++;
-        }
-    }
-
-    /// <summary>
-    /// Character input with values on the axes given.
-    /// </summary>
-    sealed class ShieldInput : ShieldInputComponent
-    {
-        Action<InputCharacterData> _listeners;
-
-        public void AddCharacterInputListener(Action<InputCharacterData> listener) { _listeners += listener; }
-        public void RemoveCharacterInputListener(Action<InputCharacterData> listener) { _listeners -= listener; }
-        public void HandleCharacterInput(InputCharacterData data) { _listeners(data); }
-
-        public void Press(params int[] axes)
-        {
-            var data = new InputCharacterData();
-            foreach (int axis in axes)
-                data.data[axis] = 1f;
-            HandleCharacterInput(data);
-        }
-    }
-
-    sealed class ModuleHolder : UnityNodeHolder<CloakModuleNode> { }
-    sealed class PowerBarHolder : UnityNodeHolder<PowerBarNode> { }
-    sealed class ShieldHolder : UnityNodeHolder<BattleNode> { }
 
     /// <summary>
     /// The stats request the program's factory makes; it answers with the test's stats.

@@ -21,6 +21,10 @@ public class TeslaRamTests : SceneTest
     readonly List<float> _costs = new List<float>();
     readonly List<string> _damaged = new List<string>();
     readonly List<string> _shakes = new List<string>();
+    readonly List<HitInfo> _enemyHits = new List<HitInfo>();
+    readonly List<HitInfo> _protoniumHits = new List<HitInfo>();
+    readonly List<string> _effects = new List<string>();
+    WeaponComponents _weapon;
 
     public TeslaRamTests()
     {
@@ -72,19 +76,35 @@ public class TeslaRamTests : SceneTest
     /// <summary>
     /// Machine 4's ram, at rest one unit ahead of the machine, touching the collider.
     /// </summary>
-    Ram RamTouching(Collider collider, TargetType targetType, int playerId, int machineId)
+    TeslaRamComponents RamTouching(Collider collider, TargetType targetType, int playerId, int machineId)
     {
         var machine = new GameObject("machine4");
         var ramObject = new GameObject("ram");
         ramObject.transform.SetParent(machine.transform, false);
-        Ram ram = ramObject.AddComponent<Ram>();
-        ramObject.AddComponent<TeslaRamHolder>();
-        ram.cameraShake = new GameObject("camera").AddComponent<CameraShake>();
+        ramObject.transform.localPosition = new Vector3(0f, 0f, 1f);
+        _weapon = ramObject.AddComponent<WeaponComponents>();
+        _weapon.ownerId = 1;
+        _weapon.machineId = 4;
+        _weapon.weaponOwnedByMe = true;
+        _weapon.itemDescriptor = Tesla;
+        _weapon.cameraShake = new GameObject("camera").AddComponent<CameraShake>();
+        _weapon.cameraShakeDuration = 0.1f;
+        _weapon.cameraShakeMagnitude = 0.5f;
+        _weapon.weaponFireCost = 15f;
+        _weapon.damage = 30;
+        _weapon.position = new Vector3(0f, 0f, 3f);
+        _weapon.hitEnemy.observers += (sender, hit) => _enemyHits.Add(hit);
+        _weapon.hitProtonium.observers += (sender, hit) => _protoniumHits.Add(hit);
+        TeslaRamComponents ram = ramObject.AddComponent<TeslaRamComponents>();
+        ram.hitPoint = ramObject.transform.position;
+        ram.teslaEnabled.observers += (sender, id) => _effects.Add("on" + id);
+        ram.teslaDisabled.observers += (sender, id) => _effects.Add("off" + id);
+        ramObject.AddComponent<TeslaRamNodeHolder>();
         ram.targetColliders.Add(collider);
         ram.hasTarget = true;
         ram.targetType = targetType;
         ram.playerId = playerId;
-        ram.targetMachineId = machineId;
+        ram.machineId = machineId;
         _nodeRoot.BuildEntity(21, ramObject);
         PlayerLoop.Frame(Frame);
         return ram;
@@ -94,7 +114,7 @@ public class TeslaRamTests : SceneTest
     public void ARamInContactPressesFireAndItsShotDamagesTheNearestCubeWithBeamHitShakeAndCost()
     {
         Collider target = Target(TargetType.Player, 7, 2, new Vector3(0f, 0f, 2f), 20, 0, 10);
-        Ram ram = RamTouching(target, TargetType.Player, 7, 2);
+        TeslaRamComponents ram = RamTouching(target, TargetType.Player, 7, 2);
         CollisionGrid grid = _container.Build<ITeamInfo>().GetCollisionGrid(TargetType.Player, 2);
         ram.transform.localPosition = new Vector3(0f, 1f, 1f);
 
@@ -103,26 +123,26 @@ public class TeslaRamTests : SceneTest
         Assert.Equal(new Vector3(0f, 0f, 1f), ram.transform.localPosition);
 
         // The weapon about to fire is announced, as WeaponTargetingEngine does.
-        Vector3 rest = ram.cameraShake.transform.localPosition;
+        Vector3 rest = _weapon.cameraShake.transform.localPosition;
         int weaponId = 21;
-        ram.shotIsGoingToBeFired.Dispatch(ref weaponId);
+        _weapon.shotIsGoingToBeFired.Dispatch(ref weaponId);
 
         // Cube 0 lies within two units and takes 20 of the 30 damage; the rest goes to the next
         // nearest cube.
         Assert.Equal(new[] { 0, 10, 20 }, Array.ConvertAll(new byte[] { 0, 10, 20 }, z => grid.GetCubeData(new Byte3(0, 0, z)).GetItem().health));
         Assert.Equal(new[] { "4>2:0,10" }, _damaged);
-        HitInfo hit = Assert.Single(ram.enemyHits);
+        HitInfo hit = Assert.Single(_enemyHits);
         Assert.Equal(TargetType.Player, hit.targetType);
         Assert.Equal(new Vector3(0f, 0f, 1f), hit.position);
         Assert.True(hit.ownedByMe && hit.hasRigidbody && !hit.targetIsOwner);
-        Assert.Empty(ram.protoniumHits);
+        Assert.Empty(_protoniumHits);
         Assert.Equal(new[] { 15f }, _costs);
         Assert.Equal(new[] { "False,True" }, _shakes);
         PlayerLoop.Frame(Frame);
-        Assert.NotEqual(rest, ram.cameraShake.transform.localPosition);
-        Assert.InRange((ram.cameraShake.transform.localPosition - rest).magnitude, 0f, 0.9f);
+        Assert.NotEqual(rest, _weapon.cameraShake.transform.localPosition);
+        Assert.InRange((_weapon.cameraShake.transform.localPosition - rest).magnitude, 0f, 0.9f);
         PlayerLoop.Frames(5, Frame);
-        Assert.Equal(rest, ram.cameraShake.transform.localPosition);
+        Assert.Equal(rest, _weapon.cameraShake.transform.localPosition);
 
         // The target leaves: its collider is dropped on the next physics tick and fire stops.
         target.gameObject.SetActive(false);
@@ -139,7 +159,7 @@ public class TeslaRamTests : SceneTest
         var ignored = new GameObject("ignored") { layer = Layers.IGNORETIBERIUMCLICK }.AddComponent<BoxCollider>();
         var gone = new GameObject("gone").AddComponent<BoxCollider>();
         gone.gameObject.SetActive(false);
-        Ram ram = RamTouching(ignored, TargetType.Player, 7, 2);
+        TeslaRamComponents ram = RamTouching(ignored, TargetType.Player, 7, 2);
         ram.targetColliders.Add(target);
         ram.targetColliders.Add(gone);
 
@@ -155,7 +175,7 @@ public class TeslaRamTests : SceneTest
         ram.playerId = 7;
         ram.hasTarget = true;
         ram.targetColliders.Add(target);
-        ram.active = false;
+        _weapon.active = false;
         ram.transform.localPosition = Vector3.up;
         PlayerLoop.Frame(Frame);
         Assert.Equal(new Vector3(0f, 0f, 1f), ram.transform.localPosition);
@@ -166,18 +186,18 @@ public class TeslaRamTests : SceneTest
     public void ARemoteRamFiringOnABaseDamagesItWithTheProtoniumHitAndNoShakeOrCostButNotOutOfReach()
     {
         Collider teamBase = Target(TargetType.TeamBase, 30, 30, new Vector3(0f, 0f, 2f), 0, 1);
-        Ram ram = RamTouching(teamBase, TargetType.TeamBase, 30, 30);
-        ram.weaponOwnedByMe = false;
+        TeslaRamComponents ram = RamTouching(teamBase, TargetType.TeamBase, 30, 30);
+        _weapon.weaponOwnedByMe = false;
         ItemRegistry items = _container.Build<ItemRegistry>();
         items.NotifyWeaponSelected(4, Tesla);
         items.NotifyWeaponSelected(4, new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Medium));
-        Assert.Equal(new[] { "on21", "off21" }, ram.effects);
+        Assert.Equal(new[] { "on21", "off21" }, _effects);
 
         var firing = new FiringInfo { weaponId = 21 };
         _firingState.Dispatch(ref firing);
         Assert.Equal(new[] { "4>30:0,1" }, _damaged);
-        Assert.Equal(TargetType.TeamBase, Assert.Single(ram.protoniumHits).targetType);
-        Assert.Single(ram.enemyHits);
+        Assert.Equal(TargetType.TeamBase, Assert.Single(_protoniumHits).targetType);
+        Assert.Single(_enemyHits);
         Assert.Empty(_costs);
         Assert.Empty(_shakes);
 
@@ -185,60 +205,6 @@ public class TeslaRamTests : SceneTest
         teamBase.transform.position = new Vector3(0f, 0f, 12f);
         _firingState.Dispatch(ref firing);
         Assert.Single(_damaged);
-        Assert.Single(ram.enemyHits);
+        Assert.Single(_enemyHits);
     }
-
-    sealed class Ram : MonoBehaviour, ITransformComponent, IInitialTeslaPositionComponent, IWeaponActiveComponent,
-        ITeslaTargetComponent, IWeaponOwnerComponent, ITeslaEffectComponent, IItemDescriptorComponent, IShootingComponent,
-        ICameraShakeComponent, IWeaponFireCostComponent, IProjectileDamageStatsComponent, ICubePositionComponent,
-        IHitSomethingComponent
-    {
-        public readonly List<HitInfo> enemyHits = new List<HitInfo>();
-        public readonly List<HitInfo> protoniumHits = new List<HitInfo>();
-        public readonly List<string> effects = new List<string>();
-        public int targetMachineId;
-
-        public Transform T { get { return transform; } }
-        public Vector3 initialPosition { get { return new Vector3(0f, 0f, 1f); } }
-        public Quaternion initialRotation { get { return Quaternion.identity; } }
-        public bool active { get; set; } = true;
-        public bool hasTarget { get; set; }
-        public FasterList<Collider> targetColliders { get; } = new FasterList<Collider>();
-        public TargetType targetType { get; set; }
-        public int playerId { get; set; }
-        int ITeslaTargetComponent.machineId { get { return targetMachineId; } }
-        public Vector3 hitPoint { get { return transform.position; } }
-        public int ownerId { get { return 1; } }
-        public int machineId { get { return 4; } }
-        public bool weaponOwnedByMe { get; set; } = true;
-        public bool ownedByAi { get { return false; } }
-        public bool isEnemy { get { return false; } }
-        public Dispatcher<ITeslaEffectComponent, int> teslaEnabled { get; private set; }
-        public Dispatcher<ITeslaEffectComponent, int> teslaDisabled { get; private set; }
-        public IItemDescriptor itemDescriptor { get { return Tesla; } }
-        public Dispatcher<IShootingComponent, int> shotIsGoingToBeFired { get; private set; }
-        public CameraShake cameraShake { get; set; }
-        public float cameraShakeDuration { get { return 0.1f; } }
-        public float cameraShakeMagnitude { get { return 0.5f; } }
-        public float weaponFireCost { get { return 15f; } }
-        public int damage { get { return 30; } }
-        public Vector3 position { get { return new Vector3(0f, 0f, 3f); } }
-        public Dispatcher<IHitSomethingComponent, HitInfo> hitEnemy { get; private set; }
-        public Dispatcher<IHitSomethingComponent, HitInfo> hitProtonium { get; private set; }
-
-        Ram()
-        {
-            teslaEnabled = new Dispatcher<ITeslaEffectComponent, int>(this);
-            teslaDisabled = new Dispatcher<ITeslaEffectComponent, int>(this);
-            teslaEnabled.observers += (sender, id) => effects.Add("on" + id);
-            teslaDisabled.observers += (sender, id) => effects.Add("off" + id);
-            shotIsGoingToBeFired = new Dispatcher<IShootingComponent, int>(this);
-            hitEnemy = new Dispatcher<IHitSomethingComponent, HitInfo>(this);
-            hitProtonium = new Dispatcher<IHitSomethingComponent, HitInfo>(this);
-            hitEnemy.observers += (sender, hit) => enemyHits.Add(hit);
-            hitProtonium.observers += (sender, hit) => protoniumHits.Add(hit);
-        }
-    }
-
-    sealed class TeslaRamHolder : UnityNodeHolder<TeslaRamNode> { }
 }

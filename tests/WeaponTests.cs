@@ -57,10 +57,10 @@ public class WeaponTests : SceneTest
         new WeaponNoFireObserver(weaponNoFireObservable).AddAction(_noFire.Add);
     }
 
-    Weapon BuildWeapon<THolder>(int id, IItemDescriptor item) where THolder : UnityEngine.Component
+    WeaponComponents BuildWeapon<THolder>(int id, IItemDescriptor item) where THolder : UnityEngine.Component
     {
         var gameObject = new GameObject("weapon" + id);
-        Weapon weapon = gameObject.AddComponent<Weapon>();
+        WeaponComponents weapon = gameObject.AddComponent<WeaponComponents>();
         weapon.itemDescriptor = item;
         weapon.machineId = 4;
         weapon.weaponOwnedByMe = true;
@@ -75,7 +75,8 @@ public class WeaponTests : SceneTest
         var gameObject = new GameObject("power");
         PowerBar powerBar = gameObject.AddComponent<PowerBar>();
         powerBar.powerValue = power;
-        gameObject.AddComponent<PowerBarHolder>();
+        powerBar.notEnoughPowerWarning = new GameObject("warning");
+        gameObject.AddComponent<PowerBarNodeHolder>();
         _nodeRoot.BuildEntity(99, gameObject);
         return powerBar;
     }
@@ -94,8 +95,8 @@ public class WeaponTests : SceneTest
     public void AFirePressOnACooledDownItemAddsTheShotDelayAndAnnouncesTheWeaponReady()
     {
         AddFireTimingEngine();
-        Weapon first = BuildWeapon<FireTimingHolder>(11, Laser);
-        Weapon second = BuildWeapon<FireTimingHolder>(12, Laser);
+        var first = BuildWeapon<WeaponFireTimingNodeHolder>(11, Laser);
+        var second = BuildWeapon<WeaponFireTimingNodeHolder>(12, Laser);
         first.delayBetweenShots = second.delayBetweenShots = 0.5f;
         first.groupFirePeriod = second.groupFirePeriod = new[] { 1f, 2f, 3f };
         BuildPowerBar(100f);
@@ -132,18 +133,22 @@ public class WeaponTests : SceneTest
     public void WithoutPowerThePressFlashesThePowerBarAndPlaysTheSoundOnceUntilAShotGoesThrough()
     {
         AddFireTimingEngine();
-        Weapon laser = BuildWeapon<FireTimingHolder>(11, Laser);
+        var laser = BuildWeapon<WeaponFireTimingNodeHolder>(11, Laser);
         laser.delayBetweenShots = 0.5f;
         PowerBar powerBar = BuildPowerBar(5f);
+        powerBar.warningDuration = 0.2f;
+        GameObject warning = powerBar.notEnoughPowerWarning;
         PlayerLoop.Frame(Frame);
         _container.Build<ItemRegistry>().NotifyWeaponSelected(4, Laser);
         string noPowerSound = StringLookup.mqu(1840117946);
 
         PressFire(4);
+        Assert.True(warning.activeSelf);
         PlayerLoop.Frames(15, Frame);
+        Assert.False(warning.activeSelf);
         PressFire(4);
         Assert.Empty(_ready);
-        Assert.Equal(2, powerBar.flashes);
+        Assert.True(warning.activeSelf);
         Assert.Equal(new[] { noPowerSound }, PostedSounds());
 
         powerBar.powerValue = 100f;
@@ -154,7 +159,7 @@ public class WeaponTests : SceneTest
         PlayerLoop.Frames(30, Frame);
         powerBar.powerValue = 9.6f;
         PressFire(4);
-        Assert.Equal(3, powerBar.flashes);
+        Assert.True(warning.activeSelf);
         Assert.Single(PostedSounds());
 
         powerBar.powerValue = 2f;
@@ -168,8 +173,8 @@ public class WeaponTests : SceneTest
     public void ASwitchedAwayItemsCooldownShrinksByTheTimeSpentAway()
     {
         AddFireTimingEngine();
-        BuildWeapon<FireTimingHolder>(11, Laser).delayBetweenShots = 3f;
-        BuildWeapon<FireTimingHolder>(21, Plasma).delayBetweenShots = 0.5f;
+        BuildWeapon<WeaponFireTimingNodeHolder>(11, Laser).delayBetweenShots = 3f;
+        BuildWeapon<WeaponFireTimingNodeHolder>(21, Plasma).delayBetweenShots = 0.5f;
         BuildPowerBar(100f);
         PlayerLoop.Frame(Frame);
         ItemRegistry items = _container.Build<ItemRegistry>();
@@ -206,10 +211,17 @@ public class WeaponTests : SceneTest
         var prefab = new GameObject("laserShot");
         prefab.SetActive(false);
         prefab.AddComponent<LaserProjectileMonoBehaviour>();
-        prefab.AddComponent<TrailRenderer>().time = 0.5f;
-        prefab.AddComponent<Trail>();
-        prefab.AddComponent<TrailHolder>();
-        Weapon weapon = BuildWeapon<LaserHolder>(11, Laser);
+        var trailEffects = prefab.AddComponent<LaserProjectileComponents>();
+        trailEffects.trailRenderer = prefab.AddComponent<TrailRenderer>();
+        trailEffects.trailRenderer.time = trailEffects.defaultTrailTime = 0.5f;
+        prefab.AddComponent<LaserProjectileTrailNodeHolder>();
+        var weapon = BuildWeapon<LaserWeaponShootingNodeHolder>(11, Laser);
+        var effects = new List<string>();
+        Action<Dispatcher<IAfterEffectsComponent, int>, string> hear = (effect, name) => effect.observers += (sender, weaponId) => effects.Add(name + weaponId);
+        hear(weapon.applyRecoil, "recoil");
+        hear(weapon.applyCamShake, "shake");
+        hear(weapon.playMuzzleFlash, "flash");
+        hear(weapon.playFiringSound, "sound");
         weapon.projectilePrefab = prefab;
         weapon.muzzleFlashLocation = new GameObject("muzzle").transform;
         weapon.muzzleFlashLocation.position = new Vector3(1f, 2f, 3f);
@@ -225,7 +237,7 @@ public class WeaponTests : SceneTest
         Assert.Equal(new Vector3(1f, 2f, 3f), shot.transform.position);
         Assert.True((shot.transform.forward - Vector3.right).magnitude < 1e-4f);
         Assert.Equal(new[] { 10f }, costs);
-        Assert.Equal(new[] { "recoil11", "shake11", "flash11", "sound11" }, weapon.effects);
+        Assert.Equal(new[] { "recoil11", "shake11", "flash11", "sound11" }, effects);
 
         // The trail is cleared on the first tick after spawn and gets its time back on the next.
         TrailRenderer trail = shot.GetComponent<TrailRenderer>();
@@ -235,7 +247,7 @@ public class WeaponTests : SceneTest
         Assert.Equal(0.5f, trail.time);
 
         int shotId = shot.gameObject.GetInstanceID();
-        shot.GetComponent<Trail>().resetProjectile.Dispatch(ref shotId);
+        shot.GetComponent<LaserProjectileComponents>().resetProjectile.Dispatch(ref shotId);
         PlayerLoop.Frames(45, Frame);
         Assert.True(shot.gameObject.activeSelf);
         PlayerLoop.Frames(10, Frame);
@@ -278,8 +290,9 @@ public class WeaponTests : SceneTest
         var legacyRoot = new Svelto.ES.Legacy.EnginesRoot();
         legacyRoot.AddEngine(engine);
         _ticker.Add(engine);
-        Despawns despawns = new GameObject("despawns").AddComponent<Despawns>();
+        var despawns = new GameObject("despawns").AddComponent<BulletDespawnTimings>();
         despawns.countdown = 0.1f;
+        despawns.despawnDelay = 2f;
         legacyRoot.AddComponent(despawns);
 
         var hole = new GameObject("hole");
@@ -403,15 +416,11 @@ public class WeaponTests : SceneTest
         float[] sides = { -1f, 1f, -2f, 5f };
         for (int i = 0; i < ids.Length; i++)
         {
-            var gameObject = new GameObject("weapon" + ids[i]);
-            RotationWeapon weapon = gameObject.AddComponent<RotationWeapon>();
-            weapon.itemDescriptor = ids[i] < 20 ? Laser : Plasma;
+            var weapon = BuildWeapon<NextWeaponToFireNodeHolder>(ids[i], ids[i] < 20 ? Laser : Plasma);
             weapon.position = new Vector3(sides[i], 0f, 0f);
             weapon.isPaused = ids[i] == 13;
             weapon.nextElegibleWeaponToFire.observers += (sender, id) => next.Add(id);
             weapon.shotIsGoingToBeFired.observers += (sender, id) => announced.Add(id);
-            gameObject.AddComponent<NextWeaponHolder>();
-            _nodeRoot.BuildEntity(ids[i], gameObject);
         }
         PlayerLoop.Frame(Frame);
 
@@ -427,121 +436,6 @@ public class WeaponTests : SceneTest
         Assert.Equal(new[] { 11, 12 }, announced);
     }
 
-    sealed class Weapon : MonoBehaviour, IWeaponOwnerComponent, IWeaponHealthStatusComponent, IItemDescriptorComponent,
-        IFireTimingComponent, IWeaponFireCostComponent, IWeaponCooldownComponent, IProjectilePrefabComponent,
-        IProjectileCreationComponent, IMuzzleFlashComponent, IAfterEffectsComponent
-    {
-        public readonly List<string> effects = new List<string>();
-
-        public int ownerId { get; set; }
-        public int machineId { get; set; }
-        public bool weaponOwnedByMe { get; set; }
-        public bool ownedByAi { get; set; }
-        public bool isEnemy { get; set; }
-        public Dispatcher<IWeaponHealthStatusComponent, int> weaponDestroyed { get; private set; }
-        public Dispatcher<IWeaponHealthStatusComponent, int> weaponEnabled { get; private set; }
-        public IItemDescriptor itemDescriptor { get; set; }
-        public Dispatcher<IFireTimingComponent, IItemDescriptor> timingsLoaded { get; private set; }
-        public float delayBetweenShots { get; set; }
-        public float[] groupFirePeriod { get; set; }
-        public float weaponFireCost { get; set; }
-        public float weaponCooldown { get; set; }
-        public GameObject projectilePrefab { get; set; }
-        public GameObject projectilePrefabEnemy { get; set; }
-        public Dispatcher<IProjectileCreationComponent, int> createProjectile { get; private set; }
-        public Vector3 launchDirection { get; set; }
-        public Transform muzzleFlashLocation { get; set; }
-        public Dispatcher<IAfterEffectsComponent, int> applyRecoil { get; private set; }
-        public Dispatcher<IAfterEffectsComponent, int> applyCamShake { get; private set; }
-        public Dispatcher<IAfterEffectsComponent, int> playMuzzleFlash { get; private set; }
-        public Dispatcher<IAfterEffectsComponent, int> playFiringSound { get; private set; }
-
-        Weapon()
-        {
-            weaponDestroyed = new Dispatcher<IWeaponHealthStatusComponent, int>(this);
-            weaponEnabled = new Dispatcher<IWeaponHealthStatusComponent, int>(this);
-            timingsLoaded = new Dispatcher<IFireTimingComponent, IItemDescriptor>(this);
-            createProjectile = new Dispatcher<IProjectileCreationComponent, int>(this);
-            applyRecoil = Effect("recoil");
-            applyCamShake = Effect("shake");
-            playMuzzleFlash = Effect("flash");
-            playFiringSound = Effect("sound");
-        }
-
-        Dispatcher<IAfterEffectsComponent, int> Effect(string name)
-        {
-            var effect = new Dispatcher<IAfterEffectsComponent, int>(this);
-            effect.observers += (sender, weaponId) => effects.Add(name + weaponId);
-            return effect;
-        }
-    }
-
-    sealed class Trail : MonoBehaviour, IProjectileAliveComponent, ILaserProjectileTrailEffects, ITransformComponent
-    {
-        public Dispatcher<IProjectileAliveComponent, int> resetProjectile { get; private set; }
-        public TrailRenderer trailRenderer { get { return GetComponent<TrailRenderer>(); } }
-        public float defaultTrailTime { get { return 0.5f; } }
-        public bool trailResetNeeded { get; set; }
-        public float disableCountdown { get; set; }
-        public Transform T { get { return transform; } }
-
-        // Made on wake, so a copy of the prefab gets its own.
-        void Awake()
-        {
-            resetProjectile = new Dispatcher<IProjectileAliveComponent, int>(this);
-        }
-    }
-
-    sealed class PowerBar : MonoBehaviour, IPowerBarDataComponent
-    {
-        public int flashes;
-        public float powerValue { get; set; }
-
-        public void PlayNotEnoughPowerAnimation()
-        {
-            flashes++;
-        }
-    }
-
-    sealed class Despawns : MonoBehaviour, IDelayedDespawnComponent
-    {
-        public float countdown { get; set; }
-        public float despawnDelay { get { return 2f; } }
-        public Dictionary<GameObject, float> bulletHoleTimingList { get; } = new Dictionary<GameObject, float>();
-        public Dictionary<GameObject, float> bulletSmokeTimingList { get; } = new Dictionary<GameObject, float>();
-
-        public void AddBulletObject(GameObject bulletObject, float time)
-        {
-            bulletHoleTimingList[bulletObject] = time;
-        }
-    }
-
-    sealed class RotationWeapon : MonoBehaviour, IWeaponOwnerComponent, IItemDescriptorComponent, IAlignmentRectifierComponent,
-        IShootingComponent, IFireOrderComponent, ICubePositionComponent
-    {
-        public int ownerId { get { return 1; } }
-        public int machineId { get { return 4; } }
-        public bool weaponOwnedByMe { get { return true; } }
-        public bool ownedByAi { get { return false; } }
-        public bool isEnemy { get { return false; } }
-        public IItemDescriptor itemDescriptor { get; set; }
-        public bool isPaused { get; set; }
-        public Dispatcher<IShootingComponent, int> shotIsGoingToBeFired { get; private set; }
-        public Dispatcher<IFireOrderComponent, int> nextElegibleWeaponToFire { get; private set; }
-        public Vector3 position { get; set; }
-
-        RotationWeapon()
-        {
-            shotIsGoingToBeFired = new Dispatcher<IShootingComponent, int>(this);
-            nextElegibleWeaponToFire = new Dispatcher<IFireOrderComponent, int>(this);
-        }
-    }
-
-    sealed class FireTimingHolder : UnityNodeHolder<WeaponFireTimingNode> { }
-    sealed class PowerBarHolder : UnityNodeHolder<PowerBarNode> { }
-    sealed class LaserHolder : UnityNodeHolder<LaserWeaponShootingNode> { }
-    sealed class TrailHolder : UnityNodeHolder<LaserProjectileTrailNode> { }
-    sealed class NextWeaponHolder : UnityNodeHolder<NextWeaponToFireNode> { }
     sealed class BoltState : INetworkBoltStateObservable { }
     sealed class Transforms : ITransformController { }
 

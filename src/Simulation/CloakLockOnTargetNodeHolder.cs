@@ -1,0 +1,11 @@
+using Svelto.ES;
+
+namespace Simulation
+{
+    /// <summary>
+    /// Registers a CloakLockOnTargetNode built from this GameObject's components.
+    /// </summary>
+    public sealed class CloakLockOnTargetNodeHolder : UnityNodeHolder<CloakLockOnTargetNode>
+    {
+    }
+}
