@@ -20,7 +20,7 @@ public class LockOnTests : SceneTest
     readonly UnityTicker _ticker;
     readonly UnityEnginesRoot _nodeRoot;
     readonly List<LockOnData> _heard = new List<LockOnData>();
-    readonly SentEvents _sent = new SentEvents();
+    readonly ServerEvents _sent = new ServerEvents();
     readonly HealthChangedObservable _healthChangedObservable = new HealthChangedObservable();
     readonly MachineDestroyedObservable _machineDestroyedObservable = new MachineDestroyedObservable();
 
@@ -33,7 +33,7 @@ public class LockOnTests : SceneTest
         _nodeRoot = new UnityEnginesRoot(nodeEngines);
         _container.Bind<IGameObjectFactory>().AsSingle(new GameObjectFactory(new Hierarchy { container = _container }));
         _container.Bind<CommandBuilder>().AsSingle<Svelto.IoC.CommandFactory>();
-        _container.Bind<NetworkEventSender>().AsSingle(_sent);
+        _container.Bind<NetworkEventSender>().AsSingle<PhotonNetworkEventSender>();
         _container.Bind<IPlayerIdentity>().AsSingle(new PlayerIdentityProvider());
         _container.Bind<ITargetLookup>().AsSingle<TargetingService>();
         _container.Bind<ITeamInfo>().AsSingle<TeamInfo>();
@@ -142,8 +142,7 @@ public class LockOnTests : SceneTest
         Assert.Equal(new[] { "7/2", "7/2", "7/2 locked" }, Locks());
         Assert.Equal(3, marker.lockStage);
         Assert.Equal(new Vector3(0.3f, 0.3f, 10.3f), marker.targetPosition);
-        bok fullLock = Assert.IsType<bok>(Assert.Single(_sent.data));
-        Assert.Equal(new byte[] { 1, 7, 3, (byte)ItemCategory.RocketLauncher }, fullLock.Serialize());
+        Assert.Equal(new byte[] { 1, 7, 3, (byte)ItemCategory.RocketLauncher }, Assert.Single(_sent.data));
 
         // Looking away, the full lock holds for the release time, then ends and is sent.
         camera.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
@@ -153,7 +152,7 @@ public class LockOnTests : SceneTest
         Assert.Equal(0, marker.lockStage);
         Assert.Equal("7/-1", Locks()[3]);
         Assert.Equal(new[] { NetworkEvent.LockOn, NetworkEvent.LockOn }, _sent.events);
-        Assert.Equal(0, ((bok)_sent.data[1]).lockStage);
+        Assert.Equal(0, _sent.data[1][2]);
     }
 
     [Fact]
@@ -335,21 +334,5 @@ public class LockOnTests : SceneTest
         public void OnMonobehaviourRemoved(MonoBehaviour component)
         {
         }
-    }
-
-    sealed class SentEvents : NetworkEventSender
-    {
-        public readonly List<NetworkEvent> events = new List<NetworkEvent>();
-        public readonly List<SerializableData> data = new List<SerializableData>();
-
-        public void SendTypedCommand(NetworkEvent networkEvent, SerializableData sent)
-        {
-            events.Add(networkEvent);
-            data.Add(sent);
-        }
-
-        public void SendCommand(NetworkEvent networkEvent, ICommand command) { throw new NotSupportedException(); }
-        public void SendCommand<T>(NetworkEvent networkEvent, ICommand command) where T : SerializableData { throw new NotSupportedException(); }
-        public void SendRawCommand<T>(NetworkEvent networkEvent, T sent, byte[] payload) { throw new NotSupportedException(); }
     }
 }

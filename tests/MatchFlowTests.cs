@@ -38,7 +38,8 @@ public class MatchFlowTests : SceneTest
             identity.SetLocalPlayer(7, 0);
             container.Bind<IGameObjectFactory>().AsSingle(new Svelto.Context.GameObjectFactory(this));
             container.Bind<IMonoBehaviourFactory>().AsSingle(new MonoBehaviourFactory(this));
-            container.Bind<ITransformController>().AsSingle<CubeTransforms>();
+            container.Bind<ITransformController>().AsSingle<TransformController>();
+            container.Bind<IGameSession>().AsSingle<GameSession>();
             container.Bind<CommandBuilder>().AsSingle<CommandFactory>();
             container.Bind<IPlayerIdentity>().AsSingle(identity);
             container.Bind<ITargetLookup>().AsSingle<TargetingService>();
@@ -88,10 +89,6 @@ public class MatchFlowTests : SceneTest
         }
     }
 
-    sealed class CubeTransforms : ITransformController
-    {
-    }
-
     sealed class Resettable : IResettable, IComponent
     {
         public int resets;
@@ -109,28 +106,6 @@ public class MatchFlowTests : SceneTest
         public void SetBlocked(bool blocked)
         {
             this.blocked = blocked;
-        }
-    }
-
-    sealed class Session : IGameSession
-    {
-        public string GetGameGuid()
-        {
-            return "game-42";
-        }
-    }
-
-    sealed class SentEvents : NetworkEventSender
-    {
-        public readonly List<KeyValuePair<NetworkEvent, SerializableData>> sent = new List<KeyValuePair<NetworkEvent, SerializableData>>();
-
-        public void SendCommand(NetworkEvent networkEvent, ICommand command) { }
-        public void SendCommand<T>(NetworkEvent networkEvent, ICommand command) where T : SerializableData { }
-        public void SendRawCommand<T>(NetworkEvent networkEvent, T data, byte[] payload) { }
-
-        public void SendTypedCommand(NetworkEvent networkEvent, SerializableData data)
-        {
-            sent.Add(new KeyValuePair<NetworkEvent, SerializableData>(networkEvent, data));
         }
     }
 
@@ -174,8 +149,6 @@ public class MatchFlowTests : SceneTest
 
     public override void Dispose()
     {
-        ServiceRequestBase.sendOperation = null;
-        PhotonServer.Reset();
         PlayerIOServer.Reset();
         IEnumeratorRun(new VisibilityUtility().SwitchWorld(false, false));
         base.Dispose();
@@ -408,7 +381,7 @@ public class MatchFlowTests : SceneTest
     public void InGameStateIsNamedByGameAndPlayerListsAlliesAndAdvancesOnEachSpawn()
     {
         var match = new MatchContext();
-        match.container.Bind<IGameSession>().AsSingle(new Session());
+        ((GameSession)match.Build<IGameSession>()).SetGameGuid("game-42");
         match.container.BindSelf<InGameState>();
         var targets = match.Build<ITargetLookup>();
         targets.RegisterTarget(TargetType.Player, 9, 0);
@@ -442,9 +415,9 @@ public class MatchFlowTests : SceneTest
     public void SpawnPointAndGameGuidRequestsCarryTheSignedInUser()
     {
         var match = new MatchContext();
-        var sender = new SentEvents();
-        match.container.Bind<NetworkEventSender>().AsSingle(sender);
-        match.container.Bind<IGameSession>().AsSingle(new Session());
+        var sent = new ServerEvents();
+        match.container.Bind<NetworkEventSender>().AsSingle<PhotonNetworkEventSender>();
+        ((GameSession)match.Build<IGameSession>()).SetGameGuid("game-42");
         PlayerIOServer.Authenticator = (connection, arguments) => arguments["username"];
         AppContext.GetInstance().SimpleConnect("pilot", "secret", client => { }, error => { });
         PlayerLoop.Frame(Frame);
@@ -453,12 +426,9 @@ public class MatchFlowTests : SceneTest
         commands.Build<RequestSpawnPointCommand>().Execute();
         commands.Build<ValidateGameGuidCommand>().Execute();
 
-        Assert.Equal(NetworkEvent.RequestSpawnPoint, sender.sent[0].Key);
-        Assert.Equal("pilot", ((SpawnRequestData)sender.sent[0].Value).userName);
-        Assert.Equal(NetworkEvent.ValidateGameGuid, sender.sent[1].Key);
-        var guid = (GameGuidData)sender.sent[1].Value;
-        Assert.Equal("game-42", guid.gameGuid);
-        Assert.Equal("pilot", guid.userName);
+        Assert.Equal(new[] { NetworkEvent.RequestSpawnPoint, NetworkEvent.ValidateGameGuid }, sent.events);
+        Assert.Equal(new SpawnRequestData("pilot").Serialize(), sent.data[0]);
+        Assert.Equal(new GameGuidData("game-42", "pilot").Serialize(), sent.data[1]);
     }
 
     [Fact]

@@ -39,7 +39,7 @@ public class ModuleTests : SceneTest
         _container.Bind<IServiceRequestFactory>().AsSingle(new StatsRequests());
         _container.Bind<IPlayerIdentity>().AsSingle<PlayerIdentityProvider>();
         _container.Bind<ITargetLookup>().AsSingle<TargetingService>();
-        _container.Bind<NetworkEventSender>().AsSingle<SentEvents>();
+        _container.Bind<NetworkEventSender>().AsSingle<PhotonNetworkEventSender>();
         _container.Bind<CommandBuilder>().AsSingle<Svelto.IoC.CommandFactory>();
         _container.Bind<ICursorMode>().AsSingle<SimulationCursorMode>();
         _container.Bind<ITeleportCooldownController>().AsSingle<TeleportCooldownController>();
@@ -119,10 +119,7 @@ public class ModuleTests : SceneTest
         _container.Build<ItemCategoryEventBus>().RaiseCategoryActivated(category);
     }
 
-    SentEvents Sent()
-    {
-        return (SentEvents)_container.Build<NetworkEventSender>();
-    }
+    readonly ServerEvents _sent = new ServerEvents();
 
     List<string> PostedSounds()
     {
@@ -174,7 +171,7 @@ public class ModuleTests : SceneTest
 
     List<NetworkEvent> CloakBroadcasts()
     {
-        return Sent().events.FindAll(sent => sent == NetworkEvent.BroadcastInvisible || sent == NetworkEvent.BroadcastVisible);
+        return _sent.events.FindAll(sent => sent == NetworkEvent.BroadcastInvisible || sent == NetworkEvent.BroadcastVisible);
     }
 
     [Fact]
@@ -193,7 +190,7 @@ public class ModuleTests : SceneTest
 
         Use(ItemCategory.CloakModule);
         Assert.Equal(new[] { NetworkEvent.BroadcastInvisible }, CloakBroadcasts());
-        Assert.Equal(Me, ((ByteValueMessage)Sent().data[Sent().events.IndexOf(NetworkEvent.BroadcastInvisible)]).ByteValue);
+        Assert.Equal(new byte[] { Me }, _sent.data[_sent.events.IndexOf(NetworkEvent.BroadcastInvisible)]);
         Assert.Equal(new[] { true }, cloak.draining);
         Assert.Equal(5f, cloak.drainRate);
         Assert.True(cloak.badge.activeSelf);
@@ -276,15 +273,14 @@ public class ModuleTests : SceneTest
         PlayerLoop.Frame(Frame);
 
         Assert.True(teleport.readyEffect);
-        var ready = (ReadyEffectPayloadBuilder)Assert.Single(Sent().data);
-        Assert.Equal(NetworkEvent.BroadcastActivateReadyEffect, Sent().events[0]);
-        Assert.Equal(new object[] { true, Me, 0, ItemCategory.TeleportModule }, new object[] { ready.ready, ready.playerId, ready.slotIndex, ready.category });
+        Assert.Equal(NetworkEvent.BroadcastActivateReadyEffect, Assert.Single(_sent.events));
+        Assert.Equal(new ReadyEffectPayloadBuilder().mqe(true, Me, 0, ItemCategory.TeleportModule).Serialize(), _sent.data[0]);
 
         // The cost and cooldown are the medium teleport's stats.
         Use(ItemCategory.TeleportModule);
         Assert.Equal(20f, powerBar.powerValue);
         Assert.False(teleport.readyEffect);
-        Assert.False(ready.ready);
+        Assert.Equal(new ReadyEffectPayloadBuilder().mqe(false, Me, 0, ItemCategory.TeleportModule).Serialize(), _sent.data[1]);
         Assert.Equal(new[] { 0 }, teleport.uses);
         Assert.False(Hud<bool>("_usable", ItemCategory.TeleportModule));
         Assert.Equal(Time.time + 2f, Hud<float>("_cooldownEnd", ItemCategory.TeleportModule));
@@ -358,9 +354,9 @@ public class ModuleTests : SceneTest
         float opened = Time.realtimeSinceStartup;
         Assert.False(launched.available());
         Assert.InRange(launched.transform.position.z, 10f, 13f);
-        var open = (OpenShieldEventData)Sent().data[Sent().events.IndexOf(NetworkEvent.BroadcastOpenShield)];
-        Assert.Equal(new[] { Me, 0 }, new[] { open.playerId, open.slotIndex });
-        Assert.Single(Sent().events.FindAll(sent => sent == NetworkEvent.BroadcastOpenShield));
+        byte[] open = _sent.data[_sent.events.IndexOf(NetworkEvent.BroadcastOpenShield)];
+        Assert.Equal(new[] { Me, 0 }, new[] { BitConverter.ToInt32(open, 0), BitConverter.ToInt32(open, 4) });
+        Assert.Single(_sent.events.FindAll(sent => sent == NetworkEvent.BroadcastOpenShield));
 
         // Past the half-second animation limit it shrinks over the rest of its 2 s lifetime.
         PlayerLoop.Frames(60, Frame);
@@ -450,7 +446,7 @@ public class ModuleTests : SceneTest
     {
         ITeleportCooldownController cooldown = _container.Build<ITeleportCooldownController>();
         var teleport = new TeleportInput(_container.Build<CommandBuilder>(), _container.Build<ICursorMode>(), cooldown);
-        Func<int> requests = () => Sent().events.FindAll(sent => sent == NetworkEvent.RequestTeleport).Count;
+        Func<int> requests = () => _sent.events.FindAll(sent => sent == NetworkEvent.RequestTeleport).Count;
 
         teleport.OnTeleportStateChanged(true);
         Assert.Equal(0, requests());
@@ -643,21 +639,5 @@ public class ModuleTests : SceneTest
         public void OnMonobehaviourRemoved(MonoBehaviour component)
         {
         }
-    }
-
-    sealed class SentEvents : NetworkEventSender
-    {
-        public readonly List<NetworkEvent> events = new List<NetworkEvent>();
-        public readonly List<SerializableData> data = new List<SerializableData>();
-
-        public void SendTypedCommand(NetworkEvent networkEvent, SerializableData sent)
-        {
-            events.Add(networkEvent);
-            data.Add(sent);
-        }
-
-        public void SendCommand(NetworkEvent networkEvent, ICommand command) { throw new NotSupportedException(); }
-        public void SendCommand<T>(NetworkEvent networkEvent, ICommand command) where T : SerializableData { throw new NotSupportedException(); }
-        public void SendRawCommand<T>(NetworkEvent networkEvent, T sent, byte[] payload) { throw new NotSupportedException(); }
     }
 }

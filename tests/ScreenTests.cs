@@ -15,8 +15,6 @@ public class ScreenTests : SceneTest
 {
     public override void Dispose()
     {
-        ServiceRequestBase.sendOperation = null;
-        PhotonServer.Reset();
         SwitchWorld(false);
         base.Dispose();
     }
@@ -129,16 +127,16 @@ public class ScreenTests : SceneTest
 
         scene.gui.HandleGuiInput(GuiScreens.PauseMenu, GuiInputType.Show);
         pause.Clicked(ButtonType.Teleport);
-        Assert.Equal(new[] { NetworkEvent.RequestTeleport }, scene.network.sent);
+        Assert.Equal(new[] { NetworkEvent.RequestTeleport }, scene.network.events);
         Assert.False(widget.IsActive());
 
         scene.gui.HandleGuiInput(GuiScreens.PauseMenu, GuiInputType.Show);
         pause.Clicked(ButtonType.Teleport);
-        Assert.Single(scene.network.sent);
+        Assert.Single(scene.network.events);
 
         PlayerLoop.Frames(130, Frame);
         pause.Clicked(ButtonType.Teleport);
-        Assert.Equal(2, scene.network.sent.Count);
+        Assert.Equal(2, scene.network.events.Count);
     }
 
     [Fact]
@@ -199,12 +197,10 @@ public class ScreenTests : SceneTest
         var server = new ItemSlotState(true, 2, true);
         ServePhoton(90, request => new Dictionary<byte, object> { { 1, server.IsEnabled }, { 2, server.Slot }, { 3, server.IsLocked } });
         var scene = new ScreenScene();
-        var calls = new List<string>();
-        var items = new UnlockedItems(calls);
-        var cubes = new Cubes(calls);
-        scene.container.Bind<IBadgeState>().AsSingle(new BadgeState(calls));
-        scene.container.Bind<IUnlockedItemsData>().AsSingle(items);
-        scene.container.Bind<ICubeService>().AsSingle(cubes);
+        ServeInventory(new Dictionary<string, int> { { "00000005", 12 } });
+        scene.container.Bind<IBadgeState>().AsSingle<BadgeState>();
+        scene.container.Bind<IUnlockedItemsData>().AsSingle<UnlockedItemsData>();
+        scene.container.Bind<ICubeService>().AsSingle<CubeService>();
         var badge = scene.Add(new BadgeUnlockScreenController());
         var view = new GameObject("badge").AddComponent<LeagueRewardBadgeUnlockScreen>();
         view.slotBadges = new[] { new GameObject("bronze"), new GameObject("silver"), new GameObject("gold") };
@@ -212,10 +208,8 @@ public class ScreenTests : SceneTest
         badge.SetBadgeScreen(view);
 
         scene.notifier.NotifyFrameworkInitialized();
-        items.onRefreshed();
-        Assert.False(badge.IsReady);
-        cubes.onRefreshed();
-        Assert.Equal(new[] { "unlocked items", "inventory", "badge unlocked" }, calls);
+        Assert.Equal(12u, scene.container.Build<ICubeService>().GetCount(new CubeTypeID(5)));
+        Assert.True(((BadgeState)scene.container.Build<IBadgeState>()).IsUnlocked);
         Assert.True(badge.IsReady);
 
         scene.gui.HandleGuiInput(GuiScreens.LeagueBadgeRewardsScreen, GuiInputType.Show);
@@ -244,7 +238,7 @@ public class ScreenTests : SceneTest
         PlayerLoop.Frame(Frame);
 
         // The first count shows at once; five more GC take half a second.
-        wallet.changed(100, 5);
+        wallet.SetTotals(100, 5);
         Assert.Equal("100", widget.rpTotalLabel.text);
         PlayerLoop.Frames(5, Frame);
         Assert.True(widget.scaleUpTransform.localScale.x > 1.5f);
@@ -255,7 +249,7 @@ public class ScreenTests : SceneTest
         Assert.Equal(1f, widget.scaleUpTransform.localScale.x, 3);
 
         // A thousand more RP take two seconds.
-        wallet.changed(1100, 5);
+        wallet.SetTotals(1100, 5);
         PlayerLoop.Frames(50, Frame);
         int halfway = int.Parse(widget.rpTotalLabel.text);
         Assert.InRange(halfway, 101, 1099);
@@ -341,22 +335,22 @@ public class ScreenTests : SceneTest
     public void CubesLeftCounterShowsTheSelectedTypeOnceLoadedAndFollowsChanges()
     {
         var scene = new ScreenScene();
-        var cubes = new Cubes(new List<string>());
+        var cubes = new CubeService();
         var holder = new CubeHolder();
         var state = new StateNotifier();
         scene.container.Bind<ICubeService>().AsSingle(cubes);
         scene.container.Bind<ICubeHolder>().AsSingle(holder);
         scene.container.Bind<IStateNotifier>().AsSingle(state);
+        ServeInventory(new Dictionary<string, int> { { "00000001", 10 }, { "00000002", 4 } });
+        holder.Select(new CubeTypeID(1));
         var presenter = scene.container.Build<CubeGunPresenter>();
         var view = new GameObject("gun").AddComponent<CubeGunView>();
         view.cubesLeftLabel = new GameObject("left").AddComponent<UILabel>();
-        cubes.SetCount(new CubeTypeID(1), 10);
-        cubes.SetCount(new CubeTypeID(2), 4);
 
         presenter.SetGunView(view);
-        cubes.loaded();
+        cubes.RefreshInventory(() => { });
         Assert.Equal("", view.cubesLeftLabel.text);
-        state.listener(IStateNotifier.StateNotifierEvent.Activated);
+        state.Notify(IStateNotifier.StateNotifierEvent.Activated);
         Assert.Equal("10", view.cubesLeftLabel.text);
 
         cubes.SetCount(new CubeTypeID(2), 3);
@@ -416,6 +410,14 @@ public class ScreenTests : SceneTest
         PhotonServer.Handle(operationCode, request => new OperationResponse { Parameters = reply(request) });
     }
 
+    /// <summary>
+    /// The server answers the balance request with the item amounts it holds.
+    /// </summary>
+    static void ServeInventory(Dictionary<string, int> held)
+    {
+        ServePhoton(64, request => new Dictionary<byte, object> { { 73, held }, { 74, 0 }, { 75, 0 } });
+    }
+
     static PauseMenuWidgetSimulation PauseWidget()
     {
         var widget = new GameObject("pause").AddComponent<PauseMenuWidgetSimulation>();
@@ -458,7 +460,7 @@ public class ScreenTests : SceneTest
         internal readonly ContextNotifier notifier = new ContextNotifier();
         internal readonly ContextContainer container;
         internal readonly GuiController gui;
-        internal readonly SentEvents network = new SentEvents();
+        internal readonly ServerEvents network = new ServerEvents();
         readonly Svelto.ES.Legacy.EnginesRoot _root = new Svelto.ES.Legacy.EnginesRoot();
 
         /// <summary>
@@ -471,7 +473,7 @@ public class ScreenTests : SceneTest
             container.Bind<CommandBuilder>().AsSingle<CommandFactory>();
             container.Bind<InteractionBlocker>().AsSingle<TimeScaleController>();
             container.Bind<ITeleportCooldownController>().AsSingle<TeleportCooldownController>();
-            container.Bind<NetworkEventSender>().AsSingle(network);
+            container.Bind<NetworkEventSender>().AsSingle<PhotonNetworkEventSender>();
             container.Bind<ITargetLookup>().AsSingle<TargetingService>();
             container.Bind<IPlayerIdentity>().AsSingle<PlayerIdentityProvider>();
             container.Bind<ITeamInfo>().AsSingle<TeamInfo>();
@@ -495,90 +497,5 @@ public class ScreenTests : SceneTest
             _root.AddComponent(screen);
             return screen;
         }
-    }
-
-    sealed class SentEvents : NetworkEventSender
-    {
-        internal readonly List<NetworkEvent> sent = new List<NetworkEvent>();
-
-        public void SendCommand(NetworkEvent networkEvent, ICommand command) { sent.Add(networkEvent); }
-        public void SendCommand<T>(NetworkEvent networkEvent, ICommand command) where T : SerializableData { sent.Add(networkEvent); }
-        public void SendTypedCommand(NetworkEvent networkEvent, SerializableData data) { sent.Add(networkEvent); }
-        public void SendRawCommand<T>(NetworkEvent networkEvent, T data, byte[] payload) { sent.Add(networkEvent); }
-    }
-
-    sealed class BadgeState : IBadgeState
-    {
-        readonly List<string> _calls;
-        internal BadgeState(List<string> calls) { _calls = calls; }
-        public void NotifyBadgeUnlocked() { _calls.Add("badge unlocked"); }
-    }
-
-    sealed class UnlockedItems : IUnlockedItemsData
-    {
-        readonly List<string> _calls;
-        internal Action onRefreshed;
-        internal UnlockedItems(List<string> calls) { _calls = calls; }
-        public void Refresh(Action refreshed) { _calls.Add("unlocked items"); onRefreshed = refreshed; }
-    }
-
-    /// <summary>
-    /// The front end's cube inventory, with the members the screens call.
-    /// </summary>
-    sealed class Cubes : ICubeService
-    {
-        readonly List<string> _calls;
-        readonly Dictionary<CubeTypeID, uint> _counts = new Dictionary<CubeTypeID, uint>();
-        Action<CubeTypeID, uint> _countChanged;
-        internal Action loaded;
-        internal Action onRefreshed;
-        internal Cubes(List<string> calls) { _calls = calls; }
-
-        public void AddCountChangedListener(Action<CubeTypeID, uint> listener) { _countChanged += listener; }
-        public void RemoveCountChangedListener(Action<CubeTypeID, uint> listener) { _countChanged -= listener; }
-        public uint GetCount(CubeTypeID cubeType) { return _counts[cubeType]; }
-        public void SetCount(CubeTypeID cubeType, uint count)
-        {
-            _counts[cubeType] = count;
-            if (_countChanged != null)
-                _countChanged(cubeType, count);
-        }
-        public void AddLoadedListener(Action listener) { loaded += listener; }
-        public void RefreshInventory(Action refreshed) { _calls.Add("inventory"); onRefreshed = refreshed; }
-        public uint GetAvailable(CubeTypeID cubeType) { throw new NotSupportedException(); }
-        public uint GetReserved(CubeTypeID cubeType) { throw new NotSupportedException(); }
-        public void AddChangedListener(Action listener) { throw new NotSupportedException(); }
-        public void RemoveChangedListener(Action listener) { throw new NotSupportedException(); }
-        public void Add(CubeTypeID cubeType, uint amount) { throw new NotSupportedException(); }
-        public void Remove(CubeTypeID cubeType, uint amount) { throw new NotSupportedException(); }
-        public void Clear(CubeTypeID cubeType) { throw new NotSupportedException(); }
-        public void ResetCube(CubeTypeID cubeType) { throw new NotSupportedException(); }
-        public void Sort() { throw new NotSupportedException(); }
-        public bool Contains(CubeTypeID cubeType) { throw new NotSupportedException(); }
-    }
-
-    sealed class CubeHolder : ICubeHolder
-    {
-        public event Action<CubeTypeID> OnCubeSelectedChanged;
-        public CubeTypeID selectedCubeID { get; private set; } = new CubeTypeID(1);
-
-        internal void Select(CubeTypeID cubeType)
-        {
-            selectedCubeID = cubeType;
-            OnCubeSelectedChanged(cubeType);
-        }
-    }
-
-    sealed class StateNotifier : IStateNotifier
-    {
-        internal Action<IStateNotifier.StateNotifierEvent> listener;
-        public void AddListener(Action<IStateNotifier.StateNotifierEvent> added) { listener += added; }
-    }
-
-    sealed class Wallet : IWallet
-    {
-        internal Action<uint, uint> changed;
-        public void AddWalletChangedListener(Action<uint, uint> listener) { changed += listener; }
-        public void RemoveWalletChangedListener(Action<uint, uint> listener) { changed -= listener; }
     }
 }

@@ -136,6 +136,24 @@ public class ServerRequestTests : SceneTest
     }
 
     [Fact]
+    public void ANetworkEventReachesTheGameServerAsARaisedEventWithItsData()
+    {
+        Dictionary<byte, object> raised = null;
+        Servers.Handle(253, request =>
+        {
+            raised = request;
+            return new Dictionary<byte, object>();
+        });
+        ConnectToServer();
+
+        new PhotonNetworkEventSender().SendTypedCommand(NetworkEvents.NetworkEvent.LockOn, new bok(1, 7, 3, ItemCategory.RocketLauncher));
+        Servers.Run(12);
+
+        Assert.Equal((byte)NetworkEvents.NetworkEvent.LockOn, raised[244]);
+        Assert.Equal(new byte[] { 1, 7, 3, (byte)ItemCategory.RocketLauncher }, raised[245]);
+    }
+
+    [Fact]
     public void RankingStatsAreFetchedOnceThenAnsweredWithCopiesFromTheCache()
     {
         Servers.Handle(56, request =>

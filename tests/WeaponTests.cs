@@ -41,7 +41,7 @@ public class WeaponTests : SceneTest
         _container.Bind<FirePressedObserver>().AsSingle(new FirePressedObserver(_container.Build<FirePressedObservable>()));
         _container.Bind<IPlayerIdentity>().AsSingle<PlayerIdentityProvider>();
         _container.Bind<ITeamInfo>().AsSingle<TeamInfo>();
-        _container.Bind<NetworkEventSender>().AsSingle<SentEvents>();
+        _container.Bind<NetworkEventSender>().AsSingle<PhotonNetworkEventSender>();
         _container.Bind<CommandBuilder>().AsSingle<Svelto.IoC.CommandFactory>();
     }
 
@@ -270,9 +270,9 @@ public class WeaponTests : SceneTest
     [Fact]
     public void BulletHolesAndSmokeAreDestroyedOnceTheirDelayHasPassed()
     {
-        var announcer = new DespawnAnnouncer();
+        var announcer = new NetworkDelayedDespawnObservable();
         _container.Bind<INetworkDelayedDespawnObservable>().AsSingle(announcer);
-        _container.Bind<INetworkBoltStateObservable>().AsSingle<BoltState>();
+        _container.Bind<INetworkBoltStateObservable>().AsSingle<NetworkBoltStateObservable>();
         _container.BindSelf<GameObjectPool>();
         ExpiringObjectEngine engine = _container.Inject(new ExpiringObjectEngine());
         var legacyRoot = new Svelto.ES.Legacy.EnginesRoot();
@@ -283,7 +283,7 @@ public class WeaponTests : SceneTest
         legacyRoot.AddComponent(despawns);
 
         var hole = new GameObject("hole");
-        announcer.Announce(hole);
+        announcer.Dispatch(hole);
         PlayerLoop.Frames(50, Frame);
         var smoke = new GameObject("smoke");
         despawns.bulletSmokeTimingList[smoke] = Time.time;
@@ -303,6 +303,7 @@ public class WeaponTests : SceneTest
     [Fact]
     public void TheShotAndMissesCommandsSendTheirDataToTheServer()
     {
+        var sent = new ServerEvents();
         var shot = new ShotDataPacket();
         var misses = new MultipleFireMissData();
         misses.missPoints.Add(new Vector3(1f, 2f, 3f));
@@ -312,11 +313,10 @@ public class WeaponTests : SceneTest
         commands.Build<FireWeaponEffectCommand>().Inject(shot).Execute();
         commands.Build<MultipleFireMissesCommand>().Inject(misses).Execute();
 
-        var sent = (SentEvents)_container.Build<NetworkEventSender>();
         Assert.Equal(new[] { NetworkEvent.FireWeaponEffect, NetworkEvent.MultipleFireMisses }, sent.events);
-        Assert.Same(shot, sent.data[0]);
-        Assert.Same(misses, sent.data[1]);
-        Assert.Equal(1 + 2 * 6, misses.Serialize().Length);
+        Assert.Equal(shot.Serialize(), sent.data[0]);
+        Assert.Equal(misses.Serialize(), sent.data[1]);
+        Assert.Equal(1 + 2 * 6, sent.data[1].Length);
     }
 
     [Fact]
@@ -341,7 +341,7 @@ public class WeaponTests : SceneTest
         _container.BindSelf<SessionState>();
         _container.BindSelf<PlayerIdRegistry>();
         _container.BindSelf<CubeViewResolver>();
-        _container.Bind<ITransformController>().AsSingle<Transforms>();
+        _container.Bind<ITransformController>().AsSingle<TransformController>();
         _container.BindSelf<NetworkStopNanoBeamObservable>();
         var stopped = new List<int>();
         new NetworkStopNanoBeamObserver(_container.Build<NetworkStopNanoBeamObservable>()).AddAction(stopped.Add);
@@ -542,23 +542,6 @@ public class WeaponTests : SceneTest
     sealed class LaserHolder : UnityNodeHolder<LaserWeaponShootingNode> { }
     sealed class TrailHolder : UnityNodeHolder<LaserProjectileTrailNode> { }
     sealed class NextWeaponHolder : UnityNodeHolder<NextWeaponToFireNode> { }
-    sealed class BoltState : INetworkBoltStateObservable { }
-    sealed class Transforms : ITransformController { }
-
-    sealed class DespawnAnnouncer : INetworkDelayedDespawnObservable
-    {
-        Action<GameObject> _listeners;
-
-        public void AddListener(Action<GameObject> listener)
-        {
-            _listeners += listener;
-        }
-
-        public void Announce(GameObject bulletObject)
-        {
-            _listeners(bulletObject);
-        }
-    }
 
     sealed class Hierarchy : IUnityContextHierarchyChangedListener
     {
@@ -572,22 +555,6 @@ public class WeaponTests : SceneTest
         public void OnMonobehaviourRemoved(MonoBehaviour component)
         {
         }
-    }
-
-    sealed class SentEvents : NetworkEventSender
-    {
-        public readonly List<NetworkEvent> events = new List<NetworkEvent>();
-        public readonly List<SerializableData> data = new List<SerializableData>();
-
-        public void SendTypedCommand(NetworkEvent networkEvent, SerializableData sent)
-        {
-            events.Add(networkEvent);
-            data.Add(sent);
-        }
-
-        public void SendCommand(NetworkEvent networkEvent, ICommand command) { throw new NotSupportedException(); }
-        public void SendCommand<T>(NetworkEvent networkEvent, ICommand command) where T : SerializableData { throw new NotSupportedException(); }
-        public void SendRawCommand<T>(NetworkEvent networkEvent, T sent, byte[] payload) { throw new NotSupportedException(); }
     }
 
     /// <summary>

@@ -36,6 +36,7 @@ namespace ExitGames.Client.Photon.LoadBalancing
         public const byte JoinGame = 226;
         public const byte CreateGame = 227;
         public const byte JoinRandomGame = 225;
+        public const byte RaiseEvent = 253;
     }
 
     /// <summary>
@@ -51,6 +52,8 @@ namespace ExitGames.Client.Photon.LoadBalancing
         public const byte AppVersion = 220;
         public const byte ClientAuthenticationParams = 216;
         public const byte Region = 210;
+        public const byte Code = 244;
+        public const byte Data = 245;
     }
 
     public class AuthenticationValues
