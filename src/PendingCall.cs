@@ -5,9 +5,10 @@ using ExitGames.Client.Photon;
 /// <summary>
 /// A call on a lobby client that has joined its room. Send tags the operation with the call's id
 /// (parameter 0); the client hands every response that carries an id to its pending calls, and the
-/// one with the same id goes back to the sender. A call cancelled by a disconnect fails.
+/// one with the same id goes back to the sender. A call cancelled by a disconnect fails. It is the
+/// tag of the request it sends.
 /// </summary>
-internal sealed class PendingCall
+internal sealed class PendingCall : IRequestTag
 {
     static int _lastId;
 

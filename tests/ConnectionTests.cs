@@ -211,33 +211,54 @@ public class ConnectionTests : SceneTest
         GC.KeepAlive(handler);
     }
 
+    /// <summary>
+    /// The session's room connection against a server that keeps who is in which room.
+    /// </summary>
+    static List<string> RoomServer()
+    {
+        var rooms = new List<string>();
+        Servers.Handle((byte)SessionServiceImpl.RoomOperation.JoinRoom, parameters =>
+        {
+            rooms.Add((string)parameters[1]);
+            return new Dictionary<byte, object>();
+        });
+        Servers.Handle((byte)SessionServiceImpl.RoomOperation.LeaveRoom, parameters =>
+        {
+            rooms.Remove((string)parameters[1]);
+            return new Dictionary<byte, object>();
+        });
+        return rooms;
+    }
+
     [Fact]
     public void RoomJoinTaskJoinsItsRoomAndOnDisconnectLeavesAndUnregisters()
     {
-        var connection = Recorder.Create<IRoomConnection>();
-        var task = new RoomJoinTask(connection, null, "hangar");
-        Assert.Equal("JoinRoom hangar", Recorder.CallsOf(connection)[0]);
+        List<string> rooms = RoomServer();
+        SessionService service = SessionService.GetInstance();
+        var task = new RoomJoinTask((SessionServiceImpl)service.GetSession(), service, "hangar");
+        Servers.Run(10);
+        Assert.Equal(new[] { "hangar" }, rooms);
         Assert.True(ConnectionRegistry.Contains(StringLookup.Get(1840050938)));
 
         task.Disconnect();
-        Assert.Equal("LeaveRoom hangar", Recorder.CallsOf(connection)[1]);
+        Servers.Run(2);
+        Assert.Empty(rooms);
         Assert.False(ConnectionRegistry.Contains(StringLookup.Get(1840050938)));
     }
 
     [Fact]
     public void LocalGameSessionJoinsItsEventUnlessSinglePlayerOrABotMatch()
     {
-        var online = Recorder.Create<IRoomConnection>();
-        var single = Recorder.Create<IRoomConnection>();
-        var bots = Recorder.Create<IRoomConnection>();
+        List<string> rooms = RoomServer();
+        SessionService service = SessionService.GetInstance();
+        var connection = (SessionServiceImpl)service.GetSession();
 
-        new LocalGameSession(online, null, ServiceTask.ServiceTaskKind.Mothership, "Brawl", 42, false);
-        new LocalGameSession(single, null, ServiceTask.ServiceTaskKind.SinglePlayer, "Practice", 42, false);
-        new LocalGameSession(bots, null, ServiceTask.ServiceTaskKind.Mothership, "Bots", 42, true);
+        new LocalGameSession(connection, service, ServiceTask.ServiceTaskKind.Mothership, "Brawl", 42, false);
+        new LocalGameSession(connection, service, ServiceTask.ServiceTaskKind.SinglePlayer, "Practice", 43, false);
+        new LocalGameSession(connection, service, ServiceTask.ServiceTaskKind.Mothership, "Bots", 44, true);
+        Servers.Run(10);
 
-        Assert.Equal(new[] { "JoinRoom 42" }, Recorder.CallsOf(online));
-        Assert.Empty(Recorder.CallsOf(single));
-        Assert.Empty(Recorder.CallsOf(bots));
+        Assert.Equal(new[] { "42" }, rooms);
     }
 
     [Fact]
