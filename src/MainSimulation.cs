@@ -365,6 +365,25 @@ public abstract class MainSimulation: ICompositionRoot
         container.Bind<IControlSettings>().AsSingle<ControlSettings>();
         container.Bind<IGameStatsProvider>().AsSingle<GameStatsProvider>();
         container.Bind<IPlayerSettings>().AsSingle<PlayerSettings>();
+        container.Bind<NetworkEventSender>().AsSingle<PhotonNetworkEventSender>();
+        container.Bind<IGameSession>().AsSingle<GameSession>();
+        container.Bind<ITransformController>().AsSingle<TransformController>();
+        container.Bind<INetworkBoltStateObservable>().AsSingle<NetworkBoltStateObservable>();
+        container.Bind<INetworkDelayedDespawnObservable>().AsSingle<NetworkDelayedDespawnObservable>();
+        container.Bind<ICubeService>().AsSingle<CubeService>();
+        container.Bind<ICubeHolder>().AsSingle<CubeHolder>();
+        container.Bind<IStateNotifier>().AsSingle<StateNotifier>();
+        container.Bind<IBadgeState>().AsSingle<BadgeState>();
+        container.Bind<IUnlockedItemsData>().AsSingle<UnlockedItemsData>();
+        container.Bind<Mothership.IWallet>().AsSingle<Mothership.Wallet>();
+        container.BindSelf<RigidbodyRegistry>();
+        container.BindSelf<bat>();
+        container.BindSelf<MachineStateRegistry>();
+        container.BindSelf<TowerEffects>();
+        container.BindSelf<FusionTowerSlots>();
+        container.BindSelf<Simulation.Hardpoints.HardpointResources>();
+        container.BindSelf<CommandService>();
+        container.BindSelf<EventSubscriptionRegistry>();
 
         // These three objects are kept in fields because SetUpEntitySystem hands them to readers
         // and observers. Engines and container consumers then share the state of one instance.
@@ -405,6 +424,7 @@ public abstract class MainSimulation: ICompositionRoot
         container.BindSelf<LobbyCountdown>();
         container.BindSelf<NetworkKillHandler>();
         container.BindSelf<NetworkChatClient>();
+        container.BindSelf<AIMindRegistry>();
     }
 
     /// <summary>
@@ -437,6 +457,11 @@ public abstract class MainSimulation: ICompositionRoot
         var lockedOnEffectPresenter = container.Build<LockedOnEffectPresenter>();
         _tickEngine.Add(lockedOnEffectPresenter);
         _tickEngine.Add(container.Build<CapturePointController>());
+        _tickEngine.Add(container.Build<LobbyCountdown>());
+        _tickEngine.Add(container.Build<NetworkPingMonitor>());
+        _tickEngine.Add(container.Build<ForceQuitWatcher>());
+        _tickEngine.Add(container.Build<GameEventCollector>());
+        _tickEngine.Add(container.Build<TeamEventRelay>());
 
         SetupTickablesForContext();
     }
@@ -506,6 +531,17 @@ public abstract class MainSimulation: ICompositionRoot
         var machineControlEngine = container.Inject(new MachineControlEngine());
         enginesRoot.AddEngine(machineControlEngine);
         _tickEngine.Add(machineControlEngine);
+
+        var fusionTowerEngine = container.Build<FusionTowerEngine>();
+        fusionTowerEngine.SetGameObjectFactory(_gameObjectFactory);
+        enginesRoot.AddEngine(fusionTowerEngine);
+        var expiringObjectEngine = container.Inject(new ExpiringObjectEngine());
+        enginesRoot.AddEngine(expiringObjectEngine);
+        _tickEngine.Add(expiringObjectEngine);
+        enginesRoot.AddEngine(container.Inject(new ShieldChargeInputEngine()));
+        enginesRoot.AddComponent(new CharacterInputRelay());
+        enginesRoot.AddComponent(new FirstInputListener());
+        enginesRoot.AddComponent(container.Inject(new BadgeUnlockScreenController()));
         
         // The context hook runs before command registration, so context-specific legacy engines
         // are in place first.
@@ -746,6 +782,11 @@ public abstract class MainSimulation: ICompositionRoot
         _contextNotifier.AddFrameworkInitializationListener(_sceneLoader);
         _contextNotifier.AddFrameworkDestructionListener(_sceneLoader);
         container.Build<WeaponSwitchSoundPlayer>();
+        container.Build<ConfigurationLoader>();
+        container.Build<MatchmakingStatusTracker>();
+        container.Build<TeamBaseAudioAlerts>();
+        container.Build<WeaponLimitTracker>();
+        container.Build<CubeGunPresenter>();
 
         BuildClassesForContext();
     }

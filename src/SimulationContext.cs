@@ -3,6 +3,6 @@ using Svelto.Context;
 /// <summary>
 /// The match scene's context object: it creates the match's composition root.
 /// </summary>
-public sealed class MatchContext : UnityContext<MatchSimulation>
+public sealed class SimulationContext : UnityContext<MatchSimulation>
 {
 }
