@@ -1,12 +1,10 @@
-using System.Collections.Generic;
 using ExitGames.Client.Photon;
-using Svelto.ServiceLayer;
 
 /// <summary>
 /// Asks for the state of the player's league badge slot: whether it is enabled, which slot it is
 /// and whether it is still locked.
 /// </summary>
-internal sealed class BadgeUnlockRequest : PhotonRequestBase<ItemSlotState>, IAnswerOnComplete<ItemSlotState>
+internal sealed class BadgeUnlockRequest : PhotonQueryRequest<ItemSlotState>
 {
     public BadgeUnlockRequest() : base("BadgeUnlock", "GetBadgeSlotState", 0)
     {
@@ -15,20 +13,6 @@ internal sealed class BadgeUnlockRequest : PhotonRequestBase<ItemSlotState>, IAn
     protected override byte GetOperationCode()
     {
         return 90;
-    }
-
-    public IServiceRequest SetAnswer(IServiceAnswer<ItemSlotState> answer)
-    {
-        this.answer = answer;
-        return this;
-    }
-
-    protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest()
-    {
-        var request = new ExitGames.Client.Photon.OperationRequest();
-        request.Parameters = new Dictionary<byte, object>();
-        request.OperationCode = GetOperationCode();
-        return request;
     }
 
     protected override ItemSlotState ParseResponse(OperationResponse response)

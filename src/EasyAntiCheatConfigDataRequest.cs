@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
-using Svelto.ServiceLayer;
 
 /// <summary>
 /// Loads the anti-cheat detection messages to show the player, in the server's order.
 /// </summary>
-internal sealed class EasyAntiCheatConfigDataRequest : PhotonRequestBase<ItemContainer>, IAnswerOnComplete<ItemContainer>
+internal sealed class EasyAntiCheatConfigDataRequest : PhotonQueryRequest<ItemContainer>
 {
     public EasyAntiCheatConfigDataRequest() : base("EasyAntiCheat", "GetDetectionConfig", 0)
     {
@@ -14,20 +13,6 @@ internal sealed class EasyAntiCheatConfigDataRequest : PhotonRequestBase<ItemCon
     protected override byte GetOperationCode()
     {
         return 91;
-    }
-
-    public IServiceRequest SetAnswer(IServiceAnswer<ItemContainer> answer)
-    {
-        this.answer = answer;
-        return this;
-    }
-
-    protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest()
-    {
-        var request = new ExitGames.Client.Photon.OperationRequest();
-        request.Parameters = new Dictionary<byte, object>();
-        request.OperationCode = GetOperationCode();
-        return request;
     }
 
     protected override ItemContainer ParseResponse(OperationResponse response)

@@ -7,7 +7,7 @@ using Svelto.Factories;
 /// through it: each runs as a pending call once the client is in its room, reconnecting first when
 /// it is not. Its fatal error window is built with the factory it is given.
 /// </summary>
-internal sealed class ServerConnectionImpl : PhotonLobbyClient
+internal sealed class ServerConnectionImpl : GameLobbyClient
 {
     public ServerConnectionImpl(IGameObjectFactory gameObjectFactory) : base(AppContext.GetInstance().GetRegion())
     {
@@ -33,66 +33,5 @@ internal sealed class ServerConnectionImpl : PhotonLobbyClient
     protected override string GetClientLabel()
     {
         return "Server";
-    }
-
-    protected override string GetAppVersion()
-    {
-        return "1.0";
-    }
-
-    /// <summary>
-    /// Serviced every frame.
-    /// </summary>
-    protected override int GetServiceIntervalMs()
-    {
-        return 0;
-    }
-
-    protected override int GetKeepAliveSleepMs()
-    {
-        return 1;
-    }
-
-    protected override int GetPingIntervalMs()
-    {
-        return 1000;
-    }
-
-    protected override int GetAckIntervalMs()
-    {
-        return 1000;
-    }
-
-    protected override int GetMaxReconnectAttempts()
-    {
-        return 3;
-    }
-
-    protected override int GetReserveCount()
-    {
-        return 1;
-    }
-
-    protected override byte GetErrorEventCode()
-    {
-        return 100;
-    }
-
-    /// <summary>
-    /// No limit.
-    /// </summary>
-    protected override byte GetMaxPlayers()
-    {
-        return 0;
-    }
-
-    protected override int GetEmptyRoomTtl()
-    {
-        return 0;
-    }
-
-    protected override void OnConnectedState()
-    {
-        TryJoinRandomRoom();
     }
 }

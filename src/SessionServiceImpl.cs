@@ -8,7 +8,7 @@ using ExitGames.Client.Photon.LoadBalancing;
 /// listeners registered on it. It is also the session's room connection: each room or chat call is
 /// sent as an operation once the client is in its lobby, and its reply answers the call's callbacks.
 /// </summary>
-internal sealed class SessionServiceImpl : PhotonLobbyClient, IRoomConnection
+internal sealed class SessionServiceImpl : GameLobbyClient, IRoomConnection
 {
     /// <summary>
     /// The operations of the room connection; each carries the call's arguments as parameters 1, 2, …
@@ -208,66 +208,5 @@ internal sealed class SessionServiceImpl : PhotonLobbyClient, IRoomConnection
     protected override string GetClientLabel()
     {
         return "Session";
-    }
-
-    protected override string GetAppVersion()
-    {
-        return "1.0";
-    }
-
-    /// <summary>
-    /// Serviced every frame.
-    /// </summary>
-    protected override int GetServiceIntervalMs()
-    {
-        return 0;
-    }
-
-    protected override int GetKeepAliveSleepMs()
-    {
-        return 1;
-    }
-
-    protected override int GetPingIntervalMs()
-    {
-        return 1000;
-    }
-
-    protected override int GetAckIntervalMs()
-    {
-        return 1000;
-    }
-
-    protected override int GetMaxReconnectAttempts()
-    {
-        return 3;
-    }
-
-    protected override int GetReserveCount()
-    {
-        return 1;
-    }
-
-    protected override byte GetErrorEventCode()
-    {
-        return 100;
-    }
-
-    /// <summary>
-    /// No limit.
-    /// </summary>
-    protected override byte GetMaxPlayers()
-    {
-        return 0;
-    }
-
-    protected override int GetEmptyRoomTtl()
-    {
-        return 0;
-    }
-
-    protected override void OnConnectedState()
-    {
-        TryJoinRandomRoom();
     }
 }

@@ -1,27 +1,9 @@
-using Svelto.Command;
-using Svelto.IoC;
-
 /// <summary>
-/// Deals a tesla ram discharge to a team base: the hit is told to the match, then each
-/// cube loses its damage.
+/// Deals a tesla ram discharge to a team base.
 /// </summary>
-sealed class TeslaRamBaseTargetCommand : IInjectableCommand<TeslaRamLaserSignalData>
+sealed class TeslaRamBaseTargetCommand : TeslaRamTargetCommand
 {
-    TeslaRamLaserSignalData _signalData;
-
-    [Inject] internal HitNotifier HitNotifier { private get; set; }
-    [Inject] internal CubeDamageService DamageService { private get; set; }
-
-    public ICommand Inject(TeslaRamLaserSignalData signalData)
+    public TeslaRamBaseTargetCommand() : base(TargetType.TeamBase)
     {
-        _signalData = signalData;
-        return this;
-    }
-
-    public void Execute()
-    {
-        HitsData hits = _signalData.GetHits();
-        HitNotifier.NotifyHit(hits, TargetType.TeamBase);
-        DamageService.ApplyDamage(hits.hits, hits.shooterId, hits.itemDescriptor);
     }
 }

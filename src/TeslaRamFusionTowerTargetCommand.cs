@@ -1,27 +1,9 @@
-using Svelto.Command;
-using Svelto.IoC;
-
 /// <summary>
-/// Deals a tesla ram discharge to a fusion tower: the hit is told to the match, then each
-/// cube loses its damage.
+/// Deals a tesla ram discharge to a fusion tower.
 /// </summary>
-sealed class TeslaRamFusionTowerTargetCommand : IInjectableCommand<TeslaRamLaserSignalData>
+sealed class TeslaRamFusionTowerTargetCommand : TeslaRamTargetCommand
 {
-    TeslaRamLaserSignalData _signalData;
-
-    [Inject] internal HitNotifier HitNotifier { private get; set; }
-    [Inject] internal CubeDamageService DamageService { private get; set; }
-
-    public ICommand Inject(TeslaRamLaserSignalData signalData)
+    public TeslaRamFusionTowerTargetCommand() : base(TargetType.FusionTower)
     {
-        _signalData = signalData;
-        return this;
-    }
-
-    public void Execute()
-    {
-        HitsData hits = _signalData.GetHits();
-        HitNotifier.NotifyHit(hits, TargetType.FusionTower);
-        DamageService.ApplyDamage(hits.hits, hits.shooterId, hits.itemDescriptor);
     }
 }

@@ -28,9 +28,7 @@ public class LockOnTests : SceneTest
     {
         // As MainSimulation.BindTypes and SetupNetworkContainer: the node root is ticked first.
         _ticker = new UnityTicker();
-        var nodeEngines = new Svelto.ES.EnginesRoot();
-        _ticker.Add(nodeEngines);
-        _nodeRoot = new UnityEnginesRoot(nodeEngines);
+        _nodeRoot = NodeRoot(_ticker);
         _container.Bind<IGameObjectFactory>().AsSingle(new GameObjectFactory(new Hierarchy { container = _container }));
         _container.Bind<CommandBuilder>().AsSingle<Svelto.IoC.CommandFactory>();
         _container.Bind<NetworkEventSender>().AsSingle<PhotonNetworkEventSender>();
@@ -307,19 +305,5 @@ public class LockOnTests : SceneTest
         Assert.Equal(2, lockOn.targetPlayerId);
         Assert.Equal(3, lockOn.targetMachineId);
         Assert.True(lockOn.hasAcquiredLock);
-    }
-
-    sealed class Hierarchy : IUnityContextHierarchyChangedListener
-    {
-        public ContextContainer container;
-
-        public void OnMonobehaviourAdded(MonoBehaviour component)
-        {
-            container.Inject(component);
-        }
-
-        public void OnMonobehaviourRemoved(MonoBehaviour component)
-        {
-        }
     }
 }

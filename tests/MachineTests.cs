@@ -70,9 +70,7 @@ public class MachineTests : SceneTest
         container.Bind<bat>().AsSingle(configs);
         container.BindSelf<RigidbodyRegistry>();
         var ticker = new UnityTicker();
-        var nodeEngines = new Svelto.ES.EnginesRoot();
-        ticker.Add(nodeEngines);
-        var nodeRoot = new UnityEnginesRoot(nodeEngines);
+        UnityEnginesRoot nodeRoot = NodeRoot(ticker);
         MachineGroundingEngine engine = container.Inject(new MachineGroundingEngine());
         nodeRoot.AddEngine(engine);
         ticker.Add(engine);

@@ -30,9 +30,7 @@ public class ModuleTests : SceneTest
         // Bound as MainSimulation.BindTypes binds them; the node root is ticked before the engines.
         _container = new ContextContainer(_notifier);
         _ticker = new UnityTicker();
-        var nodeEngines = new Svelto.ES.EnginesRoot();
-        _ticker.Add(nodeEngines);
-        _nodeRoot = new UnityEnginesRoot(nodeEngines);
+        _nodeRoot = NodeRoot(_ticker);
         _container.Bind<UnityEnginesRoot>().AsSingle(_nodeRoot);
         _container.Bind<IGameObjectFactory>().AsSingle(new GameObjectFactory(new Hierarchy { container = _container }));
         StatsRequest.stats = _stats;
@@ -110,17 +108,6 @@ public class ModuleTests : SceneTest
         return module;
     }
 
-    PowerBar AddPowerBar(float power)
-    {
-        var gameObject = new GameObject("power");
-        PowerBar powerBar = gameObject.AddComponent<PowerBar>();
-        powerBar.powerValue = power;
-        powerBar.notEnoughPowerWarning = new GameObject("warning");
-        gameObject.AddComponent<PowerBarNodeHolder>();
-        _nodeRoot.BuildEntity(99, gameObject);
-        return powerBar;
-    }
-
     void Use(ItemCategory category)
     {
         _container.Build<ItemCategoryEventBus>().RaiseCategoryActivated(category);
@@ -183,7 +170,7 @@ public class ModuleTests : SceneTest
         Renderer renderer = AddMachine(Me, MyMachine, own);
         ModuleComponents cloak = AddModule(31, ItemCategory.CloakModule, Me);
         cloak.normalMaterial = CloakMaterial();
-        cloak.powerBar = AddPowerBar(100f);
+        cloak.powerBar = BuildPowerBar(_nodeRoot, 100f);
         var draining = new List<bool>();
         cloak.activateManaDraining.observers += (sender, on) => draining.Add(on);
         _notifier.NotifyFrameworkInitialized();
@@ -271,7 +258,7 @@ public class ModuleTests : SceneTest
     {
         AddModuleCooldownEngine();
         ModuleComponents teleport = AddModule(11, ItemCategory.TeleportModule, Me);
-        PowerBar powerBar = AddPowerBar(50f);
+        PowerBar powerBar = BuildPowerBar(_nodeRoot, 50f);
         var uses = new List<int>();
         teleport.AddOnItemAdded((category, slot) => uses.Add(slot));
         _notifier.NotifyFrameworkInitialized();
@@ -342,7 +329,7 @@ public class ModuleTests : SceneTest
         launched.gameObject.SetActive(true);
 
         AddModule(21, ItemCategory.ShieldModule, Me);
-        AddPowerBar(100f);
+        BuildPowerBar(_nodeRoot, 100f);
         _notifier.NotifyFrameworkInitialized();
         PlayerLoop.Frames(10, Frame);
 
@@ -520,20 +507,6 @@ public class ModuleTests : SceneTest
         public void Execute()
         {
             _answer.succeed(stats);
-        }
-    }
-
-    sealed class Hierarchy : IUnityContextHierarchyChangedListener
-    {
-        public ContextContainer container;
-
-        public void OnMonobehaviourAdded(MonoBehaviour component)
-        {
-            container.Inject(component);
-        }
-
-        public void OnMonobehaviourRemoved(MonoBehaviour component)
-        {
         }
     }
 }

@@ -3,6 +3,11 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using ExitGames.Client.Photon.LoadBalancing;
 using NetworkEvents;
+using Simulation;
+using Svelto.Context;
+using Svelto.ES;
+using Svelto.IoC.Extensions.Context;
+using Svelto.Ticker;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -24,6 +29,45 @@ public abstract class SceneTest : IDisposable
         ServiceRequestBase.sendOperation = null;
         PhotonServer.Reset();
         PlayerLoop.Reset();
+    }
+
+    /// <summary>
+    /// The node root as MainSimulation.BindTypes makes it: on the ticker first, so it is ticked
+    /// before the engines.
+    /// </summary>
+    protected static UnityEnginesRoot NodeRoot(UnityTicker ticker)
+    {
+        var nodeEngines = new Svelto.ES.EnginesRoot();
+        ticker.Add(nodeEngines);
+        return new UnityEnginesRoot(nodeEngines);
+    }
+
+    protected static PowerBar BuildPowerBar(UnityEnginesRoot nodeRoot, float power)
+    {
+        var gameObject = new GameObject("power");
+        PowerBar powerBar = gameObject.AddComponent<PowerBar>();
+        powerBar.powerValue = power;
+        powerBar.notEnoughPowerWarning = new GameObject("warning");
+        gameObject.AddComponent<PowerBarNodeHolder>();
+        nodeRoot.BuildEntity(99, gameObject);
+        return powerBar;
+    }
+}
+
+/// <summary>
+/// Injects each script the game object factory builds into the container.
+/// </summary>
+internal sealed class Hierarchy : IUnityContextHierarchyChangedListener
+{
+    public ContextContainer container;
+
+    public void OnMonobehaviourAdded(MonoBehaviour component)
+    {
+        container.Inject(component);
+    }
+
+    public void OnMonobehaviourRemoved(MonoBehaviour component)
+    {
     }
 }
 

@@ -29,9 +29,7 @@ public class TeslaRamTests : SceneTest
     public TeslaRamTests()
     {
         var ticker = new UnityTicker();
-        var nodeEngines = new Svelto.ES.EnginesRoot();
-        ticker.Add(nodeEngines);
-        _nodeRoot = new UnityEnginesRoot(nodeEngines);
+        _nodeRoot = NodeRoot(ticker);
         _container.Bind<CommandBuilder>().AsSingle<Svelto.IoC.CommandFactory>();
         _container.Bind<ITeamInfo>().AsSingle<TeamInfo>();
         _container.BindSelf<RigidbodyRegistry>();

@@ -30,9 +30,7 @@ public class WeaponTests : SceneTest
         // Made after the scene is reset. As MainSimulation.BindTypes: the node root is ticked first,
         // then the engines.
         _ticker = new UnityTicker();
-        var nodeEngines = new Svelto.ES.EnginesRoot();
-        _ticker.Add(nodeEngines);
-        _nodeRoot = new UnityEnginesRoot(nodeEngines);
+        _nodeRoot = NodeRoot(_ticker);
         _container.Bind<UnityEnginesRoot>().AsSingle(_nodeRoot);
         _container.Bind<IGameObjectFactory>().AsSingle(new GameObjectFactory(new Hierarchy { container = _container }));
         _container.BindSelf<ItemRegistry>();
@@ -70,17 +68,6 @@ public class WeaponTests : SceneTest
         return weapon;
     }
 
-    PowerBar BuildPowerBar(float power)
-    {
-        var gameObject = new GameObject("power");
-        PowerBar powerBar = gameObject.AddComponent<PowerBar>();
-        powerBar.powerValue = power;
-        powerBar.notEnoughPowerWarning = new GameObject("warning");
-        gameObject.AddComponent<PowerBarNodeHolder>();
-        _nodeRoot.BuildEntity(99, gameObject);
-        return powerBar;
-    }
-
     void PressFire(int machineId)
     {
         _container.Build<FirePressedObservable>().Dispatch(ref machineId);
@@ -99,7 +86,7 @@ public class WeaponTests : SceneTest
         var second = BuildWeapon<WeaponFireTimingNodeHolder>(12, Laser);
         first.delayBetweenShots = second.delayBetweenShots = 0.5f;
         first.groupFirePeriod = second.groupFirePeriod = new[] { 1f, 2f, 3f };
-        BuildPowerBar(100f);
+        BuildPowerBar(_nodeRoot, 100f);
         PlayerLoop.Frame(Frame);
 
         _container.Build<ItemRegistry>().NotifyWeaponSelected(4, Laser);
@@ -135,7 +122,7 @@ public class WeaponTests : SceneTest
         AddFireTimingEngine();
         var laser = BuildWeapon<WeaponFireTimingNodeHolder>(11, Laser);
         laser.delayBetweenShots = 0.5f;
-        PowerBar powerBar = BuildPowerBar(5f);
+        PowerBar powerBar = BuildPowerBar(_nodeRoot, 5f);
         powerBar.warningDuration = 0.2f;
         GameObject warning = powerBar.notEnoughPowerWarning;
         PlayerLoop.Frame(Frame);
@@ -175,7 +162,7 @@ public class WeaponTests : SceneTest
         AddFireTimingEngine();
         BuildWeapon<WeaponFireTimingNodeHolder>(11, Laser).delayBetweenShots = 3f;
         BuildWeapon<WeaponFireTimingNodeHolder>(21, Plasma).delayBetweenShots = 0.5f;
-        BuildPowerBar(100f);
+        BuildPowerBar(_nodeRoot, 100f);
         PlayerLoop.Frame(Frame);
         ItemRegistry items = _container.Build<ItemRegistry>();
 
@@ -434,20 +421,6 @@ public class WeaponTests : SceneTest
         // Left of the weapons' centre: 11 and 13; right: 12. The paused 13 is not announced.
         Assert.Equal(new[] { 11, 12, 13, 12 }, next);
         Assert.Equal(new[] { 11, 12 }, announced);
-    }
-
-    sealed class Hierarchy : IUnityContextHierarchyChangedListener
-    {
-        public ContextContainer container;
-
-        public void OnMonobehaviourAdded(MonoBehaviour component)
-        {
-            container.Inject(component);
-        }
-
-        public void OnMonobehaviourRemoved(MonoBehaviour component)
-        {
-        }
     }
 
     /// <summary>
