@@ -296,6 +296,14 @@ public class ModuleTests : SceneTest
         powerBar.powerValue = 100f;
         PlayerLoop.Frame(Frame);
         Assert.True(Hud<bool>("_usable", ItemCategory.TeleportModule));
+
+        // A fire of the category gives the cost back and resets its timer, so it is ready at once.
+        Use(ItemCategory.TeleportModule);
+        Assert.Equal(70f, powerBar.powerValue);
+        _container.Build<ItemCategoryDispatcher>().NotifyCategory(ItemCategory.TeleportModule, 0);
+        Assert.Equal(100f, powerBar.powerValue);
+        PlayerLoop.Frame(Frame);
+        Assert.True(teleport.readyEffect.activeSelf);
     }
 
     [Fact]

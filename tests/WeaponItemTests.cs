@@ -76,4 +76,27 @@ public class WeaponItemTests : SceneTest
         container.UnregisterWeaponRaycast(7);
         Assert.Throws<KeyNotFoundException>(() => container.GetWeaponRaycast(7));
     }
+
+    [Fact]
+    public void TheBuilderBlocksANewWeaponKeyPastTheDistinctLimit()
+    {
+        var grid = new MachineBuilderDataStore();
+        var notifier = new Svelto.Context.ContextNotifier();
+        var container = new Svelto.IoC.Extensions.Context.ContextContainer(notifier);
+        container.Bind<CollisionGrid>().AsSingle(grid);
+        container.Bind<ICubeCatalog>().AsSingle<CubeCatalog>();
+        var tracker = container.Build<WeaponLimitTracker>();
+        notifier.NotifyFrameworkInitialized();
+
+        ItemCategory[] weapons = { ItemCategory.LaserCannon, ItemCategory.NanoBeam, ItemCategory.PlasmaCannon, ItemCategory.RailGun, ItemCategory.Seeker };
+        for (byte i = 0; i < weapons.Length; i++)
+            grid.RegisterCube(new Byte3(i, 0, 0), new EquipmentItem { gridPosition = new Byte3(i, 0, 0), cubeInfo = new CubeInfo(1, new WeaponDescriptor(weapons[i], ItemSize.Medium), new List<ConnectionPoint>()) }, new GameObject("cube" + i));
+
+        Assert.True(tracker.IsLimitReached(new WeaponDescriptor(ItemCategory.Aeroflak, ItemSize.Medium)));
+        Assert.False(tracker.IsLimitReached(new WeaponDescriptor(ItemCategory.RailGun, ItemSize.Medium)));
+        Assert.Equal(1u, tracker.GetCount(new WeaponDescriptor(ItemCategory.Seeker, ItemSize.Medium)));
+
+        grid.RegisterCube(new Byte3(4, 0, 0), null, null);
+        Assert.False(tracker.IsLimitReached(new WeaponDescriptor(ItemCategory.Aeroflak, ItemSize.Medium)));
+    }
 }
