@@ -12,4 +12,20 @@ public class TargetTests
         Assert.Equal(0.1f, TargetConfigs.configs[TargetType.TeamBase].value);
         Assert.Equal(10f, TargetConfigs.configs[TargetType.FusionTower].inverseValue, 4);
     }
+
+    [Fact]
+    public void HandlerRegistryFindsTheLatestHandlerOfATargetAndThrowsForAnUnknownOne()
+    {
+        var registry = new HandlerRegistry();
+        var calls = new System.Collections.Generic.List<string>();
+        registry.RegisterHandler(TargetType.Player, 3, () => calls.Add("first"));
+        registry.RegisterHandler(TargetType.Player, 3, () => calls.Add("second"));
+        registry.RegisterHandler(TargetType.TeamBase, 3, () => calls.Add("base"));
+
+        registry.GetHandler(TargetType.Player, 3)();
+        registry.GetHandler(TargetType.TeamBase, 3)();
+        Assert.Equal(new[] { "second", "base" }, calls);
+        Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => registry.GetHandler(TargetType.Player, 4));
+        Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => registry.GetHandler(TargetType.FusionTower, 3));
+    }
 }
