@@ -8,7 +8,8 @@ using UnityEngine;
 /// <summary>
 /// The match scene: the player signs in and the game server's connection opens, as the front end
 /// leaves them; then the context object starts the match's composition root, which builds the start
-/// prefab, and the player's input lines reach the input stand-in at their frames.
+/// prefab and spawns the machine prefab, and the player's input lines reach the input stand-in at
+/// their frames. Each audio event posted is printed as the player hears it.
 /// </summary>
 public static class MatchScene
 {
@@ -40,8 +41,11 @@ public static class MatchScene
             Console.WriteLine("[match] the sign-in failed");
             return 1;
         }
-        Resources.Register(StringLookup.Get(1840015257), StartPrefab());
+        Resources.Register(StringLookup.Get(1840015257), StartPrefab(settings));
+        Resources.Register("Machine", MachinePrefab());
+        Resources.Register("MachineSpawnEffect", SpawnEffectPrefab());
         new GameObject("Match").AddComponent<SimulationContext>();
+        PrintAudio();
         for (int frame = 0; frame < frames; frame++)
         {
             List<string[]> lines;
@@ -56,6 +60,7 @@ public static class MatchScene
                         Input.SetButton(fields[1], value != 0f);
                 }
             PlayerLoop.Frame(FrameTime);
+            PrintAudio();
         }
         Console.WriteLine("[match] ran " + frames + " frames");
         return 0;
@@ -83,14 +88,140 @@ public static class MatchScene
         return NetworkRequest.connection != null;
     }
 
+    static List<Fabric.PostedEvent> _audio;
+    static int _audioPrinted;
+
+    static void PrintAudio()
+    {
+        List<Fabric.PostedEvent> posted = Fabric.EventManager.Instance.postedEvents;
+        if (posted != _audio)
+        {
+            _audio = posted;
+            _audioPrinted = 0;
+        }
+        for (; _audioPrinted < posted.Count; _audioPrinted++)
+            Console.WriteLine("[audio] " + posted[_audioPrinted].name + " " + posted[_audioPrinted].action);
+    }
+
     /// <summary>
-    /// What the match scene holds before anything spawns: the bullet holes' despawn timings.
+    /// What the match scene holds before anything spawns: the bullet holes' despawn timings and the
+    /// HUD's power bar with its warning.
     /// </summary>
-    static GameObject StartPrefab()
+    static GameObject StartPrefab(Dictionary<string, string> settings)
     {
         var prefab = new GameObject("MatchStart");
         prefab.SetActive(false);
         prefab.AddComponent<BulletDespawnTimings>();
+        GameObject hud = Child(prefab, "PowerBar");
+        PowerBar powerBar = hud.AddComponent<PowerBar>();
+        powerBar.powerValue = float.Parse(settings["Power"], CultureInfo.InvariantCulture);
+        powerBar.notEnoughPowerWarning = Child(hud, "NotEnoughPower");
+        hud.AddComponent<Simulation.PowerBarNodeHolder>();
         return prefab;
+    }
+
+    /// <summary>
+    /// The player's machine as its prefab holds it: a tagged root with the body (its physics,
+    /// owner, input, grounding and head light), a laser cannon on each side and a cloak module.
+    /// </summary>
+    static GameObject MachinePrefab()
+    {
+        var prefab = new GameObject("Machine");
+        prefab.SetActive(false);
+        prefab.tag = "Player";
+        GameObject body = Child(prefab, "Body");
+        body.AddComponent<BoxCollider>().size = new Vector3(3f, 2f, 4f);
+        body.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("cubes"));
+        body.AddComponent<Simulation.LocalPlayerRigidbody>().rb = body.AddComponent<Rigidbody>();
+        body.AddComponent<Simulation.MachineOwnerMonoBehaviour>();
+        body.AddComponent<Simulation.MachineGroundedMonoBehaviour>();
+        body.AddComponent<Simulation.MachineInputMonoBehaviour>();
+        body.AddComponent<MachineInputWrapper>();
+        body.AddComponent<Simulation.MachineGroundedNodeHolder>();
+        body.AddComponent<Simulation.MachineInputNodeHolder>();
+        GameObject headLight = Child(body, "HeadLight");
+        headLight.AddComponent<Light>();
+        headLight.AddComponent<Simulation.HeadLightSwitch>();
+
+        GameObject laserShot = new GameObject("LaserShot");
+        laserShot.SetActive(false);
+        laserShot.AddComponent<LaserProjectileMonoBehaviour>();
+        var trail = laserShot.AddComponent<LaserProjectileComponents>();
+        trail.trailRenderer = laserShot.AddComponent<TrailRenderer>();
+        trail.trailRenderer.time = trail.defaultTrailTime = 0.3f;
+        laserShot.AddComponent<LaserProjectileTrailNodeHolder>();
+        laserShot.AddComponent<ShotView>();
+        foreach (float side in new[] { -1f, 1f })
+        {
+            WeaponComponents laser = Item(prefab, side < 0f ? "LaserLeft" : "LaserRight", new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Medium));
+            laser.transform.localPosition = laser.position = new Vector3(side, 1f, 1f);
+            laser.groupFirePeriod = new[] { 1f, 1f };
+            laser.projectilePrefab = laser.projectilePrefabEnemy = laserShot;
+            laser.muzzleFlashLocation = Child(laser.gameObject, "Muzzle").transform;
+            laser.gameObject.AddComponent<Simulation.WeaponFireTimingNodeHolder>();
+            laser.gameObject.AddComponent<NextWeaponToFireNodeHolder>();
+            laser.gameObject.AddComponent<LaserWeaponShootingNodeHolder>();
+            laser.gameObject.AddComponent<ProjectileSpawnNodeHolder>();
+        }
+
+        var cloakModule = new ModuleDescriptor(ItemCategory.CloakModule, ItemSize.Medium);
+        ModuleComponents cloak = Item(prefab, "Cloak", cloakModule).gameObject.AddComponent<ModuleComponents>();
+        cloak.descriptor = cloakModule;
+        cloak.normalMaterial = cloak.highlightMaterial = new Material(Shader.Find("cloak"));
+        cloak.icon = Child(cloak.gameObject, "Icon");
+        cloak.label = Child(cloak.gameObject, "Label");
+        cloak.background = Child(cloak.gameObject, "Background");
+        cloak.badge = Child(cloak.gameObject, "Badge");
+        cloak.badge.SetActive(false);
+        cloak.readyEffect = Child(cloak.gameObject, "Ready");
+        cloak.gameObject.AddComponent<CloakModuleNodeHolder>();
+        return prefab;
+    }
+
+    static WeaponComponents Item(GameObject machine, string name, IItemDescriptor descriptor)
+    {
+        WeaponComponents item = Child(machine, name).AddComponent<WeaponComponents>();
+        item.itemDescriptor = descriptor;
+        item.gameObject.AddComponent<HardwareHealthStatusNodeHolder>();
+        return item;
+    }
+
+    /// <summary>
+    /// The spawn effect the machine's spawn plays, pooled by its name.
+    /// </summary>
+    static GameObject SpawnEffectPrefab()
+    {
+        var prefab = new GameObject("SpawnEffect");
+        prefab.SetActive(false);
+        prefab.AddComponent<SpawnEffectController>();
+        return prefab;
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return child;
+    }
+
+    /// <summary>
+    /// What the player sees of a shot: where and when it appears.
+    /// </summary>
+    sealed class ShotView : MonoBehaviour
+    {
+        bool _shown;
+
+        void OnEnable()
+        {
+            _shown = false;
+        }
+
+        void Update()
+        {
+            if (_shown)
+                return;
+            _shown = true;
+            Console.WriteLine("[shot] " + name + " at " + transform.position + ", " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s");
+        }
     }
 }

@@ -52,6 +52,11 @@ public static class MatchServers
         {
             { 1, bool.Parse(badgeSlot[0]) }, { 2, int.Parse(badgeSlot[1]) }, { 3, bool.Parse(badgeSlot[2]) }
         });
+        Answer(OperationCode.RaiseEvent, request =>
+        {
+            System.Console.WriteLine("[game server] " + (NetworkEvents.NetworkEvent)(byte)request.Parameters[ParameterCode.Code]);
+            return new Dictionary<byte, object>();
+        });
         Answer(47, request => new Dictionary<byte, object>
         {
             { 1, WithPrefix(settings, "weapon.").ToDictionary(weapon => weapon.Key, weapon => Stats(weapon.Value)) }

@@ -16,5 +16,6 @@ internal enum AudioFabricGameEvents
     WeaponSwitch_AeroFlak,
     WeaponSwitch_RocketLauncher,
     WeaponSwitch_Seeker,
-    WeaponSwitch_IonDistorter
+    WeaponSwitch_IonDistorter,
+    MachineSpawn
 }

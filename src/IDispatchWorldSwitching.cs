@@ -1,3 +1,6 @@
+using System.Collections;
+
 internal interface IDispatchWorldSwitching
 {
+    IEnumerator SwitchWorld(bool isNetworkGame, bool isStatic);
 }

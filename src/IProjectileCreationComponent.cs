@@ -7,5 +7,5 @@ using UnityEngine;
 public interface IProjectileCreationComponent
 {
     Dispatcher<IProjectileCreationComponent, int> createProjectile { get; }
-    Vector3 launchDirection { get; }
+    Vector3 launchDirection { get; set; }
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// A module of the machine with its HUD slot, beside its WeaponComponents: its item, slot state and
 /// HUD objects. Using it at a slot index tells its listeners. While its draining is on it drains
-/// powerBar at drainRate a second and, once the power has run out, stops and tells so with its
+/// the power store's bar at drainRate a second and, once the power has run out, stops and tells so with its
 /// owner's id.
 /// </summary>
 public sealed class ModuleComponents : MonoBehaviour, ModuleItem, IManaDrainComponent
@@ -21,7 +21,9 @@ public sealed class ModuleComponents : MonoBehaviour, ModuleItem, IManaDrainComp
     public GameObject label;
     public GameObject background;
     public GameObject badge;
-    public PowerBar powerBar;
+
+    [Svelto.IoC.Inject]
+    internal PowerStore PowerStore { private get; set; }
 
     Action<ItemCategory, int> _used;
     bool _draining;
@@ -41,6 +43,7 @@ public sealed class ModuleComponents : MonoBehaviour, ModuleItem, IManaDrainComp
     {
         if (_draining == false)
             return;
+        PowerBar powerBar = PowerStore.powerBar;
         powerBar.powerValue = Mathf.Max(0f, powerBar.powerValue - drainRate * Time.deltaTime);
         if (powerBar.powerValue > 0f)
             return;

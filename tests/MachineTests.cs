@@ -134,6 +134,7 @@ public class MachineTests : SceneTest
             var light = new GameObject("light");
             light.transform.SetParent(root.transform);
             switches[playerId] = light.AddComponent<HeadLightSwitch>();
+            root.AddComponent<MachineInputMonoBehaviour>();
             controls[playerId] = root.AddComponent<MachineInputWrapper>();
         }
         container.Build<SceneEvents>().RaiseLocalPlayerSetup(1);

@@ -1,63 +1,76 @@
+using System.Collections.Generic;
 using System.Linq;
+using ExitGames.Client.Photon;
+using NetworkEvents;
+using PlayerIOClient;
 using Simulation;
-using Svelto.ES;
-using Svelto.Factories;
-using Svelto.IoC;
 using UnityEngine;
 using Xunit;
 
 public class MatchContextTests : SceneTest
 {
-    /// <summary>
-    /// A script of the start prefab: the context injects it with what the spawn code uses.
-    /// </summary>
-    sealed class Spawner : MonoBehaviour
+    static GameObject Child(GameObject parent, string name)
     {
-        [Inject] internal IGameObjectFactory factory { get; set; }
-        [Inject] internal UnityEnginesRoot nodeRoot { get; set; }
-        [Inject] internal RigidbodyRegistry bodies { get; set; }
-        [Inject] internal ItemRegistry items { get; set; }
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return child;
     }
 
     [Fact]
-    public void AMachineSpawnedInTheRunningMatchGetsItsInputAndReachesTheWeaponAndGroundingEngines()
+    public void TheRunningMatchSpawnsTheMachineAndItsInputSwitchesTheLightAndFiresTheLaserAtItsCooldown()
     {
+        var sent = new ServerEvents();
+        PlayerIOServer.Authenticator = (connectionId, arguments) => arguments["username"];
+        AppContext.GetInstance().SimpleConnect("pilot", "secret", client => { }, error => { });
+        PlayerLoop.Frame(Frame);
+        // The items' stats: the laser's 0.4 s between shots and 15 power, and the modules'.
+        var stats = new Dictionary<string, Hashtable>();
+        foreach (string item in new[] { "256", "2560", "2816", "3072" })
+            stats[item] = new Hashtable { { "1839995794", item == "256" ? 0.4f : 10f }, { "1839995827", 15f } };
+        PhotonServer.Handle(47, request => new OperationResponse { Parameters = new Dictionary<byte, object> { { 1, stats } } });
         var start = new GameObject("start");
         start.SetActive(false);
         start.AddComponent<BulletDespawnTimings>();
-        start.AddComponent<Spawner>();
+        PowerBar power = Child(start, "power").AddComponent<PowerBar>();
+        power.powerValue = 100f;
+        power.gameObject.AddComponent<PowerBarNodeHolder>();
         Resources.Register(StringLookup.Get(1840015257), start);
-        new GameObject("match").AddComponent<SimulationContext>();
-        PlayerLoop.Frame(Frame);
-        Spawner spawner = PlayerLoop.objects.Select(o => o.GetComponent<Spawner>()).First(s => s != null && s.factory != null);
-
-        var machine = new GameObject("machine");
+        var effect = new GameObject("effect");
+        effect.AddComponent<SpawnEffectController>();
+        Resources.Register("MachineSpawnEffect", effect);
+        var machine = new GameObject("machine") { tag = "Player" };
         machine.SetActive(false);
-        machine.AddComponent<Rigidbody>();
-        machine.AddComponent<MachineGroundedMonoBehaviour>();
-        machine.AddComponent<MachineOwnerMonoBehaviour>().SetOwnedByMe(true);
-        machine.AddComponent<MachineInputMonoBehaviour>();
-        machine.AddComponent<MachineInputWrapper>();
-        machine.AddComponent<MachineGroundedNodeHolder>();
-        machine.AddComponent<MachineInputNodeHolder>();
-        var weapon = new GameObject("laser").AddComponent<WeaponComponents>();
-        weapon.transform.SetParent(machine.transform);
-        weapon.itemDescriptor = new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Medium);
-        weapon.machineId = 7;
-        weapon.weaponOwnedByMe = true;
-        weapon.delayBetweenShots = 0.5f;
-        weapon.groupFirePeriod = new[] { 2f };
-        weapon.gameObject.AddComponent<WeaponFireTimingNodeHolder>();
+        GameObject body = Child(machine, "body");
+        body.AddComponent<BoxCollider>();
+        body.AddComponent<LocalPlayerRigidbody>().rb = body.AddComponent<Rigidbody>();
+        body.AddComponent<MachineOwnerMonoBehaviour>();
+        body.AddComponent<MachineGroundedMonoBehaviour>();
+        body.AddComponent<MachineInputMonoBehaviour>();
+        body.AddComponent<MachineInputWrapper>();
+        body.AddComponent<MachineGroundedNodeHolder>();
+        body.AddComponent<MachineInputNodeHolder>();
+        Child(body, "light").AddComponent<Light>().gameObject.AddComponent<HeadLightSwitch>();
+        WeaponComponents laser = Child(machine, "laser").AddComponent<WeaponComponents>();
+        laser.itemDescriptor = new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Medium);
+        laser.muzzleFlashLocation = Child(laser.gameObject, "muzzle").transform;
+        laser.projectilePrefab = new GameObject("shot");
+        laser.projectilePrefab.SetActive(false);
+        laser.projectilePrefab.AddComponent<LaserProjectileMonoBehaviour>();
+        foreach (var holder in new[] { typeof(WeaponFireTimingNodeHolder), typeof(NextWeaponToFireNodeHolder), typeof(HardwareHealthStatusNodeHolder), typeof(LaserWeaponShootingNodeHolder), typeof(ProjectileSpawnNodeHolder) })
+            laser.gameObject.AddComponent(holder);
+        Resources.Register("Machine", machine);
 
-        GameObject built = spawner.factory.Build(machine);
-        spawner.bodies.RegisterRigidbody(TargetType.Player, 7, built.GetComponent<Rigidbody>());
-        spawner.nodeRoot.BuildEntity(7, built);
+        new GameObject("match").AddComponent<SimulationContext>();
+        PlayerLoop.Frames(2, Frame);
         Input.SetAxis("TOGGLE_LIGHT", 1f);
-        PlayerLoop.Frame(Frame);
-        spawner.items.NotifyWeaponSelected(7, weapon.itemDescriptor);
+        Input.SetAxis("FIRE_1", 1f);
+        // Held for a second: shots at 0, 0.4 and 0.8 s.
+        PlayerLoop.Frames(50, Frame);
 
-        Assert.True(built.GetComponent<MachineInputWrapper>().toggleLight);
-        Assert.True(((IMachineGroundedComponent)built.GetComponent<MachineGroundedMonoBehaviour>()).grounded);
-        Assert.Equal(1f, built.GetComponentInChildren<WeaponComponents>().weaponCooldown);
+        Assert.Contains(NetworkEvent.RequestSpawnPoint, sent.events);
+        Assert.Equal(new[] { "MachineSpawn", "WeaponSwitch_Laser" }, Fabric.EventManager.Instance.postedEvents.Select(posted => posted.name).Take(2));
+        Assert.False(PlayerLoop.objects.Single(o => o.name == "light" && o.transform.parent.parent.name != "machine").GetComponent<Light>().enabled);
+        Assert.Equal(3, PlayerLoop.objects.Count(o => o.name == "shot" && o.activeSelf));
+        Assert.True(VisibilityUtility.IsNetworkGame());
     }
 }

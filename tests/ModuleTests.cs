@@ -52,6 +52,7 @@ public class ModuleTests : SceneTest
         _container.BindSelf<ObjectPool>();
         _container.BindSelf<ShieldEntityFactory>();
         _container.BindSelf<ChargeStore>();
+        _container.BindSelf<PowerStore>();
         _container.BindSelf<RadarJammingEngine>();
         _container.BindSelf<ajb>();
         _container.BindSelf<bgs>();
@@ -170,7 +171,8 @@ public class ModuleTests : SceneTest
         Renderer renderer = AddMachine(Me, MyMachine, own);
         ModuleComponents cloak = AddModule(31, ItemCategory.CloakModule, Me);
         cloak.normalMaterial = CloakMaterial();
-        cloak.powerBar = BuildPowerBar(_nodeRoot, 100f);
+        _container.Inject(cloak);
+        _container.Build<PowerStore>().powerBar = BuildPowerBar(_nodeRoot, 100f);
         var draining = new List<bool>();
         cloak.activateManaDraining.observers += (sender, on) => draining.Add(on);
         _notifier.NotifyFrameworkInitialized();
@@ -205,7 +207,7 @@ public class ModuleTests : SceneTest
         PlayerLoop.Frames(55, Frame);
         Use(ItemCategory.CloakModule);
         // Drained at 5 a second, 0.45 power lasts five frames.
-        cloak.powerBar.powerValue = 0.45f;
+        _container.Build<PowerStore>().powerBar.powerValue = 0.45f;
         PlayerLoop.Frames(4, Frame);
         Assert.Equal(5, draining.Count);
         PlayerLoop.Frame(Frame);

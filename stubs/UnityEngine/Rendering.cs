@@ -120,6 +120,13 @@ namespace UnityEngine
         public float time;
     }
 
+    /// <summary>
+    /// A light: it keeps whether it is enabled and lights nothing.
+    /// </summary>
+    public class Light : Behaviour
+    {
+    }
+
     public class Camera : Behaviour
     {
         public float depth;
