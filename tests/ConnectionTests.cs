@@ -50,24 +50,15 @@ internal static class Servers
     }
 
     /// <summary>
-    /// Answers the operation with the parameters computed from the request, or with an error when the
-    /// computation throws; either way tagged with the request's call id.
+    /// Answers the operation with the parameters computed from the request, tagged with the
+    /// request's call id.
     /// </summary>
     public static void Handle(byte operationCode, Func<Dictionary<byte, object>, Dictionary<byte, object>> reply)
     {
         PhotonServer.Handle(operationCode, request =>
         {
-            var response = new OperationResponse { Parameters = { { 0, request.Parameters[0] } } };
-            try
-            {
-                foreach (KeyValuePair<byte, object> parameter in reply(request.Parameters))
-                    response.Parameters[parameter.Key] = parameter.Value;
-            }
-            catch (Exception error)
-            {
-                response.ReturnCode = PhotonServer.InternalServerError;
-                response.DebugMessage = error.Message;
-            }
+            var response = new OperationResponse { Parameters = reply(request.Parameters) };
+            response.Parameters[0] = request.Parameters[0];
             return response;
         });
     }

@@ -19,7 +19,8 @@ namespace ExitGames.Client.Photon
 
         /// <summary>
         /// The handler's response goes back to the sender (its OperationCode is set from the
-        /// request); a null response sends nothing back.
+        /// request); a null response sends nothing back. A handler that throws is answered with
+        /// InternalServerError and the request's parameter 0, the call's id.
         /// </summary>
         public static void Handle(byte operationCode, Func<OperationRequest, OperationResponse> handler)
         {
@@ -74,6 +75,8 @@ namespace ExitGames.Client.Photon
                 catch (Exception e)
                 {
                     response = new OperationResponse { ReturnCode = InternalServerError, DebugMessage = e.Message };
+                    if (request.Parameters != null && request.Parameters.ContainsKey(0))
+                        response.Parameters[0] = request.Parameters[0];
                 }
             }
             if (response != null)
