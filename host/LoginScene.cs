@@ -87,7 +87,7 @@ public sealed class LoginScene
         }
         if (!errorDialog.isOpen)
         {
-            Console.WriteLine(ConfigStore.IsLoaded() ? "[login] signed in as " + username : "[login] did not finish");
+            Console.WriteLine(ConfigStore.IsLoaded() ? "[login] signed in as " + Authentication.User.Instance().Username : "[login] did not finish");
             return ConfigStore.IsLoaded() ? 0 : 1;
         }
         Console.WriteLine("[error dialog] " + errorDialog.headerLabel.text + ": " + errorDialog.bodyLabel.text
