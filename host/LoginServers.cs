@@ -8,7 +8,8 @@ using UnityEngine;
 /// <summary>
 /// The login scene's settings (login-settings.txt) and what they give the stand-ins: the build's
 /// resources, the sign-in service's accounts, and the PlayerIO server's answers, each computed
-/// from the request and the settings.
+/// from the request and the settings. PlayerIO accepts the sign-in service's tokens, and the name
+/// and password of its own older accounts.
 /// </summary>
 public static class LoginServers
 {
@@ -34,7 +35,9 @@ public static class LoginServers
 
         PlayerIOServer.Authenticator = (connectionId, arguments) =>
         {
-            string userId, token;
+            string userId, token, username, password, accountPassword;
+            if (arguments.TryGetValue("username", out username) && arguments.TryGetValue("password", out password))
+                return settings.TryGetValue("playerio." + username, out accountPassword) && accountPassword == password ? username : null;
             arguments.TryGetValue("userId", out userId);
             arguments.TryGetValue("auth", out token);
             return RoboAuthService.IsIssuedToken(userId, token) ? userId : null;

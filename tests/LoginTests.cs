@@ -128,6 +128,17 @@ public class LoginTests : SceneTest
     }
 
     [Fact]
+    public void AnOlderPlayerIOAccountMovesToTheSignInServiceAndSignsIn()
+    {
+        LoginServers.Register(_settings);
+        LoginScene scene = Started();
+        scene.SignIn("veteran", "oldpass");
+        FramesUntil(() => scene.login.EmailCapture.gameObject.activeSelf);
+
+        Assert.Equal("veteran", Authentication.User.Instance().Username);
+    }
+
+    [Fact]
     public void AnUntickedRememberMeForgetsThePassword()
     {
         LoginServers.Register(_settings);
