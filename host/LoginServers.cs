@@ -9,7 +9,7 @@ using UnityEngine;
 /// The login scene's settings (login-settings.txt) and what they give the stand-ins: the build's
 /// resources, the sign-in service's accounts, and the PlayerIO server's answers, each computed
 /// from the request and the settings. PlayerIO accepts the sign-in service's tokens, and the name
-/// and password of its own older accounts.
+/// and password of its own older accounts; the anti-cheat check refuses the banned accounts.
 /// </summary>
 public static class LoginServers
 {
@@ -43,7 +43,8 @@ public static class LoginServers
             return RoboAuthService.IsIssuedToken(userId, token) ? userId : null;
         };
         PlayerIOServer.Handle("ValidateEAC", request => Message.Create(request.Type,
-            request[0] is byte[] && ((byte[])request[0]).SequenceEqual(EasyAntiCheatClient.GetUserToken())));
+            EasyAntiCheatClient.IsIssuedToken(request[0] as byte[])
+            && !settings["eac.banned"].Split(',').Contains(PlayerIOServer.SenderUserId)));
         PlayerIOServer.Handle("CheckLatestBuild", request => Message.Create(request.Type, int.Parse(settings["LatestBuild"]),
             settings["ABTest"], request.GetString(0).Sum(c => c) % 2 == 0 ? "A" : "B"));
         PlayerIOServer.Handle("GetMaintenanceMode", request => Message.Create(request.Type,

@@ -190,14 +190,11 @@ public class LoginTests : SceneTest
     }
 
     [Fact]
-    public void ARefusedAntiCheatTokenOrAnOlderBuildClosesTheGame()
+    public void ABannedAntiCheatAccountOrAnOlderBuildClosesTheGame()
     {
         LoginServers.Register(_settings);
-        var knownSessions = new List<byte[]>();
-        PlayerIOServer.Handle("ValidateEAC", request =>
-            Message.Create(request.Type, knownSessions.Any(token => token.SequenceEqual((byte[])request[0]))));
 
-        GenericErrorDialogue dialog = ErrorAfterSignIn(Started(), "pilot", "hunter2");
+        GenericErrorDialogue dialog = ErrorAfterSignIn(Started(), "cheater", "aimbot");
         Assert.StartsWith(ValidateEACException.CODE_ERROR, dialog.bodyLabel.text);
         Assert.Equal("Quit", dialog.okButtonLabel.text);
         dialog.OnOkClicked();

@@ -52,7 +52,7 @@ namespace PlayerIOClient
         {
             GameId = gameId;
             ConnectUserId = connectUserId;
-            Multiplayer = new Multiplayer();
+            Multiplayer = new Multiplayer(connectUserId);
         }
 
         public string GameId { get; private set; }
@@ -62,10 +62,17 @@ namespace PlayerIOClient
 
     public sealed class Multiplayer
     {
+        readonly string _userId;
+
+        internal Multiplayer(string userId)
+        {
+            _userId = userId;
+        }
+
         public void CreateJoinRoom(string roomId, string roomType, bool visible, Dictionary<string, string> roomData,
             Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
         {
-            var connection = new Connection(roomId, roomType);
+            var connection = new Connection(roomId, roomType, _userId);
             PlayerIOServer.Connected(connection);
             PlayerIOServer.Dispatch(() => successCallback(connection));
         }
@@ -73,8 +80,11 @@ namespace PlayerIOClient
 
     public sealed class Connection
     {
-        internal Connection(string roomId, string roomType)
+        readonly string _userId;
+
+        internal Connection(string roomId, string roomType, string userId)
         {
+            _userId = userId;
             RoomId = roomId;
             RoomType = roomType;
             Connected = true;
@@ -88,8 +98,9 @@ namespace PlayerIOClient
         public event DisconnectEventHandler OnDisconnect;
 
         /// <summary>
-        /// The handler registered for the message type answers; a message with no handler makes
-        /// the server drop the connection.
+        /// The handler registered for the message type answers, with PlayerIOServer.SenderUserId
+        /// set to the user this connection signed in as; a message with no handler makes the
+        /// server drop the connection.
         /// </summary>
         public void Send(Message message)
         {
@@ -101,6 +112,7 @@ namespace PlayerIOClient
                 Drop("No handler for message type " + message.Type);
                 return;
             }
+            PlayerIOServer.SenderUserId = _userId;
             Message reply = handler(message);
             if (reply != null)
                 Receive(reply);

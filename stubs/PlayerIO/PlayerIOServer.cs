@@ -20,6 +20,11 @@ namespace PlayerIOClient
         public static Func<string, Dictionary<string, string>, string> Authenticator;
 
         /// <summary>
+        /// The user id of the connection whose message the handler is answering.
+        /// </summary>
+        public static string SenderUserId { get; internal set; }
+
+        /// <summary>
         /// The handler's reply (null for none) goes back to the sending connection.
         /// </summary>
         public static void Handle(string messageType, Func<Message, Message> handler)
