@@ -56,6 +56,14 @@ public static class MatchServers
         {
             { 1, WithPrefix(settings, "weapon.").ToDictionary(weapon => weapon.Key, weapon => Stats(weapon.Value)) }
         });
+        string[] currencies = settings["Currencies"].Split(',');
+        Answer(64, request =>
+        {
+            Dictionary<string, int> items = ((Dictionary<string, int>)request.Parameters[72]).ToDictionary(item => item.Key, item => 0);
+            foreach (KeyValuePair<string, string> item in WithPrefix(settings, "inventory."))
+                items[uint.Parse(item.Key).ToString("x8")] = int.Parse(item.Value);
+            return new Dictionary<byte, object> { { 73, items }, { 74, int.Parse(currencies[0]) }, { 75, int.Parse(currencies[1]) } };
+        });
     }
 
     /// <summary>
