@@ -41,7 +41,7 @@ public static class MatchScene
             return 1;
         }
         Resources.Register(StringLookup.Get(1840015257), StartPrefab());
-        new GameObject("Match").AddComponent<SimulationContext>();
+        SimulationContext context = new GameObject("Match").AddComponent<SimulationContext>();
         for (int frame = 0; frame < frames; frame++)
         {
             List<string[]> lines;
@@ -57,6 +57,8 @@ public static class MatchScene
                 }
             PlayerLoop.Frame(FrameTime);
         }
+        UnityEngine.Object.Destroy(context.gameObject);
+        PlayerLoop.Frame(FrameTime);
         Console.WriteLine("[match] ran " + frames + " frames");
         return 0;
     }

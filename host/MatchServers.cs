@@ -31,6 +31,7 @@ public static class MatchServers
         Resources.Register("FallbackConfig", new TextAsset(string.Join("\n",
             WithPrefix(settings, "fallback.").Select(pair => pair.Key + "=" + pair.Value))));
         RoboAuthService.Register(settings["User"], settings["Password"]);
+        BoltNetwork.server = new BoltConnection { PingNetwork = float.Parse(settings["RoundTripMs"], CultureInfo.InvariantCulture) / 1000f };
 
         PlayerIOServer.Authenticator = (connectionId, arguments) =>
             RoboAuthService.IsIssuedToken(arguments["userId"], arguments["auth"]) ? arguments["userId"] : null;
