@@ -8,7 +8,8 @@ using UnityEngine;
 /// <summary>
 /// The login scene's settings (login-settings.txt) and what they give the stand-ins: the build's
 /// resources, the sign-in service's accounts, and the PlayerIO server's answers, each computed
-/// from the request and the settings.
+/// from the request and the settings. PlayerIO accepts the sign-in service's tokens, and the name
+/// and password of its own older accounts; the anti-cheat check refuses the banned accounts.
 /// </summary>
 public static class LoginServers
 {
@@ -34,13 +35,16 @@ public static class LoginServers
 
         PlayerIOServer.Authenticator = (connectionId, arguments) =>
         {
-            string userId, token;
+            string userId, token, username, password, accountPassword;
+            if (arguments.TryGetValue("username", out username) && arguments.TryGetValue("password", out password))
+                return settings.TryGetValue("playerio." + username, out accountPassword) && accountPassword == password ? username : null;
             arguments.TryGetValue("userId", out userId);
             arguments.TryGetValue("auth", out token);
             return RoboAuthService.IsIssuedToken(userId, token) ? userId : null;
         };
         PlayerIOServer.Handle("ValidateEAC", request => Message.Create(request.Type,
-            request[0] is byte[] && ((byte[])request[0]).SequenceEqual(EasyAntiCheatClient.GetUserToken())));
+            EasyAntiCheatClient.IsIssuedToken(request[0] as byte[])
+            && !settings["eac.banned"].Split(',').Contains(PlayerIOServer.SenderUserId)));
         PlayerIOServer.Handle("CheckLatestBuild", request => Message.Create(request.Type, int.Parse(settings["LatestBuild"]),
             settings["ABTest"], request.GetString(0).Sum(c => c) % 2 == 0 ? "A" : "B"));
         PlayerIOServer.Handle("GetMaintenanceMode", request => Message.Create(request.Type,

@@ -44,7 +44,7 @@ public static class MatchScene
         Resources.Register(StringLookup.Get(1840015257), StartPrefab(settings));
         Resources.Register("Machine", MachinePrefab());
         Resources.Register("MachineSpawnEffect", SpawnEffectPrefab());
-        new GameObject("Match").AddComponent<SimulationContext>();
+        SimulationContext context = new GameObject("Match").AddComponent<SimulationContext>();
         PrintAudio();
         for (int frame = 0; frame < frames; frame++)
         {
@@ -62,6 +62,8 @@ public static class MatchScene
             PlayerLoop.Frame(FrameTime);
             PrintAudio();
         }
+        UnityEngine.Object.Destroy(context.gameObject);
+        PlayerLoop.Frame(FrameTime);
         Console.WriteLine("[match] ran " + frames + " frames");
         return 0;
     }

@@ -31,6 +31,7 @@ public static class MatchServers
         Resources.Register("FallbackConfig", new TextAsset(string.Join("\n",
             WithPrefix(settings, "fallback.").Select(pair => pair.Key + "=" + pair.Value))));
         RoboAuthService.Register(settings["User"], settings["Password"]);
+        BoltNetwork.server = new BoltConnection { PingNetwork = float.Parse(settings["RoundTripMs"], CultureInfo.InvariantCulture) / 1000f };
 
         PlayerIOServer.Authenticator = (connectionId, arguments) =>
             RoboAuthService.IsIssuedToken(arguments["userId"], arguments["auth"]) ? arguments["userId"] : null;
@@ -60,6 +61,14 @@ public static class MatchServers
         Answer(47, request => new Dictionary<byte, object>
         {
             { 1, WithPrefix(settings, "weapon.").ToDictionary(weapon => weapon.Key, weapon => Stats(weapon.Value)) }
+        });
+        string[] currencies = settings["Currencies"].Split(',');
+        Answer(64, request =>
+        {
+            Dictionary<string, int> items = ((Dictionary<string, int>)request.Parameters[72]).ToDictionary(item => item.Key, item => 0);
+            foreach (KeyValuePair<string, string> item in WithPrefix(settings, "inventory."))
+                items[uint.Parse(item.Key).ToString("x8")] = int.Parse(item.Value);
+            return new Dictionary<byte, object> { { 73, items }, { 74, int.Parse(currencies[0]) }, { 75, int.Parse(currencies[1]) } };
         });
     }
 
