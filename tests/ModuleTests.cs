@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using ExitGames.Client.Photon;
 using NetworkEvents;
 using Simulation;
 using Svelto.Command;
@@ -23,7 +24,7 @@ public class ModuleTests : SceneTest
     readonly ContextContainer _container;
     readonly UnityTicker _ticker;
     readonly UnityEnginesRoot _nodeRoot;
-    readonly Dictionary<int, WeaponStatsData> _stats = new Dictionary<int, WeaponStatsData>();
+    readonly Dictionary<string, Hashtable> _stats = new Dictionary<string, Hashtable>();
 
     public ModuleTests()
     {
@@ -33,8 +34,9 @@ public class ModuleTests : SceneTest
         _nodeRoot = NodeRoot(_ticker);
         _container.Bind<UnityEnginesRoot>().AsSingle(_nodeRoot);
         _container.Bind<IGameObjectFactory>().AsSingle(new GameObjectFactory(new Hierarchy { container = _container }));
-        StatsRequest.stats = _stats;
-        _container.Bind<IServiceRequestFactory>().AsSingle(new StatsRequests());
+        GameDataStore.mcn = null;
+        PhotonServer.Handle(47, request => new OperationResponse { Parameters = { { 1, _stats } } });
+        _container.Bind<IServiceRequestFactory>().AsSingle<SimulationServiceFactory>();
         _container.Bind<IPlayerIdentity>().AsSingle<PlayerIdentityProvider>();
         _container.Bind<ITargetLookup>().AsSingle<TargetingService>();
         _container.Bind<NetworkEventSender>().AsSingle<PhotonNetworkEventSender>();
@@ -69,15 +71,19 @@ public class ModuleTests : SceneTest
         ((PlayerIdentityProvider)_container.Build<IPlayerIdentity>()).SetLocalPlayer(Me, 1);
         _container.Build<ITargetLookup>().RegisterTarget(TargetType.Player, Me, 1);
         _container.Build<PlayerIdRegistry>().RegisterMachine(TargetType.Player, Me, MyMachine);
-        // The stats in the server table's order: cooldown, power cost, shield lifetime, fade-out, fade-in.
-        Stats(ItemCategory.TeleportModule, new WeaponStatsData(0, 2f, 30f, 0f, 0f, 0f));
-        Stats(ItemCategory.ShieldModule, new WeaponStatsData(0, 1f, 10f, 2f, 0f, 0f));
-        Stats(ItemCategory.CloakModule, new WeaponStatsData(0, 1f, 5f, 0f, 0.5f, 0.2f));
+        // The game server's stats table: cooldown, power cost, shield lifetime, fade-out, fade-in.
+        Stats(ItemCategory.TeleportModule, 2f, 30f);
+        Stats(ItemCategory.ShieldModule, 1f, 10f, 2f);
+        Stats(ItemCategory.CloakModule, 1f, 5f, 0f, 0.5f, 0.2f);
     }
 
-    void Stats(ItemCategory category, WeaponStatsData stats)
+    void Stats(ItemCategory category, params float[] stats)
     {
-        _stats[ItemDescriptorKey.GenerateKey(category, ItemSize.Medium)] = stats;
+        var row = new Hashtable();
+        int[] names = { 1839995794, 1839995827, 1839995862, 1839995885, 1839994885 };
+        for (int i = 0; i < stats.Length; i++)
+            row[StringLookup.mqu(names[i])] = stats[i];
+        _stats[ItemDescriptorKey.GenerateKey(category, ItemSize.Medium).ToString()] = row;
     }
 
     ModuleCooldownEngine AddModuleCooldownEngine()
@@ -488,33 +494,5 @@ public class ModuleTests : SceneTest
         gameObject.AddComponent<CloakLockOnTargetNodeHolder>();
         _nodeRoot.BuildEntity(id, gameObject);
         return weapon;
-    }
-
-    /// <summary>
-    /// The stats request the program's factory makes; it answers with the test's stats.
-    /// </summary>
-    sealed class StatsRequests : ServiceFactoryHost
-    {
-        public StatsRequests()
-        {
-            AddRelation<WeaponStatsRequest, StatsRequest>();
-        }
-    }
-
-    sealed class StatsRequest : WeaponStatsRequest
-    {
-        internal static Dictionary<int, WeaponStatsData> stats;
-        IServiceAnswer<Dictionary<int, WeaponStatsData>> _answer;
-
-        public IServiceRequest SetAnswer(IServiceAnswer<Dictionary<int, WeaponStatsData>> answer)
-        {
-            _answer = answer;
-            return this;
-        }
-
-        public void Execute()
-        {
-            _answer.succeed(stats);
-        }
     }
 }
