@@ -325,14 +325,14 @@ public class ConnectionTests : SceneTest
     /// <summary>
     /// The start's server connection, then a connection manager injected as the match would.
     /// </summary>
-    internal static ConnectionManager StartConnectionManager(ContextContainer container, InteractionBlocker blocker)
+    internal static ConnectionManager StartConnectionManager(ContextContainer container)
     {
         new ServerConnectionImpl(AppContext.GetInstance().GetGameObjectFactory());
         container.Bind<ServiceFactoryHost>().AsSingle<SimulationServiceFactory>();
         container.Bind<CommandBuilder>().AsSingle<Svelto.IoC.CommandFactory>();
         container.Bind<ITargetLookup>().AsSingle<TargetingService>();
         container.Bind<IPlayerIdentity>().AsSingle<PlayerIdentityProvider>();
-        container.Bind<InteractionBlocker>().AsSingle(blocker);
+        container.Bind<InteractionBlocker>().AsSingle<TimeScaleController>();
         container.BindSelf<GameEventRegistry>();
         container.BindSelf<SceneEvents>();
         container.BindSelf<VisibilityUtility>();
@@ -360,7 +360,7 @@ public class ConnectionTests : SceneTest
             return new Dictionary<byte, object>();
         });
         var container = new ContextContainer(new ContextNotifier());
-        ConnectionManager manager = StartConnectionManager(container, Recorder.Create<InteractionBlocker>());
+        ConnectionManager manager = StartConnectionManager(container);
         ((PlayerIdentityProvider)container.Build<IPlayerIdentity>()).SetLocalPlayer(5, 0);
 
         container.Build<SceneEvents>().NotifySceneReady(5);
@@ -392,8 +392,7 @@ public class ConnectionTests : SceneTest
     public void ConnectionManagerSelectsRecordsAndShowsTheErrorDialogOnALoginErrorOrADisconnect()
     {
         var container = new ContextContainer(new ContextNotifier());
-        var blocker = Recorder.Create<InteractionBlocker>();
-        StartConnectionManager(container, blocker);
+        StartConnectionManager(container);
 
         PhotonServer.PushEvent(new EventData { Code = (byte)SocialEventCode.RecordSelected, Parameters = { { 1, 12 } } });
         PhotonServer.PushEvent(new EventData { Code = (byte)SocialEventCode.LoginError, Parameters = { { 1, "banned" } } });
@@ -403,8 +402,9 @@ public class ConnectionTests : SceneTest
         Assert.True(dialogue.isOpen);
         Assert.Equal(StringLookup.Get(1840115678), dialogue.errorData.body);
         Assert.Equal(ShortCutMode.NoKeyboardInputAllowed, container.Build<GuiController>().GetShortCutMode());
+        Time.timeScale = 0f;
         dialogue.OnOkClicked();
-        Assert.Equal(new[] { "SetBlocked False" }, Recorder.CallsOf(blocker));
+        Assert.Equal(1f, Time.timeScale);
 
         dialogue.Close();
         SessionService.GetInstance().GetSession().Disconnect();
@@ -417,12 +417,12 @@ public class ConnectionTests : SceneTest
     public void ConnectionManagerClosesTheSessionAndRejoinsTheWorldOnAWorldSwitch()
     {
         var container = new ContextContainer(new ContextNotifier());
-        StartConnectionManager(container, Recorder.Create<InteractionBlocker>());
+        StartConnectionManager(container);
         container.Build<SceneEvents>().NotifySceneReady(1);
         Servers.Run(2);
         Connection startConnection = NetworkRequest.connection;
 
-        var switching = container.Build<VisibilityUtility>().SwitchWorld(true, false);
+        var switching = container.Build<VisibilityUtility>().SwitchWorld(false, false);
         while (switching.MoveNext())
             Servers.Run(1);
         ReportPlayer(3);

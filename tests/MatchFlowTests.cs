@@ -99,16 +99,6 @@ public class MatchFlowTests : SceneTest
         }
     }
 
-    sealed class Blocker : InteractionBlocker
-    {
-        public bool blocked = true;
-
-        public void SetBlocked(bool blocked)
-        {
-            this.blocked = blocked;
-        }
-    }
-
     sealed class StatsScreen : GuiScreenBase
     {
         public GuiScreens GetScreen() { return GuiScreens.BattleStatsScreen; }
@@ -312,8 +302,8 @@ public class MatchFlowTests : SceneTest
     public void MatchStartResetsThenPreparesTheLocalPlayerAndResumes()
     {
         var match = new MatchContext();
-        var blocker = new Blocker();
-        match.container.Bind<InteractionBlocker>().AsSingle(blocker);
+        match.container.Bind<InteractionBlocker>().AsSingle<TimeScaleController>();
+        Time.timeScale = 0f;
         IGameReset gameReset = match.Build<IGameReset>();
         match.engines.AddEngine(gameReset);
         var resettable = new Resettable();
@@ -323,7 +313,7 @@ public class MatchFlowTests : SceneTest
 
         Assert.Equal(1, resettable.resets);
         Assert.True(match.Build<SessionState>().IsTargetValid(TargetType.Player, 7));
-        Assert.False(blocker.blocked);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -552,7 +542,7 @@ public class MatchFlowTests : SceneTest
             return new Dictionary<byte, object>();
         });
         var match = new MatchContext();
-        ConnectionTests.StartConnectionManager(match.container, Recorder.Create<InteractionBlocker>());
+        ConnectionTests.StartConnectionManager(match.container);
         match.Build<SceneEvents>().NotifySceneReady(5);
         ConnectionTests.ReportPlayer(4);
         Servers.Run(3);
