@@ -107,31 +107,6 @@ internal static class Servers
     }
 }
 
-/// <summary>
-/// A stand-in for an interface the test gives the code: it records each call with its first
-/// argument and answers default values.
-/// </summary>
-public class Recorder : DispatchProxy
-{
-    public readonly List<string> calls = new List<string>();
-
-    internal static T Create<T>()
-    {
-        return DispatchProxy.Create<T, Recorder>();
-    }
-
-    internal static List<string> CallsOf(object proxy)
-    {
-        return ((Recorder)proxy).calls;
-    }
-
-    protected override object Invoke(MethodInfo method, object[] args)
-    {
-        calls.Add(method.Name + (args.Length > 0 ? " " + args[0] : ""));
-        return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
-    }
-}
-
 public class ConnectionTests : SceneTest
 {
     public ConnectionTests()

@@ -6,6 +6,7 @@ using Svelto.Command;
 using Svelto.Context;
 using Svelto.IoC.Extensions.Context;
 using Svelto.Tasks;
+using UnityEngine;
 using Xunit;
 
 public class ServerRequestTests : SceneTest
@@ -380,7 +381,11 @@ public class ServerRequestTests : SceneTest
         var container = new ContextContainer(new ContextNotifier());
         container.Bind<CommandBuilder>().AsSingle<Svelto.IoC.CommandFactory>();
         var screens = new GuiController();
-        screens.Add(Recorder.Create<GuiScreenBase>());
+        var widget = new GameObject("pause").AddComponent<PauseMenuWidgetSimulation>();
+        widget.menus = new GameObject[0];
+        var pause = new PauseMenuController { InteractionBlocker = new TimeScaleController() };
+        pause.SetWidget(widget);
+        screens.Add(pause);
         container.Bind<IScreenManager>().AsSingle(screens);
         CommandBuilder commands = container.Build<CommandBuilder>();
         var replies = new List<int>();
@@ -390,13 +395,13 @@ public class ServerRequestTests : SceneTest
             Parameters = new object[] { 21 }, OnSuccess = reply => replies.Add(reply.GetInt(0)), OnFailure = failures.Add, Timeout = 0.1f }).Execute();
         commands.Build<ServerRequestCommand>().Inject(new ServerRequestData { Service = "Garage", Method = "Silent",
             Parameters = new object[0], OnSuccess = reply => replies.Add(-1), OnFailure = failures.Add, Timeout = 0.1f }).Execute();
-        commands.Build<ScreenSwitchCommand>().Inject(new ScreenRequest(GuiScreens.CubeSelector, GuiInputType.Show)).Execute();
         commands.Build<PlayAudioEventCommand>().Inject("UI_Confirm").Execute();
         Servers.Run(10);
+        commands.Build<ScreenSwitchCommand>().Inject(new ScreenRequest(GuiScreens.PauseMenu, GuiInputType.Show)).Execute();
 
         Assert.Equal(new[] { 42 }, replies);
         Assert.IsType<TimeoutException>(Assert.Single(failures));
-        Assert.Equal(GuiScreens.CubeSelector, screens.GetActiveScreen());
+        Assert.Equal(GuiScreens.PauseMenu, screens.GetActiveScreen());
         Assert.Equal("UI_Confirm", Fabric.EventManager.Instance.postedEvents[0].name);
     }
 }
