@@ -35,18 +35,6 @@ public class MachineTests : SceneTest
         }
     }
 
-    sealed class CursorModeSwitch : ICursorMode
-    {
-        public CursorMode currentMode { get; private set; }
-        public event Action<CursorMode> OnSwitch;
-
-        public void Switch(CursorMode mode)
-        {
-            currentMode = mode;
-            OnSwitch(mode);
-        }
-    }
-
     static EquipmentItem Cube(Byte3 position, byte rotation, params Vector3[] connections)
     {
         var points = connections.Select(offset => new ConnectionPoint(offset)).ToList();
@@ -329,7 +317,7 @@ public class MachineTests : SceneTest
     public void MirrorModeTogglesWithASoundAndTheLineMovesClampedToTheGrid()
     {
         var container = new ContextContainer(new ContextNotifier());
-        var cursor = new CursorModeSwitch();
+        var cursor = new SimulationCursorMode();
         container.Bind<ICursorMode>().AsSingle(cursor);
         container.Bind<CollisionGrid>().AsSingle<MachineBuilderDataStore>();
         container.Build<CollisionGrid>().SetSize(5, 5, 5);
@@ -346,7 +334,7 @@ public class MachineTests : SceneTest
         var left = new InputEditingData();
         left.data[(int)EditingInputAxis.MOVE_MIRROR_LINE] = -1f;
 
-        cursor.Switch(CursorMode.Lock);
+        cursor.SwitchMode(CursorMode.Lock);
         mirror.HandleEditingInput(toggle);
         Assert.True(mirror.IsMirrorEnabled());
         Assert.Equal(new[] { false, true }, enabled);
@@ -360,11 +348,11 @@ public class MachineTests : SceneTest
         Assert.Equal(AudioFabricEvent.Name(AudioFabricGameEvents.UIButtonHover), Fabric.EventManager.Instance.postedEvents.Last().name);
 
         // With the cursor free, the mirror reads as off and the toggle is ignored.
-        cursor.Switch(CursorMode.Default);
+        cursor.SwitchMode(CursorMode.Default);
         mirror.HandleEditingInput(toggle);
         Assert.True(mirror.IsMirrorEnabled());
         Assert.Equal(new[] { false, true, false }, enabled);
-        cursor.Switch(CursorMode.Lock);
+        cursor.SwitchMode(CursorMode.Lock);
         mirror.HandleEditingInput(toggle);
         Assert.False(mirror.IsMirrorEnabled());
     }
