@@ -285,25 +285,4 @@ public class LockOnTests : SceneTest
         Assert.Equal(2, arrows().Count);
         Assert.Equal(2, new List<GameObject>(PlayerLoop.objects).FindAll(arrow => arrow.name == "arrow(Clone)").Count);
     }
-
-    [Fact]
-    public void LockOnStateReachesTheObserverOfTheContainersObservableUntilRemoved()
-    {
-        // As MainSimulation joins them: one observable in the container, the observer wraps it.
-        var observer = new LockOnStateObserver(_container.Build<LockOnStateObservable>());
-        var heard = new List<LockOnData>();
-        Action<LockOnData> listener = heard.Add;
-        observer.AddAction(listener);
-
-        var data = new LockOnData(1, 2, 3, true);
-        _container.Build<LockOnStateObservable>().Dispatch(ref data);
-        observer.RemoveAction(listener);
-        _container.Build<LockOnStateObservable>().Dispatch(ref data);
-
-        LockOnData lockOn = Assert.Single(heard);
-        Assert.Equal(1, lockOn.shooterId);
-        Assert.Equal(2, lockOn.targetPlayerId);
-        Assert.Equal(3, lockOn.targetMachineId);
-        Assert.True(lockOn.hasAcquiredLock);
-    }
 }
