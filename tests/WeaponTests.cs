@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using NetworkEvents;
 using Simulation;
 using Svelto.Command;
@@ -346,9 +345,11 @@ public class WeaponTests : SceneTest
         var stopped = new List<int>();
         new NetworkStopNanoBeamObserver(_container.Build<NetworkStopNanoBeamObservable>()).AddAction(stopped.Add);
         var cube = new GameObject("cube");
-        var item = new EquipmentItem { health = 10 };
+        var item = new EquipmentItem { health = 10, cubeInfo = new CubeInfo(1, null, new List<ConnectionPoint>()) };
         var position = new Byte3(1, 2, 3);
-        CollisionGrid grid = Grid.With(position, new GridCell(cube, item, position, true));
+        var grid = new MachineBuilderDataStore();
+        grid.SetSize(4, 4, 4);
+        grid.AddMachinePartSilent(position, item, cube);
         _container.Build<ITeamInfo>().RegisterCollisionGrid(TargetType.Player, 2, grid);
         _container.Build<PlayerIdRegistry>().RegisterPlayer(TargetType.Player, 7, 2);
         CommandBuilder commands = _container.Build<CommandBuilder>();
@@ -421,27 +422,5 @@ public class WeaponTests : SceneTest
         // Left of the weapons' centre: 11 and 13; right: 12. The paused 13 is not announced.
         Assert.Equal(new[] { 11, 12, 13, 12 }, next);
         Assert.Equal(new[] { 11, 12 }, announced);
-    }
-
-    /// <summary>
-    /// A machine grid that answers cell lookups by position.
-    /// </summary>
-    public class Grid : DispatchProxy
-    {
-        Dictionary<Byte3, GridCell> _cells;
-
-        internal static CollisionGrid With(Byte3 position, GridCell cell)
-        {
-            CollisionGrid grid = Create<CollisionGrid, Grid>();
-            ((Grid)(object)grid)._cells = new Dictionary<Byte3, GridCell> { { position, cell } };
-            return grid;
-        }
-
-        protected override object Invoke(MethodInfo method, object[] args)
-        {
-            if (method.Name == "GetCubeData" && args[0] is Byte3)
-                return _cells[(Byte3)args[0]];
-            throw new NotSupportedException(method.Name);
-        }
     }
 }
