@@ -1,5 +1,5 @@
 /// <summary>
-/// The values both team bases spawn with; tnl is the health of every base cube.
+/// The values both team bases spawn with; tnl is the team id given to every base cube.
 /// </summary>
 internal sealed class BaseSpawnData
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// One cube of a machine: its grid position, health, tint and the connection cells it owns.
+/// One cube of a machine: its grid position, health, tint, team and the connection cells it owns.
 /// </summary>
 public sealed class EquipmentItem
 {
@@ -9,6 +9,12 @@ public sealed class EquipmentItem
     public int health;
     public int maxHealth;
     public Byte3 tint;
+
+    /// <summary>
+    /// The team the cube belongs to, in both fields (see SpawnTeamBasesCommand.AssignTeam).
+    /// </summary>
+    public int tol;
+    public int tom;
 
     /// <summary>
     /// The grid coordinates of the cube's connection cells.

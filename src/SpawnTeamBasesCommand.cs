@@ -149,7 +149,7 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
         BaseSpawnData spawnData = new BaseSpawnData();
         spawnData.tnl = setupData.nnl;
         spawnData.tnn = setupData.nnn;
-        spawnData.tnm = setupData.nnm;
+        spawnData.tnm = setupData.nnn;
         spawnData.tno = setupData.nnp;
         SpawnTeamBase(0, spawnData);
         SpawnTeamBase(1, spawnData);
@@ -190,8 +190,8 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
     private void AssignTeam(FasterList<EquipmentItem> items, int teamId) {
         for (int i = 0; i < items.Count; i++) {
             // Both fields get the same team id for every item in the list.
-            items[i].maxHealth = teamId;
-            items[i].health = teamId;
+            items[i].tol = teamId;
+            items[i].tom = teamId;
         }
     }
 

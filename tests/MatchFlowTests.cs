@@ -266,7 +266,7 @@ public class MatchFlowTests : SceneTest
         var setup = new TeamBaseSetupData();
         setup.nnj = new[] { new Vector3(10f, 0f, 5f), new Vector3(-10f, 0f, 5f) };
         setup.nnk = new[] { Quaternion.identity, Quaternion.identity };
-        setup.nnl = 500;
+        setup.nnl = 1;
         setup.nno = true;
 
         match.Build<CommandBuilder>().Build<SpawnTeamBasesCommand>().Inject(setup).Execute();
@@ -275,7 +275,7 @@ public class MatchFlowTests : SceneTest
         TowerBuildData mine = published[0].tower;
         Assert.Equal(TargetType.TeamBase, published[1].targetType);
         Assert.True(mine.root.activeSelf);
-        Assert.Equal(500, mine.cubes[0].health);
+        Assert.Equal(1, mine.cubes[0].tom);
         Assert.Equal(new Vector3(10f, -2.4f, 5f), mine.root.transform.position);
         Assert.Same(published[1].tower.root, match.Build<EntityLookup>().GetGameObject(TargetType.TeamBase, 1));
         Assert.True(match.Build<ITargetLookup>().IsTeamBase(1));
