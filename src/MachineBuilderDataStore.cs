@@ -43,6 +43,16 @@ sealed class MachineBuilderDataStore : CollisionGrid
         return new Byte3(m_Width, m_Height, m_Depth);
     }
 
+    public void SetOrigin(byte x, byte y, byte z)
+    {
+        m_Origin = new Byte3(x, y, z);
+    }
+
+    public Byte3 GetOrigin()
+    {
+        return m_Origin;
+    }
+
     public void RegisterCube(Byte3 machineArrayCoordinates, EquipmentItem machinePart, GameObject staticMesh)
     {
         // A null mesh means delete. The coordinate must already hold a cell, or the dictionary
@@ -157,7 +167,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
 
     public void ClearCube(Byte3 machineArrayCoordinates)
     {
-        // RemoveMachine tolerates empty coordinates and never raises the removed listener.
+        // ClearCube tolerates empty coordinates and never raises the removed listener.
         uint gridKey = machineArrayCoordinates.GridKey();
 
         if (m_MachinePartMap.ContainsKey(gridKey))
@@ -165,6 +175,13 @@ sealed class MachineBuilderDataStore : CollisionGrid
             GridCell machineBlock = m_MachinePartMap[gridKey];
             RemoveMachinePart(machineBlock);
         }
+    }
+
+    public void UnregisterCube(Byte3 machineArrayCoordinates, EquipmentItem machinePart, GameObject staticMesh)
+    {
+        // The counterpart of RegisterCube: the cube and its connection cells go, and a root block
+        // raises the removed listener.
+        RemoveMachinePart(machineArrayCoordinates);
     }
     
     void RemoveMachinePart(GridCell machineBlock)
@@ -290,6 +307,22 @@ sealed class MachineBuilderDataStore : CollisionGrid
 
         return true;
     }
+
+    public bool IsCubeEmpty(Int3 machineArrayCoordinates)
+    {
+        return IsCubeEmpty(GetCubeData(machineArrayCoordinates));
+    }
+
+    public bool IsCubeEmpty(Byte3 machineArrayCoordinates)
+    {
+        return IsCubeEmpty(GetCubeData(machineArrayCoordinates));
+    }
+
+    static bool IsCubeEmpty(GridCell machineBlock)
+    {
+        // A coordinate with no cell, or whose cube has no health left, is empty.
+        return machineBlock == null || machineBlock.GetItem().IsEmpty();
+    }
     
     public Int3 RaycastToCube(RaycastHit hit, int blockOffset)
     {
@@ -327,6 +360,23 @@ sealed class MachineBuilderDataStore : CollisionGrid
     public void RemovePendingMachine(EquipmentItem machinePart)
     {
         m_PendingMachines.Remove(machinePart);
+    }
+
+    public HashSet<EquipmentItem> GetDirtyCubes()
+    {
+        return m_DirtyCubes;
+    }
+
+    public void MarkDirty(EquipmentItem machinePart)
+    {
+        m_DirtyCubes.Add(machinePart);
+    }
+
+    public void RemoveCube(EquipmentItem machinePart)
+    {
+        // The item's cube leaves the grid silently, as with ClearCube, and is no longer dirty.
+        m_DirtyCubes.Remove(machinePart);
+        ClearCube(machinePart.gridPosition);
     }
 
     public int GetCubeCount()
@@ -609,6 +659,8 @@ sealed class MachineBuilderDataStore : CollisionGrid
 
     HashSet<EquipmentItem> m_Parts = new HashSet<EquipmentItem>();
     HashSet<EquipmentItem> m_PendingMachines = new HashSet<EquipmentItem>();
+    HashSet<EquipmentItem> m_DirtyCubes = new HashSet<EquipmentItem>();
+    Byte3 m_Origin;
 
     /// <summary>
     /// Empty delegates let the events be invoked without a null check, even after every listener is
