@@ -7,6 +7,10 @@ internal interface ITargetLookup
 {
     void RegisterTarget(TargetType targetType, int id, int teamId);
     bool HasTarget(TargetType targetType, int id);
+    /// <summary>
+    /// Whether the id is registered as a target of the type.
+    /// </summary>
+    bool isType(TargetType targetType, int id);
     bool IsLocalTarget(TargetType targetType, int id);
     bool IsAllyTarget(TargetType targetType, int id);
     bool IsTeamBase(int id);

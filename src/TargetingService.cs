@@ -26,6 +26,11 @@ sealed class TargetingService : ITargetLookup
         return _teams.TryGetValue(targetType, out teams) && teams.ContainsKey(id);
     }
 
+    public bool isType(TargetType targetType, int id)
+    {
+        return HasTarget(targetType, id);
+    }
+
     public bool IsLocalTarget(TargetType targetType, int id)
     {
         return targetType == TargetType.Player && id == GetLocalTargetId();
