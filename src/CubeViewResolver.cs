@@ -17,9 +17,9 @@ sealed class CubeViewResolver
     {
         if (PlayerRegistry.isType(TargetType.Player, myIndex))
         {
-            int teamID = PlayerRegistry.CalculatePlayerId(TargetType.Player, myIndex);
+            int teamID = PlayerRegistry.GetTeamId(TargetType.Player, myIndex);
             
-            if (ActiveTargets.IsTargetValid(TargetType.Player, teamID))
+            if (ActiveTargets.TryGetStructure(TargetType.Player, teamID))
             {
                 CollisionGrid targEntityStruct = CubeGrid.GetCollisionGrid(TargetType.Player, myIndex);
                 GridCell cubeCell = targEntityStruct.GetCubeData(cubePosition);

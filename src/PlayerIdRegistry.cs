@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Svelto.IoC;
 
 /// <summary>
 /// Maps player ids to machine (soldier) ids and back, per target type. An id that was never
@@ -8,6 +9,8 @@ sealed class PlayerIdRegistry
 {
     readonly Dictionary<TargetType, Dictionary<int, int>> _machineByPlayer = new Dictionary<TargetType, Dictionary<int, int>>(new TargetTypeComparer());
     readonly Dictionary<TargetType, Dictionary<int, int>> _playerByMachine = new Dictionary<TargetType, Dictionary<int, int>>(new TargetTypeComparer());
+
+    [Inject] internal ITargetLookup TargetLookup { private get; set; }
 
     /// <summary>
     /// Records which machine the player drives.
@@ -33,6 +36,14 @@ sealed class PlayerIdRegistry
     public int CalculatePlayerId(TargetType targetType, int machineId)
     {
         return _playerByMachine[targetType][machineId];
+    }
+
+    /// <summary>
+    /// The team of the player who drives the machine.
+    /// </summary>
+    public int GetTeamId(TargetType targetType, int machineId)
+    {
+        return TargetLookup.GetOwnerTeam(CalculatePlayerId(targetType, machineId));
     }
 
     /// <summary>

@@ -21,4 +21,12 @@ sealed class SessionState
         HashSet<int> ids;
         return _targets.TryGetValue(targetType, out ids) && ids.Contains(id);
     }
+
+    /// <summary>
+    /// Whether the session holds a structure under the type and id.
+    /// </summary>
+    public bool TryGetStructure(TargetType targetType, int id)
+    {
+        return IsTargetValid(targetType, id);
+    }
 }

@@ -116,6 +116,8 @@ public class MachineTests : SceneTest
         container.BindSelf<EventBus>();
         container.BindSelf<MachineLightController>();
         container.BindSelf<PlayerIdRegistry>();
+        container.Bind<IPlayerIdentity>().AsSingle<PlayerIdentityProvider>();
+        container.Bind<ITargetLookup>().AsSingle<TargetingService>();
         container.BindSelf<EntityLookup>();
         var lights = container.Build<MachineLightController>();
         new UnityTicker().Add(lights);

@@ -39,6 +39,7 @@ public class WeaponTests : SceneTest
         _container.Bind<FirePressedObserver>().AsSingle(new FirePressedObserver(_container.Build<FirePressedObservable>()));
         _container.Bind<IPlayerIdentity>().AsSingle<PlayerIdentityProvider>();
         _container.Bind<ITeamInfo>().AsSingle<TeamInfo>();
+        _container.Bind<ITargetLookup>().AsSingle<TargetingService>();
         _container.Bind<NetworkEventSender>().AsSingle<PhotonNetworkEventSender>();
         _container.Bind<CommandBuilder>().AsSingle<Svelto.IoC.CommandFactory>();
     }
@@ -322,7 +323,6 @@ public class WeaponTests : SceneTest
     [Fact]
     public void AWeaponIsEnsuredOnlyForAPlayerWithNoTargetYet()
     {
-        _container.Bind<ITargetLookup>().AsSingle<TargetingService>();
         _container.BindSelf<PlayerWeaponService>();
         _container.Build<ITargetLookup>().RegisterTarget(TargetType.Player, 3, 1);
         var ensured = new List<int>();
@@ -351,12 +351,13 @@ public class WeaponTests : SceneTest
         CollisionGrid grid = Grid.With(position, new GridCell(cube, item, position, true));
         _container.Build<ITeamInfo>().RegisterCollisionGrid(TargetType.Player, 2, grid);
         _container.Build<PlayerIdRegistry>().RegisterPlayer(TargetType.Player, 7, 2);
+        _container.Build<ITargetLookup>().RegisterTarget(TargetType.Player, 7, 1);
         CommandBuilder commands = _container.Build<CommandBuilder>();
         Action stop = () => commands.Build<NanoBeamStopCommand>().Inject(new OnGrenadeProjectileImpacted(2, position)).Execute();
 
-        // The player's machine is not yet a valid target of the session.
+        // The session holds no structure under the player's team yet.
         stop();
-        _container.Build<SessionState>().AddTarget(TargetType.Player, 7);
+        _container.Build<SessionState>().AddTarget(TargetType.Player, 1);
         stop();
         item.health = 0;
         stop();
