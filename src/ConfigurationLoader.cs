@@ -64,6 +64,7 @@ sealed class ConfigurationLoader : IWaitForFrameworkInitialization
             {                    
                 _curLoadingSeqId = answer.currSeqId;
                 _totalLoadingSeqCount = answer.totalSeqCount;
+                ConfigStore.SetCurLoadingSeqId(answer.currSeqId);
             },
             err =>
             {
@@ -102,7 +103,7 @@ sealed class ConfigurationLoader : IWaitForFrameworkInitialization
             }
 
             // Get current sequence Id and time slower than it
-            int curSeqId = _curLoadingSeqId;
+            int curSeqId = ConfigStore.GetCurLoadingSeqId();
 
             // IndexOfKey returns -1 when the current sequence id was never recorded, which gives a
             // count of 0 on the next line.

@@ -34,4 +34,9 @@ internal interface ITargetLookup
     /// The map has loaded once the local player's machine is registered in it.
     /// </summary>
     bool IsMapLoadCompleted();
+    /// <summary>
+    /// The loading stage the client is in, as the loading-stage info last named it.
+    /// </summary>
+    int GetCurLoadingSeqId();
+    void SetCurLoadingSeqId(int seqId);
 }

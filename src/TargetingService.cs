@@ -8,6 +8,7 @@ using Svelto.IoC;
 sealed class TargetingService : ITargetLookup
 {
     readonly Dictionary<TargetType, Dictionary<int, int>> _teams = new Dictionary<TargetType, Dictionary<int, int>>(new TargetTypeComparer());
+    int _curLoadingSeqId;
 
     [Inject] internal IPlayerIdentity PlayerIdentity { private get; set; }
 
@@ -118,5 +119,15 @@ sealed class TargetingService : ITargetLookup
     public bool IsMapLoadCompleted()
     {
         return HasTarget(TargetType.Player, GetLocalTargetId());
+    }
+
+    public int GetCurLoadingSeqId()
+    {
+        return _curLoadingSeqId;
+    }
+
+    public void SetCurLoadingSeqId(int seqId)
+    {
+        _curLoadingSeqId = seqId;
     }
 }
