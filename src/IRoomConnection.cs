@@ -21,6 +21,10 @@ internal interface IRoomConnection
     void MuteUser(string userName, Action<Exception> onError);
     void SendFriendRequest(string userName, IRequestDispatcher dispatcher);
     void LeaveRoom(string roomName);
+    /// <summary>
+    /// Leaves every room joined on the connection.
+    /// </summary>
+    void Leave(Action<Exception> onError);
     void ReportUser(NotificationKind kind, string userName, Action<Exception> onError, string reason, bool notify, int count);
     bool IsConnected();
     bool IsAuthenticated();

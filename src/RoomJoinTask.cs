@@ -31,7 +31,7 @@ internal sealed class RoomJoinTask : ServiceTask
     {
         if (connection != null)
         {
-            connection.LeaveRoom(roomName);
+            connection.Leave(OnDisconnected);
         }
         // The id is removed from the registry even when the connection is null.
         ConnectionRegistry.Remove(connectionId);

@@ -60,4 +60,12 @@ internal abstract class ServiceTask
     {
         Utility.Console.LogException(error);
     }
+
+    /// <summary>
+    /// Takes the error of a leave that failed.
+    /// </summary>
+    protected void OnDisconnected(Exception error)
+    {
+        Utility.Console.LogException(error);
+    }
 }

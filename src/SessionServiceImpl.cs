@@ -32,6 +32,7 @@ internal sealed class SessionServiceImpl : GameLobbyClient, IRoomConnection
     Action _onReconnected;
     Action _onShutdown;
     bool _wasJoined;
+    readonly List<string> _rooms = new List<string>();
 
     public SessionServiceImpl(string region) : base(region)
     {
@@ -64,7 +65,14 @@ internal sealed class SessionServiceImpl : GameLobbyClient, IRoomConnection
 
     public void JoinRoom(string roomName, Action<Exception> onError)
     {
-        Send(RoomOperation.JoinRoom, Answer(null, onError), onError, roomName);
+        Send(RoomOperation.JoinRoom, Answer(() => _rooms.Add(roomName), onError), onError, roomName);
+    }
+
+    public void Leave(Action<Exception> onError)
+    {
+        foreach (string roomName in _rooms)
+            Send(RoomOperation.LeaveRoom, Answer(null, onError), onError, roomName);
+        _rooms.Clear();
     }
 
     public void LeaveRoom(string roomName)
