@@ -17,10 +17,10 @@ sealed class LocalGameSession : ServiceTask
     {
         _kind = kind;
         this.title = title;
-        connection = roomConnection;
-        connectionId = CreateToken();
-        // The connection id must be set before RegisterTask runs.
-        RegisterTask();
+        this.roomConnection = roomConnection;
+        sessionId = CreateSessionId();
+        // The session id must be set before Initialize runs.
+        Initialize();
         // Bot matches and single-player sessions never join an event.
         if (!isBotMatch && kind != ServiceTask.ServiceTaskKind.SinglePlayer)
         {

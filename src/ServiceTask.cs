@@ -17,6 +17,16 @@ internal abstract class ServiceTask
     protected string connectionId;
     protected string token;
     protected string title;
+    protected string sessionId;
+
+    /// <summary>
+    /// The connection the session's rooms are joined on.
+    /// </summary>
+    protected IRoomConnection roomConnection
+    {
+        get { return connection; }
+        set { connection = value; }
+    }
 
     protected ServiceTask(IServiceContext context)
     {
@@ -43,6 +53,20 @@ internal abstract class ServiceTask
     protected void RegisterTask()
     {
         ConnectionRegistry.Add(connectionId, this);
+    }
+
+    protected string CreateSessionId()
+    {
+        return Guid.NewGuid().ToString();
+    }
+
+    /// <summary>
+    /// Registers a session under its session id.
+    /// </summary>
+    protected void Initialize()
+    {
+        connectionId = sessionId;
+        RegisterTask();
     }
 
     /// <summary>
