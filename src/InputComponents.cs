@@ -13,5 +13,5 @@ internal interface ICursorInputComponent : IInputComponent, Svelto.ES.Legacy.ICo
 
 internal interface ComponentBase : IInputComponent, Svelto.ES.Legacy.IComponent
 {
-    void OnTeleportStateChanged(bool pressed);
+    void SetInputLocked(bool locked);
 }

@@ -6,12 +6,21 @@ sealed class TeleportInput : ComponentBase, IInputComponent, Svelto.ES.Legacy.IC
     readonly CommandBuilder _commandFactory;
     readonly ICursorMode _cursorMode;
     readonly ITeleportCooldownController _cooldownController;
+    bool _inputLocked;
 
     public TeleportInput(CommandBuilder commandFactory, ICursorMode cursorMode, ITeleportCooldownController cooldownController)
     {
         _commandFactory = commandFactory;
         _cursorMode = cursorMode;
         _cooldownController = cooldownController;
+    }
+
+    /// <summary>
+    /// While locked, a release still ends its attempt but teleports no one.
+    /// </summary>
+    public void SetInputLocked(bool locked)
+    {
+        _inputLocked = locked;
     }
 
     public void OnTeleportStateChanged(bool pressed)
@@ -24,9 +33,9 @@ sealed class TeleportInput : ComponentBase, IInputComponent, Svelto.ES.Legacy.IC
         {
             _cooldownController.TeleportAttemptEnded();
 
-            // Teleport is only allowed when the cooldown permits and the cursor is in default
-            // mode. The attempt always ends before this check.
-            if (_cooldownController.TeleportIsAllowed() && _cursorMode.currentMode == CursorMode.Default)
+            // Teleport is only allowed when the input is not locked, the cooldown permits and the
+            // cursor is in default mode. The attempt always ends before this check.
+            if (!_inputLocked && _cooldownController.TeleportIsAllowed() && _cursorMode.currentMode == CursorMode.Default)
             {
                 TeleportCommand command = _commandFactory.Build<TeleportCommand>();
                 command.Execute();

@@ -471,6 +471,11 @@ public class ModuleTests : SceneTest
         teleport.OnTeleportStateChanged(true);
         teleport.OnTeleportStateChanged(false);
         Assert.Equal(2, requests());
+        teleport.SetInputLocked(true);
+        teleport.OnTeleportStateChanged(true);
+        teleport.OnTeleportStateChanged(false);
+        Assert.Equal(2, requests());
+        teleport.SetInputLocked(false);
 
         ((SimulationCursorMode)_container.Build<ICursorMode>()).SwitchMode(CursorMode.Lock);
         teleport.OnTeleportStateChanged(true);
