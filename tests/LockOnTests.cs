@@ -266,6 +266,8 @@ public class LockOnTests : SceneTest
             arrow => arrow.name == "arrow(Clone)" && arrow.activeSelf);
         Transform local = _container.Build<RigidbodyRegistry>().GetRigidbody(TargetType.Player, 4).transform;
 
+        presenter.ApplyLockOnEffectFromPlayer(new Dictionary<int, int> { { 7, 1 }, { 8, 3 } });
+        // At the cap, player 9's lock gets no arrow.
         presenter.ApplyLockOnEffectFromPlayer(new Dictionary<int, int> { { 7, 1 }, { 8, 3 }, { 9, 2 } });
         PlayerLoop.Frame(Frame);
         List<GameObject> live = arrows();

@@ -67,13 +67,13 @@ namespace Simulation
         public void ApplyLockOnEffectFromPlayer(Dictionary<int, int> targetingPlayers)
         {
             RemoveOldEffects(targetingPlayers);
+            // When the cap is reached, no new arrows are added. Arrows for players who stopped
+            // locking are still removed first.
+            if(m_lockedOnArrows.Count == m_maxArrows)
+                return;
 
             foreach(var player in targetingPlayers.Keys)
             {
-                // When the cap is reached, no new arrows are added. Arrows for players who stopped
-                // locking are still removed first.
-                if(m_lockedOnArrows.Count == m_maxArrows)
-                    return;
                 if(!m_lockedOnArrows.ContainsKey(player))
                     m_lockedOnArrows[player] = CreateLiveArrow(player);
             }
