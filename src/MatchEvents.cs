@@ -73,4 +73,17 @@ internal interface MatchEvents
     void SetShieldScale(float scale);
     void SetPlayState(bool playing);
     void SetInteractableState(bool interactable);
+    /// <summary>
+    /// A shield is removed once it has been hidden at the end of its lifetime.
+    /// </summary>
+    bool hasBeenRemoved();
+    /// <summary>
+    /// Shows or hides the node itself, where SetVisible shows or hides its renderers.
+    /// </summary>
+    void SetNodeAsVisible(bool visible);
+    /// <summary>
+    /// Adds and removes the listeners told, when the shield is removed, its owner, its slot and 0.
+    /// </summary>
+    void __nd4dcdfe8a7754bc36c3b9501(Action<int, int, int> listener);
+    void __nab8595339e5260c91beafe10(Action<int, int, int> listener);
 }

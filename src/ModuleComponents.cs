@@ -103,6 +103,11 @@ public sealed class ModuleComponents : MonoBehaviour, ModuleItem, IManaDrainComp
         return locked;
     }
 
+    public bool IsUsable()
+    {
+        return !locked;
+    }
+
     public void __n2fd8fc718ec1ca2a886d7309(bool ready)
     {
         readyEffect.SetActive(ready);

@@ -186,7 +186,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
             weaponIdToWeaponResourceEngineNodeMap.Add(weaponResourceNode.ID, weaponResourceNode);
         } else if (node is BattleNode) {
             var holder = node as BattleNode;
-            holder.eds.AddOnSizeChanged(OnItemDescriptorDestroyed);
+            holder.eds.__nd4dcdfe8a7754bc36c3b9501(OnItemDescriptorDestroyed);
         } else if (node is PowerBarNode) {
             powerBarDataComponent = (node as PowerBarNode).powerBarDataComponent;
         } else if (node is HardwareHealthStatusNode) {
@@ -215,7 +215,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
             var holder = node as BattleNode;
             var matchEvents = holder.eds;
             if (matchEvents != null) {
-                matchEvents.RemoveOnSizeChanged(OnItemDescriptorDestroyed);
+                matchEvents.__nab8595339e5260c91beafe10(OnItemDescriptorDestroyed);
             }
         } else if (node is PowerBarNode) {
             powerBarDataComponent = null;

@@ -20,6 +20,10 @@ internal interface ModuleItem
     void SetLocked(bool locked);
     bool IsLocked();
     /// <summary>
+    /// A module can be used unless it is locked.
+    /// </summary>
+    bool IsUsable();
+    /// <summary>
     /// Shows or hides the module's ready effect.
     /// </summary>
     void __n2fd8fc718ec1ca2a886d7309(bool ready);

@@ -45,7 +45,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, INodesEngine, IWaitForFram
             for (int i = 0; i < shieldNodeList.Count; i++)
             {
                 MatchEvents node = shieldNodeList[i];
-                if (node.IsActive())
+                if (!node.hasBeenRemoved())
                 {
                     if (node.available())
                     {
@@ -203,7 +203,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, INodesEngine, IWaitForFram
     void OpenShield(MatchEvents node)
     {
         node.SetShieldAsUnavailable(true);
-        node.SetActive(true);
+        node.SetNodeAsVisible(true);
         node.SetStartTime(Time.realtimeSinceStartup);
         node.SetPlayState(true);
         node.SetVisible(true);
@@ -240,7 +240,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, INodesEngine, IWaitForFram
         // Checks the index before reading the module so an out-of-range slot returns false instead
         // of throwing.
         return _shieldsOnPlayer.Count > hudModuleIndex &&
-            category == ItemCategory.ShieldModule && _shieldsOnPlayer[hudModuleIndex].IsEquipped() &&
+            category == ItemCategory.ShieldModule && _shieldsOnPlayer[hudModuleIndex].IsUsable() &&
             shieldsDictionary.ContainsKey(playerID) &&
             shieldsDictionary[playerID].Count > 0;
     }

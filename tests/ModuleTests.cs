@@ -347,9 +347,7 @@ public class ModuleTests : SceneTest
         Assert.False(arriving.GetComponent<BoxCollider>().enabled);
         Assert.True(launched.available());
 
-        // The first press arms the module and charges its power; the second opens its slot's shields.
-        Use(ItemCategory.ShieldModule);
-        Assert.True(launched.available());
+        // The press switches the module on, charges its power and opens its slot's shields.
         Use(ItemCategory.ShieldModule);
         float opened = Time.realtimeSinceStartup;
         Assert.False(launched.available());

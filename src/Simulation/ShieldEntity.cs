@@ -6,7 +6,7 @@ namespace Simulation
     /// <summary>
     /// A shield of a player's module slot. Once in play it flies to its target and opens there, or
     /// opens at once when its module is used; it then shrinks and is hidden at the end of its
-    /// lifetime, which its size listeners hear about. Its data (owner, slot, target, animation
+    /// lifetime, which its destroyed listeners hear about. Its data (owner, slot, target, animation
     /// length) is set on the prefab or by whoever puts it in play.
     /// </summary>
     public sealed class ShieldEntity : MonoBehaviour, MatchEvents
@@ -17,6 +17,8 @@ namespace Simulation
         public float animationDurationLimit;
 
         Action<int, int, int> _sizeChanged;
+        Action<int, int, int> _destroyed;
+        bool _removed;
         int _count;
         int _minCount;
         int _maxCount;
@@ -117,8 +119,8 @@ namespace Simulation
         }
 
         /// <summary>
-        /// Shows or hides the shield's renderers; once hidden it is gone, so the size listeners
-        /// get its owner, its slot and its size, now 0.
+        /// Shows or hides the shield's renderers; once hidden it is removed, so the destroyed
+        /// listeners get its owner, its slot and 0.
         /// </summary>
         public void SetVisible(bool visible)
         {
@@ -127,9 +129,13 @@ namespace Simulation
             {
                 shieldRenderer.enabled = visible;
             }
-            if (!visible && _sizeChanged != null)
+            if (!visible)
             {
-                _sizeChanged(playerId, slotIndex, 0);
+                _removed = true;
+                if (_destroyed != null)
+                {
+                    _destroyed(playerId, slotIndex, 0);
+                }
             }
         }
 
@@ -318,6 +324,26 @@ namespace Simulation
             {
                 shieldCollider.enabled = interactable;
             }
+        }
+
+        public bool hasBeenRemoved()
+        {
+            return _removed;
+        }
+
+        public void SetNodeAsVisible(bool visible)
+        {
+            gameObject.SetActive(visible);
+        }
+
+        public void __nd4dcdfe8a7754bc36c3b9501(Action<int, int, int> listener)
+        {
+            _destroyed += listener;
+        }
+
+        public void __nab8595339e5260c91beafe10(Action<int, int, int> listener)
+        {
+            _destroyed -= listener;
         }
     }
 }
