@@ -615,7 +615,7 @@ public abstract class MainSimulation: ICompositionRoot
         WeaponRangeEngine weaponRangeEngine = container.Inject(new WeaponRangeEngine());
         _nodeEnginesRoot.AddEngine(weaponRangeEngine);
 
-        // WeaponFireEngine publishes readiness that WeaponTargetingEngine observes, so both must
+        // WeaponFireTimingEngine publishes readiness that WeaponTargetingEngine observes, so both must
         // use this one instance.
         var weaponReadyObservable = new WeaponReadyObservable();
         WeaponTargetingEngine weaponTargetingEngine = container.Inject(new WeaponTargetingEngine(new WeaponReadyObserver(weaponReadyObservable), firingObserver));
@@ -631,7 +631,7 @@ public abstract class MainSimulation: ICompositionRoot
         _nodeEnginesRoot.AddEngine(fireButtonAudioEngine);
         _contextNotifier.AddFrameworkDestructionListener(fireButtonAudioEngine);
 
-        // WeaponFireEngine publishes no-fire events that WeaponNoFireFeedbackEngine observes
+        // WeaponFireTimingEngine publishes no-fire events that WeaponNoFireFeedbackEngine observes
         // through this shared instance.
         var weaponNoFireObservable = new WeaponNoFireObservable();
         WeaponFireTimingEngine weaponFireEngine = container.Inject(new WeaponFireTimingEngine(weaponReadyObservable, weaponNoFireObservable, container.Build<FirePressedObserver>()));
