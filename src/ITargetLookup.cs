@@ -7,6 +7,10 @@ internal interface ITargetLookup
 {
     void RegisterTarget(TargetType targetType, int id, int teamId);
     bool HasTarget(TargetType targetType, int id);
+    /// <summary>
+    /// Whether the id is registered as a target of the type.
+    /// </summary>
+    bool isType(TargetType targetType, int id);
     bool IsLocalTarget(TargetType targetType, int id);
     bool IsAllyTarget(TargetType targetType, int id);
     bool IsTeamBase(int id);
@@ -30,4 +34,9 @@ internal interface ITargetLookup
     /// The map has loaded once the local player's machine is registered in it.
     /// </summary>
     bool IsMapLoadCompleted();
+    /// <summary>
+    /// The loading stage the client is in, as the loading-stage info last named it.
+    /// </summary>
+    int GetCurLoadingSeqId();
+    void SetCurLoadingSeqId(int seqId);
 }

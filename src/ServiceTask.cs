@@ -17,6 +17,16 @@ internal abstract class ServiceTask
     protected string connectionId;
     protected string token;
     protected string title;
+    protected string sessionId;
+
+    /// <summary>
+    /// The connection the session's rooms are joined on.
+    /// </summary>
+    protected IRoomConnection roomConnection
+    {
+        get { return connection; }
+        set { connection = value; }
+    }
 
     protected ServiceTask(IServiceContext context)
     {
@@ -45,6 +55,20 @@ internal abstract class ServiceTask
         ConnectionRegistry.Add(connectionId, this);
     }
 
+    protected string CreateSessionId()
+    {
+        return Guid.NewGuid().ToString();
+    }
+
+    /// <summary>
+    /// Registers a session under its session id.
+    /// </summary>
+    protected void Initialize()
+    {
+        connectionId = sessionId;
+        RegisterTask();
+    }
+
     /// <summary>
     /// Joins the event's room, named by its id.
     /// </summary>
@@ -57,6 +81,14 @@ internal abstract class ServiceTask
     /// Takes the error of a connection or join that failed.
     /// </summary>
     protected void OnConnected(Exception error)
+    {
+        Utility.Console.LogException(error);
+    }
+
+    /// <summary>
+    /// Takes the error of a leave that failed.
+    /// </summary>
+    protected void OnDisconnected(Exception error)
     {
         Utility.Console.LogException(error);
     }

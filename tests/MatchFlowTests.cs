@@ -256,7 +256,7 @@ public class MatchFlowTests : SceneTest
         var setup = new TeamBaseSetupData();
         setup.nnj = new[] { new Vector3(10f, 0f, 5f), new Vector3(-10f, 0f, 5f) };
         setup.nnk = new[] { Quaternion.identity, Quaternion.identity };
-        setup.nnl = 500;
+        setup.nnl = 1;
         setup.nno = true;
 
         match.Build<CommandBuilder>().Build<SpawnTeamBasesCommand>().Inject(setup).Execute();
@@ -265,7 +265,7 @@ public class MatchFlowTests : SceneTest
         TowerBuildData mine = published[0].tower;
         Assert.Equal(TargetType.TeamBase, published[1].targetType);
         Assert.True(mine.root.activeSelf);
-        Assert.Equal(500, mine.cubes[0].health);
+        Assert.Equal(1, mine.cubes[0].tom);
         Assert.Equal(new Vector3(10f, -2.4f, 5f), mine.root.transform.position);
         Assert.Same(published[1].tower.root, match.Build<EntityLookup>().GetGameObject(TargetType.TeamBase, 1));
         Assert.True(match.Build<ITargetLookup>().IsTeamBase(1));
@@ -524,6 +524,7 @@ public class MatchFlowTests : SceneTest
         Assert.InRange(mind.transform.position.z, 0.9f, 1.1f);
         Assert.Null(registry.PickRandomPathNode(false));
 
+        match.Build<ITargetLookup>().RegisterTarget(TargetType.Player, 7, 0);
         match.Build<GameEventRegistry>().NotifyObjectKilled(3, 7);
         Assert.Equal(1, registry.GetAIMindCount());
         PlayerLoop.Frames(2, Frame);

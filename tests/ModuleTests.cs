@@ -355,9 +355,7 @@ public class ModuleTests : SceneTest
         Assert.False(arriving.GetComponent<BoxCollider>().enabled);
         Assert.True(launched.available());
 
-        // The first press arms the module and charges its power; the second opens its slot's shields.
-        Use(ItemCategory.ShieldModule);
-        Assert.True(launched.available());
+        // The press switches the module on, charges its power and opens its slot's shields.
         Use(ItemCategory.ShieldModule);
         float opened = Time.realtimeSinceStartup;
         Assert.False(launched.available());
@@ -479,6 +477,11 @@ public class ModuleTests : SceneTest
         teleport.OnTeleportStateChanged(true);
         teleport.OnTeleportStateChanged(false);
         Assert.Equal(2, requests());
+        teleport.SetInputLocked(true);
+        teleport.OnTeleportStateChanged(true);
+        teleport.OnTeleportStateChanged(false);
+        Assert.Equal(2, requests());
+        teleport.SetInputLocked(false);
 
         ((SimulationCursorMode)_container.Build<ICursorMode>()).SwitchMode(CursorMode.Lock);
         teleport.OnTeleportStateChanged(true);
