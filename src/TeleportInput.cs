@@ -16,7 +16,7 @@ sealed class TeleportInput : ComponentBase, IInputComponent, Svelto.ES.Legacy.IC
     }
 
     /// <summary>
-    /// While locked, a release still ends its attempt but teleports no one.
+    /// While locked, presses and releases are ignored.
     /// </summary>
     public void SetInputLocked(bool locked)
     {
@@ -25,6 +25,8 @@ sealed class TeleportInput : ComponentBase, IInputComponent, Svelto.ES.Legacy.IC
 
     public void OnTeleportStateChanged(bool pressed)
     {
+        if (_inputLocked)
+            return;
         if (pressed)
         {
             _cooldownController.TeleportAttemptStarted();
@@ -33,9 +35,9 @@ sealed class TeleportInput : ComponentBase, IInputComponent, Svelto.ES.Legacy.IC
         {
             _cooldownController.TeleportAttemptEnded();
 
-            // Teleport is only allowed when the input is not locked, the cooldown permits and the
-            // cursor is in default mode. The attempt always ends before this check.
-            if (!_inputLocked && _cooldownController.TeleportIsAllowed() && _cursorMode.currentMode == CursorMode.Default)
+            // Teleport is only allowed when the cooldown permits and the cursor is in default
+            // mode. The attempt always ends before this check.
+            if (_cooldownController.TeleportIsAllowed() && _cursorMode.currentMode == CursorMode.Default)
             {
                 TeleportCommand command = _commandFactory.Build<TeleportCommand>();
                 command.Execute();
