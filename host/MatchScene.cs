@@ -45,7 +45,7 @@ public static class MatchScene
         Resources.Register("Machine", MachinePrefab());
         Resources.Register("MachineSpawnEffect", SpawnEffectPrefab());
         SimulationContext context = new GameObject("Match").AddComponent<SimulationContext>();
-        PrintAudio();
+        PrintSeen();
         for (int frame = 0; frame < frames; frame++)
         {
             List<string[]> lines;
@@ -60,7 +60,7 @@ public static class MatchScene
                         Input.SetButton(fields[1], value != 0f);
                 }
             PlayerLoop.Frame(FrameTime);
-            PrintAudio();
+            PrintSeen();
         }
         UnityEngine.Object.Destroy(context.gameObject);
         PlayerLoop.Frame(FrameTime);
@@ -92,9 +92,24 @@ public static class MatchScene
 
     static List<Fabric.PostedEvent> _audio;
     static int _audioPrinted;
+    static readonly Dictionary<GameObject, bool> _screens = new Dictionary<GameObject, bool>();
 
-    static void PrintAudio()
+    /// <summary>
+    /// Prints each audio event posted since the last call, and each screen window shown or hidden
+    /// with the time scale after it.
+    /// </summary>
+    static void PrintSeen()
     {
+        foreach (GameObject window in PlayerLoop.objects)
+        {
+            bool shown;
+            if (window.GetComponent<PauseMenuWidgetSimulation>() == null || (_screens.TryGetValue(window, out shown) && shown == window.activeSelf))
+                continue;
+            if (_screens.ContainsKey(window) || window.activeSelf)
+                Console.WriteLine("[screen] " + window.name + (window.activeSelf ? " shown" : " hidden") + ", time scale " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
+            _screens[window] = window.activeSelf;
+        }
+
         List<Fabric.PostedEvent> posted = Fabric.EventManager.Instance.postedEvents;
         if (posted != _audio)
         {
@@ -106,8 +121,8 @@ public static class MatchScene
     }
 
     /// <summary>
-    /// What the match scene holds before anything spawns: the bullet holes' despawn timings and the
-    /// HUD's power bar with its warning.
+    /// What the match scene holds before anything spawns: the bullet holes' despawn timings, the
+    /// HUD's power bar with its warning and the pause menu's window, closed.
     /// </summary>
     static GameObject StartPrefab(Dictionary<string, string> settings)
     {
@@ -119,6 +134,9 @@ public static class MatchScene
         powerBar.powerValue = float.Parse(settings["Power"], CultureInfo.InvariantCulture);
         powerBar.notEnoughPowerWarning = Child(hud, "NotEnoughPower");
         hud.AddComponent<Simulation.PowerBarNodeHolder>();
+        GameObject pauseMenu = Child(prefab, "PauseMenu");
+        pauseMenu.AddComponent<PauseMenuWidgetSimulation>().menus = new[] { Child(pauseMenu, "TestMode") };
+        pauseMenu.SetActive(false);
         return prefab;
     }
 

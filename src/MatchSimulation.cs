@@ -1,5 +1,6 @@
 /// <summary>
-/// The match's composition root: MainSimulation as it is, with nothing to add in its hooks.
+/// The match's composition root: MainSimulation with the pause menu, whose screen GuiController
+/// finds on the legacy root.
 /// </summary>
 public sealed class MatchSimulation : MainSimulation
 {
@@ -9,6 +10,7 @@ public sealed class MatchSimulation : MainSimulation
 
     public override void SetUpContainerForContext()
     {
+        container.BindSelf<PauseMenuController>();
     }
 
     public override void SetupNetworkContainerForContext()
@@ -21,6 +23,7 @@ public sealed class MatchSimulation : MainSimulation
 
     public override void SetUpEntitySystemForContextLegacy()
     {
+        enginesRoot.AddComponent(container.Build<PauseMenuController>());
     }
 
     public override void SetUpEntitySystemForContext()

@@ -1,10 +1,15 @@
+using Svelto.IoC;
 using UnityEngine;
 
 /// <summary>
-/// The in-match pause menu window; it opens on the menu of the type asked for.
+/// The in-match pause menu window; it opens on the menu of the type asked for. The scene's window
+/// hands itself to the pause menu's controller once it is injected.
 /// </summary>
-internal sealed class PauseMenuWidgetSimulation : MonoBehaviour, IPauseMenuWidget
+internal sealed class PauseMenuWidgetSimulation : MonoBehaviour, IPauseMenuWidget, EngineBase
 {
+    [Inject]
+    internal PauseMenuController PauseMenuController { private get; set; }
+
     public enum MenuType
     {
         TestMode
@@ -14,6 +19,11 @@ internal sealed class PauseMenuWidgetSimulation : MonoBehaviour, IPauseMenuWidge
     /// One menu per MenuType, in its order.
     /// </summary>
     public GameObject[] menus;
+
+    void EngineBase.OnDependenciesInjected()
+    {
+        PauseMenuController.SetWidget(this);
+    }
 
     public void Show(MenuType menuType)
     {

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using ExitGames.Client.Photon;
 using NetworkEvents;
 using PlayerIOClient;
@@ -16,10 +18,23 @@ public class MatchContextTests : SceneTest
         return child;
     }
 
-    [Fact]
-    public void TheRunningMatchSpawnsTheMachineAndItsInputSwitchesTheLightAndFiresTheLaserAtItsCooldown()
+    readonly ServerEvents _sent = new ServerEvents();
+
+    public override void Dispose()
     {
-        var sent = new ServerEvents();
+        // The match switched the world to the network game; the other tests start offline.
+        for (var switching = new VisibilityUtility().SwitchWorld(false, false); switching.MoveNext(); )
+        {
+        }
+        base.Dispose();
+    }
+
+    /// <summary>
+    /// Starts the match scene's context over a start prefab with the HUD's power bar and the pause
+    /// menu's window, and a machine prefab with a body, its head light and a laser cannon.
+    /// </summary>
+    static MatchSimulation StartMatch()
+    {
         PlayerIOServer.Authenticator = (connectionId, arguments) => arguments["username"];
         AppContext.GetInstance().SimpleConnect("pilot", "secret", client => { }, error => { });
         PlayerLoop.Frame(Frame);
@@ -34,6 +49,9 @@ public class MatchContextTests : SceneTest
         PowerBar power = Child(start, "power").AddComponent<PowerBar>();
         power.powerValue = 100f;
         power.gameObject.AddComponent<PowerBarNodeHolder>();
+        GameObject pauseMenu = Child(start, "pause");
+        pauseMenu.AddComponent<PauseMenuWidgetSimulation>().menus = new[] { Child(pauseMenu, "testMode") };
+        pauseMenu.SetActive(false);
         Resources.Register(StringLookup.Get(1840015257), start);
         var effect = new GameObject("effect");
         effect.AddComponent<SpawnEffectController>();
@@ -60,17 +78,48 @@ public class MatchContextTests : SceneTest
             laser.gameObject.AddComponent(holder);
         Resources.Register("Machine", machine);
 
-        new GameObject("match").AddComponent<SimulationContext>();
+        var context = new GameObject("match").AddComponent<SimulationContext>();
         PlayerLoop.Frames(2, Frame);
+        return (MatchSimulation)typeof(SimulationContext).BaseType.GetField("_applicationRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context);
+    }
+
+    [Fact]
+    public void TheRunningMatchSpawnsTheMachineAndItsInputSwitchesTheLightAndFiresTheLaserAtItsCooldown()
+    {
+        StartMatch();
         Input.SetAxis("TOGGLE_LIGHT", 1f);
         Input.SetAxis("FIRE_1", 1f);
         // Held for a second: shots at 0, 0.4 and 0.8 s.
         PlayerLoop.Frames(50, Frame);
 
-        Assert.Contains(NetworkEvent.RequestSpawnPoint, sent.events);
+        Assert.Contains(NetworkEvent.RequestSpawnPoint, _sent.events);
         Assert.Equal(new[] { "MachineSpawn", "WeaponSwitch_Laser" }, Fabric.EventManager.Instance.postedEvents.Select(posted => posted.name).Take(2));
         Assert.False(PlayerLoop.objects.Single(o => o.name == "light" && o.transform.parent.parent.name != "machine").GetComponent<Light>().enabled);
         Assert.Equal(3, PlayerLoop.objects.Count(o => o.name == "shot" && o.activeSelf));
         Assert.True(VisibilityUtility.IsNetworkGame());
+    }
+
+    [Fact]
+    public void ThePauseKeyTogglesThePauseMenuOfTheRunningNetworkGameUnlessShortcutsAreBlocked()
+    {
+        GuiController gui = StartMatch().SceneController;
+        GameObject window = PlayerLoop.objects.Single(o => o.name == "pause" && o.transform.parent.name == "start(Clone)");
+        Action pressPause = () =>
+        {
+            Input.SetButton(StringLookup.Get(1840035134), true);
+            PlayerLoop.Frame(Frame);
+            Input.SetButton(StringLookup.Get(1840035134), false);
+            PlayerLoop.Frame(Frame);
+        };
+
+        pressPause();
+        Assert.True(window.activeSelf);
+        Assert.Equal(GuiScreens.PauseMenu, gui.GetActiveScreen());
+        Assert.Equal(1f, Time.timeScale);
+        pressPause();
+        Assert.False(window.activeSelf);
+        gui.SetShortCutMode(ShortCutMode.NoKeyboardInputAllowed);
+        pressPause();
+        Assert.False(window.activeSelf);
     }
 }

@@ -55,26 +55,6 @@ public class ScreenTests : SceneTest
     }
 
     [Fact]
-    public void PauseButtonTogglesThePauseMenuUnlessShortcutsAreBlocked()
-    {
-        var scene = new ScreenScene();
-        var widget = PauseWidget();
-        scene.Add(new PauseMenuController()).SetWidget(widget);
-        new SimulationTicker().Add(new GuiPauseTicker(scene.gui));
-
-        PressPause();
-        Assert.True(widget.IsActive());
-        Assert.Equal(GuiScreens.PauseMenu, scene.gui.GetActiveScreen());
-        PressPause();
-        Assert.False(widget.IsActive());
-        Assert.Equal(GuiScreens.None, scene.gui.GetActiveScreen());
-
-        scene.gui.SetShortCutMode(ShortCutMode.NoKeyboardInputAllowed);
-        PressPause();
-        Assert.False(widget.IsActive());
-    }
-
-    [Fact]
     public void HidingAnotherScreenByIdLeavesTheActiveOneOpenAndShowingOneClosesIt()
     {
         var scene = new ScreenScene();
@@ -382,14 +362,6 @@ public class ScreenTests : SceneTest
         handler.UnsubscribeEvents();
         stats.DamageDealt(3, 7, 100, TargetType.Player);
         Assert.Equal(0.75f, view.healthBar.fillAmount);
-    }
-
-    static void PressPause()
-    {
-        Input.SetButton(StringLookup.Get(1840035134), true);
-        PlayerLoop.Frame(Frame);
-        Input.SetButton(StringLookup.Get(1840035134), false);
-        PlayerLoop.Frame(Frame);
     }
 
     static void SwitchWorld(bool isNetworkGame)
