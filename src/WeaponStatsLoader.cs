@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 sealed class WeaponStatsLoader : EngineBase
 {
-    readonly List<WeaponComponents> _weapons = new List<WeaponComponents>();
+    readonly List<WeaponComponents> _waitingWeapons = new List<WeaponComponents>();
     Dictionary<int, WeaponStatsData> _stats;
 
     [Inject]
@@ -22,8 +22,9 @@ sealed class WeaponStatsLoader : EngineBase
         request.SetAnswer(new ServiceAnswer<Dictionary<int, WeaponStatsData>>(stats =>
         {
             _stats = stats;
-            foreach (WeaponComponents weapon in _weapons)
+            foreach (WeaponComponents weapon in _waitingWeapons)
                 LoadTimings(weapon);
+            _waitingWeapons.Clear();
         },
         error =>
         {
@@ -38,9 +39,10 @@ sealed class WeaponStatsLoader : EngineBase
     /// </summary>
     public void LoadStats(WeaponComponents weapon)
     {
-        _weapons.Add(weapon);
         if (_stats != null)
             LoadTimings(weapon);
+        else
+            _waitingWeapons.Add(weapon);
     }
 
     void LoadTimings(WeaponComponents weapon)

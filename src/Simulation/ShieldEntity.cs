@@ -333,7 +333,7 @@ namespace Simulation
 
         public void SetNodeAsVisible(bool visible)
         {
-            gameObject.SetActive(visible);
+            SetActive(visible);
         }
 
         public void __nd4dcdfe8a7754bc36c3b9501(Action<int, int, int> listener)
