@@ -17,8 +17,9 @@ public static class MatchScene
     public const int DefaultFrames = 300;
 
     /// <summary>
-    /// Each input line is FRAME NAME VALUE: a CharacterInputAxis name sets that axis, any other name
-    /// holds the button (or key) down while VALUE is not 0.
+    /// Each input line is FRAME NAME VALUE: the name of a button on a shown window clicks it when
+    /// VALUE is not 0, a CharacterInputAxis name sets that axis, any other name holds the button (or
+    /// key) down while VALUE is not 0.
     /// </summary>
     public static int Run(int frames, TextReader inputLines)
     {
@@ -54,7 +55,13 @@ public static class MatchScene
                 {
                     Console.WriteLine("[input] frame " + frame + ": " + fields[1] + " " + fields[2]);
                     float value = float.Parse(fields[2], CultureInfo.InvariantCulture);
-                    if (Enum.IsDefined(typeof(CharacterInputAxis), fields[1]))
+                    UIButton button = ShownButton(fields[1]);
+                    if (button != null)
+                    {
+                        if (value != 0f)
+                            button.Click();
+                    }
+                    else if (Enum.IsDefined(typeof(CharacterInputAxis), fields[1]))
                         Input.SetAxis(fields[1], value);
                     else
                         Input.SetButton(fields[1], value != 0f);
@@ -66,6 +73,17 @@ public static class MatchScene
         PlayerLoop.Frame(FrameTime);
         Console.WriteLine("[match] ran " + frames + " frames");
         return 0;
+    }
+
+    static UIButton ShownButton(string name)
+    {
+        foreach (GameObject shown in PlayerLoop.objects)
+        {
+            UIButton button = shown.GetComponent<UIButton>();
+            if (shown.name == name && button != null && button.isActiveAndEnabled)
+                return button;
+        }
+        return null;
     }
 
     /// <summary>
@@ -93,23 +111,13 @@ public static class MatchScene
     static List<Fabric.PostedEvent> _audio;
     static int _audioPrinted;
     static readonly Dictionary<GameObject, bool> _screens = new Dictionary<GameObject, bool>();
+    static readonly Dictionary<Light, bool> _lights = new Dictionary<Light, bool>();
 
     /// <summary>
-    /// Prints each audio event posted since the last call, and each screen window shown or hidden
-    /// with the time scale after it.
+    /// Prints each audio event posted since the last call, as it is heard.
     /// </summary>
-    static void PrintSeen()
+    internal static void PrintHeard()
     {
-        foreach (GameObject window in PlayerLoop.objects)
-        {
-            bool shown;
-            if (window.GetComponent<PauseMenuWidgetSimulation>() == null || (_screens.TryGetValue(window, out shown) && shown == window.activeSelf))
-                continue;
-            if (_screens.ContainsKey(window) || window.activeSelf)
-                Console.WriteLine("[screen] " + window.name + (window.activeSelf ? " shown" : " hidden") + ", time scale " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
-            _screens[window] = window.activeSelf;
-        }
-
         List<Fabric.PostedEvent> posted = Fabric.EventManager.Instance.postedEvents;
         if (posted != _audio)
         {
@@ -121,8 +129,36 @@ public static class MatchScene
     }
 
     /// <summary>
+    /// Prints what was heard, then each light switched on or off and each screen window shown or
+    /// hidden, with the time scale after it, as the frame shows them.
+    /// </summary>
+    static void PrintSeen()
+    {
+        PrintHeard();
+        foreach (GameObject lit in PlayerLoop.objects)
+        {
+            Light light = lit.GetComponent<Light>();
+            bool on;
+            if (light == null || (_lights.TryGetValue(light, out on) && on == light.enabled))
+                continue;
+            if (_lights.ContainsKey(light))
+                Console.WriteLine("[light] " + lit.name + (light.enabled ? " on" : " off"));
+            _lights[light] = light.enabled;
+        }
+        foreach (GameObject window in PlayerLoop.objects)
+        {
+            bool shown;
+            if (window.GetComponent<PauseMenuWidgetSimulation>() == null || (_screens.TryGetValue(window, out shown) && shown == window.activeSelf))
+                continue;
+            if (_screens.ContainsKey(window) || window.activeSelf)
+                Console.WriteLine("[screen] " + window.name + (window.activeSelf ? " shown" : " hidden") + ", time scale " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
+            _screens[window] = window.activeSelf;
+        }
+    }
+
+    /// <summary>
     /// What the match scene holds before anything spawns: the bullet holes' despawn timings, the
-    /// HUD's power bar with its warning and the pause menu's window, closed.
+    /// HUD's power bar with its warning and the pause menu's window, closed, with its buttons.
     /// </summary>
     static GameObject StartPrefab(Dictionary<string, string> settings)
     {
@@ -135,7 +171,14 @@ public static class MatchScene
         powerBar.notEnoughPowerWarning = Child(hud, "NotEnoughPower");
         hud.AddComponent<Simulation.PowerBarNodeHolder>();
         GameObject pauseMenu = Child(prefab, "PauseMenu");
-        pauseMenu.AddComponent<PauseMenuWidgetSimulation>().menus = new[] { Child(pauseMenu, "TestMode") };
+        GameObject testMode = Child(pauseMenu, "TestMode");
+        foreach (ButtonType type in new[] { ButtonType.Confirm, ButtonType.Cancel, ButtonType.Teleport })
+        {
+            GameObject button = Child(testMode, type.ToString());
+            button.AddComponent<UIButton>();
+            button.AddComponent<PauseMenuButton>().buttonType = type;
+        }
+        pauseMenu.AddComponent<PauseMenuWidgetSimulation>().menus = new[] { testMode };
         pauseMenu.SetActive(false);
         return prefab;
     }

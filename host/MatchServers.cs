@@ -55,6 +55,7 @@ public static class MatchServers
         });
         Answer(OperationCode.RaiseEvent, request =>
         {
+            MatchScene.PrintHeard();
             System.Console.WriteLine("[game server] " + (NetworkEvents.NetworkEvent)(byte)request.Parameters[ParameterCode.Code]);
             return new Dictionary<byte, object>();
         });

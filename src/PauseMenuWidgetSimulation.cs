@@ -1,11 +1,13 @@
 using Svelto.IoC;
+using Svelto.SignalChain;
 using UnityEngine;
 
 /// <summary>
 /// The in-match pause menu window; it opens on the menu of the type asked for. The scene's window
-/// hands itself to the pause menu's controller once it is injected.
+/// hands itself to the pause menu's controller once it is injected, and hands it the type of each
+/// button clicked in it.
 /// </summary>
-internal sealed class PauseMenuWidgetSimulation : MonoBehaviour, IPauseMenuWidget, EngineBase
+internal sealed class PauseMenuWidgetSimulation : MonoBehaviour, IPauseMenuWidget, EngineBase, IChainListener
 {
     [Inject]
     internal PauseMenuController PauseMenuController { private get; set; }
@@ -42,5 +44,10 @@ internal sealed class PauseMenuWidgetSimulation : MonoBehaviour, IPauseMenuWidge
     public bool IsActive()
     {
         return gameObject.activeSelf;
+    }
+
+    public void Listen(object message)
+    {
+        PauseMenuController.Clicked((ButtonType)message);
     }
 }

@@ -31,7 +31,7 @@ public class MatchContextTests : SceneTest
 
     /// <summary>
     /// Starts the match scene's context over a start prefab with the HUD's power bar and the pause
-    /// menu's window, and a machine prefab with a body, its head light and a laser cannon.
+    /// menu's window with its teleport button, and a machine prefab with a body, its head light and a laser cannon.
     /// </summary>
     static MatchSimulation StartMatch()
     {
@@ -50,7 +50,10 @@ public class MatchContextTests : SceneTest
         power.powerValue = 100f;
         power.gameObject.AddComponent<PowerBarNodeHolder>();
         GameObject pauseMenu = Child(start, "pause");
-        pauseMenu.AddComponent<PauseMenuWidgetSimulation>().menus = new[] { Child(pauseMenu, "testMode") };
+        GameObject teleport = Child(Child(pauseMenu, "testMode"), "teleport");
+        teleport.AddComponent<UIButton>();
+        teleport.AddComponent<PauseMenuButton>().buttonType = ButtonType.Teleport;
+        pauseMenu.AddComponent<PauseMenuWidgetSimulation>().menus = new[] { teleport.transform.parent.gameObject };
         pauseMenu.SetActive(false);
         Resources.Register(StringLookup.Get(1840015257), start);
         var effect = new GameObject("effect");
@@ -120,6 +123,20 @@ public class MatchContextTests : SceneTest
         Assert.False(window.activeSelf);
         gui.SetShortCutMode(ShortCutMode.NoKeyboardInputAllowed);
         pressPause();
+        Assert.False(window.activeSelf);
+    }
+
+    [Fact]
+    public void TeleportClickedInThePauseMenuRequestsTheTeleportAndHidesTheMenu()
+    {
+        StartMatch();
+        GameObject window = PlayerLoop.objects.Single(o => o.name == "pause" && o.transform.parent.name == "start(Clone)");
+        Input.SetButton(StringLookup.Get(1840035134), true);
+        PlayerLoop.Frames(2, Frame);
+        window.GetComponentInChildren<UIButton>().Click();
+        PlayerLoop.Frame(Frame);
+
+        Assert.Contains(NetworkEvent.RequestTeleport, _sent.events);
         Assert.False(window.activeSelf);
     }
 }
