@@ -75,6 +75,9 @@ public static class MatchScene
         return 0;
     }
 
+    /// <summary>
+    /// The button of that name on a shown window, if there is one.
+    /// </summary>
     static UIButton ShownButton(string name)
     {
         foreach (GameObject shown in PlayerLoop.objects)
