@@ -47,7 +47,7 @@ sealed class AIMindRegistry : EngineBase, IWaitForFrameworkDestruction
 
     void onObjectKilled(int objType, int occupierIndex)
     {
-        if (TargetQuery.isType(TargetType.Player, occupierIndex))
+        if (TargetQuery.isType(TargetType.Player, objType))
         {
             AIMind mind = getAIMind(objType);
             if (mind != null)

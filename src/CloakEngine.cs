@@ -424,9 +424,15 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         // that was added is also removed.
         TimedVisibility.abzb(m_Statistics.toVisibleDuration, playerIndex);
 
-        ModuleItem module = m_PlayerIdToSlotDictionary[playerIndex].wfm;
-        module.GetBadgeObject().SetActive(false);
-        module.GetIconObject().SetActive(true);
+        // Only a player whose cloak module was added has a badge to hide; the local player has
+        // none here.
+        CloakModuleNode slot;
+        if (m_PlayerIdToSlotDictionary.TryGetValue(playerIndex, out slot))
+        {
+            ModuleItem module = slot.wfm;
+            module.GetBadgeObject().SetActive(false);
+            module.GetIconObject().SetActive(true);
+        }
 
         // The ally condition has to match BeginCloak, or the player index would stay in
         // playersCantBeHealed.
@@ -484,10 +490,9 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         // gets cloaked.
         if (slot.IsEquipped() == false)
         {
-            // BecomeInvisible runs before m_ModuleId is updated, so it uses the previously stored
-            // module index. With one local cloak module both are 0.
-            BecomeInvisible();
+            // m_ModuleId is set first, so BecomeInvisible drives the module just activated.
             m_ModuleId = moduleSlotId;
+            BecomeInvisible();
         }
         else
         {

@@ -110,9 +110,8 @@ sealed class ConfigurationLoader : IWaitForFrameworkInitialization
             int currentSeqIdSequenceNumber                  = sortedLoadingMapping.IndexOfKey(curSeqId);
             int lowerTimeCountCalculatedFromCurrentSeqId    = currentSeqIdSequenceNumber + 1;
 
-            // With a single recorded entry the divisor is 0, and float division then yields
-            // infinity or NaN rather than throwing.
-            float ratioOfUnfinishedLoadingProgress          = 1f - (float)(currentSeqIdSequenceNumber) / (float)(_loadingTimeMapping.Count - 1);
+            // With a single recorded entry the divisor is kept at 1, so the ratio stays finite.
+            float ratioOfUnfinishedLoadingProgress          = 1f - (float)(currentSeqIdSequenceNumber) / (float)Mathf.Max(_loadingTimeMapping.Count - 1, 1);
             // For example, with 4 entries and the current id at index 1, this is 2/4 = 0.5, giving
             // a tens value of 5 and a units value of 0.
             float finishedLoadingProgressInPrecentage       = (float)lowerTimeCountCalculatedFromCurrentSeqId / (float)_loadingTimeMapping.Count;

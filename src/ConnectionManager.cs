@@ -141,6 +141,8 @@ sealed class ConnectionManager : EngineBase, IWaitForFrameworkDestruction
         {
             // Throws if the slot has no recorded name.
             string name = _slotNames[slot];
+            // Counted so a world switch waits for these requests before reconnecting.
+            _pendingRequests++;
             ServiceRequest request = ((IServiceRequestFactory)RequestFactory).Create<ServiceRequest>();
             request.Inject(new NamedFlag(name, false));
             request.SetAnswer(new ServiceAnswer(OnRequestSucceeded, OnRequestFailed)).Execute();

@@ -52,8 +52,12 @@ sealed class ExpiringObjectEngine : EngineBase, IEngine, ITickable
 
     public void Tick(float deltaSec)
     {
-        // Assumes a component has been added; Tick dereferences it without a null check, so
-        // ticking before Add or after Remove throws.
+        // Nothing is tracked before Add or after Remove.
+        if (_delayedDespawnComponent == null)
+        {
+            return;
+        }
+
         if (_delayedDespawnComponent.countdown > 0)
         {
             _delayedDespawnComponent.countdown = _delayedDespawnComponent.countdown - deltaSec;

@@ -123,6 +123,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 		_itemSelectedObservable.RemoveAction(OnItemSelected);
 		_itemDeselectedObservable.RemoveAction(OnItemDeselected);
 		LockOnEvents.ysf(OnEquipmentChanged);
+		PlayerEvents.RemoveAction(OnPlayerEvent);
 	}
 
 	void OnPlayerEvent(int playerId)
@@ -135,7 +136,8 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 
 	void OnEquipmentChanged(int playerId, FasterList<EquipmentItem> items, bool destroyed)
 	{
-		if (destroyed && _isLocking)
+		// Only the locked target's destroyed equipment drops the lock.
+		if (destroyed && _isLocking && _targetPlayerId == playerId)
 			ResetLockOn();
 	}
 
@@ -200,6 +202,9 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 		{
 			_lockOnNodes.Remove(lontn.ID);
 			_nodesByItem[lontn.itemDescriptorComponent.itemDescriptor].Remove(lontn);
+			// An item with no node left is forgotten, so selecting it again finds no parameters.
+			if (_nodesByItem[lontn.itemDescriptorComponent.itemDescriptor].Count == 0)
+				_nodesByItem.Remove(lontn.itemDescriptorComponent.itemDescriptor);
 		}
 	}
 
@@ -488,6 +493,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 		_isLocking = _isChangingTarget = false;
 		_lockStage = 0;
 		_targetMachineId = -1;
+		_fullLockReleaseEnd = 0f;
 		LockOnPresenter.irm(_lockStage);
 		NotifyLockState();
 	}

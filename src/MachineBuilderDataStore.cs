@@ -341,9 +341,9 @@ sealed class MachineBuilderDataStore : CollisionGrid
         }
         else
         {
-            // The cell is stored as non-root, so it can overwrite nothing, has no connection cells
-            // and never fires the removed event.
-            AddMachinePart(machineArrayCoordinates, new GridCell(staticMesh, machinePart, machineArrayCoordinates, false));
+            // The cell is stored as root, so it overwrites the coordinate and is saved; it has no
+            // connection cells.
+            AddMachinePart(machineArrayCoordinates, new GridCell(staticMesh, machinePart, machineArrayCoordinates, true));
         }
     }
 
@@ -550,9 +550,8 @@ sealed class MachineBuilderDataStore : CollisionGrid
 
         if (hasBounds == false)
         {
-            // With no colliders, the centre falls back to a fixed grid point, using m_Width and
-            // m_Depth unhalved and half of m_Height.
-            var boundsCenter = new Byte3(m_Width, (byte) (m_Height / 2), m_Depth);
+            // With no colliders, the centre falls back to the middle of the grid.
+            var boundsCenter = new Byte3((byte) (m_Width / 2), (byte) (m_Height / 2), (byte) (m_Depth / 2));
             bounds.center = SweepMath.aaff(boundsCenter, TargetType.Player);
         }
 

@@ -69,6 +69,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
         ItemCategoryEvents.vvz(OnWeaponActivated);
         WeaponEventSource.RemoveCategoryHandler(OnWeaponFiringResultChanged);
+        CloakEventSource.RemoveAction(OnCloakVisible);
     }
 
     /// <summary>
@@ -206,9 +207,10 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
             var contract = weaponResourceNode.wfm;
             if (weaponResourceNode.wfp.weaponOwnedByMe) {
                 var category = contract.GetCategory();
-                // Only local modules are removed; remote entries in playerToCategoryToWeaponMap
-                // stay.
                 categoryToWeaponsMap[category].Remove(contract);
+            } else {
+                // A remote module leaves its owner's list, so a respawn adds it at the same index.
+                playerToCategoryToWeaponMap[weaponResourceNode.wfp.ownerId][contract.GetCategory()].Remove(contract);
             }
             weaponIdToWeaponResourceEngineNodeMap.Remove(weaponResourceNode.ID);
         } else if (node is BattleNode) {
@@ -275,7 +277,8 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
     private void OnCloakVisible(CloakStateInfo cloakInfo) {
         // A visible cloak ends the active cloak: its toggled state is flipped and it goes into
         // cooldown.
-        if (cloakInfo.visible && categoryToActiveWeaponsMap[ItemCategory.CloakModule].Count > 0) {
+        if (cloakInfo.visible && categoryToActiveWeaponsMap.ContainsKey(ItemCategory.CloakModule) &&
+                categoryToActiveWeaponsMap[ItemCategory.CloakModule].Count > 0) {
             var cloakWeapon = categoryToActiveWeaponsMap[ItemCategory.CloakModule][0];
             cloakWeapon.SetEquipped(!cloakWeapon.IsEquipped());
             OnWeaponDeactivated(ItemCategory.CloakModule, cloakWeapon);

@@ -55,12 +55,12 @@ public class ModuleDescriptor : IEquatable<IItemDescriptor>, IEqualityComparer<I
 
 	public static bool operator ==(ModuleDescriptor a, ModuleDescriptor b)
 	{
-		// Two nulls also compare unequal; casting to object keeps this check from recursing into
-		// the operator.
-		if (((object)a) == null || ((object)b) == null)
-			return false;
+		// Two nulls, or the same descriptor, compare equal; casting to object keeps the null check
+		// from recursing into the operator.
 		if (ReferenceEquals(a, b))
 			return true;
+		if (((object)a) == null || ((object)b) == null)
+			return false;
 		return a.itemCategory == b.itemCategory && a.itemSize == b.itemSize;
 	}
 

@@ -126,9 +126,9 @@ internal abstract class PhotonLobbyClient : LoadBalancingClient
         else
         {
             onConnected += () => RunWhenConnected(onSuccess, onError);
-            Reconnect();
             if (onError != null)
                 onFailed += () => onError(GetConnectionError());
+            Reconnect();
         }
     }
 
@@ -189,7 +189,7 @@ internal abstract class PhotonLobbyClient : LoadBalancingClient
     public void SendOperation(ExitGames.Client.Photon.OperationRequest request, Action<Exception> onError, bool encrypt, byte channelId)
     {
         if (IsInLobby())
-            SendOperationInternal(request, onError, encrypt, 0);
+            SendOperationInternal(request, onError, encrypt, channelId);
         else
             onError(new Exception(StringLookup.Get(1840005247) + GetClientLabel()));
     }
@@ -319,6 +319,8 @@ internal abstract class PhotonLobbyClient : LoadBalancingClient
             Utility.Console.Log(StringLookup.Get(1840009210) + GetClientLabel());
 
             CreateGameObject();
+            // A reconnect keeps the helper, so its earlier service routine is stopped first.
+            _connectionMonobehavior.StopAllCoroutines();
             _connectionMonobehavior.StartCoroutine(ServiceRoutine());
 
             if (runner == null)

@@ -40,9 +40,7 @@ internal sealed class PlayerDamageAnimationHandler : EngineBase
 
     private void OnDamageReceived(int shooterId, int targetId, int health, TargetType targetType)
     {
-        // The damage event's own targetType is not checked; only whether the id is the local
-        // player's.
-        if (TargetLookup.IsLocalTarget(TargetType.Player, targetId))
+        if (TargetLookup.IsLocalTarget(targetType, targetId))
         {
             damageAnimationView.UpdateBar(health);
         }

@@ -4,7 +4,7 @@ internal sealed class TypedLink : ValueBehaviour {
   }
 
   public Component GetComponent() {
-    // Throws InvalidCastException unless the stored value is a Component or null.
+    // The stored short is the Component kind itself, so the cast only names it.
     return (Component)GetStoredValue();
   }
 }

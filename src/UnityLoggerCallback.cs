@@ -39,7 +39,10 @@ public static class UnityLoggerCallback
 	// this is called on any thread
 	private static void HandleLogThreaded(string logString, string stackTrace, LogType type)
 	{
-		if (_callbacks != null)
+		Action<string, string, LogType, Thread> callbacks;
+		lock (_lock)
+			callbacks = _callbacks;
+		if (callbacks != null)
 		{
 			string log = logString;
 			string stack = stackTrace;
@@ -47,16 +50,19 @@ public static class UnityLoggerCallback
 
 			if (MainThreadCaller.isCurrentThreadMain)
             {
-				_callbacks(log, stack, type_, Thread.CurrentThread);
+				callbacks(log, stack, type_, Thread.CurrentThread);
 			}
 			else
 			{
 				// Capture the logging thread here, because inside the queued action
 				// Thread.CurrentThread would be the main thread. Callbacks therefore always run on
-				// the main thread.
+				// the main thread, and only those still added when the action runs are called.
 				Thread thread = Thread.CurrentThread;
 				MainThreadCaller.Instance.PushAction(() => {
-					_callbacks(log, stack, type_, thread);
+					lock (_lock)
+						callbacks = _callbacks;
+					if (callbacks != null)
+						callbacks(log, stack, type_, thread);
 				});
 			}
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Svelto.ES;
 using Svelto.Context;
 using Svelto.DataStructures;
@@ -122,12 +123,16 @@ internal sealed class WeaponFireTimingEngine : INodeEngine<INode>, IWaitForFrame
             if (cooldownTrackers.TryGetValue(machineId, out tracker)) {
                 tracker.log[item] = tracker.log[item] - 1;
                 tracker.fireTimings[item].UnorderredRemove(weaponNode);
-                // When the last node of an item leaves, the whole tracker for that machine is
-                // dropped, along with the item's entry in nodesByItem.
+                // When the last node of an item leaves, the machine's tracker is dropped once it has
+                // no node left, and the item's entry in nodesByItem once no machine uses the item.
                 if (tracker.log[item] == 0) {
-                    tracker.log.Remove(item);
-                    cooldownTrackers.Remove(machineId);
-                    nodesByItem.Remove(item);
+                    if (tracker.fireTimings.Values.All(timings => timings.Count == 0)) {
+                        tracker.log.Remove(item);
+                        cooldownTrackers.Remove(machineId);
+                    }
+                    if (!weaponNodes.Values.Any(other => other.itemDescriptorComponent.itemDescriptor.Equals(item))) {
+                        nodesByItem.Remove(item);
+                    }
                 }
             }
         } else if (node is PowerBarNode) {

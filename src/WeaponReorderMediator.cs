@@ -303,6 +303,8 @@ sealed class WeaponReorderMediator : GuiScreenBase, Svelto.ES.Legacy.IComponent,
         else
         {
             _onNewEquipment(_selectedWeaponDescriptor);
+            // The item was handed on, so the next close cancels again.
+            _doCancel = true;
         }
     }
 

@@ -36,6 +36,15 @@ public class rotateObject : MonoBehaviour
 
         StartCoroutine(RotateObject());
     }
+
+    /// <summary>
+    /// Disabling the script stops its rotation; OnEnable starts it again.
+    /// </summary>
+    private void OnDisable()
+    {
+        StopAllCoroutines();
+    }
+
     IEnumerator RotateObject()
     {
         while(true) // INFINITE looping so we constantly ratte our object

@@ -149,6 +149,19 @@ public class ConnectionTests : SceneTest
     }
 
     [Fact]
+    public void LobbyClientAskedWhileItsDisconnectIsUnderWayFailsTheCallAtOnce()
+    {
+        var client = new ServerConnectionImpl(AppContext.GetInstance().GetGameObjectFactory());
+        var errors = new List<Exception>();
+        Servers.Run(10);
+
+        client.Shutdown();
+        client.RunWhenConnected(call => { }, errors.Add);
+
+        Assert.Single(errors);
+    }
+
+    [Fact]
     public void SessionHandsEventsToItsListenersAndAFatalErrorEventOpensTheErrorWindow()
     {
         PhotonSession.platoon = new NetworkStatus(true);
@@ -382,13 +395,23 @@ public class ConnectionTests : SceneTest
     [Fact]
     public void ConnectionManagerClosesTheSessionAndRejoinsTheWorldOnAWorldSwitch()
     {
+        Servers.Handle(21, request => new Dictionary<byte, object>());
         var container = new ContextContainer(new ContextNotifier());
-        StartConnectionManager(container);
+        ConnectionManager manager = StartConnectionManager(container);
         container.Build<SceneEvents>().NotifySceneReady(1);
+        ReportPlayer(2);
+        ReportPlayer(4);
         Servers.Run(2);
         Connection startConnection = NetworkRequest.connection;
+        manager.ReleaseSlot(GameDataStore.Players[2].id);
+        Servers.Run(2);
 
+        // The switch waits for the answer to a slot request still on its way before it rejoins.
+        container.Build<GameEventRegistry>().NotifyPlayerDisconnected(GameDataStore.Players[4].id, 0);
         var switching = container.Build<VisibilityUtility>().SwitchWorld(false, false);
+        switching.MoveNext();
+        Servers.Run(1);
+        Assert.Same(startConnection, NetworkRequest.connection);
         while (switching.MoveNext())
             Servers.Run(1);
         ReportPlayer(3);
@@ -397,6 +420,6 @@ public class ConnectionTests : SceneTest
         Assert.NotNull(startConnection);
         Assert.NotSame(startConnection, NetworkRequest.connection);
         Assert.True(NetworkRequest.connection.Connected);
-        Assert.Empty(GameDataStore.Players);
+        Assert.False(GameDataStore.Players.ContainsKey(3));
     }
 }

@@ -18,6 +18,13 @@ public class EngineScriptTests : SceneTest
         Vector3 euler = spinner.transform.rotation.eulerAngles;
         Assert.InRange(euler.y, 88f, 92f);
         Assert.InRange(euler.x, -0.01f, 0.01f);
+
+        // Disabled, the script stops turning; enabled again, it turns at the same speed.
+        rotate.enabled = false;
+        PlayerLoop.Frames(50, Frame);
+        rotate.enabled = true;
+        PlayerLoop.Frames(50, Frame);
+        Assert.InRange(spinner.transform.rotation.eulerAngles.y, 178f, 182f);
     }
 
     [Fact]

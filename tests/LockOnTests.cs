@@ -212,6 +212,25 @@ public class LockOnTests : SceneTest
     }
 
     [Fact]
+    public void ALockOnItemWhoseLastWeaponIsGoneCanBeSelectedAgainWhileOtherWeaponsRemain()
+    {
+        WeaponComponents rocket = SelectLockOnWeapon();
+        var seeker = new GameObject("seeker").AddComponent<WeaponComponents>();
+        seeker.weaponOwnedByMe = true;
+        seeker.machineId = 4;
+        seeker.itemDescriptor = new WeaponDescriptor(ItemCategory.Seeker, ItemSize.Medium);
+        seeker.gameObject.AddComponent<LockOnTargetNodeHolder>();
+        _nodeRoot.BuildEntity(12, seeker.gameObject);
+        UnityEngine.Object.Destroy(rocket.gameObject);
+        PlayerLoop.Frame(Frame);
+
+        _container.Build<ItemRegistry>().NotifyWeaponSelected(4, Rocket);
+        PlayerLoop.Frame(Frame);
+
+        Assert.Empty(_heard);
+    }
+
+    [Fact]
     public void TheSweepFindsTheOccupiedCellsAlongTheRayInTheBodysGridUpToTheResultLength()
     {
         var body = new GameObject("machine").AddComponent<Rigidbody>();

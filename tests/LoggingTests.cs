@@ -78,5 +78,14 @@ public class LoggingTests : SceneTest
         }
 
         Assert.Equal(new[] { "from worker on worker run on main" }, calls);
+
+        // Loggers reset before the main thread runs a queued log: it reaches none.
+        UnityLoggerCallback.AddLogger(logger);
+        Thread late = new Thread(() => Debug.Log("late"));
+        late.Start();
+        late.Join();
+        UnityLoggerCallback.Reset();
+        Assert.Empty(ExceptionsLogged(() => PlayerLoop.Frame(Frame)));
+        Assert.Single(calls);
     }
 }

@@ -92,7 +92,7 @@ public class LoginTests : SceneTest
     }
 
     [Fact]
-    public void LoginButtonSignsInThroughEveryCheckRecordingEachStepAndRemembersTheCredentials()
+    public void LoginButtonSignsInThroughEveryCheckRecordingEachStepAndRemembersTheNameButNotThePassword()
     {
         LoginServers.Register(_settings);
         var log = new List<string>();
@@ -119,7 +119,8 @@ public class LoginTests : SceneTest
         Assert.True(ConfigStore.TryGetValue("maintenanceMode", out value));
         Assert.Equal("off", value);
         Assert.Equal("en", GameSettings.LanguagePreference);
-        Assert.Equal("hunter2", StringUtil.Decrypt(PlayerPrefs.GetString("Password")));
+        Assert.Equal("pilot", StringUtil.Decrypt(PlayerPrefs.GetString("Username")));
+        Assert.False(PlayerPrefs.HasKey("Password"));
         Assert.Equal("pilot@example.com", PlayerPrefs.GetString("Email:pilot"));
         Assert.Equal(new[] { "GAME_STARTED", "REQUESTING_MAINTENANCE_MODE", "LOGIN_BUTTON_CLICKED", "LOGIN_SUCCEEDED",
             "EAC_CONNECTED", "EAC_VALIDATED", "LAST_BUILD_CHECKED", "REQUESTING_MAINTENANCE_MODE",

@@ -278,12 +278,14 @@ public class MachineTests : SceneTest
         Assert.Equal(new[] { b }, grid.GetCubeObjects(new Byte3(1, 0, 0), false, false));
         Assert.Equal(new Byte3(4, 0, 2), grid.FindBoundingBox());
 
+        // A cube put in through ReplaceCube is a block of its own, saved with the others.
+        grid.ReplaceCube(new Byte3(2, 0, 0), Cube(new Byte3(2, 0, 0), 0), Mesh("d", new Vector3(2f, 0f, 0f)));
         MachineModel model = grid.GetMachineModel();
         MachineBlockData saved = model.agca().fki().Single(block => block.fjp == new Byte3(4, 0, 2));
         Assert.Equal(40u, saved.fjo);
         Assert.Equal(6, saved.fjq);
         Assert.Equal(3, saved.fjr);
-        Assert.Equal(3, model.agca().fki().Count());
+        Assert.Equal(4, model.agca().fki().Count());
 
         Bounds bounds = new Bounds();
         var routine = grid.BuildBoundsAsync(result => bounds = result);

@@ -524,7 +524,7 @@ public class MatchFlowTests : SceneTest
         Assert.InRange(mind.transform.position.z, 0.9f, 1.1f);
         Assert.Null(registry.PickRandomPathNode(false));
 
-        match.Build<ITargetLookup>().RegisterTarget(TargetType.Player, 7, 0);
+        match.Build<ITargetLookup>().RegisterTarget(TargetType.Player, 3, 0);
         match.Build<GameEventRegistry>().NotifyObjectKilled(3, 7);
         Assert.Equal(1, registry.GetAIMindCount());
         PlayerLoop.Frames(2, Frame);

@@ -228,6 +228,24 @@ public class ModuleTests : SceneTest
     }
 
     [Fact]
+    public void TheSecondLocalCloakModuleCloaksWithItsOwnBadgeAndDrain()
+    {
+        AddCloakEngine();
+        AddMachine(Me, MyMachine, new Material(Shader.Find("cubes")));
+        ModuleComponents first = AddModule(31, ItemCategory.CloakModule, Me);
+        ModuleComponents second = AddModule(32, ItemCategory.CloakModule, Me);
+        _notifier.NotifyFrameworkInitialized();
+        PlayerLoop.Frame(Frame);
+
+        // As ModuleCooldownEngine uses the module at its slot index.
+        second.SetSlotIndex(1);
+
+        Assert.True(second.badge.activeSelf);
+        Assert.False(first.badge.activeSelf);
+        Assert.Equal(5f, second.drainRate);
+    }
+
+    [Fact]
     public void ARemoteCloakFadesThatMachineAndLocalWeaponsLeaveItAloneUntilItRespawns()
     {
         AddCloakEngine();
@@ -252,6 +270,9 @@ public class ModuleTests : SceneTest
         PlayerLoop.Frames(30, Frame);
         Assert.Equal(0.7f, renderer.material.GetFloat(CloakFloat));
 
+        // The local player's respawn has no remote cloak module to reset, and the ally's still runs.
+        int me = Me;
+        _container.Build<PlayerRespawnBroadcaster>().Dispatch(ref me);
         _container.Build<PlayerRespawnBroadcaster>().Dispatch(ref player);
         Assert.Empty(mine.playersCantBeHealed);
         Assert.Empty(mine.machinesExcludedFromExplosion);
@@ -305,6 +326,10 @@ public class ModuleTests : SceneTest
         PlayerLoop.Frame(Frame);
         Assert.True(Hud<bool>("_usable", ItemCategory.TeleportModule));
 
+        // A visible cloak state finds no cloak module to retire.
+        var visible = new CloakStateInfo { visible = true };
+        _container.Build<CloakStateBroadcaster>().Dispatch(ref visible);
+
         // A fire of the category gives the cost back and resets its timer, so it is ready at once.
         Use(ItemCategory.TeleportModule);
         Assert.Equal(70f, powerBar.powerValue);
@@ -312,6 +337,25 @@ public class ModuleTests : SceneTest
         Assert.Equal(100f, powerBar.powerValue);
         PlayerLoop.Frame(Frame);
         Assert.True(teleport.readyEffect.activeSelf);
+    }
+
+    [Fact]
+    public void ARemoteModuleShowsTheReadyStateSentForItsSlotAlsoAfterItsOwnerRespawns()
+    {
+        ModuleCooldownEngine engine = AddModuleCooldownEngine();
+        ModuleComponents before = AddModule(51, ItemCategory.CloakModule, 5);
+        _notifier.NotifyFrameworkInitialized();
+        PlayerLoop.Frame(Frame);
+        engine.SetWeaponActive(true, 5, 0, ItemCategory.CloakModule);
+        Assert.True(before.readyEffect.activeSelf);
+
+        // Respawned, the player's module is built anew in the same slot.
+        UnityEngine.Object.Destroy(before.gameObject);
+        ModuleComponents after = AddModule(52, ItemCategory.CloakModule, 5);
+        PlayerLoop.Frame(Frame);
+        engine.SetWeaponActive(true, 5, 0, ItemCategory.CloakModule);
+
+        Assert.True(after.readyEffect.activeSelf);
     }
 
     [Fact]

@@ -52,6 +52,29 @@ public abstract class SceneTest : IDisposable
         nodeRoot.BuildEntity(99, gameObject);
         return powerBar;
     }
+
+    /// <summary>
+    /// The exceptions logged while run ran: the player loop logs what a script's Update throws.
+    /// </summary>
+    protected static List<string> ExceptionsLogged(Action run)
+    {
+        var logged = new List<string>();
+        Application.LogCallback record = (text, stackTrace, type) =>
+        {
+            if (type == LogType.Exception)
+                logged.Add(text);
+        };
+        Application.logMessageReceived += record;
+        try
+        {
+            run();
+        }
+        finally
+        {
+            Application.logMessageReceived -= record;
+        }
+        return logged;
+    }
 }
 
 /// <summary>

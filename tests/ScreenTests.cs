@@ -301,6 +301,14 @@ public class ScreenTests : SceneTest
         Assert.Null(cancelled);
         Assert.False(view.IsActive());
 
+        // Opened again and closed with no pick, it cancels.
+        picked = null;
+        scene.gui.HandleGuiInput(GuiScreens.ManageLoadoutScreen, GuiInputType.Show);
+        loadout.OnButtonClicked(ButtonType.Confirm);
+        Assert.Same(view.buttons, cancelled);
+        Assert.Null(picked);
+        cancelled = null;
+
         loadout.ShowItemSelection(rail);
         view.buttons[1].buttonState = WeaponReorderButton.State.MoveToSlot;
         loadout.OnSlotClicked(view.buttons[1]);
@@ -356,6 +364,7 @@ public class ScreenTests : SceneTest
         stats.DamageDealt(3, 7, 150, TargetType.Player);
         Assert.Equal(0.75f, view.healthBar.fillAmount);
         stats.DamageDealt(7, 8, 20, TargetType.Player);
+        stats.DamageDealt(3, 7, 20, TargetType.TeamBase);
         stats.HealthInitialized(8, 50);
         Assert.Equal(0.75f, view.healthBar.fillAmount);
 

@@ -194,6 +194,22 @@ public class TelemetryTests : SceneTest
     }
 
     [Fact]
+    public void ALoadingReportFromOneRecordedStageGivesAFiniteUnfinishedRatio()
+    {
+        JoinGameServer("pilot");
+        PlayerIOServer.Handle("GetLoadingStageData", request => Message.Create(request.Type, 1, 4));
+        StartLocalPlayer(1, 0);
+        var loader = _container.Inject(new ConfigurationLoader());
+        _notifier.NotifyFrameworkInitialized();
+        PlayerLoop.Frames(2, Frame);
+
+        loader.RecordLevelScore(1, 500);
+        _container.Build<ITargetLookup>().RegisterTarget(TargetType.Player, 1, 0);
+
+        Assert.Contains("Loading stage 2: unfinished ratio 1" + Environment.NewLine, SwitchWorld(_container));
+    }
+
+    [Fact]
     public void NoLoadingReportGoesOutBeforeTheMapHasLoadedOrWithoutTheStageInfo()
     {
         // No game server: the stage info request fails, though the map loads.

@@ -17,6 +17,8 @@ public class WeaponItemTests : SceneTest
         Assert.Equal(2, counts[new WeaponDescriptor(ItemCategory.RailGun, ItemSize.Medium)]);
         Assert.NotEqual(new WeaponDescriptor(ItemCategory.RailGun, ItemSize.Medium), new WeaponDescriptor(ItemCategory.Seeker, ItemSize.Medium));
         Assert.False(new WeaponDescriptor(ItemCategory.CloakModule, ItemSize.Medium).Equals(new ModuleDescriptor(ItemCategory.CloakModule, ItemSize.Medium)));
+        ModuleDescriptor none = null;
+        Assert.True(none == null);
     }
 
     [Fact]

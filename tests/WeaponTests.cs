@@ -157,6 +157,26 @@ public class WeaponTests : SceneTest
     }
 
     [Fact]
+    public void AMachineLosingItsLastWeaponOfAnItemLeavesItsOtherItemsAndOtherMachinesFiring()
+    {
+        AddFireTimingEngine();
+        BuildWeapon<WeaponFireTimingNodeHolder>(11, Laser);
+        var plasma = BuildWeapon<WeaponFireTimingNodeHolder>(21, Plasma);
+        BuildWeapon<WeaponFireTimingNodeHolder>(31, Plasma).machineId = 5;
+        BuildPowerBar(_nodeRoot, 100f);
+        PlayerLoop.Frame(Frame);
+        _container.Build<ItemRegistry>().NotifyWeaponSelected(4, Laser);
+        _container.Build<ItemRegistry>().NotifyWeaponSelected(5, Plasma);
+
+        UnityEngine.Object.Destroy(plasma.gameObject);
+        PlayerLoop.Frame(Frame);
+        PressFire(4);
+        PressFire(5);
+
+        Assert.Equal(new[] { 4, 5 }, _ready);
+    }
+
+    [Fact]
     public void ASwitchedAwayItemsCooldownShrinksByTheTimeSpentAway()
     {
         AddFireTimingEngine();
@@ -280,6 +300,8 @@ public class WeaponTests : SceneTest
         var despawns = new GameObject("despawns").AddComponent<BulletDespawnTimings>();
         despawns.countdown = 0.1f;
         despawns.despawnDelay = 2f;
+        // Ticked before its timings are added, it has nothing to do.
+        Assert.Empty(ExceptionsLogged(() => PlayerLoop.Frame(Frame)));
         legacyRoot.AddComponent(despawns);
 
         var hole = new GameObject("hole");

@@ -306,7 +306,8 @@ namespace Login
 			{
 				PlayerPrefs.SetInt("RememberMe", 1);
 				PlayerPrefs.SetString("Username", StringUtil.Encrypt(_username));
-				PlayerPrefs.SetString("Password", StringUtil.Encrypt(_password));
+				// The password is not kept: anyone on the machine could decrypt it.
+				PlayerPrefs.DeleteKey("Password");
 			}
 			else
 			{
@@ -588,6 +589,7 @@ namespace Login
 				}
 				catch (Exception e)
 				{
+					_errorMessage = string.Empty;
 					Utility.Console.LogError("Unhandled ErrorState: " + e.Message);
 					LogLoginError("Unhandled ErrorState: ", e.Message, e.StackTrace);
 				}
