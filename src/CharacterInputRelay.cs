@@ -23,11 +23,12 @@ internal sealed class CharacterInputRelay : InputRelayBase, ShieldInputComponent
 
     public void HandleCharacterInput(InputCharacterData input)
     {
-        // A handler removed by another thread after this check could leave the delegate null when
-        // it is invoked.
-        if (characterInputHandler != null)
+        // The delegate is read once, so a handler removed by another thread cannot leave it null
+        // between the check and the call.
+        Action<InputCharacterData> handler = characterInputHandler;
+        if (handler != null)
         {
-            characterInputHandler(input);
+            handler(input);
         }
     }
 }

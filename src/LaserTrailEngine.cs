@@ -76,7 +76,7 @@ sealed class LaserTrailEngine : INodeEngine<INode>, ITickable
     private void DisableWithCountdown(LaserProjectileTrailNode currentNode)
     {
         ILaserProjectileTrailEffects trailComp = currentNode.trailEffects;
-        // One second of countdown, measured in fixedDeltaTime steps.
+        // One second of countdown.
         trailComp.disableCountdown = 1;
     }
 
@@ -105,9 +105,8 @@ sealed class LaserTrailEngine : INodeEngine<INode>, ITickable
         ILaserProjectileTrailEffects trailComp = currentNode.trailEffects;
         if (trailComp.disableCountdown > 0)
         {
-            // Each tick subtracts the fixed step rather than deltaSec, so the countdown runs in
-            // physics-step time.
-            trailComp.disableCountdown -= Time.fixedDeltaTime;
+            // The engine is ticked once a frame, so each tick subtracts the frame's time.
+            trailComp.disableCountdown -= Time.deltaTime;
             if (trailComp.disableCountdown <= 0)
             {
                 DisableGameObject(currentNode);

@@ -164,6 +164,15 @@ public sealed class WalletWidget : MonoBehaviour, IChainListener
 		if (time <= 0.0f)
 		{
 			relevantTextMesh.text = newVal.ToString();
+			// Stored as the animated path does, so the next change counts from the shown value.
+			if (isSC)
+			{
+				_currentSC = newVal;
+			}
+			else
+			{
+				_currentHC = newVal;
+			}
 		}
 		else
 		{

@@ -74,7 +74,7 @@ namespace Simulation
 
             foreach(var player in targetingPlayers.Keys)
             {
-                if(!m_lockedOnArrows.ContainsKey(player))
+                if(!m_lockedOnArrows.ContainsKey(player) && m_lockedOnArrows.Count < m_maxArrows)
                     m_lockedOnArrows[player] = CreateLiveArrow(player);
             }
         }

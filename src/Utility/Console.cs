@@ -76,14 +76,17 @@ namespace Utility
 				string utc     = DateTime.UtcNow.ToLongTimeString();
 				// The header uses UTC, but elapsed is local time measured against the process
 				// StartTime.
-				string elapsed = (DateTime.Now - System.Diagnostics.Process.GetCurrentProcess().StartTime).ToString();
+				System.Diagnostics.Process process = System.Diagnostics.Process.GetCurrentProcess();
+				string elapsed = (DateTime.Now - process.StartTime).ToString();
+				process.Dispose();
 	
 				_textBuilderCache.Length = 0;
 				_textBuilderCache.Append('[').Append(utc);
 				_textBuilderCache.Append(StringLookup.mqu(1840106143)).Append(elapsed);
 				// Drop the last three characters of the TimeSpan text, e.g. "00:01:23.4567890"
-				// becomes "00:01:23.4567". With a zero fraction, "00:01:23" would become "00:01".
-				_textBuilderCache.Length = _textBuilderCache.Length - 3;
+				// becomes "00:01:23.4567". A zero fraction, "00:01:23", has none to drop.
+				if (elapsed.Length > 8 && elapsed[elapsed.Length - 8] == '.')
+					_textBuilderCache.Length = _textBuilderCache.Length - 3;
 				_textBuilderCache.Append(StringLookup.mqu(1840106148)).AppendLine(message);
 				fullMessage = _textBuilderCache.ToString();
 			}
