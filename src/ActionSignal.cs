@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Holds a single handler. SetHandler replaces the previous one.
 /// </summary>
-abstract class ActionSignal<T0, T1> : azq
+abstract class ActionSignal<T0, T1> : ActionSignalBase
 {
 	Action<T0, T1> _handler;
 

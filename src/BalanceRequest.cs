@@ -11,7 +11,7 @@ internal sealed class BalanceRequest : PhotonRequestBase<BalanceResponse>, IAnsw
                                        IServiceRequest<Dictionary<uint, uint>>, IBalanceRequest, IServiceRequest {
     private Dictionary<uint, uint> balances;
 
-    public BalanceRequest() : base(StringLookup.mqu(1840040879), StringLookup.mqu(1839997995), 0) {
+    public BalanceRequest() : base(StringLookup.Get(1840040879), StringLookup.Get(1839997995), 0) {
     }
 
     protected override byte GetOperationCode() {
@@ -57,15 +57,15 @@ internal sealed class BalanceRequest : PhotonRequestBase<BalanceResponse>, IAnsw
         balance.hardCurrency = Convert.ToUInt32(hardCurrency);
         // Currency cache is replaced outright, while the item cache is merged into, so items
         // absent from this answer keep their old amounts.
-        GameDataStore.mbg = new uint[] { balance.softCurrency, balance.hardCurrency };
-        if (GameDataStore.mbn == null) {
-            GameDataStore.mbn = new Dictionary<uint, uint>();
+        GameDataStore.currencies = new uint[] { balance.softCurrency, balance.hardCurrency };
+        if (GameDataStore.itemAmounts == null) {
+            GameDataStore.itemAmounts = new Dictionary<uint, uint>();
         }
         var result = new Dictionary<uint, uint>();
         foreach (var pair in items) {
             var key = Convert.ToUInt32(pair.Key, 16);
             var value = Convert.ToUInt32(pair.Value);
-            GameDataStore.mbn[key] = value;
+            GameDataStore.itemAmounts[key] = value;
             result[key] = value;
         }
         return new BalanceResponse(new uint[] { balance.softCurrency, balance.hardCurrency },

@@ -8,7 +8,7 @@ internal sealed class BaseStateController
     Vector3 _ownBasePosition;
     Vector3 _enemyBasePosition;
 
-    public void wvv(Vector3 position, bool isOwnTeam)
+    public void SetBasePosition(Vector3 position, bool isOwnTeam)
     {
         if (isOwnTeam)
             _ownBasePosition = position;

@@ -5,5 +5,5 @@ using Svelto.ES;
 /// </summary>
 sealed class BattleNode : NodeWithID
 {
-    public MatchEvents eds;
+    public MatchEvents shield;
 }

@@ -202,7 +202,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         m_RemoteInvisibleAction = BecomeInvisibleRemote;
         // This is paired with the unsubscribe in OnFrameworkDestroyed, and both calls must pass
         // the same method group.
-        SimulationEvents.ysm(OnPlayerEvent);
+        SimulationEvents.AddPlayersEventListener(OnPlayerEvent);
 
         // The fired value is ignored, so firing any weapon decloaks the local machine.
         WeaponFiredEvents.AddAction((float value) =>
@@ -222,7 +222,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     /// </summary>
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
-        SimulationEvents.ysn(OnPlayerEvent);
+        SimulationEvents.RemovePlayersEventListener(OnPlayerEvent);
     }
 
     Type[] INodesEngine.AcceptedNodes()
@@ -240,8 +240,8 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         var slot = node as CloakModuleNode;
         if (slot != null)
         {
-            ModuleItem slotNode = slot.wfm;
-            int ownerId = slot.wfp.ownerId;
+            ModuleItem slotNode = slot.module;
+            int ownerId = slot.owner.ownerId;
             // Only the first branch checks the item category, so modules of other categories fall
             // through without being tracked.
             if (slotNode.GetCategory() == ItemCategory.CloakModule)
@@ -255,7 +255,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
 
                     slotNode.AddOnItemAdded(ToggleCloak);
 
-                    slot.wfq.manaDrained.observers += ManaFilledEventHandler; 
+                    slot.manaDrain.manaDrained.observers += ManaFilledEventHandler; 
                 }
                 else //get other players cloak modules and add them to our dictionary (for synch purpose)
                 {
@@ -309,8 +309,8 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         if (asNode != null)
         {
             var asSlotNode = asNode as CloakModuleNode;
-            int ownerId = asSlotNode.wfp.ownerId;
-            ModuleItem slotNode = asSlotNode.wfm;
+            int ownerId = asSlotNode.owner.ownerId;
+            ModuleItem slotNode = asSlotNode.module;
 
             //remove our own cloak module from the list on disconnect
             if (slotNode.GetCategory() == ItemCategory.CloakModule &&
@@ -322,7 +322,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
                 // module stops driving this engine.
                 slotNode.RemoveOnItemAdded(ToggleCloak);
 
-                asSlotNode.wfq.manaDrained.observers -= ManaFilledEventHandler;
+                asSlotNode.manaDrain.manaDrained.observers -= ManaFilledEventHandler;
             }
         }
         else
@@ -378,10 +378,10 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         // BeginCloak receives a player id and maps it to an index. Every list and dictionary below
         // is keyed by that index.
         int playerIndex = PlayerIdMapper.CalculateSoldierId(TargetType.Player, playerId);
-        TimedVisibility.abza(m_Statistics.toInvisibleDuration, playerIndex, m_RemoteInvisibleAction);
+        TimedVisibility.MakeInvisibleAfter(m_Statistics.toInvisibleDuration, playerIndex, m_RemoteInvisibleAction);
 
         // This throws KeyNotFoundException if the player's cloak module node was never added.
-        ModuleItem module = m_PlayerIdToSlotDictionary[playerIndex].wfm;
+        ModuleItem module = m_PlayerIdToSlotDictionary[playerIndex].module;
         module.GetBadgeObject().SetActive(true);
         module.GetIconObject().SetActive(false);
 
@@ -422,14 +422,14 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         int playerIndex = PlayerIdMapper.CalculateSoldierId(TargetType.Player, playerId);
         // This reverses BeginCloak step for step. The checks must stay the same so every index
         // that was added is also removed.
-        TimedVisibility.abzb(m_Statistics.toVisibleDuration, playerIndex);
+        TimedVisibility.RestoreMaterialsAfter(m_Statistics.toVisibleDuration, playerIndex);
 
         // Only a player whose cloak module was added has a badge to hide; the local player has
         // none here.
         CloakModuleNode slot;
         if (m_PlayerIdToSlotDictionary.TryGetValue(playerIndex, out slot))
         {
-            ModuleItem module = slot.wfm;
+            ModuleItem module = slot.module;
             module.GetBadgeObject().SetActive(false);
             module.GetIconObject().SetActive(true);
         }
@@ -485,7 +485,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     {
         // moduleSlotId indexes m_CloakSlotList, so it must be below the number of local cloak
         // modules added.
-        ModuleItem slot = m_CloakSlotList[moduleSlotId].wfm;
+        ModuleItem slot = m_CloakSlotList[moduleSlotId].module;
         // The module's state is read before the switch. A false result means it is inactive, so it
         // gets cloaked.
         if (slot.IsEquipped() == false)
@@ -517,14 +517,14 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         m_Cloaked = true;
 
         int playerIndex = PlayerIdMapper.CalculateSoldierId(TargetType.Player, LocalPlayer.GetLocalTargetId());
-        TimedVisibility.abza(m_Statistics.toInvisibleDuration, playerIndex, m_LocalInvisibleAction);
+        TimedVisibility.MakeInvisibleAfter(m_Statistics.toInvisibleDuration, playerIndex, m_LocalInvisibleAction);
 
-        m_CloakSlotList[m_ModuleId].wfm.GetBadgeObject().SetActive(true);
-        m_CloakSlotList[m_ModuleId].wfm.GetIconObject().SetActive(false);
+        m_CloakSlotList[m_ModuleId].module.GetBadgeObject().SetActive(true);
+        m_CloakSlotList[m_ModuleId].module.GetIconObject().SetActive(false);
 
         // The drain rate must be set before draining is activated.
-        m_CloakSlotList[m_ModuleId].wfq.drainRate = m_Statistics.manaCost;
-        m_CloakSlotList[m_ModuleId].wfq.activateManaDraining.Dispatch(ref m_Cloaked);
+        m_CloakSlotList[m_ModuleId].manaDrain.drainRate = m_Statistics.manaCost;
+        m_CloakSlotList[m_ModuleId].manaDrain.activateManaDraining.Dispatch(ref m_Cloaked);
 
         m_CloakStateInfo.visible = false;
         m_CloakStateInfo.moduleId = m_ModuleId;
@@ -537,7 +537,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     /// </summary>
     void BecomeInvisible(Material mat, int playerId)
     {
-        Material asset = m_CloakSlotList[m_ModuleId].wfm.GetNormalMaterial();
+        Material asset = m_CloakSlotList[m_ModuleId].module.GetNormalMaterial();
 
         // The shader is swapped first so the properties copied next exist on the target material.
         mat.shader = asset.shader;
@@ -551,7 +551,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     /// </summary>
     void BecomeInvisibleRemote(Material mat, int playerIndex)
     {
-        Material asset = m_PlayerIdToSlotDictionary[playerIndex].wfm.GetHighlightMaterial();
+        Material asset = m_PlayerIdToSlotDictionary[playerIndex].module.GetHighlightMaterial();
 
         mat.shader = asset.shader;
 
@@ -564,15 +564,15 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     /// </summary>
     static void CloneMaterial(Material mat, Material asset)
     {
-        mat.SetTexture(StringLookup.mqu(1839989760), asset.GetTexture(StringLookup.mqu(1839989760)));
-        mat.SetTexture(StringLookup.mqu(1839989786), asset.GetTexture(StringLookup.mqu(1839989786)));
-        mat.SetFloat(StringLookup.mqu(1839989802), asset.GetFloat(StringLookup.mqu(1839989802)));
-        mat.SetFloat(StringLookup.mqu(1839989819), asset.GetFloat(StringLookup.mqu(1839989819)));
-        mat.SetFloat(StringLookup.mqu(1839989841), asset.GetFloat(StringLookup.mqu(1839989841)));
-        mat.SetFloat(StringLookup.mqu(1839989867), asset.GetFloat(StringLookup.mqu(1839989867)));
-        mat.SetFloat(StringLookup.mqu(1839989891), asset.GetFloat(StringLookup.mqu(1839989891)));
-        mat.SetFloat(StringLookup.mqu(1839989915), asset.GetFloat(StringLookup.mqu(1839989915)));
-        mat.SetColor(StringLookup.mqu(1839989939), asset.GetColor(StringLookup.mqu(1839989939)));
+        mat.SetTexture(StringLookup.Get(1839989760), asset.GetTexture(StringLookup.Get(1839989760)));
+        mat.SetTexture(StringLookup.Get(1839989786), asset.GetTexture(StringLookup.Get(1839989786)));
+        mat.SetFloat(StringLookup.Get(1839989802), asset.GetFloat(StringLookup.Get(1839989802)));
+        mat.SetFloat(StringLookup.Get(1839989819), asset.GetFloat(StringLookup.Get(1839989819)));
+        mat.SetFloat(StringLookup.Get(1839989841), asset.GetFloat(StringLookup.Get(1839989841)));
+        mat.SetFloat(StringLookup.Get(1839989867), asset.GetFloat(StringLookup.Get(1839989867)));
+        mat.SetFloat(StringLookup.Get(1839989891), asset.GetFloat(StringLookup.Get(1839989891)));
+        mat.SetFloat(StringLookup.Get(1839989915), asset.GetFloat(StringLookup.Get(1839989915)));
+        mat.SetColor(StringLookup.Get(1839989939), asset.GetColor(StringLookup.Get(1839989939)));
     }
 
     /// <summary>
@@ -590,14 +590,14 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         m_Cloaked = false;
 
         int playerIndex = PlayerIdMapper.CalculateSoldierId(TargetType.Player, LocalPlayer.GetLocalTargetId());
-        TimedVisibility.abzb(m_Statistics.toVisibleDuration, playerIndex);
+        TimedVisibility.RestoreMaterialsAfter(m_Statistics.toVisibleDuration, playerIndex);
 
-        m_CloakSlotList[m_ModuleId].wfm.GetBadgeObject().SetActive(false);
-        m_CloakSlotList[m_ModuleId].wfm.GetIconObject().SetActive(true);
+        m_CloakSlotList[m_ModuleId].module.GetBadgeObject().SetActive(false);
+        m_CloakSlotList[m_ModuleId].module.GetIconObject().SetActive(true);
 
         // Unlike BecomeInvisible, this path sends no CloakStateInfo. OnAnyClientSet dispatches it,
         // but a toggle through ToggleCloak does not.
-        m_CloakSlotList[m_ModuleId].wfq.activateManaDraining.Dispatch(ref m_Cloaked);
+        m_CloakSlotList[m_ModuleId].manaDrain.activateManaDraining.Dispatch(ref m_Cloaked);
     }
 
     /// <summary>
@@ -628,7 +628,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
             }
             else
             {
-                Debug.LogException(new Exception(StringLookup.mqu(1839989953)));
+                Debug.LogException(new Exception(StringLookup.Get(1839989953)));
             }
 
             ErrorWindow.ShowStandardErrorWindow(error);

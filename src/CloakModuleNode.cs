@@ -5,7 +5,7 @@ using Svelto.ES;
 /// </summary>
 sealed class CloakModuleNode : NodeWithID
 {
-    public ModuleItem wfm;
-    public IWeaponOwnerComponent wfp;
-    public Simulation.IManaDrainComponent wfq;
+    public ModuleItem module;
+    public IWeaponOwnerComponent owner;
+    public Simulation.IManaDrainComponent manaDrain;
 }

@@ -1,14 +1,14 @@
 /// <summary>
-/// Which colour map to fetch: the cloud (region) id ckz and the slot index cla.
+/// Which colour map to fetch: the cloud (region) id and the slot index.
 /// </summary>
 internal sealed class ColorMapParams
 {
     public ColorMapParams(string cloudId, uint index)
     {
-        ckz = cloudId;
-        cla = index;
+        CloudId = cloudId;
+        Index = index;
     }
 
-    public string ckz { get; private set; }
-    public uint cla { get; private set; }
+    public string CloudId { get; private set; }
+    public uint Index { get; private set; }
 }

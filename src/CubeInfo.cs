@@ -21,7 +21,7 @@ public sealed class CubeInfo
     /// <summary>
     /// The connection points.
     /// </summary>
-    public List<ConnectionPoint> ymf()
+    public List<ConnectionPoint> GetConnectionPoints()
     {
         return _connectionPoints;
     }

@@ -115,7 +115,7 @@ internal sealed class CubeService : ICubeService
     public void RefreshInventory(Action onRefreshed)
     {
         BalanceRequest request = ServiceRequestFactory.Create<BalanceRequest>();
-        request.Inject(GameDataStore.mbn ?? new Dictionary<uint, uint>());
+        request.Inject(GameDataStore.itemAmounts ?? new Dictionary<uint, uint>());
         request.SetAnswer(new ServiceAnswer<BalanceResponse>(balance =>
         {
             foreach (KeyValuePair<uint, uint> item in balance.items)

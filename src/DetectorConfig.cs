@@ -7,5 +7,5 @@ sealed class DetectorConfig
 {
 	public int Capacity = 20;
 
-	public List<bdy> Entries = new List<bdy>();
+	public List<DetectorEntry> Entries = new List<DetectorEntry>();
 }

@@ -19,17 +19,17 @@ public sealed class EquipmentItem
     /// <summary>
     /// The grid coordinates of the cube's connection cells.
     /// </summary>
-    public readonly List<Byte3> toy = new List<Byte3>();
+    public readonly List<Byte3> connectionCells = new List<Byte3>();
 
     /// <summary>
     /// The cube's rotation index (see MachineBlockData).
     /// </summary>
-    public byte toz;
+    public byte rotationIndex;
 
     /// <summary>
     /// The cube's paint index.
     /// </summary>
-    public byte tpg;
+    public byte paintIndex;
 
     public CubeInfo cubeInfo;
 

@@ -14,14 +14,14 @@ sealed class EventSubscriptionRegistry
     readonly Dictionary<int, FloatHandler> _changed = new Dictionary<int, FloatHandler>();
     readonly Dictionary<int, EventHandler> _lost = new Dictionary<int, EventHandler>();
 
-    public void krd(int id, ActionHandler handler)
+    public void SubscribeBaseSetUp(int id, ActionHandler handler)
     {
         ActionHandler handlers;
         _setUp.TryGetValue(id, out handlers);
         _setUp[id] = handlers + handler;
     }
 
-    public void kre(int id, ActionHandler handler)
+    public void UnsubscribeBaseSetUp(int id, ActionHandler handler)
     {
         ActionHandler handlers;
         if (_setUp.TryGetValue(id, out handlers))
@@ -30,14 +30,14 @@ sealed class EventSubscriptionRegistry
         }
     }
 
-    public void krb(int id, FloatHandler handler)
+    public void SubscribeBaseChanged(int id, FloatHandler handler)
     {
         FloatHandler handlers;
         _changed.TryGetValue(id, out handlers);
         _changed[id] = handlers + handler;
     }
 
-    public void krc(int id, FloatHandler handler)
+    public void UnsubscribeBaseChanged(int id, FloatHandler handler)
     {
         FloatHandler handlers;
         if (_changed.TryGetValue(id, out handlers))
@@ -46,14 +46,14 @@ sealed class EventSubscriptionRegistry
         }
     }
 
-    public void krl(int id, EventHandler handler)
+    public void SubscribeBaseLost(int id, EventHandler handler)
     {
         EventHandler handlers;
         _lost.TryGetValue(id, out handlers);
         _lost[id] = handlers + handler;
     }
 
-    public void krm(int id, EventHandler handler)
+    public void UnsubscribeBaseLost(int id, EventHandler handler)
     {
         EventHandler handlers;
         if (_lost.TryGetValue(id, out handlers))

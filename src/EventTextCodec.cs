@@ -29,7 +29,7 @@ static class EventTextCodec
     /// <summary>
     /// Escapes quotes, backslashes and control characters.
     /// </summary>
-    public static string mja(string text)
+    public static string EscapeJson(string text)
     {
         var builder = new StringBuilder(text.Length);
         foreach (char c in text)

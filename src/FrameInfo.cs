@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 internal sealed class FrameInfo
 {
-    public Vector3 qbt;
-    public Vector3 qbu;
-    public bool qbv;
-    public Rigidbody qbw;
+    public Vector3 targetPoint;
+    public Vector3 aimPoint;
+    public bool hitSomething;
+    public Rigidbody targetRigidbody;
 }

@@ -1,30 +1,29 @@
 using System;
 
 /// <summary>
-/// The matchmaking queue starting and stopping: aahr and aahs add and remove a started listener,
-/// aaht and aahu a stopped one.
+/// The matchmaking queue starting and stopping, with listeners added and removed for each.
 /// </summary>
 internal sealed class FrameworkEventBus
 {
     Action _queueStarted;
     Action _queueStopped;
 
-    public void aahr(Action listener)
+    public void AddQueueStartedListener(Action listener)
     {
         _queueStarted += listener;
     }
 
-    public void aahs(Action listener)
+    public void RemoveQueueStartedListener(Action listener)
     {
         _queueStarted -= listener;
     }
 
-    public void aaht(Action listener)
+    public void AddQueueStoppedListener(Action listener)
     {
         _queueStopped += listener;
     }
 
-    public void aahu(Action listener)
+    public void RemoveQueueStoppedListener(Action listener)
     {
         _queueStopped -= listener;
     }

@@ -15,18 +15,18 @@ internal static class GameDataStore
     /// <summary>
     /// Soft and hard currency.
     /// </summary>
-    public static uint[] mbg;
-    public static uint[] mba;
-    public static Dictionary<uint, uint> mbn;
-    public static List<uint> mbo = new List<uint>();
-    public static Dictionary<int, WeaponStatsData> mcn;
+    public static uint[] currencies;
+    public static uint[] primaryValues;
+    public static Dictionary<uint, uint> itemAmounts;
+    public static List<uint> itemIds = new List<uint>();
+    public static Dictionary<int, WeaponStatsData> weaponStats;
     public static CheatReportAnswer TEMP_CACHED_RESPONSE_ANSWER;
-    public static List<LevelUpData> mbp;
+    public static List<LevelUpData> levelUpData;
 
     /// <summary>
     /// The colour maps fetched, by slot index (0 to 9).
     /// </summary>
-    public static readonly ColorMapSlot[] mbb = CreateColorMapSlots(10);
+    public static readonly ColorMapSlot[] colorMaps = CreateColorMapSlots(10);
 
     /// <summary>
     /// The players registered in the match, by player id.

@@ -49,12 +49,12 @@ sealed class GameEventRegistry
     /// <summary>
     /// Listeners get the player id, its changed items and whether they were destroyed.
     /// </summary>
-    public void yse(Action<int, FasterList<EquipmentItem>, bool> listener)
+    public void AddItemsChangedListener(Action<int, FasterList<EquipmentItem>, bool> listener)
     {
         _itemsChanged += listener;
     }
 
-    public void ysf(Action<int, FasterList<EquipmentItem>, bool> listener)
+    public void RemoveItemsChangedListener(Action<int, FasterList<EquipmentItem>, bool> listener)
     {
         _itemsChanged -= listener;
     }
@@ -62,12 +62,12 @@ sealed class GameEventRegistry
     /// <summary>
     /// Listeners get the two player ids taking part.
     /// </summary>
-    public void ysm(Action<int, int> listener)
+    public void AddPlayersEventListener(Action<int, int> listener)
     {
         _playersEvent += listener;
     }
 
-    public void ysn(Action<int, int> listener)
+    public void RemovePlayersEventListener(Action<int, int> listener)
     {
         _playersEvent -= listener;
     }

@@ -10,15 +10,15 @@ using Simulation;
 /// Asks the server for the currency balance. It stores the results in GameDataStore and then
 /// answers with primary and secondary values and an item map.
 /// </summary>
-sealed class GetBalanceRequest : NetworkRequest, IServiceRequest<uint>, fn, IAnswerOnComplete<yr>
+sealed class GetBalanceRequest : NetworkRequest, IServiceRequest<uint>, IGetBalanceRequest, IAnswerOnComplete<WalletData>
 {
-	public GetBalanceRequest() : base(StringLookup.mqu(1839992910), StringLookup.mqu(1839992934), 0)
+	public GetBalanceRequest() : base(StringLookup.Get(1839992910), StringLookup.Get(1839992934), 0)
 	{
 	}
 
 	protected override Message CreateMessage()
 	{
-		Message message = Message.Create(StringLookup.mqu(1839992945));
+		Message message = Message.Create(StringLookup.Get(1839992945));
 		message.Add(GetRequestId());
 		return message;
 	}
@@ -31,7 +31,7 @@ sealed class GetBalanceRequest : NetworkRequest, IServiceRequest<uint>, fn, IAns
 		uint index = 0u;
 		balance.softCurrency = message.GetUInt(index++);
 		balance.hardCurrency = message.GetUInt(index++);
-		GameDataStore.mbg = new uint[]
+		GameDataStore.currencies = new uint[]
 		{
 			balance.softCurrency,
 			balance.hardCurrency
@@ -46,21 +46,21 @@ sealed class GetBalanceRequest : NetworkRequest, IServiceRequest<uint>, fn, IAns
 			uint itemValue = message.GetUInt(index++);
 			// A duplicate item id throws here, because Dictionary.Add rejects repeated keys.
 			items.Add(itemId, itemValue);
-			if (!GameDataStore.mbo.Contains(itemId))
+			if (!GameDataStore.itemIds.Contains(itemId))
 			{
-				GameDataStore.mbo.Add(itemId);
+				GameDataStore.itemIds.Add(itemId);
 			}
 		}
-		GameDataStore.mba = new uint[]
+		GameDataStore.primaryValues = new uint[]
 		{
 			primaryValue
 		};
-		yr result = new yr(primaryValue, secondaryValue, items);
+		WalletData result = new WalletData(primaryValue, secondaryValue, items);
 		// The answer is deferred into succeedCallback instead of being invoked while the message is
 		// read.
 		succeedCallback = () =>
 		{
-			IServiceAnswer<yr> answer = this.answer as IServiceAnswer<yr>;
+			IServiceAnswer<WalletData> answer = this.answer as IServiceAnswer<WalletData>;
 			if (answer != null && answer.succeed != null)
 				answer.succeed(result);
 		};
@@ -81,7 +81,7 @@ sealed class GetBalanceRequest : NetworkRequest, IServiceRequest<uint>, fn, IAns
 		SetRequestId(requestId);
 	}
 
-	public IServiceRequest SetAnswer(IServiceAnswer<yr> answer)
+	public IServiceRequest SetAnswer(IServiceAnswer<WalletData> answer)
 	{
 		this.answer = answer;
 		return this;

@@ -32,7 +32,7 @@ public sealed class GridCell
     /// <summary>
     /// The coordinate of the owning cube.
     /// </summary>
-    public Byte3 lfb()
+    public Byte3 GetPosition()
     {
         return _position;
     }
@@ -40,7 +40,7 @@ public sealed class GridCell
     /// <summary>
     /// True for the cube's root cell, false for its connection cells.
     /// </summary>
-    public bool lfe()
+    public bool IsRoot()
     {
         return _isRoot;
     }

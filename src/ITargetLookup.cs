@@ -19,17 +19,17 @@ internal interface ITargetLookup
     /// <summary>
     /// The ids of every target of the type.
     /// </summary>
-    List<int> odg(TargetType targetType);
+    List<int> GetTargetIds(TargetType targetType);
     int GetLocalTargetId();
     int GetMyTeamId();
     /// <summary>
     /// Whether a base of the local player's team is in the battle.
     /// </summary>
-    bool ocv();
+    bool HasMyTeamBase();
     /// <summary>
     /// Whether a base of another team is in the battle.
     /// </summary>
-    bool ocw();
+    bool HasEnemyTeamBase();
     /// <summary>
     /// The map has loaded once the local player's machine is registered in it.
     /// </summary>

@@ -7,12 +7,12 @@ sealed class ItemCategoryEventBus
 {
     Action<ItemCategory> _activated;
 
-    public void vvy(Action<ItemCategory> listener)
+    public void AddCategoryActivatedListener(Action<ItemCategory> listener)
     {
         _activated += listener;
     }
 
-    public void vvz(Action<ItemCategory> listener)
+    public void RemoveCategoryActivatedListener(Action<ItemCategory> listener)
     {
         _activated -= listener;
     }

@@ -37,7 +37,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	}
 
 	[Inject]
-	internal rf LockOnPresenter
+	internal LockOnMarker LockOnPresenter
 	{
 		private get { return _lockOnPresenter; }
 		set { _lockOnPresenter = value; }
@@ -58,7 +58,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	}
 
 	[Inject]
-	internal aep ResourceLoader
+	internal LockOnResourceLoader ResourceLoader
 	{
 		private get { return _resourceLoader; }
 		set { _resourceLoader = value; }
@@ -111,9 +111,9 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	void EngineBase.OnDependenciesInjected()
 	{
 		_lockOnNodes = new Dictionary<int, LockOnTargetNode>();
-		_lockOnCommand = NodeFactory.Build<dm>();
+		_lockOnCommand = NodeFactory.Build<SendLockOnCommand>();
 		ServiceRegistry.AddWeaponSelectedListener(OnWeaponChanged);
-		LockOnEvents.yse(OnEquipmentChanged);
+		LockOnEvents.AddItemsChangedListener(OnEquipmentChanged);
 		PlayerEvents.AddAction(OnPlayerEvent);
 	}
 
@@ -122,7 +122,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 		ServiceRegistry.RemoveWeaponSelectedListener(OnWeaponChanged);
 		_itemSelectedObservable.RemoveAction(OnItemSelected);
 		_itemDeselectedObservable.RemoveAction(OnItemDeselected);
-		LockOnEvents.ysf(OnEquipmentChanged);
+		LockOnEvents.RemoveItemsChangedListener(OnEquipmentChanged);
 		PlayerEvents.RemoveAction(OnPlayerEvent);
 	}
 
@@ -211,12 +211,12 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	void UpdateLockOn()
 	{
 		Ray ray = Camera.main.ScreenPointToRay(_screenCenter);
-		bool didHit = Physics.Raycast(ray.origin, ray.direction, out RaycastHit hit, _maxRange, adq.mtl);
+		bool didHit = Physics.Raycast(ray.origin, ray.direction, out RaycastHit hit, _maxRange, Layers.LockOnMask);
 		bool foundExcludedPlayer = false;
 
 		// An excluded player under the crosshair blocks both new locks and lock progress on this
 		// tick.
-		if (didHit && bzu.adgs(hit.collider.gameObject.layer) == TargetType.Player)
+		if (didHit && TargetLayers.GetTargetType(hit.collider.gameObject.layer) == TargetType.Player)
 		{
 			Transform hitPlayerOrigTransform = hit.collider.gameObject.transform;
 			int hitMachineId = GetMachineId(hitPlayerOrigTransform);
@@ -234,7 +234,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 
 		if (_isLocking == false)
 		{
-			if (didHit && bzu.adgs(hit.collider.gameObject.layer) == TargetType.Player && foundExcludedPlayer == false)
+			if (didHit && TargetLayers.GetTargetType(hit.collider.gameObject.layer) == TargetType.Player && foundExcludedPlayer == false)
 			{
 				Transform hitTransform = hit.collider.gameObject.transform;
 				int machineId = GetMachineId(hitTransform);
@@ -267,7 +267,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 					if (items.Count > 0 && itemEnumerator.MoveNext())
 					{
 						_targetItem = itemEnumerator.Current;
-						LockOnPresenter.irj(_targetBody.worldCenterOfMass);
+						LockOnPresenter.MoveTo(_targetBody.worldCenterOfMass);
 					}
 					else
 					{
@@ -281,7 +281,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 			// time. Looking at a different player restarts the timer.
 			if (UpdateLockedTarget(didHit, ref hit, ref ray, foundExcludedPlayer) && didHit)
 			{
-				if (bzu.adgs(hit.collider.gameObject.layer) == TargetType.Player && foundExcludedPlayer == false)
+				if (TargetLayers.GetTargetType(hit.collider.gameObject.layer) == TargetType.Player && foundExcludedPlayer == false)
 				{
 					int newTarget = GetMachineId(hit.collider.gameObject.transform);
 					if (newTarget != _targetMachineId)
@@ -308,7 +308,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 
 	void SearchLockOnCone()
 	{
-		List<int> players = TargetFilter.odg(TargetType.Player);
+		List<int> players = TargetFilter.GetTargetIds(TargetType.Player);
 		Ray ray = Camera.main.ScreenPointToRay(_screenCenter);
 		Vector3 origin = ray.origin;
 		Vector3 heading = ray.direction.normalized;
@@ -364,9 +364,9 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 			{
 				// Each candidate gets a line-of-sight ray. The first unfiltered player it hits
 				// gets locked, and that may be a different player than the candidate.
-				if (Physics.Raycast(ray.origin, _coneCandidates[i].Direction, out RaycastHit hit, _maxRange, adq.mtl))
+				if (Physics.Raycast(ray.origin, _coneCandidates[i].Direction, out RaycastHit hit, _maxRange, Layers.LockOnMask))
 				{
-					TargetType hitType = bzu.adgs(hit.collider.gameObject.layer);
+					TargetType hitType = TargetLayers.GetTargetType(hit.collider.gameObject.layer);
 
 					if (hitType == TargetType.Player)
 					{
@@ -394,7 +394,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 		bool instantTarget = false;
 		float targetDot = 1f;
 
-		if (didHit && bzu.adgs(hit.collider.gameObject.layer) == TargetType.Player)
+		if (didHit && TargetLayers.GetTargetType(hit.collider.gameObject.layer) == TargetType.Player)
 		{
 			int machineId = GetMachineId(hit.collider.gameObject.transform);
 			EquipmentItem hitItem;
@@ -415,10 +415,10 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 			targetDot = Vector3.Dot(screenRay.direction.normalized, toTarget);
 
 			// Anything other than the locked machine on the line to the target blocks the lock.
-			// The occlusion test is skipped when the target body is on the adq.msx layer.
-			if (_targetBody.gameObject.layer != adq.msx && Physics.Raycast(screenRay.origin, toTarget, out RaycastHit blockingHit, _maxRange, adq.mtl))
+			// The occlusion test is skipped when the target body is on Layers.UnoccludedMachineLayer.
+			if (_targetBody.gameObject.layer != Layers.UnoccludedMachineLayer && Physics.Raycast(screenRay.origin, toTarget, out RaycastHit blockingHit, _maxRange, Layers.LockOnMask))
 			{
-				TargetType hitType = bzu.adgs(blockingHit.collider.gameObject.layer);
+				TargetType hitType = TargetLayers.GetTargetType(blockingHit.collider.gameObject.layer);
 				if (hitType == TargetType.Player)
 				{
 					Transform hitTransform = blockingHit.collider.gameObject.transform;
@@ -436,7 +436,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 			}
 		}
 
-		LockOnPresenter.irj(_targetBody.worldCenterOfMass);
+		LockOnPresenter.MoveTo(_targetBody.worldCenterOfMass);
 
 		float sqrDistance = (_targetBody.worldCenterOfMass - ray.origin).sqrMagnitude;
 
@@ -451,7 +451,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 					// stage 1.
 					_nextLockStepTime = Time.time + _lockTime / 2f;
 					_lockStage++;
-					LockOnPresenter.irm(_lockStage);
+					LockOnPresenter.ShowLockStage(_lockStage);
 					NotifyLockState();
 				}
 				// The full-lock grace window is renewed on every tick the lock holds.
@@ -483,8 +483,8 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 			_isLocking = true;
 			_lockStage = 1;
 			NotifyLockState();
-			LockOnPresenter.irj(GetTargetPoint());
-			LockOnPresenter.irm(_lockStage);
+			LockOnPresenter.MoveTo(GetTargetPoint());
+			LockOnPresenter.ShowLockStage(_lockStage);
 		}
 	}
 
@@ -494,7 +494,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 		_lockStage = 0;
 		_targetMachineId = -1;
 		_fullLockReleaseEnd = 0f;
-		LockOnPresenter.irm(_lockStage);
+		LockOnPresenter.ShowLockStage(_lockStage);
 		NotifyLockState();
 	}
 
@@ -504,7 +504,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 		// sent only when the weapon notifies targets.
 		if (_notifyTargetOfLock || _lockStage == 3 || _lockStage == 0)
 		{
-			bok command = new bok(_ownerId, _targetPlayerId, _lockStage, _itemCategory);
+			LockOnPacket command = new LockOnPacket(_ownerId, _targetPlayerId, _lockStage, _itemCategory);
 			_lockOnCommand.Inject(command);
 			_lockOnCommand.Execute();
 		}
@@ -578,7 +578,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 
 	Vector3 GetTargetPoint()
 	{
-		Vector3 targetPoint = _targetBody.position + _targetBody.rotation * SweepMath.aaff(_targetItem.gridPosition, TargetType.Player);
+		Vector3 targetPoint = _targetBody.position + _targetBody.rotation * SweepMath.GetCubePosition(_targetItem.gridPosition, TargetType.Player);
 		return targetPoint;
 	}
 
@@ -621,7 +621,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	bool _isChangingTarget;
 	float _changeTargetTime;
 	Dictionary<int, LockOnTargetNode> _lockOnNodes;
-	dm _lockOnCommand;
+	SendLockOnCommand _lockOnCommand;
 	IItemDescriptor _selectedItem;
 
 	ShieldSweepCollector.SweepRequest _sweepRequest = new ShieldSweepCollector.SweepRequest();
@@ -639,10 +639,10 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	EntityLookup _entityLookup;
 	PlayerIdRegistry _targetMapper;
 	ITargetLookup _targetFilter;
-	rf _lockOnPresenter;
+	LockOnMarker _lockOnPresenter;
 	CommandBuilder _nodeFactory;
 	ItemRegistry _serviceRegistry;
-	aep _resourceLoader;
+	LockOnResourceLoader _resourceLoader;
 	ITeamInfo _machineLookup;
 	SessionState _targetValidator;
 	RigidbodyRegistry _bodyLookup;

@@ -9,7 +9,7 @@ static class MachineAudioFactory
 	/// Motor, jet and hover-blade audio components are all added to the machine's GameObject,
 	/// whatever its config.
 	/// </summary>
-	static void AddAudioComponents(IMonoBehaviourFactory factory, PlayerBodyNode node, ref avg machineConfig)
+	static void AddAudioComponents(IMonoBehaviourFactory factory, PlayerBodyNode node, ref MachineConfig machineConfig)
 	{
 		GameObject target = node.rigidbody.gameObject;
 		factory.Build<MachineMotorAudio>(delegate { return target.AddComponent<MachineMotorAudio>(); });
@@ -17,10 +17,10 @@ static class MachineAudioFactory
 		factory.Build<MachineHoverBladeAudio>(delegate { return target.AddComponent<MachineHoverBladeAudio>(); });
 	}
 
-	public static PlayerBodyNode CreateMachineWithAudio(avg machineConfig, FasterList<Transform> transforms, FasterList<EquipmentItem> items, Vector3 position, Vector3 offset, Quaternion rotation, IMonoBehaviourFactory factory, CollisionGrid grid, TargetType targetType)
+	public static PlayerBodyNode CreateMachineWithAudio(MachineConfig machineConfig, FasterList<Transform> transforms, FasterList<EquipmentItem> items, Vector3 position, Vector3 offset, Quaternion rotation, IMonoBehaviourFactory factory, CollisionGrid grid, TargetType targetType)
 	{
 		// The node is built first, because the audio components attach to its GameObject.
-		PlayerBodyNode node = bjc.ydj(transforms, items, position, offset, rotation, grid, targetType);
+		PlayerBodyNode node = MachineBodyBuilder.Build(transforms, items, position, offset, rotation, grid, targetType);
 
 		AddAudioComponents(factory, node, ref machineConfig);
 

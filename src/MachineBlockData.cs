@@ -7,17 +7,17 @@ using UnityEngine;
 /// </summary>
 public sealed class MachineBlockData
 {
-    public uint fjo;
-    public Byte3 fjp;
-    public byte fjq;
-    public byte fjr;
+    public uint cubeType;
+    public Byte3 gridPosition;
+    public byte rotationIndex;
+    public byte paintIndex;
 
     static readonly Quaternion[] Rotations = BuildRotations();
 
     /// <summary>
     /// The rotation index nearest to the rotation.
     /// </summary>
-    public static int fjv(Quaternion rotation)
+    public static int GetNearestRotationIndex(Quaternion rotation)
     {
         int nearest = 0;
         for (int i = 1; i < Rotations.Length; i++)
@@ -33,7 +33,7 @@ public sealed class MachineBlockData
     /// <summary>
     /// The rotation of a rotation index.
     /// </summary>
-    public static Quaternion fjw(int rotationIndex)
+    public static Quaternion GetRotation(int rotationIndex)
     {
         return Rotations[rotationIndex];
     }

@@ -10,7 +10,7 @@ public sealed class MachineBlockList
     /// <summary>
     /// Adds a cube.
     /// </summary>
-    public void fkk(MachineBlockData block)
+    public void Add(MachineBlockData block)
     {
         _blocks.Add(block);
     }
@@ -18,7 +18,7 @@ public sealed class MachineBlockList
     /// <summary>
     /// Every cube.
     /// </summary>
-    public IEnumerable<MachineBlockData> fki()
+    public IEnumerable<MachineBlockData> GetBlocks()
     {
         return _blocks;
     }

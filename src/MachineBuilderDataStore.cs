@@ -80,7 +80,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
             machineArrayCoordinates,
             true);
         
-        List<ConnectionPoint> connectionPointList = machinePart.GetCubeInfo().ymf();
+        List<ConnectionPoint> connectionPointList = machinePart.GetCubeInfo().GetConnectionPoints();
         
         for (var i = 0; i < connectionPointList.Count; ++i)
         {
@@ -96,7 +96,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
             // The offset is rotated by the block's orientation and then added. Byte3 arithmetic
             // can wrap if the result leaves 0..255.
             Byte3 connectionVector
-                = machineArrayCoordinates + new Byte3(MachineBlockData.fjw(machinePart.toz) * connectionPoint.offset);
+                = machineArrayCoordinates + new Byte3(MachineBlockData.GetRotation(machinePart.rotationIndex) * connectionPoint.offset);
             
             // Connection cells store the root coordinate rather than their own, so they lead back
             // to the owning block.
@@ -107,7 +107,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
                 false));
             
             // Recording each connection coordinate lets RemoveMachinePart clear these cells later.
-            machineBlock.GetItem().toy.Add(connectionVector);
+            machineBlock.GetItem().connectionCells.Add(connectionVector);
         }
         
         return machineBlock;
@@ -128,7 +128,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
 
         bool exists = m_MachinePartMap.ContainsKey(gridKey);
         //an occupied coordinate is only overwritten by a root block
-        if (!exists || (exists && machineBlock.lfe()))
+        if (!exists || (exists && machineBlock.IsRoot()))
         {
             m_MachinePartMap[gridKey] = machineBlock;
         }
@@ -157,7 +157,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
 
         // Only a root block raises the removed event. A connection cell removes its owning block
         // silently.
-        if (machineBlock.lfe())
+        if (machineBlock.IsRoot())
         {
             m_OnMachinePartRemoved(machineArrayCoordinates, machineBlock);
         }
@@ -189,19 +189,19 @@ sealed class MachineBuilderDataStore : CollisionGrid
         m_Parts.Remove(machineBlock.GetItem());
         
         //remove all nipples
-        for (var i = 0; i < machineBlock.GetItem().toy.Count; ++i)
+        for (var i = 0; i < machineBlock.GetItem().connectionCells.Count; ++i)
         {
-            uint nippleGridKey = machineBlock.GetItem().toy[i].GridKey();
+            uint nippleGridKey = machineBlock.GetItem().connectionCells[i].GridKey();
 
             GridCell nipple;
-            // A connection slot is removed only while its cell still fails lfe, so a cell that has
+            // A connection slot is removed only while its cell still fails IsRoot, so a cell that has
             // since been replaced there survives.
-            if (m_MachinePartMap.TryGetValue(nippleGridKey, out nipple) && !nipple.lfe())
+            if (m_MachinePartMap.TryGetValue(nippleGridKey, out nipple) && !nipple.IsRoot())
             {
                 m_MachinePartMap.Remove(nippleGridKey);
             }
         }
-        machineBlock.GetItem().toy.Clear();
+        machineBlock.GetItem().connectionCells.Clear();
         
         // The root entry is removed by the block's stored coordinate, which may differ from the
         // coordinate the caller passed.
@@ -327,7 +327,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
     public Int3 RaycastToCube(RaycastHit hit, int blockOffset)
     {
         Int3 inCoords
-            = SweepMath.aafe(hit.point + hit.normal * (blockOffset * TargetConfigs.configs[TargetType.Player].halfValue),
+            = SweepMath.GetGridCell(hit.point + hit.normal * (blockOffset * TargetConfigs.configs[TargetType.Player].halfValue),
                 TargetType.Player);
         
         return inCoords;
@@ -415,9 +415,9 @@ sealed class MachineBuilderDataStore : CollisionGrid
     /// </summary>
     void GetBlocksConnectedTo(Byte3 machineArrayCoordinates, ref List<GameObject> partsConnected, bool ignoreType)
     {
-        for (int i = 0; i < yf.kzs(); i ++)
+        for (int i = 0; i < CubeParts.GetFaceCount(); i ++)
         {
-            Byte3 newCoordinates = machineArrayCoordinates + wa.khx((CubeFace) i);
+            Byte3 newCoordinates = machineArrayCoordinates + CubeFaceSteps.GetStep((CubeFace) i);
             
             GameObject part = GetCubeObject(newCoordinates);
 
@@ -443,7 +443,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
         {
             // Only root cells are serialized. Connection cells are rebuilt from the item data on
             // load.
-            if (machineblock.lfe() == false)
+            if (machineblock.IsRoot() == false)
             {
                 continue;
             }
@@ -454,12 +454,12 @@ sealed class MachineBuilderDataStore : CollisionGrid
             // Add to our new macModel
             MachineBlockData MacBlock = new MachineBlockData();
             MachineBlockData macModelBlock = MacBlock;
-            macModelBlock.fjo = (uint) item.GetCubeInfo().cubeType;
-            macModelBlock.fjp = machineblock.lfb();
-            macModelBlock.fjq = (byte) MachineBlockData.fjv(mesh.transform.rotation);
-            macModelBlock.fjr = item.tpg;
+            macModelBlock.cubeType = (uint) item.GetCubeInfo().cubeType;
+            macModelBlock.gridPosition = machineblock.GetPosition();
+            macModelBlock.rotationIndex = (byte) MachineBlockData.GetNearestRotationIndex(mesh.transform.rotation);
+            macModelBlock.paintIndex = item.paintIndex;
 
-            newModel.agca().fkk(macModelBlock);
+            newModel.GetBlockList().Add(macModelBlock);
         }
 
         return newModel;
@@ -472,7 +472,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
         Dictionary<uint, GridCell>.Enumerator enumerator = m_MachinePartMap.GetEnumerator();
         if (enumerator.MoveNext())
         {
-            Byte3 position = enumerator.Current.Value.lfb();
+            Byte3 position = enumerator.Current.Value.GetPosition();
             byte minX = position.x;
             byte minY = position.y;
             byte minZ = position.z;
@@ -482,7 +482,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
 
             while (enumerator.MoveNext())
             {
-                position = enumerator.Current.Value.lfb();
+                position = enumerator.Current.Value.GetPosition();
                 minX = Math.Min(minX, position.x);
                 minY = Math.Min(minY, position.y);
                 minZ = Math.Min(minZ, position.z);
@@ -552,21 +552,21 @@ sealed class MachineBuilderDataStore : CollisionGrid
         {
             // With no colliders, the centre falls back to the middle of the grid.
             var boundsCenter = new Byte3((byte) (m_Width / 2), (byte) (m_Height / 2), (byte) (m_Depth / 2));
-            bounds.center = SweepMath.aaff(boundsCenter, TargetType.Player);
+            bounds.center = SweepMath.GetCubePosition(boundsCenter, TargetType.Player);
         }
 
         // Make sure the extents have at least one cube.
         if (bounds.size.x < 1)
         {
-            bounds.Expand(SweepMath.aaff(new Byte3(1, 0, 0), TargetType.Player));
+            bounds.Expand(SweepMath.GetCubePosition(new Byte3(1, 0, 0), TargetType.Player));
         }
         if (bounds.size.y < 1)
         {
-            bounds.Expand(SweepMath.aaff(new Byte3(0, 1, 0), TargetType.Player));
+            bounds.Expand(SweepMath.GetCubePosition(new Byte3(0, 1, 0), TargetType.Player));
         }
         if (bounds.size.z < 1)
         {
-            bounds.Expand(SweepMath.aaff(new Byte3(0, 0, 1), TargetType.Player));
+            bounds.Expand(SweepMath.GetCubePosition(new Byte3(0, 0, 1), TargetType.Player));
         }
 
         callback(bounds);
@@ -579,31 +579,31 @@ sealed class MachineBuilderDataStore : CollisionGrid
         var min = new Byte3(255, 255, 255);
         var max = new Byte3(0, 0, 0);
 
-        foreach (MachineBlockData machbp in model.agca().fki())
+        foreach (MachineBlockData machbp in model.GetBlockList().GetBlocks())
         {
-            if (machbp.fjp.x < min.x)
+            if (machbp.gridPosition.x < min.x)
             {
-                min.x = machbp.fjp.x;
+                min.x = machbp.gridPosition.x;
             }
-            if (machbp.fjp.y < min.y)
+            if (machbp.gridPosition.y < min.y)
             {
-                min.y = machbp.fjp.y;
+                min.y = machbp.gridPosition.y;
             }
-            if (machbp.fjp.z < min.z)
+            if (machbp.gridPosition.z < min.z)
             {
-                min.z = machbp.fjp.z;
+                min.z = machbp.gridPosition.z;
             }
-            if (machbp.fjp.x > max.x)
+            if (machbp.gridPosition.x > max.x)
             {
-                max.x = machbp.fjp.x;
+                max.x = machbp.gridPosition.x;
             }
-            if (machbp.fjp.y > max.y)
+            if (machbp.gridPosition.y > max.y)
             {
-                max.y = machbp.fjp.y;
+                max.y = machbp.gridPosition.y;
             }
-            if (machbp.fjp.z > max.z)
+            if (machbp.gridPosition.z > max.z)
             {
-                max.z = machbp.fjp.z;
+                max.z = machbp.gridPosition.z;
             }
         }
 

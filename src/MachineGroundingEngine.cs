@@ -14,7 +14,7 @@ using Simulation;
 sealed class MachineGroundingEngine : SingleManagedNodeEngine<MachineGroundedNode>, ITickable, IQueryableNodeEngine
 {
 	[Inject]
-	public bat MachineConfigs
+	public MachineConfigRegistry MachineConfigs
 	{
 		get { return _machineConfigs; }
 		private set { _machineConfigs = value; }
@@ -44,18 +44,18 @@ sealed class MachineGroundingEngine : SingleManagedNodeEngine<MachineGroundedNod
 				return;
 			}
 
-			Vector3 machineSize = _machineConfig.tfm.MachineSize;
+			Vector3 machineSize = _machineConfig.machineInfo.MachineSize;
 			// Ray length is 2 plus half the machine height. A 3 high machine gives 3.5.
 			float rayLength = 2 + machineSize.y * 0.5f;
 
 			var ray = new Ray(_body.worldCenterOfMass, -_body.transform.up);
 			RaycastHit hit = new RaycastHit();
-			bool check = Physics.Raycast(ray, out hit, 100f, adq.mtf);
-			var grounded = Physics.Raycast(_body.worldCenterOfMass, Vector3.down, rayLength, adq.mtf);
+			bool check = Physics.Raycast(ray, out hit, 100f, Layers.GroundMask);
+			var grounded = Physics.Raycast(_body.worldCenterOfMass, Vector3.down, rayLength, Layers.GroundMask);
 			// The local-down ray is tried only when the world-down ray misses, so a tilted machine
 			// can still be grounded.
 			if (grounded == false)
-				grounded = Physics.Raycast(_body.worldCenterOfMass, -_body.transform.up, rayLength, adq.mtf);
+				grounded = Physics.Raycast(_body.worldCenterOfMass, -_body.transform.up, rayLength, Layers.GroundMask);
 			node.machineGroundedComponent.grounded = grounded;
 		}
 	}
@@ -66,7 +66,7 @@ sealed class MachineGroundingEngine : SingleManagedNodeEngine<MachineGroundedNod
 		if (obj.ownerComponent.ownedByMe)
 		{
 			_machineId = obj.ID;
-			_machineConfig = MachineConfigs.uvt(obj.ID);
+			_machineConfig = MachineConfigs.GetConfig(obj.ID);
 			_body = BodyLookup.GetRigidbody(TargetType.Player, obj.ID);
 		}
 	}
@@ -77,9 +77,9 @@ sealed class MachineGroundingEngine : SingleManagedNodeEngine<MachineGroundedNod
 	}
 
 	int _machineId;
-	avg _machineConfig;
+	MachineConfig _machineConfig;
 	Rigidbody _body;
 	IEngineNodeDB _nodeDb;
-	bat _machineConfigs;
+	MachineConfigRegistry _machineConfigs;
 	RigidbodyRegistry _bodyLookup;
 }

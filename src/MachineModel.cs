@@ -18,7 +18,7 @@ public sealed class MachineModel
     /// <summary>
     /// The model's cubes.
     /// </summary>
-    public MachineBlockList agca()
+    public MachineBlockList GetBlockList()
     {
         return _blocks;
     }

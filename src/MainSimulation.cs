@@ -377,7 +377,7 @@ public abstract class MainSimulation: ICompositionRoot
         container.Bind<IUnlockedItemsData>().AsSingle<UnlockedItemsData>();
         container.Bind<Mothership.IWallet>().AsSingle<Mothership.Wallet>();
         container.BindSelf<RigidbodyRegistry>();
-        container.BindSelf<bat>();
+        container.BindSelf<MachineConfigRegistry>();
         container.BindSelf<MachineStateRegistry>();
         container.BindSelf<TowerEffects>();
         container.BindSelf<FusionTowerSlots>();

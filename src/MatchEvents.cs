@@ -84,6 +84,6 @@ internal interface MatchEvents
     /// <summary>
     /// Adds and removes the listeners told, when the shield is removed, its owner, its slot and 0.
     /// </summary>
-    void __nd4dcdfe8a7754bc36c3b9501(Action<int, int, int> listener);
-    void __nab8595339e5260c91beafe10(Action<int, int, int> listener);
+    void AddDestroyedListener(Action<int, int, int> listener);
+    void RemoveDestroyedListener(Action<int, int, int> listener);
 }

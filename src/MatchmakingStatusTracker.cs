@@ -21,13 +21,13 @@ internal sealed class MatchmakingStatusTracker : IWaitForFrameworkDestruction, I
     /// outlive the framework.
     /// </summary>
     void IWaitForFrameworkInitialization.OnFrameworkInitialized() {
-        FrameworkEvents.aahr(OnQueueStarted);
-        FrameworkEvents.aaht(OnQueueStopped);
+        FrameworkEvents.AddQueueStartedListener(OnQueueStarted);
+        FrameworkEvents.AddQueueStoppedListener(OnQueueStopped);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
-        FrameworkEvents.aahs(OnQueueStarted);
-        FrameworkEvents.aahu(OnQueueStopped);
+        FrameworkEvents.RemoveQueueStartedListener(OnQueueStarted);
+        FrameworkEvents.RemoveQueueStoppedListener(OnQueueStopped);
     }
 
     [Inject]
@@ -42,9 +42,9 @@ internal sealed class MatchmakingStatusTracker : IWaitForFrameworkDestruction, I
         if (!status.IsInPlatoon()) {
             SetQueueCounts(0, 1);
         } else {
-            QueueEntry[] entries = status.iat();
-            int queuedCount = entries.Count(entry => entry.ctk == QueueEntry.QueueEntryState.InQueue);
-            int totalCount = status.iav();
+            QueueEntry[] entries = status.GetMembers();
+            int queuedCount = entries.Count(entry => entry.queueState == QueueEntry.QueueEntryState.InQueue);
+            int totalCount = status.GetMemberCount();
             SetQueueCounts(queuedCount, totalCount);
         }
     }

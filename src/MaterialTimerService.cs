@@ -6,8 +6,8 @@ using Svelto.Tasks;
 using UnityEngine;
 
 /// <summary>
-/// Swaps a player machine's materials once a delay has passed: abza hands each of the machine's
-/// materials to an action that turns it into the cloak material, abzb puts the machine's own
+/// Swaps a player machine's materials once a delay has passed: MakeInvisibleAfter hands each of the machine's
+/// materials to an action that turns it into the cloak material, RestoreMaterialsAfter puts the machine's own
 /// materials back. A later call for the same machine replaces a swap that is still waiting.
 /// </summary>
 sealed class MaterialTimerService
@@ -17,12 +17,12 @@ sealed class MaterialTimerService
 
     [Inject] internal RigidbodyRegistry Machines { private get; set; }
 
-    public void abza(float delay, int machineId, Action<Material, int> makeInvisible)
+    public void MakeInvisibleAfter(float delay, int machineId, Action<Material, int> makeInvisible)
     {
         StartTimer(machineId, SwapMaterials(delay, machineId, makeInvisible));
     }
 
-    public void abzb(float delay, int machineId)
+    public void RestoreMaterialsAfter(float delay, int machineId)
     {
         StartTimer(machineId, SwapMaterials(delay, machineId, null));
     }

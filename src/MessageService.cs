@@ -1,11 +1,11 @@
 using Fabric;
 
 /// <summary>
-/// Plays the audio events it is handed (vtt) through Fabric.
+/// Plays the audio events it is handed through Fabric.
 /// </summary>
 internal sealed class MessageService
 {
-    public void vtt(string audioEvent)
+    public void PlayAudioEvent(string audioEvent)
     {
         EventManager.Instance.PostEvent(audioEvent);
     }

@@ -111,7 +111,7 @@ public sealed class ModuleComponents : MonoBehaviour, ModuleItem, IManaDrainComp
         return !locked;
     }
 
-    public void __n2fd8fc718ec1ca2a886d7309(bool ready)
+    public void ShowReadyEffect(bool ready)
     {
         readyEffect.SetActive(ready);
     }

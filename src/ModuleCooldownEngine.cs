@@ -56,9 +56,9 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
                 // three module categories are.
                 var lastShotTime = lastWeaponShoot[category];
                 if (CanUseWeapon(category, weapon, lastShotTime)) {
-                    weapon.__n2fd8fc718ec1ca2a886d7309(true);
+                    weapon.ShowReadyEffect(true);
                     NetworkBroadcaster.SendTypedCommand(NetworkEvents.NetworkEvent.BroadcastActivateReadyEffect,
-                                envelopFactory.mqe(true, TargetResolver.GetLocalTargetId(), i, category));
+                                envelopFactory.Set(true, TargetResolver.GetLocalTargetId(), i, category));
                     categoryToActiveWeaponsMap[category].Add(weapon);
                 }
             }
@@ -67,7 +67,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
-        ItemCategoryEvents.vvz(OnWeaponActivated);
+        ItemCategoryEvents.RemoveCategoryActivatedListener(OnWeaponActivated);
         WeaponEventSource.RemoveCategoryHandler(OnWeaponFiringResultChanged);
         CloakEventSource.RemoveAction(OnCloakVisible);
     }
@@ -96,7 +96,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
         lastWeaponShoot[ItemCategory.ShieldModule] = 0f;
         lastWeaponShoot[ItemCategory.CloakModule] = 0f;
 
-        ItemCategoryEvents.vvy(OnWeaponActivated);
+        ItemCategoryEvents.AddCategoryActivatedListener(OnWeaponActivated);
         WeaponEventSource.AddCategoryHandler(OnWeaponFiringResultChanged);
         CloakEventSource.AddAction(OnCloakVisible);
 
@@ -160,8 +160,8 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
     public void Add(INode node) {
         if (node is CloakModuleNode) {
             var weaponResourceNode = node as CloakModuleNode;
-            var weaponContract = weaponResourceNode.wfm;
-            var weaponNetworkDataComponent = weaponResourceNode.wfp;
+            var weaponContract = weaponResourceNode.module;
+            var weaponNetworkDataComponent = weaponResourceNode.owner;
             if (weaponNetworkDataComponent.weaponOwnedByMe) {
                 var category = weaponContract.GetCategory();
                 if (!categoryToWeaponsMap.ContainsKey(category)) {
@@ -187,7 +187,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
             weaponIdToWeaponResourceEngineNodeMap.Add(weaponResourceNode.ID, weaponResourceNode);
         } else if (node is BattleNode) {
             var holder = node as BattleNode;
-            holder.eds.__nd4dcdfe8a7754bc36c3b9501(OnItemDescriptorDestroyed);
+            holder.shield.AddDestroyedListener(OnItemDescriptorDestroyed);
         } else if (node is PowerBarNode) {
             powerBarDataComponent = (node as PowerBarNode).powerBarDataComponent;
         } else if (node is HardwareHealthStatusNode) {
@@ -204,20 +204,20 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
     public void Remove(INode node) {
         if (node is CloakModuleNode) {
             var weaponResourceNode = node as CloakModuleNode;
-            var contract = weaponResourceNode.wfm;
-            if (weaponResourceNode.wfp.weaponOwnedByMe) {
+            var contract = weaponResourceNode.module;
+            if (weaponResourceNode.owner.weaponOwnedByMe) {
                 var category = contract.GetCategory();
                 categoryToWeaponsMap[category].Remove(contract);
             } else {
                 // A remote module leaves its owner's list, so a respawn adds it at the same index.
-                playerToCategoryToWeaponMap[weaponResourceNode.wfp.ownerId][contract.GetCategory()].Remove(contract);
+                playerToCategoryToWeaponMap[weaponResourceNode.owner.ownerId][contract.GetCategory()].Remove(contract);
             }
             weaponIdToWeaponResourceEngineNodeMap.Remove(weaponResourceNode.ID);
         } else if (node is BattleNode) {
             var holder = node as BattleNode;
-            var matchEvents = holder.eds;
+            var matchEvents = holder.shield;
             if (matchEvents != null) {
-                matchEvents.__nab8595339e5260c91beafe10(OnItemDescriptorDestroyed);
+                matchEvents.RemoveDestroyedListener(OnItemDescriptorDestroyed);
             }
         } else if (node is PowerBarNode) {
             powerBarDataComponent = null;
@@ -238,7 +238,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
                                   if (behaviour.exceptionThrown != null) {
                                       Debug.LogException(behaviour.exceptionThrown);
                                   } else {
-                                      Debug.LogException(new Exception(StringLookup.mqu(1839989953)));
+                                      Debug.LogException(new Exception(StringLookup.Get(1839989953)));
                                   }
                                   ErrorWindow.ShowStandardErrorWindow(behaviour);
                               }));
@@ -270,7 +270,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
             // weaponID is used as a list index within the owner's category list, not as a lookup
             // id; an unknown category throws.
             playerToCategoryToWeaponMap[remoteOwnerId][category][weaponID]
-            .__n2fd8fc718ec1ca2a886d7309(isActive);
+            .ShowReadyEffect(isActive);
         }
     }
 
@@ -292,7 +292,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
     private void OnWeaponFiringResultChanged(ItemCategory category, int weaponIndex) {
         lastWeaponShoot[category] = 0f;
         powerBarDataComponent.powerValue += manaCostPerItemCategory[category];
-        ModuleStatusView.sgg(category);
+        ModuleStatusView.ClearCooldown(category);
         hasWeaponInUse = true;
     }
 
@@ -314,11 +314,11 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
                     if (!weapon.IsEquipped()) {
                         powerBarDataComponent.powerValue -=
                             manaCostPerItemCategory[category];
-                        weapon.__n2fd8fc718ec1ca2a886d7309(false);
+                        weapon.ShowReadyEffect(false);
                         var weaponIndex = categoryToWeaponsMap[category].IndexOf(weapon);
                         NetworkBroadcaster.SendTypedCommand(
                             NetworkEvents.NetworkEvent.BroadcastActivateReadyEffect,
-                            envelopFactory.mqe(false, TargetResolver.GetLocalTargetId(), weaponIndex, category));
+                            envelopFactory.Set(false, TargetResolver.GetLocalTargetId(), weaponIndex, category));
                     }
 
                     weapon.SetSlotIndex(categoryToWeaponsMap[category].IndexOf(weapon));
@@ -334,13 +334,13 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
                     }
                 } else if (powerBarDataComponent.powerValue -
                            manaCostPerItemCategory[category] < 0.0f) {
-                    ModuleStatusView.sgh(category);
+                    ModuleStatusView.FlashNoPower(category);
                     powerBarDataComponent.PlayNotEnoughPowerAnimation();
-                    EventManager.Instance.PostEvent(StringLookup.mqu(1840117946), EventAction.PlaySound);
+                    EventManager.Instance.PostEvent(StringLookup.Get(1840117946), EventAction.PlaySound);
                 }
             }
         } else {
-            EventManager.Instance.PostEvent(StringLookup.mqu(1840117963), EventAction.PlaySound);
+            EventManager.Instance.PostEvent(StringLookup.Get(1840117963), EventAction.PlaySound);
         }
     }
 
@@ -352,8 +352,8 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
         if (categoryToActiveWeaponsMap[category].Count == 0) {
             // Stored as real time since startup, compared against the cooldown in CanUseWeapon.
             lastWeaponShoot[category] = Time.realtimeSinceStartup;
-            ModuleStatusView.sge(category, false);
-            ModuleStatusView.sgf(category, cooldownsBetweenShotsPerItemCategory[category]);
+            ModuleStatusView.SetUsable(category, false);
+            ModuleStatusView.StartCooldown(category, cooldownsBetweenShotsPerItemCategory[category]);
             // Cleared so CheckAvailableWeaponState can re-enable the HUD when the module is next
             // ready.
             isModuleCanBeDisabled[category] = false;
@@ -364,7 +364,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
                                        int weaponId) {
         CloakModuleNode weaponNode;
         if (weaponIdToWeaponResourceEngineNodeMap.TryGetValue(weaponId, out weaponNode)) {
-            var weaponContract = weaponNode.wfm;
+            var weaponContract = weaponNode.module;
             deactivatedWeapons.Remove(weaponContract);
         }
     }
@@ -373,7 +373,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
                                          int weaponId) {
         CloakModuleNode weaponNode;
         if (weaponIdToWeaponResourceEngineNodeMap.TryGetValue(weaponId, out weaponNode)) {
-            var weaponContract = weaponNode.wfm;
+            var weaponContract = weaponNode.module;
             var category = weaponContract.GetCategory();
             if (categoryToActiveWeaponsMap.ContainsKey(category)) {
                 categoryToActiveWeaponsMap[category].Remove(weaponContract);
@@ -383,7 +383,7 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
     }
 
     /// <summary>
-    /// isModuleCanBeDisabled holds the HUD's enabled state so sge is called only on a change, not
+    /// isModuleCanBeDisabled holds the HUD's enabled state so SetUsable is called only on a change, not
     /// every tick.
     /// </summary>
     private void CheckAvailableWeaponState(ItemCategory itemCategory) {
@@ -391,11 +391,11 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
             var manaCost = manaCostPerItemCategory[itemCategory];
             if (powerBarDataComponent.powerValue - manaCost >= 0.0f &&
                     categoryToActiveWeaponsMap[itemCategory].Count > 0 && !isModuleCanBeDisabled[itemCategory]) {
-                ModuleStatusView.sge(itemCategory, true);
+                ModuleStatusView.SetUsable(itemCategory, true);
                 isModuleCanBeDisabled[itemCategory] = true;
             } else if (isModuleCanBeDisabled[itemCategory] &&
                        powerBarDataComponent.powerValue - manaCost < 0.0f) {
-                ModuleStatusView.sge(itemCategory, false);
+                ModuleStatusView.SetUsable(itemCategory, false);
                 isModuleCanBeDisabled[itemCategory] = false;
             }
         }

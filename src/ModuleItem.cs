@@ -26,7 +26,7 @@ internal interface ModuleItem
     /// <summary>
     /// Shows or hides the module's ready effect.
     /// </summary>
-    void __n2fd8fc718ec1ca2a886d7309(bool ready);
+    void ShowReadyEffect(bool ready);
     IItemDescriptor GetDescriptor();
     Material GetNormalMaterial();
     Material GetHighlightMaterial();

@@ -14,7 +14,7 @@ sealed class ModuleStatusPanel
     /// <summary>
     /// Shows the slot as usable or not.
     /// </summary>
-    public void sge(ItemCategory category, bool usable)
+    public void SetUsable(ItemCategory category, bool usable)
     {
         _usable[category] = usable;
     }
@@ -22,7 +22,7 @@ sealed class ModuleStatusPanel
     /// <summary>
     /// Starts the slot's cooldown timer.
     /// </summary>
-    public void sgf(ItemCategory category, float cooldown)
+    public void StartCooldown(ItemCategory category, float cooldown)
     {
         _cooldownEnd[category] = Time.time + cooldown;
     }
@@ -30,7 +30,7 @@ sealed class ModuleStatusPanel
     /// <summary>
     /// Clears the slot's cooldown timer.
     /// </summary>
-    public void sgg(ItemCategory category)
+    public void ClearCooldown(ItemCategory category)
     {
         _cooldownEnd.Remove(category);
     }
@@ -38,7 +38,7 @@ sealed class ModuleStatusPanel
     /// <summary>
     /// Flashes the slot for lack of power.
     /// </summary>
-    public void sgh(ItemCategory category)
+    public void FlashNoPower(ItemCategory category)
     {
         _noPowerTime[category] = Time.time;
     }

@@ -26,7 +26,7 @@ internal sealed class NetworkStatus
     /// <summary>
     /// The platoon's members.
     /// </summary>
-    public QueueEntry[] iat()
+    public QueueEntry[] GetMembers()
     {
         return _members.ToArray();
     }
@@ -34,7 +34,7 @@ internal sealed class NetworkStatus
     /// <summary>
     /// The number of platoon members.
     /// </summary>
-    public int iav()
+    public int GetMemberCount()
     {
         return _members.Count;
     }

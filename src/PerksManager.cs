@@ -10,7 +10,7 @@ internal sealed class WeaponStatsRequest2 : ServiceRequestBase, IAnswerOnComplet
     private event Action<bool> OnCompleted;
 
     public WeaponStatsRequest2()
-        : base(StringLookup.mqu(1840040879), StringLookup.mqu(1839995750), 3)
+        : base(StringLookup.Get(1840040879), StringLookup.Get(1839995750), 3)
     {
     }
 
@@ -47,15 +47,15 @@ internal sealed class WeaponStatsRequest2 : ServiceRequestBase, IAnswerOnComplet
 
     public override void Execute()
     {
-        // Weapon stats already in GameDataStore.mcn are answered directly and no operation is
+        // Weapon stats already in GameDataStore.weaponStats are answered directly and no operation is
         // sent; the cached dictionary is passed as is, not copied.
-        if (GameDataStore.mcn != null)
+        if (GameDataStore.weaponStats != null)
         {
             IServiceAnswer<Dictionary<int, WeaponStatsData>> iServiceAnswer = answer as IServiceAnswer<Dictionary<int, WeaponStatsData>>;
             
 			if (iServiceAnswer != null && iServiceAnswer.succeed != null)
             {
-                iServiceAnswer.succeed(GameDataStore.mcn);
+                iServiceAnswer.succeed(GameDataStore.weaponStats);
             }
             
 			// Completion is reported only after the answer callback has run.
@@ -69,7 +69,7 @@ internal sealed class WeaponStatsRequest2 : ServiceRequestBase, IAnswerOnComplet
 
     /// <summary>
     /// Parameter 1 holds each item's stats under its number as a decimal string; they are cached in
-    /// GameDataStore.mcn before the answer runs.
+    /// GameDataStore.weaponStats before the answer runs.
     /// </summary>
     protected override void HandleResponse(OperationResponse i)
     {
@@ -79,13 +79,13 @@ internal sealed class WeaponStatsRequest2 : ServiceRequestBase, IAnswerOnComplet
             stats[Convert.ToInt32(item.Key)] = ParseWeaponStats(item.Value);
         }
 
-        GameDataStore.mcn = stats;
+        GameDataStore.weaponStats = stats;
         onDeserializedCallback = () =>
         {
             IServiceAnswer<Dictionary<int, WeaponStatsData>> iServiceAnswer = answer as IServiceAnswer<Dictionary<int, WeaponStatsData>>;
             if (iServiceAnswer != null && iServiceAnswer.succeed != null)
             {
-                iServiceAnswer.succeed(GameDataStore.mcn);
+                iServiceAnswer.succeed(GameDataStore.weaponStats);
             }
 
             SetSuccessfulCompletion();
@@ -116,71 +116,71 @@ internal sealed class WeaponStatsRequest2 : ServiceRequestBase, IAnswerOnComplet
 
     private WeaponStatsData ParseWeaponStats(Hashtable i)
     {
-        int num = ReadInt(i, StringLookup.mqu(1839995768));
-        float num2 = ReadFloat(i, StringLookup.mqu(1839995794));
-        float num3 = ReadFloat(i, StringLookup.mqu(1839995827));
-        float num4 = ReadFloat(i, StringLookup.mqu(1839995862));
-        float num5 = ReadFloat(i, StringLookup.mqu(1839995885));
-        float num6 = ReadFloat(i, StringLookup.mqu(1839994885));
-        float num7 = ReadFloat(i, StringLookup.mqu(1839994911));
-        float num8 = ReadFloat(i, StringLookup.mqu(1839994921));
-        float num9 = ReadFloat(i, StringLookup.mqu(1839994946));
-        float num10 = ReadFloat(i, StringLookup.mqu(1839994970));
-        float num11 = ReadFloat(i, StringLookup.mqu(1839994995));
-        float num12 = ReadFloat(i, StringLookup.mqu(1839995027));
-        float num13 = ReadFloat(i, StringLookup.mqu(1839995059));
-        float num14 = ReadFloat(i, StringLookup.mqu(1839995090));
-        float num15 = ReadFloat(i, StringLookup.mqu(1839995120));
-        float num16 = ReadFloat(i, StringLookup.mqu(1839995162));
-        float num17 = ReadFloat(i, StringLookup.mqu(1839995205));
-        float num18 = ReadFloat(i, StringLookup.mqu(1839995246));
-        float num19 = ReadFloat(i, StringLookup.mqu(1839995273));
-        float num20 = ReadFloat(i, StringLookup.mqu(1839995317));
-        float num21 = ReadFloat(i, StringLookup.mqu(1839995356));
-        float num22 = ReadFloat(i, StringLookup.mqu(1839994374));
-        float num23 = ReadFloat(i, StringLookup.mqu(1839994395));
-        float num24 = ReadFloat(i, StringLookup.mqu(1839994419));
-        float num25 = ReadFloat(i, StringLookup.mqu(1839994446));
-        float num26 = ReadFloat(i, StringLookup.mqu(1839994463));
-        float num27 = ReadFloat(i, StringLookup.mqu(1839994480));
-        float num28 = ReadFloat(i, StringLookup.mqu(1839994512));
-        float num29 = ReadFloat(i, StringLookup.mqu(1839994530));
-        float num30 = ReadFloat(i, StringLookup.mqu(1839994548));
-        float num31 = ReadFloat(i, StringLookup.mqu(1839994562));
-        int num32 = ReadInt(i, StringLookup.mqu(1839994577));
-        float num33 = ReadFloat(i, StringLookup.mqu(1839994611));
-        float num34 = ReadFloat(i, StringLookup.mqu(1839994646));
-        float num35 = ReadFloat(i, StringLookup.mqu(1839994664));
-        float num36 = ReadFloat(i, StringLookup.mqu(1839994698));
+        int num = ReadInt(i, StringLookup.Get(1839995768));
+        float num2 = ReadFloat(i, StringLookup.Get(1839995794));
+        float num3 = ReadFloat(i, StringLookup.Get(1839995827));
+        float num4 = ReadFloat(i, StringLookup.Get(1839995862));
+        float num5 = ReadFloat(i, StringLookup.Get(1839995885));
+        float num6 = ReadFloat(i, StringLookup.Get(1839994885));
+        float num7 = ReadFloat(i, StringLookup.Get(1839994911));
+        float num8 = ReadFloat(i, StringLookup.Get(1839994921));
+        float num9 = ReadFloat(i, StringLookup.Get(1839994946));
+        float num10 = ReadFloat(i, StringLookup.Get(1839994970));
+        float num11 = ReadFloat(i, StringLookup.Get(1839994995));
+        float num12 = ReadFloat(i, StringLookup.Get(1839995027));
+        float num13 = ReadFloat(i, StringLookup.Get(1839995059));
+        float num14 = ReadFloat(i, StringLookup.Get(1839995090));
+        float num15 = ReadFloat(i, StringLookup.Get(1839995120));
+        float num16 = ReadFloat(i, StringLookup.Get(1839995162));
+        float num17 = ReadFloat(i, StringLookup.Get(1839995205));
+        float num18 = ReadFloat(i, StringLookup.Get(1839995246));
+        float num19 = ReadFloat(i, StringLookup.Get(1839995273));
+        float num20 = ReadFloat(i, StringLookup.Get(1839995317));
+        float num21 = ReadFloat(i, StringLookup.Get(1839995356));
+        float num22 = ReadFloat(i, StringLookup.Get(1839994374));
+        float num23 = ReadFloat(i, StringLookup.Get(1839994395));
+        float num24 = ReadFloat(i, StringLookup.Get(1839994419));
+        float num25 = ReadFloat(i, StringLookup.Get(1839994446));
+        float num26 = ReadFloat(i, StringLookup.Get(1839994463));
+        float num27 = ReadFloat(i, StringLookup.Get(1839994480));
+        float num28 = ReadFloat(i, StringLookup.Get(1839994512));
+        float num29 = ReadFloat(i, StringLookup.Get(1839994530));
+        float num30 = ReadFloat(i, StringLookup.Get(1839994548));
+        float num31 = ReadFloat(i, StringLookup.Get(1839994562));
+        int num32 = ReadInt(i, StringLookup.Get(1839994577));
+        float num33 = ReadFloat(i, StringLookup.Get(1839994611));
+        float num34 = ReadFloat(i, StringLookup.Get(1839994646));
+        float num35 = ReadFloat(i, StringLookup.Get(1839994664));
+        float num36 = ReadFloat(i, StringLookup.Get(1839994698));
 
         float[] array;
         // An absent array field becomes an empty array, never null, so the constructor always gets
         // an array; a value of another type fails the cast.
-        if (i.ContainsKey(StringLookup.mqu(1839994721)))
+        if (i.ContainsKey(StringLookup.Get(1839994721)))
         {
-            array = (float[])i[StringLookup.mqu(1839994721)];
+            array = (float[])i[StringLookup.Get(1839994721)];
         }
         else
         {
             array = new float[0];
         }
 
-        float num37 = ReadFloat(i, StringLookup.mqu(1839994747));
-        float num38 = ReadFloat(i, StringLookup.mqu(1839994774));
-        float num39 = ReadFloat(i, StringLookup.mqu(1839994777));
-        float num40 = ReadFloat(i, StringLookup.mqu(1839994792));
-        float num41 = ReadFloat(i, StringLookup.mqu(1839994818));
-        float num42 = ReadFloat(i, StringLookup.mqu(1839994847));
-        float num43 = ReadFloat(i, StringLookup.mqu(1839994870));
-        float num44 = ReadFloat(i, StringLookup.mqu(1839993869));
-        float num45 = ReadFloat(i, StringLookup.mqu(1839993888));
-        float num46 = ReadFloat(i, StringLookup.mqu(1839993918));
-        float num47 = ReadFloat(i, StringLookup.mqu(1839993931));
-        float num48 = ReadFloat(i, StringLookup.mqu(1839993958));
-        float num49 = ReadFloat(i, StringLookup.mqu(1839993975));
-        float num50 = ReadFloat(i, StringLookup.mqu(1839993989));
-        float num51 = ReadFloat(i, StringLookup.mqu(1839994012));
-        float num52 = ReadFloat(i, StringLookup.mqu(1839994034));
+        float num37 = ReadFloat(i, StringLookup.Get(1839994747));
+        float num38 = ReadFloat(i, StringLookup.Get(1839994774));
+        float num39 = ReadFloat(i, StringLookup.Get(1839994777));
+        float num40 = ReadFloat(i, StringLookup.Get(1839994792));
+        float num41 = ReadFloat(i, StringLookup.Get(1839994818));
+        float num42 = ReadFloat(i, StringLookup.Get(1839994847));
+        float num43 = ReadFloat(i, StringLookup.Get(1839994870));
+        float num44 = ReadFloat(i, StringLookup.Get(1839993869));
+        float num45 = ReadFloat(i, StringLookup.Get(1839993888));
+        float num46 = ReadFloat(i, StringLookup.Get(1839993918));
+        float num47 = ReadFloat(i, StringLookup.Get(1839993931));
+        float num48 = ReadFloat(i, StringLookup.Get(1839993958));
+        float num49 = ReadFloat(i, StringLookup.Get(1839993975));
+        float num50 = ReadFloat(i, StringLookup.Get(1839993989));
+        float num51 = ReadFloat(i, StringLookup.Get(1839994012));
+        float num52 = ReadFloat(i, StringLookup.Get(1839994034));
 
         // Argument order must match the WeaponStatsData constructor exactly, since every field but
         // the array is a plain int or float and a swap would still compile.
@@ -194,7 +194,7 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
     private event Action<bool> OnCompleted;
 
     public LevelUpRequest()
-        : base(StringLookup.mqu(1840040879), StringLookup.mqu(1839997139), 3)
+        : base(StringLookup.Get(1840040879), StringLookup.Get(1839997139), 3)
     {
     }
 
@@ -232,7 +232,7 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
     {
         // A cached level-up list is answered at once without a server call; ClearLevelUps sets it
         // to null so the next Execute fetches again.
-        if (GameDataStore.mbp != null)
+        if (GameDataStore.levelUpData != null)
         {
             IServiceAnswer<List<LevelUpData>> iServiceAnswer = answer as IServiceAnswer<List<LevelUpData>>;
             isDone = true;
@@ -241,7 +241,7 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
 			if (iServiceAnswer != null && iServiceAnswer.succeed != null)
             {
                 // Hand out a copy so the cached list stays unchanged by callers.
-                iServiceAnswer.succeed(new List<LevelUpData>(GameDataStore.mbp));
+                iServiceAnswer.succeed(new List<LevelUpData>(GameDataStore.levelUpData));
             }
 
             if (OnCompleted != null)
@@ -257,7 +257,7 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
 
     public void ClearLevelUps()
     {
-        GameDataStore.mbp = null;
+        GameDataStore.levelUpData = null;
     }
 
     protected override void HandleResponse(OperationResponse i)
@@ -299,15 +299,15 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
         isDone = true;
         progress = 1f;
         // The cache holds its own copy, and every answer gets a fresh copy, so a caller changing
-        // its list never alters GameDataStore.mbp.
-        GameDataStore.mbp = new List<LevelUpData>(list);
+        // its list never alters GameDataStore.levelUpData.
+        GameDataStore.levelUpData = new List<LevelUpData>(list);
         // The success callback is stored in onDeserializedCallback rather than called here, so the
         // answer runs wherever the base class invokes it, after OnCompleted below has already fired.
         onDeserializedCallback = () =>
         {
             if (iServiceAnswer != null && iServiceAnswer.succeed != null)
             {
-                iServiceAnswer.succeed(new List<LevelUpData>(GameDataStore.mbp));
+                iServiceAnswer.succeed(new List<LevelUpData>(GameDataStore.levelUpData));
             }
         };
 
@@ -320,15 +320,15 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
     private LevelUpData ParseLevelUp(uint n, Hashtable i)
     {
         uint LevelFrom = 0u;
-        if (i.ContainsKey(StringLookup.mqu(1839997183)))
+        if (i.ContainsKey(StringLookup.Get(1839997183)))
         {
-            LevelFrom = Convert.ToUInt32(i[StringLookup.mqu(1839997183)]);
+            LevelFrom = Convert.ToUInt32(i[StringLookup.Get(1839997183)]);
         }
 
         uint BonusCallingPoints = 0u;
-        if (i.ContainsKey(StringLookup.mqu(1839997205)))
+        if (i.ContainsKey(StringLookup.Get(1839997205)))
         {
-            BonusCallingPoints = Convert.ToUInt32(i[StringLookup.mqu(1839997205)]);
+            BonusCallingPoints = Convert.ToUInt32(i[StringLookup.Get(1839997205)]);
         }
 
         return new LevelUpData(LevelFrom, BonusCallingPoints);
@@ -364,7 +364,7 @@ internal sealed class ColorMapRequest : PhotonRequestBase<byte[]>, IAnswerOnComp
     private event Action<bool> OnCompleted;
 
     public ColorMapRequest()
-        : base(StringLookup.mqu(1840040879), StringLookup.mqu(1839996377), 3)
+        : base(StringLookup.Get(1840040879), StringLookup.Get(1839996377), 3)
     {
     }
 
@@ -389,8 +389,8 @@ internal sealed class ColorMapRequest : PhotonRequestBase<byte[]>, IAnswerOnComp
     /// </summary>
     public void Inject(ColorMapParams i)
     {
-        _cloudID = i.ckz;
-        _index = i.cla;
+        _cloudID = i.CloudId;
+        _index = i.Index;
     }
 
     public IAbstractTask OnComplete(Action<bool> a)
@@ -404,7 +404,7 @@ internal sealed class ColorMapRequest : PhotonRequestBase<byte[]>, IAnswerOnComp
         // The stored colour map is used only for the current cloud ID and only when it is already
         // loaded; a different ID, a null map or _skip always goes to the server.
         if (_skip || AppContext.GetInstance().GetRegion() != _cloudID ||
-            GameDataStore.mbb[_index].colorMap == null)
+            GameDataStore.colorMaps[_index].colorMap == null)
         {
             base.Execute();
         }
@@ -416,7 +416,7 @@ internal sealed class ColorMapRequest : PhotonRequestBase<byte[]>, IAnswerOnComp
             {
                 // The cached array itself is passed, not a copy, so a caller that writes into it
                 // changes the stored map.
-                iServiceAnswer.succeed(GameDataStore.mbb[_index].colorMap);
+                iServiceAnswer.succeed(GameDataStore.colorMaps[_index].colorMap);
             }
 
             isDone = true;
@@ -435,7 +435,7 @@ internal sealed class ColorMapRequest : PhotonRequestBase<byte[]>, IAnswerOnComp
         // for another ID is returned to the caller but never stored in that slot.
         if (AppContext.GetInstance().GetRegion() == _cloudID)
         {
-            GameDataStore.mbb[_index].colorMap = (byte[])i.Parameters[33];
+            GameDataStore.colorMaps[_index].colorMap = (byte[])i.Parameters[33];
         }
 
         isDone = true;
@@ -504,23 +504,23 @@ internal sealed class SessionService : ServiceBase
     {
         // The session is built on first use with the cloud ID current at that moment and then
         // reused; a later change of ID does not rebuild it.
-        if (esr == null)
+        if (SessionConnection == null)
         {
-            esr = new SessionServiceImpl(AppContext.GetInstance().GetRegion());
+            SessionConnection = new SessionServiceImpl(AppContext.GetInstance().GetRegion());
         }
 
         // Callbacks run once the session is connected, or onFail receives the exception.
-        esr.RunWhenConnected(onSuccess, onFail);
+        SessionConnection.RunWhenConnected(onSuccess, onFail);
     }
 
     public PhotonLobbyClient GetSession()
     {
-        if (esr == null)
+        if (SessionConnection == null)
         {
-            esr = new SessionServiceImpl(AppContext.GetInstance().GetRegion());
+            SessionConnection = new SessionServiceImpl(AppContext.GetInstance().GetRegion());
         }
 
         // Builds the session if needed, so this never returns null from the construction path.
-        return esr as SessionServiceImpl;
+        return SessionConnection as SessionServiceImpl;
     }
 }

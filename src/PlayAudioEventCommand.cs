@@ -16,7 +16,7 @@ internal sealed class PlayAudioEventCommand : IInjectableCommand<string> {
     private MessageService messages;
 
     public void Execute() {
-        Messages.vtt(message);
+        Messages.PlayAudioEvent(message);
     }
 
     public ICommand Inject(string a) {

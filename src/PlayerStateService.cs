@@ -11,7 +11,7 @@ static class PlayerStateService
         _state = state;
     }
 
-    public static int wok()
+    public static int GetState()
     {
         return _state;
     }

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 internal sealed class PrefabPool
 {
-    public TowerBuildData acxs(int team)
+    public TowerBuildData BuildBase(int team)
     {
         PlayerBodyNode body = new PlayerBodyNode();
         body.root = new GameObject();

@@ -12,9 +12,9 @@ internal sealed class QueueEntry
     public QueueEntry(string name, QueueEntryState state)
     {
         this.name = name;
-        ctk = state;
+        queueState = state;
     }
 
     public string name { get; private set; }
-    public QueueEntryState ctk { get; private set; }
+    public QueueEntryState queueState { get; private set; }
 }

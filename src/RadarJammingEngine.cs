@@ -29,14 +29,14 @@ sealed class RadarJammingEngine : ITickable, IWaitForFrameworkDestruction, Engin
 	}
 
 	[Inject]
-	internal bgs IndicatorSink
+	internal RadarJammerIndicators IndicatorSink
 	{
 		private get { return _indicatorSink; }
 		set { _indicatorSink = value; }
 	}
 
 	[Inject]
-	internal ajb EventBus
+	internal RadarEventBus EventBus
 	{
 		private get { return _eventBus; }
 		set { _eventBus = value; }
@@ -51,14 +51,14 @@ sealed class RadarJammingEngine : ITickable, IWaitForFrameworkDestruction, Engin
 
 	void EngineBase.OnDependenciesInjected()
 	{
-		EventBus.oxw(OnEnemyRadarActivated);
-		EventBus.oxy(OnEnemyRadarDeactivated);
+		EventBus.AddRadarActivatedListener(OnEnemyRadarActivated);
+		EventBus.AddRadarDeactivatedListener(OnEnemyRadarDeactivated);
 	}
 
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		EventBus.oxx(OnEnemyRadarActivated);
-		EventBus.oxz(OnEnemyRadarDeactivated);
+		EventBus.RemoveRadarActivatedListener(OnEnemyRadarActivated);
+		EventBus.RemoveRadarDeactivatedListener(OnEnemyRadarDeactivated);
 	}
 
 	void OnEnemyRadarActivated(int playerId, CubeEnemyRadar radar)
@@ -164,7 +164,7 @@ sealed class RadarJammingEngine : ITickable, IWaitForFrameworkDestruction, Engin
 				if (state.jammerCount == 0)
 				{
 					_jammers.Remove(machineId);
-					IndicatorSink.wwx(machineId, false);
+					IndicatorSink.SetShown(machineId, false);
 				}
 				else
 				{
@@ -182,13 +182,13 @@ sealed class RadarJammingEngine : ITickable, IWaitForFrameworkDestruction, Engin
 		if (timerOn.isVisible && timerOn.elapsed > timerOn.onDuration)
 		{
 			timerOn.isVisible = false;
-			IndicatorSink.wwx(timerOn.targetId, false);
+			IndicatorSink.SetShown(timerOn.targetId, false);
 			timerOn.elapsed = 0f;
 		}
 		else if (timerOn.isVisible == false && timerOn.elapsed > timerOn.offDuration)
 		{
 			timerOn.isVisible = true;
-			IndicatorSink.wwx(timerOn.targetId, true);
+			IndicatorSink.SetShown(timerOn.targetId, true);
 			timerOn.elapsed = 0f;
 		}
 	}
@@ -231,8 +231,8 @@ sealed class RadarJammingEngine : ITickable, IWaitForFrameworkDestruction, Engin
 
 	ITargetLookup _targetFilter;
 	SceneEvents _jammerSettings;
-	bgs _indicatorSink;
-	ajb _eventBus;
+	RadarJammerIndicators _indicatorSink;
+	RadarEventBus _eventBus;
 	PlayerIdRegistry _targetMapper;
 
 	sealed class JammerState

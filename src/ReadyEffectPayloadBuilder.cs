@@ -2,7 +2,7 @@ using System.IO;
 
 /// <summary>
 /// The ready-effect payload sent to the other players: whether the player's module in a category
-/// and slot shows its ready effect. The builder is its own payload, refilled by each mqe, as
+/// and slot shows its ready effect. The builder is its own payload, refilled by each Set, as
 /// CloakEngine reuses its message.
 /// </summary>
 sealed class ReadyEffectPayloadBuilder : SerializableData
@@ -12,7 +12,7 @@ sealed class ReadyEffectPayloadBuilder : SerializableData
     public int slotIndex;
     public ItemCategory category;
 
-    public ReadyEffectPayloadBuilder mqe(bool isReady, int ownerId, int slot, ItemCategory itemCategory)
+    public ReadyEffectPayloadBuilder Set(bool isReady, int ownerId, int slot, ItemCategory itemCategory)
     {
         ready = isReady;
         playerId = ownerId;

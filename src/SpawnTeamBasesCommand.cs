@@ -147,7 +147,7 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
     private void SpawnBases() {
         // Both bases share this one spawn data object, so both state events carry the same values.
         BaseSpawnData spawnData = new BaseSpawnData();
-        spawnData.tnl = setupData.nnl;
+        spawnData.teamId = setupData.teamId;
         spawnData.tnn = setupData.nnn;
         spawnData.tnm = setupData.nnn;
         spawnData.tno = setupData.nnp;
@@ -157,23 +157,23 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
 
     private void SpawnTeamBase(int team, BaseSpawnData spawnData) {
         bool isCurrentTeam = IsCurrentTeam(team);
-        TowerBuildData baseView = PrefabSource.acxs(team);
+        TowerBuildData baseView = PrefabSource.BuildBase(team);
         // Activate before FindBaseObject, because GetComponentInChildren skips inactive objects by
         // default.
         baseView.root.SetActive(true);
-        AssignTeam(baseView.cubes, spawnData.tnl);
+        AssignTeam(baseView.cubes, spawnData.teamId);
         RegisterBase(baseView, team);
         GameObject expBase = FindBaseObject(baseView.root);
         Transform expTransform = expBase.transform;
         // This must follow FindBaseObject: the placement offset comes from that cube's local
         // position.
-        PositionBase(baseView, setupData.nnj[team], setupData.nnk[team], expTransform);
-        BaseState.wvv(setupData.nnj[team], isCurrentTeam);
+        PositionBase(baseView, setupData.positions[team], setupData.rotations[team], expTransform);
+        BaseState.SetBasePosition(setupData.positions[team], isCurrentTeam);
         UpdateVisibility(isCurrentTeam, baseView);
         SwitchBeam(isCurrentTeam, expTransform);
         // The beam emitter is only attached when the setup flag is set. Beam switching above
         // happens either way.
-        if (setupData.nno) {
+        if (setupData.attachBeamEmitters) {
             AttachBeamEmitter(isCurrentTeam, expTransform);
         }
         BaseCollection.AddBase(team, expBase);
@@ -213,9 +213,9 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
     private void AttachBeamEmitter(bool isCurrentTeam, Transform parent) {
         GameObject emitter = null;
         if (isCurrentTeam) {
-            emitter = GameObjectFactory.Build(StringLookup.mqu(1840112083));
+            emitter = GameObjectFactory.Build(StringLookup.Get(1840112083));
         } else {
-            emitter = GameObjectFactory.Build(StringLookup.mqu(1840112107));
+            emitter = GameObjectFactory.Build(StringLookup.Get(1840112107));
         }
         // SetParent keeps the world pose by default, so the local pose is reset to sit the emitter
         // on the parent's origin.

@@ -19,7 +19,7 @@ static class SweepMath
     /// <summary>
     /// The grid cell holding a local position.
     /// </summary>
-    public static Int3 aafe(Vector3 localPosition, TargetType targetType)
+    public static Int3 GetGridCell(Vector3 localPosition, TargetType targetType)
     {
         Vector3 grid = ToGridScale(localPosition, targetType);
         return new Int3(Mathf.FloorToInt(grid.x), Mathf.FloorToInt(grid.y), Mathf.FloorToInt(grid.z));
@@ -28,7 +28,7 @@ static class SweepMath
     /// <summary>
     /// The local position of a grid coordinate: the cell's lower corner.
     /// </summary>
-    public static Vector3 aaff(Byte3 gridPosition, TargetType targetType)
+    public static Vector3 GetCubePosition(Byte3 gridPosition, TargetType targetType)
     {
         float cubeSize = TargetConfigs.configs[targetType].value;
         return new Vector3(gridPosition.x * cubeSize, gridPosition.y * cubeSize, gridPosition.z * cubeSize);
@@ -40,6 +40,6 @@ static class SweepMath
     public static Vector3 GetCubeTopPosition(Byte3 gridPosition, TargetType targetType)
     {
         TargetConfigs.TargetConfig config = TargetConfigs.configs[targetType];
-        return aaff(gridPosition, targetType) + new Vector3(config.halfValue, config.value, config.halfValue);
+        return GetCubePosition(gridPosition, targetType) + new Vector3(config.halfValue, config.value, config.halfValue);
     }
 }

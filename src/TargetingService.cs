@@ -75,7 +75,7 @@ sealed class TargetingService : ITargetLookup
         return _teams[TargetType.Player][playerId];
     }
 
-    public List<int> odg(TargetType targetType)
+    public List<int> GetTargetIds(TargetType targetType)
     {
         Dictionary<int, int> teams;
         if (_teams.TryGetValue(targetType, out teams))
@@ -95,12 +95,12 @@ sealed class TargetingService : ITargetLookup
         return PlayerIdentity.GetTeamId();
     }
 
-    public bool ocv()
+    public bool HasMyTeamBase()
     {
         return GetTargetCount(TargetType.TeamBase, GetMyTeamId()) > 0;
     }
 
-    public bool ocw()
+    public bool HasEnemyTeamBase()
     {
         Dictionary<int, int> teams;
         if (_teams.TryGetValue(TargetType.TeamBase, out teams))

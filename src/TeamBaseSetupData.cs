@@ -1,16 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// The team bases of a match: position (nnj) and rotation (nnk) per team, the team id given to
-/// every base cube (nnl), the values handed on to BaseSpawnData (nnn, nnp) and whether beam
-/// emitters are attached (nno).
+/// The team bases of a match: position and rotation per team, the team id given to every
+/// base cube, the values handed on to BaseSpawnData (nnn, nnp) and whether beam emitters are
+/// attached.
 /// </summary>
 internal sealed class TeamBaseSetupData
 {
-    public Vector3[] nnj;
-    public Quaternion[] nnk;
-    public int nnl;
+    public Vector3[] positions;
+    public Quaternion[] rotations;
+    public int teamId;
     public float nnn;
-    public bool nno;
+    public bool attachBeamEmitters;
     public int nnp;
 }

@@ -42,18 +42,18 @@ internal sealed class TeamEventRelay : OWRunTimeDataCollector {
     }
 
     private void OnBattleLeft() {
-        SendBattleStateEvent(StringLookup.mqu(1840006244));
+        SendBattleStateEvent(StringLookup.Get(1840006244));
     }
 
     private void OnBaseStateRequestProcessed(int myTeamId, int enemyTeamId) {
-        Subscriptions.krd(myTeamId, new EventSubscriptionRegistry.ActionHandler(MyBaseSetUpCallback));
-        Subscriptions.krd(enemyTeamId, new EventSubscriptionRegistry.ActionHandler(EnemyBaseSetUpCallback));
+        Subscriptions.SubscribeBaseSetUp(myTeamId, new EventSubscriptionRegistry.ActionHandler(MyBaseSetUpCallback));
+        Subscriptions.SubscribeBaseSetUp(enemyTeamId, new EventSubscriptionRegistry.ActionHandler(EnemyBaseSetUpCallback));
 
-        Subscriptions.krb(myTeamId, new EventSubscriptionRegistry.FloatHandler(OnChangeMyBase));
-        Subscriptions.krb(enemyTeamId, new EventSubscriptionRegistry.FloatHandler(OnChangeEnemyBase));
+        Subscriptions.SubscribeBaseChanged(myTeamId, new EventSubscriptionRegistry.FloatHandler(OnChangeMyBase));
+        Subscriptions.SubscribeBaseChanged(enemyTeamId, new EventSubscriptionRegistry.FloatHandler(OnChangeEnemyBase));
 
-        Subscriptions.krl(myTeamId, new EventSubscriptionRegistry.EventHandler(MyBaseLostCallback));
-        Subscriptions.krl(enemyTeamId, new EventSubscriptionRegistry.EventHandler(EnemyBaseLostCallback));
+        Subscriptions.SubscribeBaseLost(myTeamId, new EventSubscriptionRegistry.EventHandler(MyBaseLostCallback));
+        Subscriptions.SubscribeBaseLost(enemyTeamId, new EventSubscriptionRegistry.EventHandler(EnemyBaseLostCallback));
     }
 
     protected override void UnregisterFromEvents() {
@@ -65,21 +65,21 @@ internal sealed class TeamEventRelay : OWRunTimeDataCollector {
         // 1 gives enemy 0).
         var myTeamId = TargetFilter.GetMyTeamId();
         var enemyTeamId = 1 - myTeamId;
-        Subscriptions.kre(myTeamId, new EventSubscriptionRegistry.ActionHandler(MyBaseSetUpCallback));
-        Subscriptions.kre(enemyTeamId, new EventSubscriptionRegistry.ActionHandler(EnemyBaseSetUpCallback));
+        Subscriptions.UnsubscribeBaseSetUp(myTeamId, new EventSubscriptionRegistry.ActionHandler(MyBaseSetUpCallback));
+        Subscriptions.UnsubscribeBaseSetUp(enemyTeamId, new EventSubscriptionRegistry.ActionHandler(EnemyBaseSetUpCallback));
 
-        Subscriptions.krc(myTeamId, new EventSubscriptionRegistry.FloatHandler(OnChangeMyBase));
-        Subscriptions.krc(enemyTeamId, new EventSubscriptionRegistry.FloatHandler(OnChangeEnemyBase));
+        Subscriptions.UnsubscribeBaseChanged(myTeamId, new EventSubscriptionRegistry.FloatHandler(OnChangeMyBase));
+        Subscriptions.UnsubscribeBaseChanged(enemyTeamId, new EventSubscriptionRegistry.FloatHandler(OnChangeEnemyBase));
 
-        Subscriptions.krm(myTeamId, new EventSubscriptionRegistry.EventHandler(MyBaseLostCallback));
-        Subscriptions.krm(enemyTeamId, new EventSubscriptionRegistry.EventHandler(EnemyBaseLostCallback));
+        Subscriptions.UnsubscribeBaseLost(myTeamId, new EventSubscriptionRegistry.EventHandler(MyBaseLostCallback));
+        Subscriptions.UnsubscribeBaseLost(enemyTeamId, new EventSubscriptionRegistry.EventHandler(EnemyBaseLostCallback));
     }
 
     public override void Tick(float dt) {
         if (!_overwolfRunning) {
             return;
         }
-        if (TargetFilter.ocv() && TargetFilter.ocw()) {
+        if (TargetFilter.HasMyTeamBase() && TargetFilter.HasEnemyTeamBase()) {
             base.Tick(dt);
             TwoTeamsModesEvents(dt);
         }
@@ -89,7 +89,7 @@ internal sealed class TeamEventRelay : OWRunTimeDataCollector {
         // Fires only for a change of at least 3 and at most once per 5 units of the timer;
         // resetting the timer starts the next throttle window.
         if (f >= 3f && _enemyBaseEventsTimer >= 5f) {
-            SendBattleStateEvent(StringLookup.mqu(1840006270));
+            SendBattleStateEvent(StringLookup.Get(1840006270));
             _enemyBaseEventsTimer = 0f;
         }
     }
@@ -98,25 +98,25 @@ internal sealed class TeamEventRelay : OWRunTimeDataCollector {
         // Same throttle as the enemy base: change of at least 3, then a 5-unit wait before this
         // event can fire again.
         if (f >= 3f && _myBaseEventsTimer >= 5f) {
-            SendBattleStateEvent(StringLookup.mqu(1840006299));
+            SendBattleStateEvent(StringLookup.Get(1840006299));
             _myBaseEventsTimer = 0f;
         }
     }
 
     private void EnemyBaseSetUpCallback() {
-        SendBattleStateEvent(StringLookup.mqu(1840006329));
+        SendBattleStateEvent(StringLookup.Get(1840006329));
     }
 
     private void MyBaseSetUpCallback() {
-        SendBattleStateEvent(StringLookup.mqu(1840006361));
+        SendBattleStateEvent(StringLookup.Get(1840006361));
     }
 
     private void MyBaseLostCallback() {
-        SendBattleStateEvent(StringLookup.mqu(1840006394));
+        SendBattleStateEvent(StringLookup.Get(1840006394));
     }
 
     private void EnemyBaseLostCallback() {
-        SendBattleStateEvent(StringLookup.mqu(1840006421));
+        SendBattleStateEvent(StringLookup.Get(1840006421));
     }
 
     /// <summary>
@@ -125,10 +125,10 @@ internal sealed class TeamEventRelay : OWRunTimeDataCollector {
     /// </summary>
     private void SendBattleStateEvent(string msg) {
         string[] data = new string[] {
-            StringLookup.mqu(1840007237),
-            StringLookup.mqu(1840007303),
-            PlayerStateService.wok().ToString(),
-            StringLookup.mqu(1840007317)
+            StringLookup.Get(1840007237),
+            StringLookup.Get(1840007303),
+            PlayerStateService.GetState().ToString(),
+            StringLookup.Get(1840007317)
         };
         // Nothing is sent until the events database is open; events raised before that are
         // dropped, not queued.
@@ -140,8 +140,8 @@ internal sealed class TeamEventRelay : OWRunTimeDataCollector {
                 _builder.Append(data[i]);
             }
             var ev = new OwGameEventsDllWrapper.OwGameEvent();
-            ev.SetName(EventTextCodec.mja(msg));
-            ev.SetData(EventTextCodec.mja(_builder.ToString()));
+            ev.SetName(EventTextCodec.EscapeJson(msg));
+            ev.SetData(EventTextCodec.EscapeJson(_builder.ToString()));
             OwGameEventsDllWrapper.owgame_events_trigger_event(instance.GetHandle(), ref ev);
         }
     }

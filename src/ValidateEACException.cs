@@ -5,16 +5,16 @@ using System;
 /// </summary>
 public class ValidateEACException : Exception
 {
-	public static string CODE_ERROR = StringLookup.mqu(1840106257);
-	public ValidateEACException() : base(CODE_ERROR + StringLookup.mqu(1840106197))
+	public static string CODE_ERROR = StringLookup.Get(1840106257);
+	public ValidateEACException() : base(CODE_ERROR + StringLookup.Get(1840106197))
 	{
 	}
 
-	public ValidateEACException(string message) : base(CODE_ERROR + StringLookup.mqu(1840106226) + message)
+	public ValidateEACException(string message) : base(CODE_ERROR + StringLookup.Get(1840106226) + message)
 	{
 	}
 
-	public ValidateEACException(string message, Exception inner) : base(CODE_ERROR + StringLookup.mqu(1840106226) + message, inner)
+	public ValidateEACException(string message, Exception inner) : base(CODE_ERROR + StringLookup.Get(1840106226) + message, inner)
 	{
 	}
 }

@@ -205,7 +205,7 @@ internal sealed class WeaponFireTimingEngine : INodeEngine<INode>, IWaitForFrame
             // wait.
             tracker.remainingCooldowns[item] = tracker.remainingCooldowns[item] + delay;
             if (tracker.GetEnabled()) {
-                PowerController.sgf(item.itemCategory, delay);
+                PowerController.StartCooldown(item.itemCategory, delay);
             }
             weaponReadyObservable.Dispatch(ref machineId);
         }
@@ -217,7 +217,7 @@ internal sealed class WeaponFireTimingEngine : INodeEngine<INode>, IWaitForFrame
             // Power is checked only for enabled trackers. Others always pass.
             if (powerBar.powerValue - cost < 0f) {
                 if (tracker.GetEnabled()) {
-                    PowerController.sgh(tracker.GetCurrentItem().itemCategory);
+                    PowerController.FlashNoPower(tracker.GetCurrentItem().itemCategory);
                 }
                 powerBar.PlayNotEnoughPowerAnimation();
                 // The sound needs a deficit beyond 5% of the cost: with cost 40, power must be
@@ -225,7 +225,7 @@ internal sealed class WeaponFireTimingEngine : INodeEngine<INode>, IWaitForFrame
                 // successful check re-arms it.
                 if (Time.time >= nextNoPowerSoundTime && powerBar.powerValue - cost < -(cost / 100f * 5f)) {
                     if (canPlayNoPowerSound) {
-                        EventManager.Instance.PostEvent(StringLookup.mqu(1840117946), EventAction.PlaySound);
+                        EventManager.Instance.PostEvent(StringLookup.Get(1840117946), EventAction.PlaySound);
                         canPlayNoPowerSound = false;
                     }
                     nextNoPowerSoundTime = Time.time + 0.2f;

@@ -10,26 +10,26 @@ public class WeaponRaycast : MonoBehaviour
 
 	public Vector3 targetPoint
 	{
-		get { return this.hitInfo.qbt; }
-		set { this.hitInfo.qbt = value; }
+		get { return this.hitInfo.targetPoint; }
+		set { this.hitInfo.targetPoint = value; }
 	}
 
 	public Vector3 aimPoint
 	{
-		get { return this.hitInfo.qbu; }
-		set { this.hitInfo.qbu = value; }
+		get { return this.hitInfo.aimPoint; }
+		set { this.hitInfo.aimPoint = value; }
 	}
 
 	public bool hitSomething
 	{
-		get { return this.hitInfo.qbv; }
-		set { this.hitInfo.qbv = value; }
+		get { return this.hitInfo.hitSomething; }
+		set { this.hitInfo.hitSomething = value; }
 	}
 
 	public Rigidbody targetRigidbody
 	{
-		get { return this.hitInfo.qbw; }
-		set { this.hitInfo.qbw = value; }
+		get { return this.hitInfo.targetRigidbody; }
+		set { this.hitInfo.targetRigidbody = value; }
 	}
 
 	public virtual void SetMaxRange(float maxRange)

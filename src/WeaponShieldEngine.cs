@@ -135,7 +135,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, INodesEngine, IWaitForFram
     {
         if (node is BattleNode)
         {
-            MatchEvents shieldNode = (node as BattleNode).eds;
+            MatchEvents shieldNode = (node as BattleNode).shield;
 
             // Stats may not have arrived yet; LoadShieldData applies the lifetime to every shield
             // when they do.
@@ -159,7 +159,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, INodesEngine, IWaitForFram
         }
         else if (node is CloakModuleNode)
         {
-            ModuleItem module = (node as CloakModuleNode).wfm;
+            ModuleItem module = (node as CloakModuleNode).module;
 
             // Only shield modules are tracked and listened to; other cloak module items are
             // ignored.
@@ -175,7 +175,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, INodesEngine, IWaitForFram
     {
         if (node is BattleNode)
         {
-            MatchEvents shieldNode = (node as BattleNode).eds;
+            MatchEvents shieldNode = (node as BattleNode).shield;
 
             int playerID = shieldNode.GetPlayerID();
             FasterList<MatchEvents> shieldNodeList;
@@ -186,7 +186,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, INodesEngine, IWaitForFram
         }
         else if (node is CloakModuleNode)
         {
-            ModuleItem module = (node as CloakModuleNode).wfm;
+            ModuleItem module = (node as CloakModuleNode).module;
 
             if (module.GetCategory() == ItemCategory.ShieldModule)
             {

@@ -28,7 +28,7 @@ sealed class WeaponStatsLoader : EngineBase
         },
         error =>
         {
-            Debug.LogException(error.exceptionThrown ?? new Exception(StringLookup.mqu(1839989953)));
+            Debug.LogException(error.exceptionThrown ?? new Exception(StringLookup.Get(1839989953)));
             ErrorWindow.ShowStandardErrorWindow(error);
         }));
         request.Execute();

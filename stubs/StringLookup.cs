@@ -6,9 +6,4 @@ public static class StringLookup
     {
         return id.ToString();
     }
-
-    public static string mqu(int id)
-    {
-        return id.ToString();
-    }
 }

@@ -178,8 +178,8 @@ public class ConnectionTests : SceneTest
         Servers.Run(2);
         Assert.Single(received);
         Assert.NotSame(PhotonSession.platoon, received[0]);
-        Assert.Equal(QueueEntry.QueueEntryState.InQueue, received[0].iat()[0].ctk);
-        Assert.Equal(QueueEntry.QueueEntryState.InQueue, PhotonSession.platoon.iat()[0].ctk);
+        Assert.Equal(QueueEntry.QueueEntryState.InQueue, received[0].GetMembers()[0].queueState);
+        Assert.Equal(QueueEntry.QueueEntryState.InQueue, PhotonSession.platoon.GetMembers()[0].queueState);
 
         PhotonServer.PushEvent(new EventData { Code = 100 });
         Servers.Run(3);

@@ -13,7 +13,7 @@ using Xunit;
 
 public class LockOnTests : SceneTest
 {
-    const int MachineLayer = 9; // a layer of adq.mtl that is not ground
+    const int MachineLayer = 9; // a layer of Layers.LockOnMask that is not ground
     static readonly IItemDescriptor Rocket = new WeaponDescriptor(ItemCategory.RocketLauncher, ItemSize.Medium);
 
     readonly ContextContainer _container = new ContextContainer(new ContextNotifier());
@@ -35,7 +35,7 @@ public class LockOnTests : SceneTest
         _container.Bind<IPlayerIdentity>().AsSingle(new PlayerIdentityProvider());
         _container.Bind<ITargetLookup>().AsSingle<TargetingService>();
         _container.Bind<ITeamInfo>().AsSingle<TeamInfo>();
-        _container.BindSelf<rf>();
+        _container.BindSelf<LockOnMarker>();
         _container.BindSelf<EntityLookup>();
         _container.BindSelf<PlayerIdRegistry>();
         _container.BindSelf<SessionState>();
@@ -130,7 +130,7 @@ public class LockOnTests : SceneTest
         Machine(7, 2, 2, new Vector3(0f, 0f, 10f), new Byte3(1, 1, 0), new Byte3(1, 1, 1));
         Camera camera = Camera(new Vector3(0.3f, 0.3f, 0f));
         SelectLockOnWeapon();
-        rf marker = _container.Build<rf>();
+        LockOnMarker marker = _container.Build<LockOnMarker>();
 
         PlayerLoop.Frame(Frame);
         Assert.Equal(new[] { "7/2" }, Locks());
@@ -167,7 +167,7 @@ public class LockOnTests : SceneTest
         MachineBuilderDataStore grid = Machine(7, 2, 2, new Vector3(0f, 0f, 10f), new Byte3(1, 1, 0), new Byte3(1, 1, 1));
         Camera(new Vector3(0.3f, 0.3f, 0f));
         SelectLockOnWeapon();
-        rf marker = _container.Build<rf>();
+        LockOnMarker marker = _container.Build<LockOnMarker>();
         PlayerLoop.Frames(2, Frame);
 
         grid.GetCubeData(new Byte3(1, 1, 0)).GetItem().health = 0;

@@ -27,9 +27,9 @@ public class LoggingTests : SceneTest
 
         Assert.Equal(5, logged.Count);
         Assert.Equal("Log:plain", logged[0]);
-        Assert.Equal("Error:" + StringLookup.mqu(1840106111) + "broken", logged[1]);
-        Assert.Equal("Warning:" + StringLookup.mqu(1840106124) + "careful", logged[2]);
-        Assert.StartsWith("Log:" + StringLookup.mqu(1840106111) + "System.InvalidOperationException: thrown", logged[3]);
+        Assert.Equal("Error:" + StringLookup.Get(1840106111) + "broken", logged[1]);
+        Assert.Equal("Warning:" + StringLookup.Get(1840106124) + "careful", logged[2]);
+        Assert.StartsWith("Log:" + StringLookup.Get(1840106111) + "System.InvalidOperationException: thrown", logged[3]);
         Assert.StartsWith("Exception:", logged[4]);
         Assert.Contains("thrown", logged[4]);
     }
@@ -51,8 +51,8 @@ public class LoggingTests : SceneTest
 
         string line = output.ToString();
         Assert.StartsWith("[", line);
-        Assert.Contains(StringLookup.mqu(1840106143), line);
-        Assert.Contains(StringLookup.mqu(1840106148) + "booted" + Environment.NewLine, line);
+        Assert.Contains(StringLookup.Get(1840106143), line);
+        Assert.Contains(StringLookup.Get(1840106148) + "booted" + Environment.NewLine, line);
     }
 
     [Fact]

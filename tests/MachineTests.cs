@@ -15,7 +15,7 @@ using Xunit;
 
 public class MachineTests : SceneTest
 {
-    const int GroundLayer = 8; // the layer of adq.mtf
+    const int GroundLayer = 8; // the layer of Layers.GroundMask
 
     /// <summary>
     /// Injects the scripts a factory builds, as MainSimulation's OnMonobehaviourAdded does.
@@ -38,7 +38,7 @@ public class MachineTests : SceneTest
     static EquipmentItem Cube(Byte3 position, byte rotation, params Vector3[] connections)
     {
         var points = connections.Select(offset => new ConnectionPoint(offset)).ToList();
-        return new EquipmentItem { gridPosition = position, toz = rotation, tpg = 3, cubeInfo = new CubeInfo(40, null, points) };
+        return new EquipmentItem { gridPosition = position, rotationIndex = rotation, paintIndex = 3, cubeInfo = new CubeInfo(40, null, points) };
     }
 
     static GameObject Mesh(string name, Vector3 position)
@@ -53,9 +53,9 @@ public class MachineTests : SceneTest
     public void TheLocalMachineIsGroundedWhileGroundLiesWithinTwoPlusHalfItsHeightBelow()
     {
         var container = new ContextContainer(new ContextNotifier());
-        var configs = new bat();
-        configs.Register(7, new avg { tfm = new MachineInfo { MachineSize = new Vector3(2f, 3f, 4f) } });
-        container.Bind<bat>().AsSingle(configs);
+        var configs = new MachineConfigRegistry();
+        configs.Register(7, new MachineConfig { machineInfo = new MachineInfo { MachineSize = new Vector3(2f, 3f, 4f) } });
+        container.Bind<MachineConfigRegistry>().AsSingle(configs);
         container.BindSelf<RigidbodyRegistry>();
         var ticker = new UnityTicker();
         UnityEnginesRoot nodeRoot = NodeRoot(ticker);
@@ -211,7 +211,7 @@ public class MachineTests : SceneTest
         var items = new FasterList<EquipmentItem>();
         items.Add(Cube(new Byte3(1, 0, 2), 0));
 
-        PlayerBodyNode node = MachineAudioFactory.CreateMachineWithAudio(new avg(), transforms, items, new Vector3(0f, 5f, 0f),
+        PlayerBodyNode node = MachineAudioFactory.CreateMachineWithAudio(new MachineConfig(), transforms, items, new Vector3(0f, 5f, 0f),
             Vector3.zero, Quaternion.identity, new MonoBehaviourFactory(root), grid, TargetType.Player);
 
         GameObject body = node.rigidbody.gameObject;
@@ -236,8 +236,8 @@ public class MachineTests : SceneTest
         EquipmentItem turned = Cube(new Byte3(2, 2, 2), 1, Vector3.zero, Vector3.right);
         grid.RegisterCube(new Byte3(2, 2, 2), turned, Mesh("turned", Vector3.zero));
         GridCell connection = grid.GetCubeData(new Byte3(2, 2, 1));
-        Assert.False(connection.lfe());
-        Assert.Equal(new Byte3(2, 2, 2), connection.lfb());
+        Assert.False(connection.IsRoot());
+        Assert.Equal(new Byte3(2, 2, 2), connection.GetPosition());
         Assert.Null(grid.GetCubeData(new Byte3(3, 2, 2)));
         Assert.Equal(new[] { new Byte3(2, 2, 2) }, added);
         Assert.Equal(1, grid.GetCubeCount());
@@ -269,7 +269,7 @@ public class MachineTests : SceneTest
         GameObject a = Mesh("a", new Vector3(0f, 0f, 0f));
         GameObject b = Mesh("b", new Vector3(1f, 0f, 0f));
         GameObject c = Mesh("c", new Vector3(4f, 0f, 2f));
-        c.transform.rotation = MachineBlockData.fjw(6);
+        c.transform.rotation = MachineBlockData.GetRotation(6);
         grid.RegisterCube(new Byte3(0, 0, 0), Cube(new Byte3(0, 0, 0), 0), a);
         grid.RegisterCube(new Byte3(1, 0, 0), Cube(new Byte3(1, 0, 0), 0), b);
         grid.RegisterCube(new Byte3(4, 0, 2), Cube(new Byte3(4, 0, 2), 6), c);
@@ -281,11 +281,11 @@ public class MachineTests : SceneTest
         // A cube put in through ReplaceCube is a block of its own, saved with the others.
         grid.ReplaceCube(new Byte3(2, 0, 0), Cube(new Byte3(2, 0, 0), 0), Mesh("d", new Vector3(2f, 0f, 0f)));
         MachineModel model = grid.GetMachineModel();
-        MachineBlockData saved = model.agca().fki().Single(block => block.fjp == new Byte3(4, 0, 2));
-        Assert.Equal(40u, saved.fjo);
-        Assert.Equal(6, saved.fjq);
-        Assert.Equal(3, saved.fjr);
-        Assert.Equal(4, model.agca().fki().Count());
+        MachineBlockData saved = model.GetBlockList().GetBlocks().Single(block => block.gridPosition == new Byte3(4, 0, 2));
+        Assert.Equal(40u, saved.cubeType);
+        Assert.Equal(6, saved.rotationIndex);
+        Assert.Equal(3, saved.paintIndex);
+        Assert.Equal(4, model.GetBlockList().GetBlocks().Count());
 
         Bounds bounds = new Bounds();
         var routine = grid.BuildBoundsAsync(result => bounds = result);

@@ -254,10 +254,10 @@ public class MatchFlowTests : SceneTest
         var published = new List<TowerStateEvent>();
         match.Build<EventBus>().AddTowerSpawnedListener(published.Add);
         var setup = new TeamBaseSetupData();
-        setup.nnj = new[] { new Vector3(10f, 0f, 5f), new Vector3(-10f, 0f, 5f) };
-        setup.nnk = new[] { Quaternion.identity, Quaternion.identity };
-        setup.nnl = 1;
-        setup.nno = true;
+        setup.positions = new[] { new Vector3(10f, 0f, 5f), new Vector3(-10f, 0f, 5f) };
+        setup.rotations = new[] { Quaternion.identity, Quaternion.identity };
+        setup.teamId = 1;
+        setup.attachBeamEmitters = true;
 
         match.Build<CommandBuilder>().Build<SpawnTeamBasesCommand>().Inject(setup).Execute();
 
@@ -272,7 +272,7 @@ public class MatchFlowTests : SceneTest
         Assert.Equal(Color.blue, mine.root.GetComponentInChildren<Renderer>().material.color);
         Assert.Equal(Color.red, published[1].tower.root.GetComponentInChildren<Renderer>().material.color);
         Transform core = mine.root.GetComponentInChildren<CubeInstance>().transform;
-        Assert.Equal(StringLookup.mqu(1840112083), core.GetChild(0).name);
+        Assert.Equal(StringLookup.Get(1840112083), core.GetChild(0).name);
     }
 
     [Fact]

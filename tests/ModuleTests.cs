@@ -18,7 +18,7 @@ public class ModuleTests : SceneTest
 {
     const int Me = 3;
     const int MyMachine = 30;
-    static readonly string CloakFloat = StringLookup.mqu(1839989802);
+    static readonly string CloakFloat = StringLookup.Get(1839989802);
 
     readonly ContextNotifier _notifier = new ContextNotifier();
     readonly ContextContainer _container;
@@ -34,7 +34,7 @@ public class ModuleTests : SceneTest
         _nodeRoot = NodeRoot(_ticker);
         _container.Bind<UnityEnginesRoot>().AsSingle(_nodeRoot);
         _container.Bind<IGameObjectFactory>().AsSingle(new GameObjectFactory(new Hierarchy { container = _container }));
-        GameDataStore.mcn = null;
+        GameDataStore.weaponStats = null;
         PhotonServer.Handle(47, request => new OperationResponse { Parameters = { { 1, _stats } } });
         _container.Bind<IServiceRequestFactory>().AsSingle<SimulationServiceFactory>();
         _container.Bind<IPlayerIdentity>().AsSingle<PlayerIdentityProvider>();
@@ -56,8 +56,8 @@ public class ModuleTests : SceneTest
         _container.BindSelf<ChargeStore>();
         _container.BindSelf<PowerStore>();
         _container.BindSelf<RadarJammingEngine>();
-        _container.BindSelf<ajb>();
-        _container.BindSelf<bgs>();
+        _container.BindSelf<RadarEventBus>();
+        _container.BindSelf<RadarJammerIndicators>();
         _container.BindSelf<ModuleCooldownEngine>();
         _container.BindSelf<WeaponShieldEngine>();
         _container.BindSelf<CloakStateBroadcaster>();
@@ -83,7 +83,7 @@ public class ModuleTests : SceneTest
         var row = new Hashtable();
         int[] names = { 1839995794, 1839995827, 1839995862, 1839995885, 1839994885 };
         for (int i = 0; i < stats.Length; i++)
-            row[StringLookup.mqu(names[i])] = stats[i];
+            row[StringLookup.Get(names[i])] = stats[i];
         _stats[ItemDescriptorKey.GenerateKey(category, ItemSize.Medium).ToString()] = row;
     }
 
@@ -295,13 +295,13 @@ public class ModuleTests : SceneTest
 
         Assert.True(teleport.readyEffect.activeSelf);
         Assert.Equal(NetworkEvent.BroadcastActivateReadyEffect, Assert.Single(_sent.events));
-        Assert.Equal(new ReadyEffectPayloadBuilder().mqe(true, Me, 0, ItemCategory.TeleportModule).Serialize(), _sent.data[0]);
+        Assert.Equal(new ReadyEffectPayloadBuilder().Set(true, Me, 0, ItemCategory.TeleportModule).Serialize(), _sent.data[0]);
 
         // The cost and cooldown are the medium teleport's stats.
         Use(ItemCategory.TeleportModule);
         Assert.Equal(20f, powerBar.powerValue);
         Assert.False(teleport.readyEffect.activeSelf);
-        Assert.Equal(new ReadyEffectPayloadBuilder().mqe(false, Me, 0, ItemCategory.TeleportModule).Serialize(), _sent.data[1]);
+        Assert.Equal(new ReadyEffectPayloadBuilder().Set(false, Me, 0, ItemCategory.TeleportModule).Serialize(), _sent.data[1]);
         Assert.Equal(new[] { 0 }, uses);
         Assert.False(Hud<bool>("_usable", ItemCategory.TeleportModule));
         Assert.Equal(Time.time + 2f, Hud<float>("_cooldownEnd", ItemCategory.TeleportModule));
@@ -310,7 +310,7 @@ public class ModuleTests : SceneTest
         PlayerLoop.Frames(50, Frame);
         Assert.False(teleport.readyEffect.activeSelf);
         Use(ItemCategory.TeleportModule);
-        Assert.Equal(new[] { StringLookup.mqu(1840117963) }, PostedSounds());
+        Assert.Equal(new[] { StringLookup.Get(1840117963) }, PostedSounds());
 
         // Ready again, but 20 power does not cover 30.
         PlayerLoop.Frames(55, Frame);
@@ -319,7 +319,7 @@ public class ModuleTests : SceneTest
         Assert.Equal(20f, powerBar.powerValue);
         Assert.True(powerBar.notEnoughPowerWarning.activeSelf);
         Assert.Equal(Time.time, Hud<float>("_noPowerTime", ItemCategory.TeleportModule));
-        Assert.Equal(StringLookup.mqu(1840117946), PostedSounds()[1]);
+        Assert.Equal(StringLookup.Get(1840117946), PostedSounds()[1]);
         Assert.False(Hud<bool>("_usable", ItemCategory.TeleportModule));
 
         powerBar.powerValue = 100f;
@@ -451,11 +451,11 @@ public class ModuleTests : SceneTest
         Assert.False(engine.IsBlinking(40));
 
         // Equal powers: 3.5 s cycles, shown 85 % of each.
-        _container.Build<ajb>().RaiseRadarActivated(5, radar);
+        _container.Build<RadarEventBus>().RaiseRadarActivated(5, radar);
         shownShare(Frame);
         Assert.InRange(shownShare(7f), 0.83f, 0.87f);
 
-        _container.Build<ajb>().RaiseRadarDeactivated(5, radar);
+        _container.Build<RadarEventBus>().RaiseRadarDeactivated(5, radar);
         shownShare(1f);
         Assert.Equal(1f, shownShare(5f));
 

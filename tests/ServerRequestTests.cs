@@ -16,16 +16,16 @@ public class ServerRequestTests : SceneTest
     public ServerRequestTests()
     {
         Servers.Start();
-        GameDataStore.mbg = null;
-        GameDataStore.mba = null;
-        GameDataStore.mbn = null;
-        GameDataStore.mbo.Clear();
-        GameDataStore.mcn = null;
-        GameDataStore.mbp = null;
+        GameDataStore.currencies = null;
+        GameDataStore.primaryValues = null;
+        GameDataStore.itemAmounts = null;
+        GameDataStore.itemIds.Clear();
+        GameDataStore.weaponStats = null;
+        GameDataStore.levelUpData = null;
         GameDataStore.shieldLifetime = null;
         GameDataStore.matchState = null;
         GameDataStore.TEMP_CACHED_RESPONSE_ANSWER = null;
-        foreach (GameDataStore.ColorMapSlot slot in GameDataStore.mbb)
+        foreach (GameDataStore.ColorMapSlot slot in GameDataStore.colorMaps)
             slot.colorMap = null;
     }
 
@@ -76,7 +76,7 @@ public class ServerRequestTests : SceneTest
             return new Dictionary<byte, object> { { 73, counted }, { 74, soft }, { 75, (long)counted.Count } };
         });
         ConnectToServer();
-        GameDataStore.mbn = new Dictionary<uint, uint> { { 9u, 4u } };
+        GameDataStore.itemAmounts = new Dictionary<uint, uint> { { 9u, 4u } };
         BalanceResponse balance = null;
 
         var request = new BalanceRequest();
@@ -85,32 +85,32 @@ public class ServerRequestTests : SceneTest
         Servers.Run(12);
 
         Assert.Equal(new uint[] { 70, 2 }, balance.currencies);
-        Assert.Equal(new uint[] { 70, 2 }, GameDataStore.mbg);
+        Assert.Equal(new uint[] { 70, 2 }, GameDataStore.currencies);
         Assert.Equal(new Dictionary<uint, uint> { { 255u, 3u }, { 0x10000u, 6u } }, balance.items);
-        Assert.Equal(new Dictionary<uint, uint> { { 9u, 4u }, { 255u, 3u }, { 0x10000u, 6u } }, GameDataStore.mbn);
+        Assert.Equal(new Dictionary<uint, uint> { { 9u, 4u }, { 255u, 3u }, { 0x10000u, 6u } }, GameDataStore.itemAmounts);
     }
 
     [Fact]
     public void WalletRequestKeepsTheCurrenciesAndTheItemsOfItsRequestId()
     {
-        PlayerIOServer.Handle(StringLookup.mqu(1839992945), message =>
+        PlayerIOServer.Handle(StringLookup.Get(1839992945), message =>
         {
             uint id = message.GetUInt(0);
             return Message.Create(message.Type, id * 100, id, id + 1, id + 2, 2u, id * 10, 1u, id * 10 + 1, 2u);
         });
         Servers.JoinWorld();
-        yr wallet = null;
+        WalletData wallet = null;
 
         var request = new GetBalanceRequest();
         request.Inject(7u);
-        request.SetAnswer(new ServiceAnswer<yr>(answer => wallet = answer)).Execute();
+        request.SetAnswer(new ServiceAnswer<WalletData>(answer => wallet = answer)).Execute();
         Servers.Run(2);
 
-        Assert.Equal(new uint[] { 700, 7 }, GameDataStore.mbg);
-        Assert.Equal(new uint[] { 8 }, GameDataStore.mba);
+        Assert.Equal(new uint[] { 700, 7 }, GameDataStore.currencies);
+        Assert.Equal(new uint[] { 8 }, GameDataStore.primaryValues);
         Assert.Equal(9u, wallet.secondaryValue);
         Assert.Equal(new Dictionary<uint, uint> { { 70u, 1u }, { 71u, 2u } }, wallet.items);
-        Assert.Equal(new List<uint> { 70u, 71u }, GameDataStore.mbo);
+        Assert.Equal(new List<uint> { 70u, 71u }, GameDataStore.itemIds);
     }
 
     [Fact]
@@ -147,7 +147,7 @@ public class ServerRequestTests : SceneTest
         });
         ConnectToServer();
 
-        new PhotonNetworkEventSender().SendTypedCommand(NetworkEvents.NetworkEvent.LockOn, new bok(1, 7, 3, ItemCategory.RocketLauncher));
+        new PhotonNetworkEventSender().SendTypedCommand(NetworkEvents.NetworkEvent.LockOn, new LockOnPacket(1, 7, 3, ItemCategory.RocketLauncher));
         Servers.Run(12);
 
         Assert.Equal((byte)NetworkEvents.NetworkEvent.LockOn, raised[244]);
@@ -191,8 +191,8 @@ public class ServerRequestTests : SceneTest
             foreach (int item in new[] { 12, 40 })
                 items[item.ToString()] = new Hashtable
                 {
-                    { StringLookup.mqu(1839995768), item }, { StringLookup.mqu(1839995794), item / 10f },
-                    { StringLookup.mqu(1839995827), item * 2f }, { StringLookup.mqu(1839994885), 3f }
+                    { StringLookup.Get(1839995768), item }, { StringLookup.Get(1839995794), item / 10f },
+                    { StringLookup.Get(1839995827), item * 2f }, { StringLookup.Get(1839994885), 3f }
                 };
             return new Dictionary<byte, object> { { 1, items } };
         });
@@ -220,7 +220,7 @@ public class ServerRequestTests : SceneTest
             _calls++;
             var levels = new Dictionary<string, Hashtable>();
             foreach (uint level in new uint[] { 10, 9, 1 })
-                levels[level.ToString()] = new Hashtable { { StringLookup.mqu(1839997183), level }, { StringLookup.mqu(1839997205), level * 100 } };
+                levels[level.ToString()] = new Hashtable { { StringLookup.Get(1839997183), level }, { StringLookup.Get(1839997205), level * 100 } };
             return new Dictionary<byte, object> { { 1, levels } };
         });
         ConnectToServer();
@@ -269,7 +269,7 @@ public class ServerRequestTests : SceneTest
         Assert.Equal(2, _calls);
         Assert.Equal(new byte[] { 2, 2 }, maps[1]);
         Assert.Equal(new byte[] { 2, 4 }, maps[2]);
-        Assert.Equal(new byte[] { 2, 2 }, GameDataStore.mbb[2].colorMap);
+        Assert.Equal(new byte[] { 2, 2 }, GameDataStore.colorMaps[2].colorMap);
     }
 
     [Fact]

@@ -163,10 +163,10 @@ public class TelemetryTests : SceneTest
         _notifier.NotifyFrameworkDeinitialized();
         bases.BaseLost(0);
 
-        string data = StringLookup.mqu(1840007237) + StringLookup.mqu(1840007303) + PlayerStateService.wok()
-            + StringLookup.mqu(1840007317);
+        string data = StringLookup.Get(1840007237) + StringLookup.Get(1840007303) + PlayerStateService.GetState()
+            + StringLookup.Get(1840007317);
         Assert.Equal(new[] { 1840006361, 1840006270, 1840006394, 1840006244 }
-            .Select(name => StringLookup.mqu(name) + " " + data).ToArray(), SentEvents());
+            .Select(name => StringLookup.Get(name) + " " + data).ToArray(), SentEvents());
     }
 
     [Fact]

@@ -127,7 +127,7 @@ public class WeaponTests : SceneTest
         GameObject warning = powerBar.notEnoughPowerWarning;
         PlayerLoop.Frame(Frame);
         _container.Build<ItemRegistry>().NotifyWeaponSelected(4, Laser);
-        string noPowerSound = StringLookup.mqu(1840117946);
+        string noPowerSound = StringLookup.Get(1840117946);
 
         PressFire(4);
         Assert.True(warning.activeSelf);

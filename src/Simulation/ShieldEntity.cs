@@ -336,12 +336,12 @@ namespace Simulation
             SetActive(visible);
         }
 
-        public void __nd4dcdfe8a7754bc36c3b9501(Action<int, int, int> listener)
+        public void AddDestroyedListener(Action<int, int, int> listener)
         {
             _destroyed += listener;
         }
 
-        public void __nab8595339e5260c91beafe10(Action<int, int, int> listener)
+        public void RemoveDestroyedListener(Action<int, int, int> listener)
         {
             _destroyed -= listener;
         }

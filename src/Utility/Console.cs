@@ -21,7 +21,7 @@ namespace Utility
 			lock (_textBuilderCache)
 			{
 				_textBuilderCache.Length = 0;
-				_textBuilderCache.Append(StringLookup.mqu(1840106111));
+				_textBuilderCache.Append(StringLookup.Get(1840106111));
 				_textBuilderCache.Append(message);
 				fullMessage = _textBuilderCache.ToString();
 			}
@@ -41,7 +41,7 @@ namespace Utility
 			lock (_textBuilderCache)
 			{
 				_textBuilderCache.Length = 0;
-				_textBuilderCache.Append(StringLookup.mqu(1840106111)).AppendLine(exception.ToString());
+				_textBuilderCache.Append(StringLookup.Get(1840106111)).AppendLine(exception.ToString());
 				fullMessage = _textBuilderCache.ToString();
 			}
 			
@@ -59,7 +59,7 @@ namespace Utility
 			lock (_textBuilderCache)
 			{
 				_textBuilderCache.Length = 0;
-				_textBuilderCache.Append(StringLookup.mqu(1840106124));
+				_textBuilderCache.Append(StringLookup.Get(1840106124));
 				_textBuilderCache.Append(message);
 				fullMessage = _textBuilderCache.ToString();
 			}
@@ -82,12 +82,12 @@ namespace Utility
 	
 				_textBuilderCache.Length = 0;
 				_textBuilderCache.Append('[').Append(utc);
-				_textBuilderCache.Append(StringLookup.mqu(1840106143)).Append(elapsed);
+				_textBuilderCache.Append(StringLookup.Get(1840106143)).Append(elapsed);
 				// Drop the last three characters of the TimeSpan text, e.g. "00:01:23.4567890"
 				// becomes "00:01:23.4567". A zero fraction, "00:01:23", has none to drop.
 				if (elapsed.Length > 8 && elapsed[elapsed.Length - 8] == '.')
 					_textBuilderCache.Length = _textBuilderCache.Length - 3;
-				_textBuilderCache.Append(StringLookup.mqu(1840106148)).AppendLine(message);
+				_textBuilderCache.Append(StringLookup.Get(1840106148)).AppendLine(message);
 				fullMessage = _textBuilderCache.ToString();
 			}
 			

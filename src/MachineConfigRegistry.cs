@@ -3,11 +3,11 @@ using System.Collections.Generic;
 /// <summary>
 /// The configuration of each machine, by machine id.
 /// </summary>
-sealed class bat
+sealed class MachineConfigRegistry
 {
-    readonly Dictionary<int, avg> _configs = new Dictionary<int, avg>();
+    readonly Dictionary<int, MachineConfig> _configs = new Dictionary<int, MachineConfig>();
 
-    public void Register(int machineId, avg config)
+    public void Register(int machineId, MachineConfig config)
     {
         _configs[machineId] = config;
     }
@@ -15,9 +15,9 @@ sealed class bat
     /// <summary>
     /// The machine's configuration; null for a machine that has none.
     /// </summary>
-    public avg uvt(int machineId)
+    public MachineConfig GetConfig(int machineId)
     {
-        avg config;
+        MachineConfig config;
         _configs.TryGetValue(machineId, out config);
         return config;
     }

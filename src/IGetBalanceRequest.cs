@@ -3,6 +3,6 @@ using Svelto.ServiceLayer;
 /// <summary>
 /// Asks for the wallet of a request id.
 /// </summary>
-internal interface fn : IServiceRequest<uint>, IAnswerOnComplete<yr>
+internal interface IGetBalanceRequest : IServiceRequest<uint>, IAnswerOnComplete<WalletData>
 {
 }

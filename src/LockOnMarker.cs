@@ -4,7 +4,7 @@ using UnityEngine;
 /// The lock-on marker of the HUD: the world point it sits on and the lock stage it shows; at stage
 /// 0 it is hidden.
 /// </summary>
-sealed class rf
+sealed class LockOnMarker
 {
     public Vector3 targetPosition { get; private set; }
     public int lockStage { get; private set; }
@@ -12,7 +12,7 @@ sealed class rf
     /// <summary>
     /// Moves the marker onto the locked target.
     /// </summary>
-    public void irj(Vector3 position)
+    public void MoveTo(Vector3 position)
     {
         targetPosition = position;
     }
@@ -20,7 +20,7 @@ sealed class rf
     /// <summary>
     /// Shows the lock stage, 1 to 3; 0 hides the marker.
     /// </summary>
-    public void irm(int stage)
+    public void ShowLockStage(int stage)
     {
         lockStage = stage;
     }

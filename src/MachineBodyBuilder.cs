@@ -4,14 +4,14 @@ using UnityEngine;
 /// <summary>
 /// Builds machine bodies from their cubes.
 /// </summary>
-static class bjc
+static class MachineBodyBuilder
 {
     /// <summary>
     /// Makes a root object with a rigidbody at the position and rotation, puts each cube's transform
     /// under it at its grid place (moved by offset) and turned by its rotation index, and adds
     /// each cube to the grid without raising its listeners. transforms[i] belongs to items[i].
     /// </summary>
-    public static PlayerBodyNode ydj(FasterList<Transform> transforms, FasterList<EquipmentItem> items, Vector3 position, Vector3 offset, Quaternion rotation, CollisionGrid grid, TargetType targetType)
+    public static PlayerBodyNode Build(FasterList<Transform> transforms, FasterList<EquipmentItem> items, Vector3 position, Vector3 offset, Quaternion rotation, CollisionGrid grid, TargetType targetType)
     {
         var root = new GameObject(targetType.ToString());
         root.transform.position = position;
@@ -22,8 +22,8 @@ static class bjc
             EquipmentItem item = items[i];
             Transform cube = transforms[i];
             cube.SetParent(root.transform, false);
-            cube.localPosition = SweepMath.aaff(item.gridPosition, targetType) + offset;
-            cube.localRotation = MachineBlockData.fjw(item.toz);
+            cube.localPosition = SweepMath.GetCubePosition(item.gridPosition, targetType) + offset;
+            cube.localRotation = MachineBlockData.GetRotation(item.rotationIndex);
             grid.AddMachinePartSilent(item.gridPosition, item, cube.gameObject);
         }
 

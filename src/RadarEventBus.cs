@@ -3,27 +3,27 @@ using System;
 /// <summary>
 /// Tells its listeners when a player's radar is activated or deactivated, with the radar.
 /// </summary>
-sealed class ajb
+sealed class RadarEventBus
 {
     Action<int, CubeEnemyRadar> _radarActivated;
     Action<int, CubeEnemyRadar> _radarDeactivated;
 
-    public void oxw(Action<int, CubeEnemyRadar> listener)
+    public void AddRadarActivatedListener(Action<int, CubeEnemyRadar> listener)
     {
         _radarActivated += listener;
     }
 
-    public void oxx(Action<int, CubeEnemyRadar> listener)
+    public void RemoveRadarActivatedListener(Action<int, CubeEnemyRadar> listener)
     {
         _radarActivated -= listener;
     }
 
-    public void oxy(Action<int, CubeEnemyRadar> listener)
+    public void AddRadarDeactivatedListener(Action<int, CubeEnemyRadar> listener)
     {
         _radarDeactivated += listener;
     }
 
-    public void oxz(Action<int, CubeEnemyRadar> listener)
+    public void RemoveRadarDeactivatedListener(Action<int, CubeEnemyRadar> listener)
     {
         _radarDeactivated -= listener;
     }

@@ -4,14 +4,14 @@ using System.IO;
 /// A lock-on packet: who locks on to which player, the lock stage (0 when the lock ends) and the
 /// locking weapon's category.
 /// </summary>
-sealed class bok : SerializableData
+sealed class LockOnPacket : SerializableData
 {
     public int shooterId;
     public int targetPlayerId;
     public int lockStage;
     public ItemCategory itemCategory;
 
-    public bok(int shooterId, int targetPlayerId, int lockStage, ItemCategory itemCategory)
+    public LockOnPacket(int shooterId, int targetPlayerId, int lockStage, ItemCategory itemCategory)
     {
         this.shooterId = shooterId;
         this.targetPlayerId = targetPlayerId;

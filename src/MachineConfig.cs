@@ -1,7 +1,7 @@
 /// <summary>
 /// A machine's configuration.
 /// </summary>
-sealed class avg
+sealed class MachineConfig
 {
-    public MachineInfo tfm;
+    public MachineInfo machineInfo;
 }

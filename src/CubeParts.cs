@@ -1,12 +1,12 @@
 /// <summary>
 /// Counts of a cube's parts.
 /// </summary>
-static class yf
+static class CubeParts
 {
     /// <summary>
     /// The number of faces of a cube: the CubeFace values before Other.
     /// </summary>
-    public static int kzs()
+    public static int GetFaceCount()
     {
         return (int)CubeFace.Other;
     }

@@ -5,13 +5,13 @@ using Svelto.IoC;
 /// <summary>
 /// Sends a lock-on packet to the game server.
 /// </summary>
-sealed class dm : IInjectableCommand<bok>
+sealed class SendLockOnCommand : IInjectableCommand<LockOnPacket>
 {
-    bok _lockOn;
+    LockOnPacket _lockOn;
 
     [Inject] internal NetworkEventSender NetworkSender { private get; set; }
 
-    public ICommand Inject(bok lockOn)
+    public ICommand Inject(LockOnPacket lockOn)
     {
         _lockOn = lockOn;
         return this;

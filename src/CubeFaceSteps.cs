@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Grid steps across cube faces.
 /// </summary>
-static class wa
+static class CubeFaceSteps
 {
     static readonly Vector3[] FaceDirections =
     {
@@ -14,7 +14,7 @@ static class wa
     /// The one-cell step out of the face. A negative step wraps in the byte, so adding it moves
     /// back a cell.
     /// </summary>
-    public static Byte3 khx(CubeFace face)
+    public static Byte3 GetStep(CubeFace face)
     {
         return new Byte3(FaceDirections[(int)face]);
     }
