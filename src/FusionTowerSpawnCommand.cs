@@ -9,17 +9,17 @@ internal sealed class FusionTowerSpawnCommand : IInjectableCommand<object>
 {
     FusionTowerSpawnData _spawnData;
 
-    [Inject] public PlayerIdRegistry TowerStatsService { private get; set; }
+    [Inject] public PlayerIdRegistry PlayerIdRegistry { private get; set; }
     [Inject] public MachineStateRegistry TowerStateService { private get; set; }
-    [Inject] public TowerBuilder TowerVisualsService { private get; set; }
-    [Inject] public EntityLookup TowerPlacementService { private get; set; }
-    [Inject] public RigidbodyRegistry TowerSetupService { private get; set; }
-    [Inject] public SessionState TowerIdService { private get; set; }
-    [Inject] public ITargetLookup TowerHealthService { private get; set; }
-    [Inject] public ITeamInfo TowerRangeService { private get; set; }
+    [Inject] public TowerBuilder TowerBuilder { private get; set; }
+    [Inject] public EntityLookup EntityLookup { private get; set; }
+    [Inject] public RigidbodyRegistry RigidbodyRegistry { private get; set; }
+    [Inject] public SessionState SessionState { private get; set; }
+    [Inject] public ITargetLookup TargetLookup { private get; set; }
+    [Inject] public ITeamInfo TeamInfo { private get; set; }
     [Inject] public FusionTowerSlots TowerSlotService { private get; set; }
     [Inject] public ServiceFactoryHost ServiceRequestFactory { private get; set; }
-    [Inject] public EventBus TowerSpawnService { private get; set; }
+    [Inject] public EventBus GameEvents { private get; set; }
     [Inject] public TowerEffects TowerFxService { private get; set; }
     [Inject] public IPlayerIdentity PlayerIdProvider { private get; set; }
 
@@ -36,7 +36,7 @@ internal sealed class FusionTowerSpawnCommand : IInjectableCommand<object>
 
     void RequestTowerModel()
     {
-        LoadTowerModelRequest request = ((IServiceRequestFactory)ServiceRequestFactory).Create<LoadTowerModelRequest>();
+        LoadTowerModelRequest request = ServiceRequestFactory.Create<LoadTowerModelRequest>();
         request.SetAnswer(new ServiceAnswer<byte[]>(OnTowerModelLoaded));
         request.Execute();
     }
@@ -71,7 +71,7 @@ internal sealed class FusionTowerSpawnCommand : IInjectableCommand<object>
         buildData.bodies = new List<PlayerBodyNode>();
         buildData.index = index;
 
-        TowerVisualsService.Build(ref buildData, out buildResult, out body);
+        TowerBuilder.Build(ref buildData, out buildResult, out body);
 
         buildData.bodies.Add(body);
         buildData.root = body.root;
@@ -104,7 +104,7 @@ internal sealed class FusionTowerSpawnCommand : IInjectableCommand<object>
         PlaceTower(buildData, _spawnData.towerPositions[index], _spawnData.towerRotations[index], cubeTransform);
 
         TowerStateEvent stateEvent = new TowerStateEvent(index, team, isLocalTeam, TargetType.FusionTower, buildData, healthSettings);
-        TowerSpawnService.Publish(stateEvent);
+        GameEvents.Publish(stateEvent);
     }
 
     bool IsLocalTeam(int team)
@@ -145,14 +145,14 @@ internal sealed class FusionTowerSpawnCommand : IInjectableCommand<object>
         // The lane index doubles as the tower id across every registry.
         int towerId = index;
 
-        TowerStatsService.RegisterMachine(TargetType.FusionTower, index, towerId);
-        TowerStatsService.RegisterPlayer(TargetType.FusionTower, index, towerId);
+        PlayerIdRegistry.RegisterMachine(TargetType.FusionTower, index, towerId);
+        PlayerIdRegistry.RegisterPlayer(TargetType.FusionTower, index, towerId);
         TowerStateService.Register(TargetType.FusionTower, towerId, buildData.machineState);
-        TowerPlacementService.RegisterRoot(TargetType.FusionTower, towerId, buildData.root);
-        TowerSetupService.RegisterRigidbody(TargetType.FusionTower, towerId, buildData.bodies[0].rigidbody);
-        TowerRangeService.RegisterCollisionGrid(TargetType.FusionTower, towerId, buildData.collisionGrid);
-        TowerIdService.AddTarget(TargetType.FusionTower, index);
-        TowerHealthService.RegisterTarget(TargetType.FusionTower, index, team);
+        EntityLookup.RegisterRoot(TargetType.FusionTower, towerId, buildData.root);
+        RigidbodyRegistry.RegisterRigidbody(TargetType.FusionTower, towerId, buildData.bodies[0].rigidbody);
+        TeamInfo.RegisterCollisionGrid(TargetType.FusionTower, towerId, buildData.collisionGrid);
+        SessionState.AddTarget(TargetType.FusionTower, index);
+        TargetLookup.RegisterTarget(TargetType.FusionTower, index, team);
     }
 
     /// <summary>
