@@ -207,7 +207,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         // The fired value is ignored, so firing any weapon decloaks the local machine.
         WeaponFiredEvents.AddAction((float value) =>
             {
-                OnAnyClientSet();
+                Decloak();
             });
         ModuleActionEvents.AddAction(BeginCloak);
         PlayerRespawnEvents.AddAction(OnPlayerRespawned);
@@ -240,11 +240,11 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         var slot = node as CloakModuleNode;
         if (slot != null)
         {
-            ModuleItem slotNode = slot.module;
+            ModuleItem module = slot.module;
             int ownerId = slot.owner.ownerId;
             // Only the first branch checks the item category, so modules of other categories fall
             // through without being tracked.
-            if (slotNode.GetCategory() == ItemCategory.CloakModule)
+            if (module.GetCategory() == ItemCategory.CloakModule)
             {
                 //get our own cloak module and listen to its activation and to the mana running out
                 if (ownerId == LocalPlayer.GetLocalTargetId())
@@ -253,9 +253,9 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
                     // use, so the order of Add calls fixes the slot numbering.
                     m_CloakSlotList.Add(slot);
 
-                    slotNode.AddOnItemAdded(ToggleCloak);
+                    module.AddOnItemAdded(ToggleCloak);
 
-                    slot.manaDrain.manaDrained.observers += ManaFilledEventHandler; 
+                    slot.manaDrain.manaDrained.observers += OnManaDrained; 
                 }
                 else //get other players cloak modules and add them to our dictionary (for synch purpose)
                 {
@@ -269,33 +269,33 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         }
         else
         {
-            var node3 = node as Simulation.CloakNanoNode;
-            if (node3 != null)
+            var nanoNode = node as Simulation.CloakNanoNode;
+            if (nanoNode != null)
             {
                 // Only weapons owned by the local player are tracked, because the exclusion lists
                 // only matter for shots this client resolves.
-                if (node3.weaponOwnerComponent.weaponOwnedByMe)
+                if (nanoNode.weaponOwnerComponent.weaponOwnedByMe)
                 {
-                    m_CloakNanoNodeList.Add(node3);
+                    m_CloakNanoNodeList.Add(nanoNode);
                 }
             }
             else
             {
-                var node4 = node as Simulation.CloakAeroflakNode;
-                if (node4 != null)
+                var aeroflakNode = node as Simulation.CloakAeroflakNode;
+                if (aeroflakNode != null)
                 {
                     // Aeroflak nodes are tracked whatever their owner, unlike the nano and lock-on
                     // nodes.
-                    m_CloakAeroflakNodeList.Add(node4);
+                    m_CloakAeroflakNodeList.Add(aeroflakNode);
                 }
                 else
                 {
-                    var node5 = node as Simulation.CloakLockOnTargetNode;
-                    if (node5 != null)
+                    var lockOnNode = node as Simulation.CloakLockOnTargetNode;
+                    if (lockOnNode != null)
                     {
-                        if (node5.weaponOwnerComponent.weaponOwnedByMe)
+                        if (lockOnNode.weaponOwnerComponent.weaponOwnedByMe)
                         {
-                            m_CloakLockOnTargetNodeList.Add(node5);
+                            m_CloakLockOnTargetNodeList.Add(lockOnNode);
                         }
                     }
                 }
@@ -308,48 +308,47 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         var asNode = node as CloakModuleNode;
         if (asNode != null)
         {
-            var asSlotNode = asNode as CloakModuleNode;
-            int ownerId = asSlotNode.owner.ownerId;
-            ModuleItem slotNode = asSlotNode.module;
+            int ownerId = asNode.owner.ownerId;
+            ModuleItem module = asNode.module;
 
             //remove our own cloak module from the list on disconnect
-            if (slotNode.GetCategory() == ItemCategory.CloakModule &&
+            if (module.GetCategory() == ItemCategory.CloakModule &&
                 ownerId == LocalPlayer.GetLocalTargetId())
             {
-                m_CloakSlotList.Remove(asSlotNode);
+                m_CloakSlotList.Remove(asNode);
 
                 // This unhooks the same ToggleCloak method group that Add registered, so the
                 // module stops driving this engine.
-                slotNode.RemoveOnItemAdded(ToggleCloak);
+                module.RemoveOnItemAdded(ToggleCloak);
 
-                asSlotNode.manaDrain.manaDrained.observers -= ManaFilledEventHandler;
+                asNode.manaDrain.manaDrained.observers -= OnManaDrained;
             }
         }
         else
         {
-            var node3 = node as Simulation.CloakNanoNode;
-            if (node3 != null)
+            var nanoNode = node as Simulation.CloakNanoNode;
+            if (nanoNode != null)
             {
-                if (node3.weaponOwnerComponent.weaponOwnedByMe)
+                if (nanoNode.weaponOwnerComponent.weaponOwnedByMe)
                 {
-                    m_CloakNanoNodeList.Remove(node3);
+                    m_CloakNanoNodeList.Remove(nanoNode);
                 }
             }
             else
             {
-                var node4 = node as Simulation.CloakAeroflakNode;
-                if (node4 != null)
+                var aeroflakNode = node as Simulation.CloakAeroflakNode;
+                if (aeroflakNode != null)
                 {
-                    m_CloakAeroflakNodeList.Remove(node4);
+                    m_CloakAeroflakNodeList.Remove(aeroflakNode);
                 }
                 else
                 {
-                    var node5 = node as Simulation.CloakLockOnTargetNode;
-                    if (node5 != null)
+                    var lockOnNode = node as Simulation.CloakLockOnTargetNode;
+                    if (lockOnNode != null)
                     {
-                        if (node5.weaponOwnerComponent.weaponOwnedByMe)
+                        if (lockOnNode.weaponOwnerComponent.weaponOwnedByMe)
                         {
-                            m_CloakLockOnTargetNodeList.Remove(node5);
+                            m_CloakLockOnTargetNodeList.Remove(lockOnNode);
                         }
                     }
                 }
@@ -366,7 +365,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         if (LocalPlayer.IsLocalTarget(TargetType.Player, firstPlayerId) ||
             LocalPlayer.IsLocalTarget(TargetType.Player, secondPlayerId))
         {
-            OnAnyClientSet();
+            Decloak();
         }
     }
 
@@ -464,7 +463,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     /// <summary>
     /// Uncloaks the local machine if it is cloaked and notifies the other engines.
     /// </summary>
-    void OnAnyClientSet()
+    void Decloak()
     {
         // This is a no-op when already visible, so weapon fire, player events and mana drain only
         // send a visible broadcast once per cloak.
@@ -595,7 +594,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
         m_CloakSlotList[m_ModuleId].module.GetBadgeObject().SetActive(false);
         m_CloakSlotList[m_ModuleId].module.GetIconObject().SetActive(true);
 
-        // Unlike BecomeInvisible, this path sends no CloakStateInfo. OnAnyClientSet dispatches it,
+        // Unlike BecomeInvisible, this path sends no CloakStateInfo. Decloak dispatches it,
         // but a toggle through ToggleCloak does not.
         m_CloakSlotList[m_ModuleId].manaDrain.activateManaDraining.Dispatch(ref m_Cloaked);
     }
@@ -603,11 +602,11 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
     /// <summary>
     /// Decloak the machine when its mana runs out.
     /// </summary>
-    void ManaFilledEventHandler(Simulation.IManaDrainComponent burnComponent, int playerId)
+    void OnManaDrained(Simulation.IManaDrainComponent burnComponent, int playerId)
     {
-        // Named for mana filled, but it is registered on manaDrained. It decloaks only if
+        // Registered on manaDrained. It decloaks only if
         // currently cloaked.
-        OnAnyClientSet();
+        Decloak();
     }
 
     void GetStatistics()
