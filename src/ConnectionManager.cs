@@ -54,10 +54,10 @@ sealed class ConnectionManager : EngineBase, IWaitForFrameworkDestruction
 
         _session = SessionFactory.Create();
         _session.AddDisconnectedListener(OnDisconnected);
-        ((EventListener)_session).AttachListener<SlotReadyEvent, SlotAssignment>(OnSlotAssigned);
-        ((EventListener)_session).AttachListener<LoginErrorEvent, string>(OnLoginError);
-        ((EventListener)_session).AttachListener<RecordSelectedEvent, int>(OnRecordSelected);
-        ((EventListener)_session).AttachListener<ReconnectFailedEvent, string>(OnReconnectFailed);
+        _session.AttachListener<SlotReadyEvent, SlotAssignment>(OnSlotAssigned);
+        _session.AttachListener<LoginErrorEvent, string>(OnLoginError);
+        _session.AttachListener<RecordSelectedEvent, int>(OnRecordSelected);
+        _session.AttachListener<ReconnectFailedEvent, string>(OnReconnectFailed);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
@@ -143,7 +143,7 @@ sealed class ConnectionManager : EngineBase, IWaitForFrameworkDestruction
             string name = _slotNames[slot];
             // Counted so a world switch waits for these requests before reconnecting.
             _pendingRequests++;
-            ServiceRequest request = ((IServiceRequestFactory)RequestFactory).Create<ServiceRequest>();
+            ServiceRequest request = RequestFactory.Create<ServiceRequest>();
             request.Inject(new NamedFlag(name, false));
             request.SetAnswer(new ServiceAnswer(OnRequestSucceeded, OnRequestFailed)).Execute();
             _slotNames.Remove(slot);
@@ -159,7 +159,7 @@ sealed class ConnectionManager : EngineBase, IWaitForFrameworkDestruction
             string name = _slotNames[slot];
             // Counted so a world switch waits for these requests before reconnecting.
             _pendingRequests++;
-            ServiceRequest request = ((IServiceRequestFactory)RequestFactory).Create<ServiceRequest>();
+            ServiceRequest request = RequestFactory.Create<ServiceRequest>();
             request.Inject(new NamedFlag(name, true));
             request.SetAnswer(new ServiceAnswer(OnRequestSucceeded, OnRequestFailed)).Execute();
             _slotNames.Remove(slot);
@@ -180,7 +180,7 @@ sealed class ConnectionManager : EngineBase, IWaitForFrameworkDestruction
 
     void SendStartupRequest()
     {
-        StartupRequest request = ((IServiceRequestFactory)RequestFactory).Create<StartupRequest>();
+        StartupRequest request = RequestFactory.Create<StartupRequest>();
         request.SetAnswer(new ServiceAnswer(OnStartupSucceeded, OnStartupFailed)).Execute();
     }
 
@@ -233,7 +233,7 @@ sealed class ConnectionManager : EngineBase, IWaitForFrameworkDestruction
         while (_pendingRequests > 0)
             yield return null;
 
-        ReconnectRequest reconnectRequest = ((IServiceRequestFactory)RequestFactory).Create<ReconnectRequest>();
+        ReconnectRequest reconnectRequest = RequestFactory.Create<ReconnectRequest>();
         reconnectRequest.SetAnswer(new ServiceAnswer(OnReconnectSucceeded, OnReconnectRequestFailed));
         reconnectRequest.Execute();
 
