@@ -10,11 +10,11 @@ internal partial class CompletableTask : IAbstractTask
 	private bool done;
 	private float currentProgress;
 
-	protected CompletableTask(string s, string b) : base(s, b)
+	protected CompletableTask(string errorHeader, string errorBody) : base(errorHeader, errorBody)
 	{
 	}
 
-	protected CompletableTask(string s, string b, int i) : base(s, b, i)
+	protected CompletableTask(string errorHeader, string errorBody, int errorCode) : base(errorHeader, errorBody, errorCode)
 	{
 	}
 
@@ -23,15 +23,15 @@ internal partial class CompletableTask : IAbstractTask
 	}
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	private void AddCompleteListener(Action<bool> a)
+	private void AddCompleteListener(Action<bool> listener)
 	{
-		onComplete += a;
+		onComplete += listener;
 	}
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	private void RemoveCompleteListener(Action<bool> a)
+	private void RemoveCompleteListener(Action<bool> listener)
 	{
-		onComplete -= a;
+		onComplete -= listener;
 	}
 
 	public bool isDone
@@ -42,9 +42,9 @@ internal partial class CompletableTask : IAbstractTask
 		}
 	}
 
-	private void SetDone(bool a)
+	private void SetDone(bool value)
 	{
-		done = a;
+		done = value;
 	}
 
 	public float progress
@@ -55,22 +55,22 @@ internal partial class CompletableTask : IAbstractTask
 		}
 	}
 
-	private void SetProgress(float a)
+	private void SetProgress(float value)
 	{
-		currentProgress = a;
+		currentProgress = value;
 	}
 
 	/// <summary>
 	/// Returns this so calls can be chained.
 	/// </summary>
-	public IAbstractTask OnComplete(Action<bool> a)
+	public IAbstractTask OnComplete(Action<bool> listener)
 	{
-		onComplete += a;
+		onComplete += listener;
 
 		return this;
 	}
 
-	protected override void HandleResponse(Message a)
+	protected override void HandleResponse(Message response)
 	{
 		Complete();
 	}
