@@ -40,7 +40,7 @@ sealed class AIMindRegistry : EngineBase, IWaitForFrameworkDestruction
 
     [Inject] public IMonoBehaviourFactory BehaviourFactory { private get; set; }
     [Inject] public CommandBuilder        ObjectBuilder    { private get; set; }
-    [Inject] public PlayerIdRegistry      EntityFactory    { private get; set; }
+    [Inject] public PlayerIdRegistry      PlayerIdRegistry { private get; set; }
     [Inject] public ConnectionManager     AIIndexPool      { private get; set; }
     [Inject] public ITargetLookup         TargetQuery      { private get; set; }
     [Inject] public GameEventRegistry     EventBus         { private get; set; }

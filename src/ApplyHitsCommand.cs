@@ -6,7 +6,7 @@ internal sealed class ApplyHitsCommand : IInjectableCommand<object>
     HitsData _hitsData;
 
     [Inject] internal CubeDamageService DamageService { private get; set; }
-    [Inject] internal PlayerIdRegistry EffectsService { private get; set; }
+    [Inject] internal PlayerIdRegistry PlayerIdRegistry { private get; set; }
     [Inject] public HitNotifier PlayerNotifier { private get; set; }
 
     public ICommand Inject(object data)

@@ -5,7 +5,7 @@ internal sealed class EnsurePlayerWeaponCommand : IInjectableCommand<object>
 {
     ByteMessage _message;
 
-    [Inject] public NetworkEventSender LoadoutService { private get; set; }
+    [Inject] public NetworkEventSender NetworkSender { private get; set; }
     [Inject] public ITargetLookup PlayerService { private get; set; }
     [Inject] public PlayerWeaponService WeaponService { get; set; }
 

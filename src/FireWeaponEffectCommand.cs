@@ -20,15 +20,15 @@ internal sealed class FireWeaponEffectCommand : IInjectableCommand<object> {
     private NetworkEventSender networkDispatcher;
 
     [Svelto.IoC.Inject]
-    public ITeamInfo EventBus {
-        private get { return eventBus; }
-        set { eventBus = value; }
+    public ITeamInfo TeamInfo {
+        private get { return teamInfo; }
+        set { teamInfo = value; }
     }
-    private ITeamInfo eventBus;
+    private ITeamInfo teamInfo;
 
-    public ICommand Inject(object a) {
+    public ICommand Inject(object data) {
         // The as cast leaves payload null for any argument that is not a ShotDataPacket.
-        this.payload = a as ShotDataPacket;
+        this.payload = data as ShotDataPacket;
         return this;
     }
 
