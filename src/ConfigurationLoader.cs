@@ -111,15 +111,15 @@ sealed class ConfigurationLoader : IWaitForFrameworkInitialization
             int lowerTimeCountCalculatedFromCurrentSeqId    = currentSeqIdSequenceNumber + 1;
 
             // With a single recorded entry the divisor is kept at 1, so the ratio stays finite.
-            float ratioOfUnfinishedLoadingProgress          = 1f - (float)(currentSeqIdSequenceNumber) / (float)Mathf.Max(_loadingTimeMapping.Count - 1, 1);
+            float ratioOfUnfinishedLoadingProgress          = 1f - (float)(currentSeqIdSequenceNumber) / Mathf.Max(_loadingTimeMapping.Count - 1, 1);
             // For example, with 4 entries and the current id at index 1, this is 2/4 = 0.5, giving
             // a tens value of 5 and a units value of 0.
-            float finishedLoadingProgressInPrecentage       = (float)lowerTimeCountCalculatedFromCurrentSeqId / (float)_loadingTimeMapping.Count;
+            float finishedLoadingRatio                      = (float)lowerTimeCountCalculatedFromCurrentSeqId / _loadingTimeMapping.Count;
 
-            int perecentageTimes1000                        = Mathf.RoundToInt(finishedLoadingProgressInPrecentage * 100);
-            int percentageModulo10                          = perecentageTimes1000 % 10;    //percent units
+            int percentage                                  = Mathf.RoundToInt(finishedLoadingRatio * 100);
+            int percentageModulo10                          = percentage % 10;    //percent units
 
-            int timePercentCalculatedFromCurrentSeqId       = Mathf.RoundToInt(finishedLoadingProgressInPrecentage * 10);   //percent tens
+            int timePercentCalculatedFromCurrentSeqId       = Mathf.RoundToInt(finishedLoadingRatio * 10);   //percent tens
             // The tens value is forced into 1..10, so a report never shows zero tens.
             timePercentCalculatedFromCurrentSeqId           = Mathf.Clamp(timePercentCalculatedFromCurrentSeqId, 1, 10);
             percentageModulo10                              = Mathf.Clamp(percentageModulo10, 0, 10);
