@@ -162,7 +162,7 @@ sealed class AIMindRegistry : EngineBase, IWaitForFrameworkDestruction
         List<PathController> freePaths = new List<PathController>();
         freePaths.AddRange(_pathControllers);
         PathController pathController;
-        int randomPathController;
+        int randomPathIndex;
 
         // Remove any path controllers that already have an AI headed towards.
         for (int i = 0; i < _aIMind.Count; i++)
@@ -191,8 +191,8 @@ sealed class AIMindRegistry : EngineBase, IWaitForFrameworkDestruction
         if (freePaths.Count > 0)
         {
             // Choose a random path.
-            randomPathController = Random.Range(0, freePaths.Count);
-            pathController = freePaths[randomPathController];
+            randomPathIndex = Random.Range(0, freePaths.Count);
+            pathController = freePaths[randomPathIndex];
             // Select a node from the data.
             int randomPathDataIndex = Random.Range(0, pathController.nodes.Length);
             return pathController.nodes[randomPathDataIndex];
@@ -208,8 +208,7 @@ sealed class AIMindRegistry : EngineBase, IWaitForFrameworkDestruction
     #region Hierarchy
     public static bool HasAIMindAncestor(Transform playerTransform)
     {
-        Transform lobbyParent = FindAIMindAncestor(playerTransform);
-        return lobbyParent != null;
+        return FindAIMindAncestor(playerTransform) != null;
     }
 
     /// <summary>
