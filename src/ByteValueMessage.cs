@@ -16,9 +16,9 @@ class ByteValueMessage : SerializableData
     {
     }
 
-    public void SetByteValue(int weight)
+    public void SetByteValue(int value)
     {
-        ByteValue = weight;
+        ByteValue = value;
     }
 
     public override byte[] Serialize()

@@ -13,7 +13,7 @@ sealed class GameEventCollector : OWRunTimeDataCollector
         base.RegisterToEvents();
 
         battleLeftObserver.AddAction(RoomLeftCallback);
-        BattleTracker.OnDataLoaded += CachePlayerID;
+        BattleTracker.OnDataLoaded += SendPlayerDataEvent;
     }
 
     protected override void UnregisterFromEvents()
@@ -21,10 +21,10 @@ sealed class GameEventCollector : OWRunTimeDataCollector
         base.UnregisterFromEvents();
 
         battleLeftObserver.RemoveAction(RoomLeftCallback);
-        BattleTracker.OnDataLoaded -= CachePlayerID;
+        BattleTracker.OnDataLoaded -= SendPlayerDataEvent;
     }
 
-    void CachePlayerID(int playerID)
+    void SendPlayerDataEvent(int playerID)
     {
         string eventName;
         string[] data;
