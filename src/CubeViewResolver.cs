@@ -3,8 +3,8 @@ using UnityEngine;
 
 sealed class CubeViewResolver
 {
-    [Svelto.IoC.Inject] public ITransformController CubeTypes { private get; set; }
-    [Svelto.IoC.Inject] public TargetingService TargetLookup { private get; set; }
+    [Svelto.IoC.Inject] public ITransformController TransformController { private get; set; }
+    [Svelto.IoC.Inject] public TargetingService TargetingService { private get; set; }
     [Svelto.IoC.Inject] public ITeamInfo CubeGrid { private get; set; }
     [Svelto.IoC.Inject] public SessionState ActiveTargets { private get; set; }
     [Svelto.IoC.Inject] public PlayerIdRegistry PlayerRegistry { private get; set; }
@@ -21,8 +21,8 @@ sealed class CubeViewResolver
             
             if (ActiveTargets.TryGetStructure(TargetType.Player, teamID))
             {
-                CollisionGrid targEntityStruct = CubeGrid.GetCollisionGrid(TargetType.Player, myIndex);
-                GridCell cubeCell = targEntityStruct.GetCubeData(cubePosition);
+                CollisionGrid grid = CubeGrid.GetCollisionGrid(TargetType.Player, myIndex);
+                GridCell cubeCell = grid.GetCubeData(cubePosition);
 
                 if (!cubeCell.GetItem().IsEmpty())
                 {
@@ -38,8 +38,8 @@ sealed class CubeViewResolver
     /// </summary>
     public GameObject GetCubeObject(Byte3 cubePosition, int index)
     {
-        CollisionGrid structure = CubeGrid.GetCollisionGrid(TargetType.Player, index);
-        GridCell cubeCell = structure.GetCubeData(cubePosition);
+        CollisionGrid grid = CubeGrid.GetCollisionGrid(TargetType.Player, index);
+        GridCell cubeCell = grid.GetCubeData(cubePosition);
 
         if (!cubeCell.GetItem().IsEmpty())
         {
