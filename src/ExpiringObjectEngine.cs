@@ -69,16 +69,12 @@ sealed class ExpiringObjectEngine : EngineBase, IEngine, ITickable
 
     private void HandleBulletHoleDespawns()
     {
-        Dictionary<GameObject, float> bulletHoleTimingList = _delayedDespawnComponent.bulletHoleTimingList;
-
-        HandleDelayedDespawn(bulletHoleTimingList);
+        HandleDelayedDespawn(_delayedDespawnComponent.bulletHoleTimingList);
     }
 
     private void HandleBulletSmokeDespawns()
     {
-        Dictionary<GameObject, float> smokeTimingList = _delayedDespawnComponent.bulletSmokeTimingList;
-
-        HandleDelayedDespawn(smokeTimingList);
+        HandleDelayedDespawn(_delayedDespawnComponent.bulletSmokeTimingList);
     }
 
     /// <summary>
