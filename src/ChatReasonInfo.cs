@@ -1,5 +1,5 @@
 internal sealed class ChatReasonInfo : ValueBehaviour {
-    public ChatReasonInfo(string stringField1, string stringField2, int intField1) : base(stringField1, stringField2, intField1) {
+    public ChatReasonInfo(string errorHeader, string errorBody, int errorCode) : base(errorHeader, errorBody, errorCode) {
     }
     public ChatReasonCode GetReasonCode() {
         // Unchecked cast: stored values with no ChatReasonCode member pass through unchanged.
