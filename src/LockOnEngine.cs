@@ -44,17 +44,17 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	}
 
 	[Inject]
-	internal CommandBuilder NodeFactory
+	internal CommandBuilder CommandFactory
 	{
-		private get { return _nodeFactory; }
-		set { _nodeFactory = value; }
+		private get { return _commandFactory; }
+		set { _commandFactory = value; }
 	}
 
 	[Inject]
-	internal ItemRegistry ServiceRegistry
+	internal ItemRegistry ItemEvents
 	{
-		private get { return _serviceRegistry; }
-		set { _serviceRegistry = value; }
+		private get { return _itemEvents; }
+		set { _itemEvents = value; }
 	}
 
 	[Inject]
@@ -86,17 +86,17 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	}
 
 	[Inject]
-	internal GameEventRegistry LockOnEvents
+	internal GameEventRegistry SimulationEvents
 	{
-		private get { return _lockOnEvents; }
-		set { _lockOnEvents = value; }
+		private get { return _simulationEvents; }
+		set { _simulationEvents = value; }
 	}
 
 	[Inject]
-	internal ModuleActionEvent PlayerEvents
+	internal ModuleActionEvent ModuleActionEvents
 	{
-		private get { return _playerEvents; }
-		set { _playerEvents = value; }
+		private get { return _moduleActionEvents; }
+		set { _moduleActionEvents = value; }
 	}
 
 	public LockOnEngine(LockOnStateObservable lockOnObservable, HealthChangedObserver itemDescriptorSelectedObservable, MachineDestroyedObserver itemDescriptorDeselectedObservable)
@@ -111,22 +111,22 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	void EngineBase.OnDependenciesInjected()
 	{
 		_lockOnNodes = new Dictionary<int, LockOnTargetNode>();
-		_lockOnCommand = NodeFactory.Build<SendLockOnCommand>();
-		ServiceRegistry.AddWeaponSelectedListener(OnWeaponChanged);
-		LockOnEvents.AddItemsChangedListener(OnEquipmentChanged);
-		PlayerEvents.AddAction(OnPlayerEvent);
+		_lockOnCommand = CommandFactory.Build<SendLockOnCommand>();
+		ItemEvents.AddWeaponSelectedListener(OnWeaponChanged);
+		SimulationEvents.AddItemsChangedListener(OnEquipmentChanged);
+		ModuleActionEvents.AddAction(OnModuleAction);
 	}
 
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		ServiceRegistry.RemoveWeaponSelectedListener(OnWeaponChanged);
+		ItemEvents.RemoveWeaponSelectedListener(OnWeaponChanged);
 		_itemSelectedObservable.RemoveAction(OnItemSelected);
 		_itemDeselectedObservable.RemoveAction(OnItemDeselected);
-		LockOnEvents.RemoveItemsChangedListener(OnEquipmentChanged);
-		PlayerEvents.RemoveAction(OnPlayerEvent);
+		SimulationEvents.RemoveItemsChangedListener(OnEquipmentChanged);
+		ModuleActionEvents.RemoveAction(OnModuleAction);
 	}
 
-	void OnPlayerEvent(int playerId)
+	void OnModuleAction(int playerId)
 	{
 		// Only a running lock on this same player is dropped. Events about other players are
 		// ignored.
@@ -640,12 +640,12 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	PlayerIdRegistry _targetMapper;
 	ITargetLookup _targetFilter;
 	LockOnMarker _lockOnPresenter;
-	CommandBuilder _nodeFactory;
-	ItemRegistry _serviceRegistry;
+	CommandBuilder _commandFactory;
+	ItemRegistry _itemEvents;
 	LockOnResourceLoader _resourceLoader;
 	ITeamInfo _machineLookup;
 	SessionState _targetValidator;
 	RigidbodyRegistry _bodyLookup;
-	GameEventRegistry _lockOnEvents;
-	ModuleActionEvent _playerEvents;
+	GameEventRegistry _simulationEvents;
+	ModuleActionEvent _moduleActionEvents;
 }
