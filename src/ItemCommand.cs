@@ -2,7 +2,7 @@ sealed class ItemCommand : Svelto.Command.IInjectableCommand<object>
 {
     private MachineRotationData _data;
 
-    [Svelto.IoC.Inject] public EventSubscriptionRegistry ItemService { private get; set; }
+    [Svelto.IoC.Inject] public EventSubscriptionRegistry Subscriptions { private get; set; }
 
     /// <summary>
     /// A different type makes _data null, which Execute does not check.
@@ -11,6 +11,6 @@ sealed class ItemCommand : Svelto.Command.IInjectableCommand<object>
 
     public void Execute()
     {
-        ItemService.Unsubscribe(_data.SlotIndex);
+        Subscriptions.Unsubscribe(_data.SlotIndex);
     }
 }
