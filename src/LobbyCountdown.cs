@@ -8,7 +8,7 @@ using Svelto.Ticker;
 sealed class LobbyCountdown : ITickable {
     private LobbyGameStartView view;
     private float counter;
-    private float counterTotal;
+    private float lastTickTime;
     private bool needCounter;
     private bool hasBeenFilled;
 
@@ -40,11 +40,11 @@ sealed class LobbyCountdown : ITickable {
         if (view != null && needCounter && !IsDone()) {
             // Real time elapsed since the last tick is subtracted, and the result is clamped at
             // zero.
-            float deltaTime = Time.realtimeSinceStartup - counterTotal;
+            float deltaTime = Time.realtimeSinceStartup - lastTickTime;
             counter -= deltaTime;
             counter = Mathf.Max(counter, 0f);
             view.SetTimer(counter);
-            counterTotal = Time.realtimeSinceStartup;
+            lastTickTime = Time.realtimeSinceStartup;
         }
     }
 
@@ -67,6 +67,6 @@ sealed class LobbyCountdown : ITickable {
     public void StartCountdown(float seconds) {
         counter = seconds;
         needCounter = true;
-        counterTotal = Time.realtimeSinceStartup;
+        lastTickTime = Time.realtimeSinceStartup;
     }
 }
