@@ -320,15 +320,15 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 
 		for (int i = 0; i < players.Count; i++)
 		{
-			int p = players[i];
-			int machineId = TargetMapper.CalculateSoldierId(TargetType.Player, p);
+			int playerId = players[i];
+			int machineId = TargetMapper.CalculateSoldierId(TargetType.Player, playerId);
 			bool playerNotLockable = false;
 
 			if (nodeEnumerator.Current.Value.playersExcludedComponent.playersExcludedFromLockOn.Contains(machineId))
 			{
 				playerNotLockable = true;
 			}
-			if (TargetValidator.IsTargetValid(TargetType.Player, p) && playerNotLockable == false)
+			if (TargetValidator.IsTargetValid(TargetType.Player, playerId) && playerNotLockable == false)
 			{
 				Rigidbody body = BodyLookup.GetRigidbody(TargetType.Player, machineId);
 				Vector3 direction = (body.worldCenterOfMass - origin).normalized;
