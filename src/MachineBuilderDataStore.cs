@@ -63,8 +63,8 @@ sealed class MachineBuilderDataStore : CollisionGrid
         }
         else
         {
-            GridCell MachineBlock = CreateMachineBlock(ref machineArrayCoordinates, machinePart, staticMesh);
-            AddMachinePart(machineArrayCoordinates, MachineBlock);
+            GridCell machineBlock = CreateMachineBlock(ref machineArrayCoordinates, machinePart, staticMesh);
+            AddMachinePart(machineArrayCoordinates, machineBlock);
         }
     }
 
