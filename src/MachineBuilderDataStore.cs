@@ -452,9 +452,8 @@ sealed class MachineBuilderDataStore : CollisionGrid
             GameObject mesh = machineblock.GetGameObject();
             
             // Add to our new macModel
-            MachineBlockData MacBlock = new MachineBlockData();
-            MachineBlockData macModelBlock = MacBlock;
-            macModelBlock.cubeType = (uint) item.GetCubeInfo().cubeType;
+            MachineBlockData macModelBlock = new MachineBlockData();
+            macModelBlock.cubeType = item.GetCubeInfo().cubeType;
             macModelBlock.gridPosition = machineblock.GetPosition();
             macModelBlock.rotationIndex = (byte) MachineBlockData.GetNearestRotationIndex(mesh.transform.rotation);
             macModelBlock.paintIndex = item.paintIndex;
