@@ -179,32 +179,32 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 	{
 		// Only weapons owned by the local player are tracked. Anything else is ignored here and in
 		// Remove.
-		LockOnTargetNode lontn = obj as LockOnTargetNode;
-		if (lontn.owner.weaponOwnedByMe)
+		LockOnTargetNode node = obj as LockOnTargetNode;
+		if (node.owner.weaponOwnedByMe)
 		{
-			_lockOnNodes[lontn.ID] = lontn;
-			_ownerId = lontn.owner.ownerId;
-			_machineId = lontn.owner.machineId;
+			_lockOnNodes[node.ID] = node;
+			_ownerId = node.owner.ownerId;
+			_machineId = node.owner.machineId;
 
 			List<LockOnTargetNode> nodes;
 			// Nodes are grouped by item descriptor, so OnWeaponChanged can read the targeting
 			// parameters of the selected weapon.
-			if (_nodesByItem.TryGetValue(lontn.itemDescriptorComponent.itemDescriptor, out nodes) == false)
-				_nodesByItem[lontn.itemDescriptorComponent.itemDescriptor] = nodes = new List<LockOnTargetNode>();
-			nodes.Add(lontn);
+			if (_nodesByItem.TryGetValue(node.itemDescriptorComponent.itemDescriptor, out nodes) == false)
+				_nodesByItem[node.itemDescriptorComponent.itemDescriptor] = nodes = new List<LockOnTargetNode>();
+			nodes.Add(node);
 		}
 	}
 
 	public void Remove(INode obj)
 	{
-		LockOnTargetNode lontn = obj as LockOnTargetNode;
-		if (lontn.owner.weaponOwnedByMe)
+		LockOnTargetNode node = obj as LockOnTargetNode;
+		if (node.owner.weaponOwnedByMe)
 		{
-			_lockOnNodes.Remove(lontn.ID);
-			_nodesByItem[lontn.itemDescriptorComponent.itemDescriptor].Remove(lontn);
+			_lockOnNodes.Remove(node.ID);
+			_nodesByItem[node.itemDescriptorComponent.itemDescriptor].Remove(node);
 			// An item with no node left is forgotten, so selecting it again finds no parameters.
-			if (_nodesByItem[lontn.itemDescriptorComponent.itemDescriptor].Count == 0)
-				_nodesByItem.Remove(lontn.itemDescriptorComponent.itemDescriptor);
+			if (_nodesByItem[node.itemDescriptorComponent.itemDescriptor].Count == 0)
+				_nodesByItem.Remove(node.itemDescriptorComponent.itemDescriptor);
 		}
 	}
 
