@@ -103,15 +103,15 @@ namespace Login
 			var assembly = typeof(Login).Assembly;
 			foreach (Type type in assembly.GetTypes())
 			{
-				System.Type elementType = typeof(EnumFieldAttribute);
-				object[] customAttributes = type.GetCustomAttributes(elementType, true);
+				System.Type attributeType = typeof(EnumFieldAttribute);
+				object[] customAttributes = type.GetCustomAttributes(attributeType, true);
 				if (customAttributes.Length > 0)
 				{
 					var methodInfos = type.FindMembers(
 						MemberTypes.Method,
 						BindingFlags.Static | BindingFlags.Public,
 						DelegateToSearchCriteria,
-						elementType);
+						attributeType);
 					if (methodInfos.Length > 0)
 					{
 						MethodInfo typeConstructor = methodInfos[0] as MethodInfo;
