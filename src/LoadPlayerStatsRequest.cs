@@ -54,10 +54,10 @@ sealed class LoadPlayerStatsRequest : ServiceRequestBase, IAnswerOnComplete<Chea
         // built from the cached fields.
         if (GameDataStore.TEMP_CACHED_RESPONSE_ANSWER != null)
         {
-            var id_answer = answer as IServiceAnswer<CheatReportAnswer>;
+            var answer = this.answer as IServiceAnswer<CheatReportAnswer>;
 
-            if (id_answer != null && id_answer.succeed != null)
-                id_answer.succeed(cloneTempFakeAnswer());
+            if (answer != null && answer.succeed != null)
+                answer.succeed(cloneTempFakeAnswer());
             // Completion is signalled even when no answer handler is set.
             __OnDone();
         }
