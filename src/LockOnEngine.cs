@@ -578,8 +578,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 
 	Vector3 GetTargetPoint()
 	{
-		Vector3 targetPoint = _targetBody.position + _targetBody.rotation * SweepMath.GetCubePosition(_targetItem.gridPosition, TargetType.Player);
-		return targetPoint;
+		return _targetBody.position + _targetBody.rotation * SweepMath.GetCubePosition(_targetItem.gridPosition, TargetType.Player);
 	}
 
 	struct ConeCandidate
