@@ -326,11 +326,8 @@ sealed class MachineBuilderDataStore : CollisionGrid
     
     public Int3 RaycastToCube(RaycastHit hit, int blockOffset)
     {
-        Int3 inCoords
-            = SweepMath.GetGridCell(hit.point + hit.normal * (blockOffset * TargetConfigs.configs[TargetType.Player].halfValue),
+        return SweepMath.GetGridCell(hit.point + hit.normal * (blockOffset * TargetConfigs.configs[TargetType.Player].halfValue),
                 TargetType.Player);
-        
-        return inCoords;
     }
 
     public void ReplaceCube(Byte3 machineArrayCoordinates, EquipmentItem machinePart, GameObject staticMesh)
