@@ -39,9 +39,7 @@ sealed class MatchStateRequest : NetworkRequest, IAnswerOnComplete<MatchState>, 
 
     protected override Message CreateMessage()
     {
-        Message message = Message.Create(WorldServiceConstants.PLAYER_KILLED_METHOD);
-
-        return message;
+        return Message.Create(WorldServiceConstants.PLAYER_KILLED_METHOD);
     }
 
     /// <summary>
