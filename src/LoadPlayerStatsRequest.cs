@@ -69,14 +69,12 @@ sealed class LoadPlayerStatsRequest : ServiceRequestBase, IAnswerOnComplete<Chea
 
     protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest()
     {
-        ExitGames.Client.Photon.OperationRequest request = new ExitGames.Client.Photon.OperationRequest
+        return new ExitGames.Client.Photon.OperationRequest
         {
             Parameters = new System.Collections.Generic.Dictionary<byte, object>(),
             OperationCode = GetOperationCode()
 
         };
-
-        return request;
     }
 
     protected override void HandleResponse(ExitGames.Client.Photon.OperationResponse response)
@@ -117,14 +115,12 @@ sealed class LoadPlayerStatsRequest : ServiceRequestBase, IAnswerOnComplete<Chea
 
     private CheatReportAnswer cloneTempFakeAnswer()
     {
-        CheatReportAnswer newAnswer = new CheatReportAnswer(
+        return new CheatReportAnswer(
             GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.SubscoreRank,
             GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.SubscoreRatio,
             GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.PopulationType,
             GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.MatchType,
             GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.RelativeElo);
-
-        return newAnswer;
     }
 
     private void __OnDone()
