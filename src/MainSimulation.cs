@@ -446,16 +446,11 @@ public abstract class MainSimulation: ICompositionRoot
         _tickEngine.Add(container.Build<RadarJammingEngine>());
         _tickEngine.Add(container.Build<EffectsPoolTicker>());
 
-        var machinePhysicsUpdater = container.Build<MachinePhysicsUpdater>();
-        _tickEngine.Add(machinePhysicsUpdater);
-        var machineMotorController = container.Build<MachineMotorController>();
-        _tickEngine.Add(machineMotorController);
-        var cameraZoomController = container.Build<CameraZoomController>();
-        _tickEngine.Add(cameraZoomController);
-        var crosshairController = container.Build<CrosshairController>();
-        _tickEngine.Add(crosshairController);
-        var lockedOnEffectPresenter = container.Build<LockedOnEffectPresenter>();
-        _tickEngine.Add(lockedOnEffectPresenter);
+        _tickEngine.Add(container.Build<MachinePhysicsUpdater>());
+        _tickEngine.Add(container.Build<MachineMotorController>());
+        _tickEngine.Add(container.Build<CameraZoomController>());
+        _tickEngine.Add(container.Build<CrosshairController>());
+        _tickEngine.Add(container.Build<LockedOnEffectPresenter>());
         _tickEngine.Add(container.Build<CapturePointController>());
         _tickEngine.Add(container.Build<LobbyCountdown>());
         _tickEngine.Add(container.Build<NetworkPingMonitor>());
