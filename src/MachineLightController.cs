@@ -12,7 +12,7 @@ sealed class MachineLightController : EngineBase, ITickable
 {
     void EngineBase.OnDependenciesInjected()
     {
-        InputEvents.AddLocalPlayerSetupListener(OnLocalPlayerSpawned);
+        SceneEvents.AddLocalPlayerSetupListener(OnLocalPlayerSpawned);
         MachineEvents.AddRemotePlayerSpawnedListener(OnRemotePlayerSpawned);
     }
 
@@ -24,10 +24,10 @@ sealed class MachineLightController : EngineBase, ITickable
     }
 
     [Inject]
-    public SceneEvents InputEvents
+    public SceneEvents SceneEvents
     {
-        private get { return _inputEvents; }
-        set { _inputEvents = value; }
+        private get { return _sceneEvents; }
+        set { _sceneEvents = value; }
     }
 
     [Inject]
@@ -172,7 +172,7 @@ sealed class MachineLightController : EngineBase, ITickable
     #region Svelto
 
     PlayerIdRegistry _playerIdProvider;
-    SceneEvents _inputEvents;
+    SceneEvents _sceneEvents;
     EventBus _machineEvents;
     EntityLookup _machineLookup;
 
