@@ -57,7 +57,7 @@ sealed class LoadPlayerStatsRequest : ServiceRequestBase, IAnswerOnComplete<Chea
             var answer = this.answer as IServiceAnswer<CheatReportAnswer>;
 
             if (answer != null && answer.succeed != null)
-                answer.succeed(cloneTempFakeAnswer());
+                answer.succeed(CloneCachedAnswer());
             // Completion is signalled even when no answer handler is set.
             __OnDone();
         }
@@ -113,7 +113,7 @@ sealed class LoadPlayerStatsRequest : ServiceRequestBase, IAnswerOnComplete<Chea
         __OnDone();
     }
 
-    private CheatReportAnswer cloneTempFakeAnswer()
+    private CheatReportAnswer CloneCachedAnswer()
     {
         return new CheatReportAnswer(
             GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.SubscoreRank,
