@@ -15,9 +15,9 @@ sealed class MatchStateRequest : NetworkRequest, IAnswerOnComplete<MatchState>, 
     {
     }
 
-    public IServiceRequest SetAnswer(IServiceAnswer<MatchState> r)
+    public IServiceRequest SetAnswer(IServiceAnswer<MatchState> answer)
     {
-        answer = r;
+        this.answer = answer;
 
         return this;
     }
