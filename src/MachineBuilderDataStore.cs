@@ -575,31 +575,31 @@ sealed class MachineBuilderDataStore : CollisionGrid
         var min = new Byte3(255, 255, 255);
         var max = new Byte3(0, 0, 0);
 
-        foreach (MachineBlockData machbp in model.GetBlockList().GetBlocks())
+        foreach (MachineBlockData block in model.GetBlockList().GetBlocks())
         {
-            if (machbp.gridPosition.x < min.x)
+            if (block.gridPosition.x < min.x)
             {
-                min.x = machbp.gridPosition.x;
+                min.x = block.gridPosition.x;
             }
-            if (machbp.gridPosition.y < min.y)
+            if (block.gridPosition.y < min.y)
             {
-                min.y = machbp.gridPosition.y;
+                min.y = block.gridPosition.y;
             }
-            if (machbp.gridPosition.z < min.z)
+            if (block.gridPosition.z < min.z)
             {
-                min.z = machbp.gridPosition.z;
+                min.z = block.gridPosition.z;
             }
-            if (machbp.gridPosition.x > max.x)
+            if (block.gridPosition.x > max.x)
             {
-                max.x = machbp.gridPosition.x;
+                max.x = block.gridPosition.x;
             }
-            if (machbp.gridPosition.y > max.y)
+            if (block.gridPosition.y > max.y)
             {
-                max.y = machbp.gridPosition.y;
+                max.y = block.gridPosition.y;
             }
-            if (machbp.gridPosition.z > max.z)
+            if (block.gridPosition.z > max.z)
             {
-                max.z = machbp.gridPosition.z;
+                max.z = block.gridPosition.z;
             }
         }
 
