@@ -82,7 +82,7 @@ sealed class LoadPlayerStatsRequest : ServiceRequestBase, IAnswerOnComplete<Chea
         // Throws if parameter 65 is missing or is not a Hashtable.
         var parameters = (ExitGames.Client.Photon.Hashtable)response.Parameters[65];
 
-        int populationType = System.Convert.ToInt32(parameters["PopulationSize"]);
+        int populationSize = System.Convert.ToInt32(parameters["PopulationSize"]);
         int matchType = System.Convert.ToInt32(parameters["MatchType"]);
         float relativeElo = System.Convert.ToSingle(parameters["RelativeElo"]);
 
@@ -102,7 +102,7 @@ sealed class LoadPlayerStatsRequest : ServiceRequestBase, IAnswerOnComplete<Chea
             subscoreRatio[i] = System.Convert.ToSingle(rawSubscoreRatio[i]);
         }
 
-        CheatReportAnswer answer = new CheatReportAnswer(subscoreRank, subscoreRatio, populationType, matchType, relativeElo);
+        CheatReportAnswer answer = new CheatReportAnswer(subscoreRank, subscoreRatio, populationSize, matchType, relativeElo);
         // Caching this makes every later Execute skip the network.
         GameDataStore.TEMP_CACHED_RESPONSE_ANSWER = answer;
 
