@@ -60,18 +60,18 @@ sealed class MachineGroundingEngine : SingleManagedNodeEngine<MachineGroundedNod
 		}
 	}
 
-	protected override void Add(MachineGroundedNode obj)
+	protected override void Add(MachineGroundedNode node)
 	{
 		// Only the locally owned machine is tracked. A later owned node replaces the earlier one.
-		if (obj.ownerComponent.ownedByMe)
+		if (node.ownerComponent.ownedByMe)
 		{
-			_machineId = obj.ID;
-			_machineConfig = MachineConfigs.GetConfig(obj.ID);
-			_body = BodyLookup.GetRigidbody(TargetType.Player, obj.ID);
+			_machineId = node.ID;
+			_machineConfig = MachineConfigs.GetConfig(node.ID);
+			_body = BodyLookup.GetRigidbody(TargetType.Player, node.ID);
 		}
 	}
 
-	protected override void Remove(MachineGroundedNode obj)
+	protected override void Remove(MachineGroundedNode node)
 	{
 
 	}
