@@ -452,11 +452,11 @@ namespace Login
 			request.Execute();
 		}
 
-		private void HandleMaintenanceModeRequestComplete(GetMaintenanceModeResponse obj)
+		private void HandleMaintenanceModeRequestComplete(GetMaintenanceModeResponse response)
 		{
-			if (obj.IsError())
+			if (response.IsError())
 			{
-				_errorMessage = obj.GetError();
+				_errorMessage = response.GetError();
 			}
 			else
 			{
@@ -493,24 +493,24 @@ namespace Login
 			_errorMessage = behaviour.exceptionThrown != null ? @behaviour.exceptionThrown.Message : @behaviour.errorBody;
 		}
 
-		private void OnLoadQualityLevelDataComplete(LoadQualityLevelResponse obj)
+		private void OnLoadQualityLevelDataComplete(LoadQualityLevelResponse response)
 		{
 			AutoQualityChooser qualityChooser = new AutoQualityChooser();
-			qualityChooser.CalculateQualityLevels(obj.QualityLevelConfig, obj.TextureData);;
+			qualityChooser.CalculateQualityLevels(response.QualityLevelConfig, response.TextureData);;
 		}
 
-		private void OnValidateUserSuccessful(ValidateUserResponse obj)
+		private void OnValidateUserSuccessful(ValidateUserResponse response)
 		{
 			_loginFunnel.UserValidated();
 			Utility.Console.Log("Validated Game Data");
-			GameSettings.CountryToLanguageIdPreference = obj.CountryToLanguageIdPreference;
-			GameSettings.LanguagePreference = obj.LanguagePreference;
-			GameSettings.LevelChangeSize = obj.LevelChangeSize;
-			GameSettings.TierChangeSize = obj.TierChangeSize;
-			GameSettings.TodFreq = obj.TodFreq;
-			GameSettings.WeatherFreq = obj.WeatherFreq;
-			GameSettings.ExtraSetting = obj.ExtraSetting;
-			AnalyticsSession.SetLocation( obj.Country );
+			GameSettings.CountryToLanguageIdPreference = response.CountryToLanguageIdPreference;
+			GameSettings.LanguagePreference = response.LanguagePreference;
+			GameSettings.LevelChangeSize = response.LevelChangeSize;
+			GameSettings.TierChangeSize = response.TierChangeSize;
+			GameSettings.TodFreq = response.TodFreq;
+			GameSettings.WeatherFreq = response.WeatherFreq;
+			GameSettings.ExtraSetting = response.ExtraSetting;
+			AnalyticsSession.SetLocation( response.Country );
 			Utility.Console.Log("Loading Game Data");
 			_loginFunnel.LoadingGameData();
 			_loadingRoutine = LoadGameDataRoutine.Start(false, loadingScreen);
