@@ -18,8 +18,8 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
     private IPowerBarDataComponent powerBarDataComponent;
     private bool hasWeaponInUse;
     private IServiceRequestFactory factory;
-    private ITargetLookup environmentNetworkDataRepository;
-    private ItemCategoryEventBus itemSelector;
+    private ITargetLookup targetResolver;
+    private ItemCategoryEventBus itemCategoryEvents;
     private ModuleStatusPanel combatHUDMediator;
     private NetworkEventSender commandSender;
     private ItemCategoryDispatcher weaponFiringResultProvider;
@@ -111,14 +111,14 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
 
     [Inject]
     internal ITargetLookup TargetResolver {
-        private get { return environmentNetworkDataRepository; }
-        set { environmentNetworkDataRepository = value; }
+        private get { return targetResolver; }
+        set { targetResolver = value; }
     }
 
     [Inject]
     internal ItemCategoryEventBus ItemCategoryEvents {
-        private get { return itemSelector; }
-        set { itemSelector = value; }
+        private get { return itemCategoryEvents; }
+        set { itemCategoryEvents = value; }
     }
 
     [Inject]
@@ -250,18 +250,18 @@ internal sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, I
     /// the defaults in place.
     /// </summary>
     private void OnWeaponStatsReceived(Dictionary<int, WeaponStatsData> weaponStats) {
-        var cloakWeaponStats = weaponStats[ItemDescriptorKey.GenerateKey(ItemCategory.TeleportModule, ItemSize.Medium)];
-        cooldownsBetweenShotsPerItemCategory[ItemCategory.TeleportModule] = cloakWeaponStats.cooldownBetweenShots;
-        manaCostPerItemCategory[ItemCategory.TeleportModule] = cloakWeaponStats.manaCost;
+        var teleportWeaponStats = weaponStats[ItemDescriptorKey.GenerateKey(ItemCategory.TeleportModule, ItemSize.Medium)];
+        cooldownsBetweenShotsPerItemCategory[ItemCategory.TeleportModule] = teleportWeaponStats.cooldownBetweenShots;
+        manaCostPerItemCategory[ItemCategory.TeleportModule] = teleportWeaponStats.manaCost;
 
         var shieldWeaponStats = weaponStats[ItemDescriptorKey.GenerateKey(ItemCategory.ShieldModule, ItemSize.Medium)];
         cooldownsBetweenShotsPerItemCategory[ItemCategory.ShieldModule] = shieldWeaponStats.cooldownBetweenShots;
         manaCostPerItemCategory[ItemCategory.ShieldModule] = shieldWeaponStats.manaCost;
 
-        var lifeSteelWeaponStats = weaponStats[ItemDescriptorKey.GenerateKey(ItemCategory.CloakModule,
+        var cloakWeaponStats = weaponStats[ItemDescriptorKey.GenerateKey(ItemCategory.CloakModule,
                                    ItemSize.Medium)];
-        cooldownsBetweenShotsPerItemCategory[ItemCategory.CloakModule] = lifeSteelWeaponStats.cooldownBetweenShots;
-        manaCostPerItemCategory[ItemCategory.CloakModule] = lifeSteelWeaponStats.manaCost;
+        cooldownsBetweenShotsPerItemCategory[ItemCategory.CloakModule] = cloakWeaponStats.cooldownBetweenShots;
+        manaCostPerItemCategory[ItemCategory.CloakModule] = cloakWeaponStats.manaCost;
     }
 
     public void SetWeaponActive(bool isActive, int remoteOwnerId, int weaponID,
