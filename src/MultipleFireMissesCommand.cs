@@ -19,11 +19,11 @@ internal sealed class MultipleFireMissesCommand : IInjectableCommand<MultipleFir
     private NetworkEventSender networkDispatcher;
 
     [Svelto.IoC.Inject]
-    public ITeamInfo EventBus {
-        private get { return eventBus; }
-        set { eventBus = value; }
+    public ITeamInfo TeamInfo {
+        private get { return teamInfo; }
+        set { teamInfo = value; }
     }
-    private ITeamInfo eventBus;
+    private ITeamInfo teamInfo;
 
     public ICommand Inject(MultipleFireMissData a) {
         payload = a;

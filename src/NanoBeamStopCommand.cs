@@ -9,9 +9,9 @@ sealed class NanoBeamStopCommand : Svelto.Command.IInjectableCommand<object>
 {
     OnGrenadeProjectileImpacted _param;
 
-    ITeamInfo _dataProvider;
+    ITeamInfo _teamInfo;
 
-    SessionState _teamProvider;
+    SessionState _sessionState;
 
     PlayerIdRegistry _localPlayerProvider;
 
@@ -20,17 +20,17 @@ sealed class NanoBeamStopCommand : Svelto.Command.IInjectableCommand<object>
     Simulation.NetworkStopNanoBeamObservable _stopObservable;
 
     [Inject]
-    public ITeamInfo DataProvider
+    public ITeamInfo TeamInfo
     {
-        set { _dataProvider = value; }
-        private get { return _dataProvider; }
+        set { _teamInfo = value; }
+        private get { return _teamInfo; }
     }
 
     [Inject]
-    public SessionState TeamProvider
+    public SessionState SessionState
     {
-        set { _teamProvider = value; }
-        private get { return _teamProvider; }
+        set { _sessionState = value; }
+        private get { return _sessionState; }
     }
 
     [Inject]

@@ -38,13 +38,13 @@ internal sealed class PauseMenuController : GuiScreenBase, IPauseMenuController,
     public GuiController GuiInputService { private get; set; }
 
     [Inject]
-    public ITeamInfo ScreenStack { private get; set; }
+    public ITeamInfo TeamInfo { private get; set; }
 
     [Inject]
     public SessionState SessionState { private get; set; }
 
     [Inject]
-    public ITargetLookup PlayerProfile { private get; set; }
+    public ITargetLookup TargetLookup { private get; set; }
 
     [Inject]
     public ITeleportCooldownController TeleportCooldown { private get; set; }

@@ -6,7 +6,7 @@ internal sealed class ResetMatchCommand : IInjectableCommand<object>
     ResetMatchData _resetData;
 
     [Inject] public MatchManager MatchService { private get; set; }
-    [Inject] public LobbyCountdown SessionService { private get; set; }
+    [Inject] public LobbyCountdown LobbyCountdown { private get; set; }
     [Inject] public MatchStateTracker GameStateService { private get; set; }
 
     public ICommand Inject(object data)
@@ -22,7 +22,7 @@ internal sealed class ResetMatchCommand : IInjectableCommand<object>
     {
         MatchService.ApplySettings(_resetData.matchSettings);
         MatchService.Reset();
-        SessionService.Finish();
+        LobbyCountdown.Finish();
         GameStateService.Clear();
     }
 }
