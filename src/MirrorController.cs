@@ -19,7 +19,7 @@ internal sealed class MirrorController : EditingInputBase, EngineBase, IInputCom
     private Action<bool> onEnabledChanged;
     private Action<int, int> onMirrorLineChanged;
     private ICursorMode cursorMode;
-    private CollisionGrid gameServices;
+    private CollisionGrid grid;
 
     public MirrorController()
     {
@@ -69,10 +69,10 @@ internal sealed class MirrorController : EditingInputBase, EngineBase, IInputCom
     }
 
     [Inject]
-    public CollisionGrid GameServices
+    public CollisionGrid Grid
     {
-        private get { return gameServices; }
-        set { gameServices = value; }
+        private get { return grid; }
+        set { grid = value; }
     }
 
     public bool IsMirrorEnabled()
@@ -139,7 +139,7 @@ internal sealed class MirrorController : EditingInputBase, EngineBase, IInputCom
         mirrorOffset += step;
         int line, side;
         // The offset is clamped to ±(gridX−1). With a grid 10 wide, that is -9..9.
-        mirrorOffset = Mathf.Clamp(mirrorOffset, -GameServices.GetSize().x + 1, GameServices.GetSize().x - 1);
+        mirrorOffset = Mathf.Clamp(mirrorOffset, -Grid.GetSize().x + 1, Grid.GetSize().x - 1);
         ComputeMirrorLine(mirrorOffset, out line, out side);
         onMirrorLineChanged(line, side);
         savedMirrorOffset = mirrorOffset;

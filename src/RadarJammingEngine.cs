@@ -22,10 +22,10 @@ sealed class RadarJammingEngine : ITickable, IWaitForFrameworkDestruction, Engin
 	}
 
 	[Inject]
-	internal SceneEvents JammerSettings
+	internal SceneEvents SceneEvents
 	{
-		private get { return _jammerSettings; }
-		set { _jammerSettings = value; }
+		private get { return _sceneEvents; }
+		set { _sceneEvents = value; }
 	}
 
 	[Inject]
@@ -230,7 +230,7 @@ sealed class RadarJammingEngine : ITickable, IWaitForFrameworkDestruction, Engin
 	Dictionary<int, JammerState> _jammers = new Dictionary<int, JammerState>();
 
 	ITargetLookup _targetFilter;
-	SceneEvents _jammerSettings;
+	SceneEvents _sceneEvents;
 	RadarJammerIndicators _indicatorSink;
 	RadarEventBus _eventBus;
 	PlayerIdRegistry _targetMapper;

@@ -2,13 +2,13 @@ using Svelto.Command;
 using Svelto.IoC;
 
 /// <summary>
-/// Sends a spawn point request for the current user name. ObjectFactory is injected but Execute
+/// Sends a spawn point request for the current user name. CommandBuilder is injected but Execute
 /// does not use it.
 /// </summary>
 internal sealed class RequestSpawnPointCommand : ICommand
 {
     private NetworkEventSender networkDispatcher;
-    private CommandBuilder objectFactory;
+    private CommandBuilder commandBuilder;
 
     [Inject]
     public NetworkEventSender NetworkDispatcher
@@ -18,10 +18,10 @@ internal sealed class RequestSpawnPointCommand : ICommand
     }
 
     [Inject]
-    public CommandBuilder ObjectFactory
+    public CommandBuilder CommandBuilder
     {
-        private get { return objectFactory; }
-        set { objectFactory = value; }
+        private get { return commandBuilder; }
+        set { commandBuilder = value; }
     }
 
     public void Execute()
