@@ -63,20 +63,20 @@ sealed class NanoBeamStopCommand : Svelto.Command.IInjectableCommand<object>
 
     public void Execute()
     {
-        int projectileId = _param.playerId;
-        Byte3 targetId = _param.victimIdentity;
+        int playerId = _param.playerId;
+        Byte3 cubePosition = _param.victimIdentity;
 
-        GameObject projectile = _objectLocator.GetPlayerCubeObject(targetId, projectileId);
+        GameObject projectile = _objectLocator.GetPlayerCubeObject(cubePosition, playerId);
 
         // Nothing is dispatched when no object was found.
-        if (!RunawayObject(projectile))
+        if (!IsMissing(projectile))
         {
             int localProjectileID = projectile.GetInstanceID();
             _stopObservable.Dispatch(ref localProjectileID);
         }
     }
 
-    private bool RunawayObject(GameObject projectile)
+    private bool IsMissing(GameObject projectile)
     {
         return projectile == null;
     }
