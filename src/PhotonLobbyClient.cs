@@ -79,13 +79,13 @@ internal abstract class PhotonLobbyClient : LoadBalancingClient
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddDisconnectedHandler(Action handler)
+    public void AddLobbyJoinedHandler(Action handler)
     {
         lobbyJoinedHandlers += handler;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveDisconnectedHandler(Action handler)
+    public void RemoveLobbyJoinedHandler(Action handler)
     {
         lobbyJoinedHandlers -= handler;
     }

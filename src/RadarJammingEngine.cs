@@ -174,22 +174,22 @@ sealed class RadarJammingEngine : ITickable, IWaitForFrameworkDestruction, Engin
 		}
 	}
 
-	void UpdateBlink(JammerState timerOn)
+	void UpdateBlink(JammerState state)
 	{
-		timerOn.elapsed += Time.deltaTime;
+		state.elapsed += Time.deltaTime;
 
 		// Elapsed time resets at every switch, so each phase is timed from its own start.
-		if (timerOn.isVisible && timerOn.elapsed > timerOn.onDuration)
+		if (state.isVisible && state.elapsed > state.onDuration)
 		{
-			timerOn.isVisible = false;
-			IndicatorSink.SetShown(timerOn.targetId, false);
-			timerOn.elapsed = 0f;
+			state.isVisible = false;
+			IndicatorSink.SetShown(state.targetId, false);
+			state.elapsed = 0f;
 		}
-		else if (timerOn.isVisible == false && timerOn.elapsed > timerOn.offDuration)
+		else if (state.isVisible == false && state.elapsed > state.offDuration)
 		{
-			timerOn.isVisible = true;
-			IndicatorSink.SetShown(timerOn.targetId, true);
-			timerOn.elapsed = 0f;
+			state.isVisible = true;
+			IndicatorSink.SetShown(state.targetId, true);
+			state.elapsed = 0f;
 		}
 	}
 
