@@ -280,14 +280,14 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
             while (enumerator.MoveNext())
             {
                 KeyValuePair<string, Hashtable> current;
-                uint num;
+                uint level;
                 Hashtable ctValues;
                 LevelUpData item;
 
                 current = enumerator.Current;
-                num = Convert.ToUInt32(current.Key);
+                level = Convert.ToUInt32(current.Key);
                 ctValues = current.Value;
-                item = ParseLevelUp(num, ctValues);
+                item = ParseLevelUp(level, ctValues);
                 list.Add(item);
             }
         }

@@ -86,10 +86,10 @@ namespace Simulation
             // Ids are gathered first because removing from m_lockedOnArrows while enumerating its
             // keys throws InvalidOperationException.
             m_playerIDs.Clear();
-            foreach(var enums in m_lockedOnArrows.Keys)
+            foreach(var player in m_lockedOnArrows.Keys)
             {
-                if(!targetingPlayers.ContainsKey(enums))
-                    m_playerIDs.Add(enums);
+                if(!targetingPlayers.ContainsKey(player))
+                    m_playerIDs.Add(player);
             }
 
             foreach(var player in m_playerIDs)
@@ -134,10 +134,10 @@ namespace Simulation
 
         private void OrientEffects()
         {
-            foreach(var key in m_lockedOnArrows)
+            foreach(var entry in m_lockedOnArrows)
             {
-                var          lockedOnEffect = m_lockedOnArrows[key.Key];
-                Vector3 targetPosition = m_rbs[key.Key].worldCenterOfMass;
+                var          lockedOnEffect = m_lockedOnArrows[entry.Key];
+                Vector3 targetPosition = m_rbs[entry.Key].worldCenterOfMass;
                 // Camera right is the up hint so the arrow lies flat toward the viewer. When the
                 // arrow points almost along that axis the hint degenerates. At |dot| > 0.9, within
                 // about 26 degrees of it, camera up is used instead.
