@@ -59,7 +59,7 @@ sealed class NetworkPingMonitor : IWaitForFrameworkDestruction, IWaitForFramewor
     private float GetAveragePingTime()
     {
         // With no samples taken this is 0/0, which yields NaN, and NaN is what gets reported.
-        return ((float)_curTotalPing / (float)_pingCounter);
+        return ((float)_curTotalPing / _pingCounter);
     }
 
     void IWaitForFrameworkInitialization.OnFrameworkInitialized()

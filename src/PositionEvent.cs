@@ -85,7 +85,7 @@ internal sealed class CompressedTransformSnapshot : SerializableData {
             // quantized, not exact.
             Position = DataCompressor.DecompressVector3(compressedPosition, DataCompressor.CompressionType.MachinePosition);
             Rotation = DataCompressor.DecompressQuaternion(compressedRotation, DataCompressor.CompressionType.MachineRotation);
-            State = (int)reader.ReadByte();
+            State = reader.ReadByte();
 
         }
     }

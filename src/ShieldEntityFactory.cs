@@ -49,7 +49,6 @@ internal sealed class ShieldEntityFactory
         // Built inactive; activating it is left to the caller that acquires it.
         go.SetActive(false);
 
-        var behavior = go.GetComponent<Simulation.ShieldEntity>();
-        return behavior;
+        return go.GetComponent<Simulation.ShieldEntity>();
     }
 }
