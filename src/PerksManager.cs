@@ -281,13 +281,13 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
             {
                 KeyValuePair<string, Hashtable> current;
                 uint level;
-                Hashtable ctValues;
+                Hashtable levelValues;
                 LevelUpData item;
 
                 current = enumerator.Current;
                 level = Convert.ToUInt32(current.Key);
-                ctValues = current.Value;
-                item = ParseLevelUp(level, ctValues);
+                levelValues = current.Value;
+                item = ParseLevelUp(level, levelValues);
                 list.Add(item);
             }
         }
@@ -342,11 +342,11 @@ internal sealed class LevelUpRequest : ServiceRequestBase, ILevelUpMarker, IAnsw
 
         public int Compare(string a, string b)
         {
-            int num = Convert.ToInt32(a);
-            int num2 = Convert.ToInt32(b);
+            int first = Convert.ToInt32(a);
+            int second = Convert.ToInt32(b);
             // Plain subtraction of the two parsed values; only the sign matters to
             // SortedDictionary.
-            int result = num - num2;
+            int result = first - second;
             return result;
         }
     }
