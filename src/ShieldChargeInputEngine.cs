@@ -56,8 +56,8 @@ sealed class ShieldChargeInputEngine : IEngine
     {
         // Indices 21 and 22 of the input array are read as the fire and laser axes; any value
         // above zero counts as pressed.
-        float fire = data.data[21];
-        float laser = data.data[22];
+        float fire = data.data[(int)CharacterInputAxis.OVERCLOCK_LEVEL_UP];
+        float laser = data.data[(int)CharacterInputAxis.OVERCLOCK_LEVEL_DOWN];
         if (fire > 0)
         {
             // Only the first frame of a press declares a cooldown; the flag stays set until both
