@@ -13,7 +13,7 @@ sealed class NanoBeamStopCommand : Svelto.Command.IInjectableCommand<object>
 
     SessionState _sessionState;
 
-    PlayerIdRegistry _localPlayerProvider;
+    PlayerIdRegistry _playerRegistry;
 
     CubeViewResolver _objectLocator;
 
@@ -34,10 +34,10 @@ sealed class NanoBeamStopCommand : Svelto.Command.IInjectableCommand<object>
     }
 
     [Inject]
-    public PlayerIdRegistry LocalPlayerProvider
+    public PlayerIdRegistry PlayerRegistry
     {
-        set { _localPlayerProvider = value; }
-        private get { return _localPlayerProvider; }
+        set { _playerRegistry = value; }
+        private get { return _playerRegistry; }
     }
 
     [Inject]
