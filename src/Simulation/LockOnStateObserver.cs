@@ -15,9 +15,9 @@ namespace Simulation
         /// <summary>
         /// Argument order is shooter, target player, target machine, lock flag.
         /// </summary>
-        public LockOnData(int playerId, int targetPlayer, int targetMachine, bool hasLock)
+        public LockOnData(int shooter, int targetPlayer, int targetMachine, bool hasLock)
         {
-            shooterId = playerId;
+            shooterId = shooter;
             targetPlayerId = targetPlayer;
             targetMachineId = targetMachine;
             hasAcquiredLock = hasLock;
