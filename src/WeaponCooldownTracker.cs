@@ -20,7 +20,7 @@ sealed class WeaponCooldownTracker
 
     public Dictionary<IItemDescriptor, float> unequipTimes = new Dictionary<IItemDescriptor, float>(48);
 
-    public Dictionary<IItemDescriptor, int> log = new Dictionary<IItemDescriptor, int>(48);
+    public Dictionary<IItemDescriptor, int> weaponCounts = new Dictionary<IItemDescriptor, int>(48);
 
     public Dictionary<IItemDescriptor, FasterList<Simulation.WeaponFireTimingNode>> fireTimings = new Dictionary<IItemDescriptor, FasterList<Simulation.WeaponFireTimingNode>>();
 
@@ -37,7 +37,7 @@ sealed class WeaponCooldownTracker
     public void RegisterItem(IItemDescriptor val, int val2)
     {
         // Dictionary.Add throws when the same item is registered twice.
-        this.log.Add(val, val2);
+        this.weaponCounts.Add(val, val2);
 
         this.fireTimings.Add(val, new FasterList<Simulation.WeaponFireTimingNode>());
         this.remainingCooldowns[val] = 0f;

@@ -92,8 +92,8 @@ internal sealed class WeaponFireTimingEngine : INodeEngine<INode>, IWaitForFrame
             if (!nodesByItem.ContainsKey(item)) {
                 nodesByItem.Add(item, weaponNode);
             }
-            if (tracker.log.ContainsKey(item)) {
-                tracker.log[item] = tracker.log[item] + 1;
+            if (tracker.weaponCounts.ContainsKey(item)) {
+                tracker.weaponCounts[item] = tracker.weaponCounts[item] + 1;
                 tracker.fireTimings[item].Add(weaponNode);
             } else {
                 tracker.RegisterItem(item, 1);
@@ -121,13 +121,13 @@ internal sealed class WeaponFireTimingEngine : INodeEngine<INode>, IWaitForFrame
             weaponNodes.Remove(weaponNode.ID);
             WeaponCooldownTracker tracker = null;
             if (cooldownTrackers.TryGetValue(machineId, out tracker)) {
-                tracker.log[item] = tracker.log[item] - 1;
+                tracker.weaponCounts[item] = tracker.weaponCounts[item] - 1;
                 tracker.fireTimings[item].UnorderredRemove(weaponNode);
                 // When the last node of an item leaves, the machine's tracker is dropped once it has
                 // no node left, and the item's entry in nodesByItem once no machine uses the item.
-                if (tracker.log[item] == 0) {
+                if (tracker.weaponCounts[item] == 0) {
                     if (tracker.fireTimings.Values.All(timings => timings.Count == 0)) {
-                        tracker.log.Remove(item);
+                        tracker.weaponCounts.Remove(item);
                         cooldownTrackers.Remove(machineId);
                     }
                     if (!weaponNodes.Values.Any(other => other.itemDescriptorComponent.itemDescriptor.Equals(item))) {
@@ -147,10 +147,10 @@ internal sealed class WeaponFireTimingEngine : INodeEngine<INode>, IWaitForFrame
         IItemDescriptor item = weaponNode.itemDescriptorComponent.itemDescriptor;
         int machineId = weaponNode.weaponOwner.machineId;
         WeaponCooldownTracker tracker = cooldownTrackers[machineId];
-        if (tracker.log.ContainsKey(item)) {
-            tracker.log[item] = tracker.log[item] + 1;
+        if (tracker.weaponCounts.ContainsKey(item)) {
+            tracker.weaponCounts[item] = tracker.weaponCounts[item] + 1;
         } else {
-            tracker.log.Add(item, 1);
+            tracker.weaponCounts.Add(item, 1);
         }
         UpdateCooldowns(tracker);
     }
@@ -160,8 +160,8 @@ internal sealed class WeaponFireTimingEngine : INodeEngine<INode>, IWaitForFrame
         IItemDescriptor item = weaponNode.itemDescriptorComponent.itemDescriptor;
         int machineId = weaponNode.weaponOwner.machineId;
         WeaponCooldownTracker tracker = cooldownTrackers[machineId];
-        // log counts working weapons per item. At zero, OnFirePressed refuses to fire that item.
-        tracker.log[item] = tracker.log[item] - 1;
+        // weaponCounts: working weapons per item. At zero, OnFirePressed refuses to fire that item.
+        tracker.weaponCounts[item] = tracker.weaponCounts[item] - 1;
         UpdateCooldowns(tracker);
     }
 
@@ -197,7 +197,7 @@ internal sealed class WeaponFireTimingEngine : INodeEngine<INode>, IWaitForFrame
         if (cooldownTrackers.TryGetValue(machineId, out tracker)
             && tracker.GetCurrentItem() != null
             && nodesByItem.TryGetValue(tracker.GetCurrentItem(), out weaponNode)
-            && tracker.log[tracker.GetCurrentItem()] > 0
+            && tracker.weaponCounts[tracker.GetCurrentItem()] > 0
             && IsCooledDown(weaponNode, tracker, machineId) && HasEnoughPower(weaponNode, tracker)) {
             item = tracker.GetCurrentItem();
             delay = tracker.burstTimers[item];
@@ -266,11 +266,11 @@ internal sealed class WeaponFireTimingEngine : INodeEngine<INode>, IWaitForFrame
         if (tracker.GetCurrentItem() != null && nodesByItem.TryGetValue(tracker.GetCurrentItem(), out weaponNode)) {
             fireTiming = weaponNode.fireTiming;
             delay = fireTiming.delayBetweenShots;
-            if (fireTiming.groupFirePeriod != null && tracker.log.ContainsKey(tracker.GetCurrentItem())) {
+            if (fireTiming.groupFirePeriod != null && tracker.weaponCounts.ContainsKey(tracker.GetCurrentItem())) {
                 // The live count picks the multiplier, capped at the table length. With a 0.5
                 // delay, a table {1,1.5,2} and 5 live weapons, index 2 gives 1.0. A count of 0
                 // still uses index 0.
-                activeCount = Mathf.Min(tracker.log[tracker.GetCurrentItem()], fireTiming.groupFirePeriod.Length);
+                activeCount = Mathf.Min(tracker.weaponCounts[tracker.GetCurrentItem()], fireTiming.groupFirePeriod.Length);
                 delay *= fireTiming.groupFirePeriod[Mathf.Max(0, activeCount - 1)];
             }
             tracker.burstTimers[tracker.GetCurrentItem()] = delay;
