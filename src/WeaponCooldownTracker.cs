@@ -24,9 +24,9 @@ sealed class WeaponCooldownTracker
 
     public Dictionary<IItemDescriptor, FasterList<Simulation.WeaponFireTimingNode>> fireTimings = new Dictionary<IItemDescriptor, FasterList<Simulation.WeaponFireTimingNode>>();
 
-    public WeaponCooldownTracker(bool determinism)
+    public WeaponCooldownTracker(bool enabled)
     {
-        SetEnabled(determinism);
+        SetEnabled(enabled);
     }
 
     public IItemDescriptor GetCurrentItem()
@@ -34,19 +34,19 @@ sealed class WeaponCooldownTracker
         return this._currentItem;
     }
 
-    public void RegisterItem(IItemDescriptor val, int val2)
+    public void RegisterItem(IItemDescriptor item, int count)
     {
         // Dictionary.Add throws when the same item is registered twice.
-        this.weaponCounts.Add(val, val2);
+        this.weaponCounts.Add(item, count);
 
-        this.fireTimings.Add(val, new FasterList<Simulation.WeaponFireTimingNode>());
-        this.remainingCooldowns[val] = 0f;
-        this.shotCooldowns[val] = 0f;
-        this.burstTimers[val] = 0f;
-        this.unequipTimes[val] = 0f;
+        this.fireTimings.Add(item, new FasterList<Simulation.WeaponFireTimingNode>());
+        this.remainingCooldowns[item] = 0f;
+        this.shotCooldowns[item] = 0f;
+        this.burstTimers[item] = 0f;
+        this.unequipTimes[item] = 0f;
     }
 
-    public void SwitchItem(IItemDescriptor val)
+    public void SwitchItem(IItemDescriptor item)
     {
         if (this._currentItem != null)
         {
@@ -55,20 +55,20 @@ sealed class WeaponCooldownTracker
             this.unequipTimes[this._currentItem] = UnityEngine.Time.realtimeSinceStartup;
         }
 
-        this._currentItem = val;
+        this._currentItem = item;
 
-        float firstTime, firstFloatCounter;
+        float unequipTime, remainingCooldown;
 
         // An unequip time of zero means the item has never been unequipped, so its cooldown is
         // left untouched.
-        if (unequipTimes.TryGetValue(val, out firstTime) && firstTime > 0f &&
-            remainingCooldowns.TryGetValue(val, out firstFloatCounter))
+        if (unequipTimes.TryGetValue(item, out unequipTime) && unequipTime > 0f &&
+            remainingCooldowns.TryGetValue(item, out remainingCooldown))
         {
-            float timePeriod = UnityEngine.Time.realtimeSinceStartup - firstTime;
+            float timePeriod = UnityEngine.Time.realtimeSinceStartup - unequipTime;
             // For example, 3s remaining on unequip and 1.2s away leaves 1.8s; being away 4s clamps
             // the result to 0.
-            float num2 = firstFloatCounter - timePeriod;
-            remainingCooldowns[val] = (num2 <= 0f) ? 0f : num2;
+            float remaining = remainingCooldown - timePeriod;
+            remainingCooldowns[item] = (remaining <= 0f) ? 0f : remaining;
         }
     }
 
