@@ -52,32 +52,32 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
     private EntityLookup baseViews;
 
     [Svelto.IoC.Inject]
-    public RigidbodyRegistry BaseColliders {
-        private get { return baseColliders; }
-        set { baseColliders = value; }
+    public RigidbodyRegistry RigidbodyRegistry {
+        private get { return rigidbodyRegistry; }
+        set { rigidbodyRegistry = value; }
     }
-    private RigidbodyRegistry baseColliders;
+    private RigidbodyRegistry rigidbodyRegistry;
 
     [Svelto.IoC.Inject]
-    public SessionState TeamAssignment {
-        private get { return teamAssignment; }
-        set { teamAssignment = value; }
+    public SessionState SessionState {
+        private get { return sessionState; }
+        set { sessionState = value; }
     }
-    private SessionState teamAssignment;
+    private SessionState sessionState;
 
     [Svelto.IoC.Inject]
-    public ITargetLookup OwnerAssignment {
-        private get { return ownerAssignment; }
-        set { ownerAssignment = value; }
+    public ITargetLookup TargetLookup {
+        private get { return targetLookup; }
+        set { targetLookup = value; }
     }
-    private ITargetLookup ownerAssignment;
+    private ITargetLookup targetLookup;
 
     [Svelto.IoC.Inject]
-    public ITeamInfo BaseLayers {
-        private get { return baseLayers; }
-        set { baseLayers = value; }
+    public ITeamInfo CollisionGrids {
+        private get { return collisionGrids; }
+        set { collisionGrids = value; }
     }
-    private ITeamInfo baseLayers;
+    private ITeamInfo collisionGrids;
 
     [Svelto.IoC.Inject]
     public BaseStateController BaseState {
@@ -108,11 +108,11 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
     private ViewFactory viewSource;
 
     [Svelto.IoC.Inject]
-    public EventBus TeamBases {
-        private get { return teamBases; }
-        set { teamBases = value; }
+    public EventBus EventBus {
+        private get { return eventBus; }
+        set { eventBus = value; }
     }
-    private EventBus teamBases;
+    private EventBus eventBus;
 
     [Svelto.IoC.Inject]
     public PrefabPool PrefabSource {
@@ -178,7 +178,7 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
         }
         BaseCollection.AddBase(team, expBase);
         TowerStateEvent stateEvent = new TowerStateEvent(team, team, isCurrentTeam, TargetType.TeamBase, baseView, spawnData);
-        TeamBases.Publish(stateEvent);
+        EventBus.Publish(stateEvent);
     }
 
     private GameObject FindBaseObject(GameObject container) {
@@ -204,10 +204,10 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
         BaseLinkRegistry.Register(TargetType.TeamBase, id, baseView.machineState);
         BaseViews.RegisterRoot(TargetType.TeamBase, id, baseView.root);
         // Only the first body supplies the collider registered for the base.
-        BaseColliders.RegisterRigidbody(TargetType.TeamBase, id, baseView.bodies[0].rigidbody);
-        BaseLayers.RegisterCollisionGrid(TargetType.TeamBase, id, baseView.collisionGrid);
-        TeamAssignment.AddTarget(TargetType.TeamBase, team);
-        OwnerAssignment.RegisterTarget(TargetType.TeamBase, team, team);
+        RigidbodyRegistry.RegisterRigidbody(TargetType.TeamBase, id, baseView.bodies[0].rigidbody);
+        CollisionGrids.RegisterCollisionGrid(TargetType.TeamBase, id, baseView.collisionGrid);
+        SessionState.AddTarget(TargetType.TeamBase, team);
+        TargetLookup.RegisterTarget(TargetType.TeamBase, team, team);
     }
 
     private void AttachBeamEmitter(bool isCurrentTeam, Transform parent) {
