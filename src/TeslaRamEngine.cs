@@ -164,7 +164,7 @@ internal sealed class TeslaRamEngine : SingleManagedNodeEngine<TeslaRamNode>, En
         TeslaRamFire(firingInfo.weaponId);
     }
 
-    private void OnTeslaNodeShotIsGoingToBeFired(IShootingComponent machine, int weaponId)
+    private void OnTeslaNodeShotIsGoingToBeFired(IShootingComponent shootingComponent, int weaponId)
     {
         TeslaRamFire(weaponId);
     }
@@ -229,10 +229,10 @@ internal sealed class TeslaRamEngine : SingleManagedNodeEngine<TeslaRamNode>, En
     /// The incoming id is used as the node id lookup key. Nothing fires unless at least one target
     /// collider remains.
     /// </summary>
-    void TeslaRamFire(int machineId)
+    void TeslaRamFire(int weaponId)
     {
         TeslaRamNode teslaRamNode;
-        if (_engineNodeDB.QueryNode(machineId, out teslaRamNode))
+        if (_engineNodeDB.QueryNode(weaponId, out teslaRamNode))
         {
             if (teslaRamNode.teslaTargetComponent.targetColliders.Count > 0)
             {
@@ -347,10 +347,10 @@ internal sealed class TeslaRamEngine : SingleManagedNodeEngine<TeslaRamNode>, En
 
         foreach (EquipmentItem c in cubes)
         {
-            Vector3 targectPos    = SweepMath.GetCubeTopPosition(c.gridPosition, targetType);
-            targectPos = targetRigidBody.rotation * targectPos;
-            targectPos += targetRigidBody.position;
-            float distanceSquared = (targectPos - originPos).sqrMagnitude;
+            Vector3 targetPos    = SweepMath.GetCubeTopPosition(c.gridPosition, targetType);
+            targetPos = targetRigidBody.rotation * targetPos;
+            targetPos += targetRigidBody.position;
+            float distanceSquared = (targetPos - originPos).sqrMagnitude;
             if (targetCube == null && distanceSquared < 100f)
             {
                 targetCube = c;
