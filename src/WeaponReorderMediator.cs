@@ -222,10 +222,10 @@ sealed class WeaponReorderMediator : GuiScreenBase, Svelto.ES.Legacy.IComponent,
         WeaponReorderButton swapComponent = _weaponReorderButtons[newIndex];
         // The target's descriptor is read before anything is overwritten, so the two slots can
         // trade contents.
-        IItemDescriptor swapDispatcher = swapComponent.itemDescriptor;
+        IItemDescriptor swapDescriptor = swapComponent.itemDescriptor;
 
         moveWeaponDescriptorTo(swapComponent, component.itemDescriptor);
-        moveWeaponDescriptorTo(component, swapDispatcher);
+        moveWeaponDescriptorTo(component, swapDescriptor);
 
         showSelectedSlot(swapComponent);
     }
@@ -288,9 +288,7 @@ sealed class WeaponReorderMediator : GuiScreenBase, Svelto.ES.Legacy.IComponent,
 
             string weaponSprite = SubCategoryUtility.GetWeaponSpriteBySubCategory(descriptor);
 
-            string slotName = weaponDescription;
-
-            component.ShowWeaponSlot(descriptor, weaponSprite, slotName);
+            component.ShowWeaponSlot(descriptor, weaponSprite, weaponDescription);
         }
     }
 
