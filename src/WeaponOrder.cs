@@ -154,23 +154,23 @@ public sealed class WeaponOrder
 	/// </summary>
 	public FasterList<ItemCategory> GetItemCategories()
 	{
-		FasterList<ItemCategory> todel = new FasterList<ItemCategory>();
+		FasterList<ItemCategory> categories = new FasterList<ItemCategory>();
 
 		for (int index = 0; index < _weaponCategories.Count; index++)
 		{
-			IItemDescriptor tdesc = _weaponCategories[index];
-			if (tdesc != null)
+			IItemDescriptor desc = _weaponCategories[index];
+			if (desc != null)
 			{
-				ItemCategory cat = tdesc.itemCategory;
+				ItemCategory category = desc.itemCategory;
 
-				if (!todel.Contains(cat))
+				if (!categories.Contains(category))
 				{
-					todel.Add(cat);
+					categories.Add(category);
 				}
 			}
 		}
 
-		return todel;
+		return categories;
 	}
 
 	//For serialisation
