@@ -41,31 +41,31 @@ namespace Simulation
         private void SetupSpawningMachineEffect(PlayerSpawnInfo machinedata)
         {
             // machines[0] is taken as the root body. An empty machines list throws here.
-            var rootmachine = machinedata.mainEntityComponents.machines[0].rb;
+            var rootBody = machinedata.mainEntityComponents.machines[0].rb;
             var effectInfo = machinedata.mainEntityComponents.machineInfo;
 
             // The flag goes straight into Renderer.enabled, so false hides and true shows.
-            DisableRenderers(false, machinedata.mainEntityComponents.machineRenderers);
+            SetRenderersEnabled(false, machinedata.mainEntityComponents.machineRenderers);
             var effect = ObjectPool.Use(m_spawnEffect.name, () => ObjectPool.AddRecycleOnDisableForGameObject(m_spawnEffect, true, true));
             effect.SetActive(true);
-            effect.transform.position = rootmachine.worldCenterOfMass;
+            effect.transform.position = rootBody.worldCenterOfMass;
 
-            var spawnEffectFunction = effect.GetComponent<SpawnEffectController>();
+            var spawnEffectController = effect.GetComponent<SpawnEffectController>();
             // Uses the length of MachineSize, for example (3, 4, 0) gives 5.
             var size = effectInfo.MachineSize.magnitude;
-            spawnEffectFunction.StartSpawnEffect(size, () =>
-                                                 DisableRenderers(true, machinedata.mainEntityComponents.machineRenderers)
+            spawnEffectController.StartSpawnEffect(size, () =>
+                                                 SetRenderersEnabled(true, machinedata.mainEntityComponents.machineRenderers)
                                                 );
             // The sound plays as soon as the effect starts, with the effect GameObject as its
             // emitter.
             EventManager.Instance.PostEvent(spawnEffectCompleteSoundEffectEvent, EventAction.PlaySound, null, effect);
         }
 
-        private void DisableRenderers(bool disable, FasterList<Renderer> renderers)
+        private void SetRenderersEnabled(bool enabled, FasterList<Renderer> renderers)
         {
             for(int i = 0; i < renderers.Count; i++)
             {
-                renderers[i].enabled = disable;
+                renderers[i].enabled = enabled;
             }
         }
 
