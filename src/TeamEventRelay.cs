@@ -27,7 +27,7 @@ internal sealed class TeamEventRelay : OWRunTimeDataCollector {
         // Team ids arrive asynchronously, so base subscriptions are made only once the answer
         // returns; a failed request shows the standard error window and leaves them unsubscribed.
         var teamIdsRequest = ((IServiceRequestFactory)ServiceFactory).Create<TeamIdsRequest>();
-        teamIdsRequest.SetAnswer(new ServiceAnswer<int[]>(CommandSenderOnBaseStateReceived,
+        teamIdsRequest.SetAnswer(new ServiceAnswer<int[]>(OnTeamIdsReceived,
             behaviour => {
                 ErrorWindow.ShowStandardErrorWindow(behaviour);
             }));
@@ -37,8 +37,8 @@ internal sealed class TeamEventRelay : OWRunTimeDataCollector {
     /// <summary>
     /// Expects at least two entries: index 0 is this player's team, index 1 the enemy team.
     /// </summary>
-    private void CommandSenderOnBaseStateReceived(int[] a) {
-        OnBaseStateRequestProcessed(a[0], a[1]);
+    private void OnTeamIdsReceived(int[] teamIds) {
+        OnBaseStateRequestProcessed(teamIds[0], teamIds[1]);
     }
 
     private void OnBattleLeft() {
@@ -123,7 +123,7 @@ internal sealed class TeamEventRelay : OWRunTimeDataCollector {
     /// The data payload is the same for every event apart from the player state value; only the
     /// name differs.
     /// </summary>
-    private void SendBattleStateEvent(string msg) {
+    private void SendBattleStateEvent(string eventName) {
         string[] data = new string[] {
             StringLookup.Get(1840007237),
             StringLookup.Get(1840007303),
@@ -140,7 +140,7 @@ internal sealed class TeamEventRelay : OWRunTimeDataCollector {
                 _builder.Append(data[i]);
             }
             var ev = new OwGameEventsDllWrapper.OwGameEvent();
-            ev.SetName(EventTextCodec.EscapeJson(msg));
+            ev.SetName(EventTextCodec.EscapeJson(eventName));
             ev.SetData(EventTextCodec.EscapeJson(_builder.ToString()));
             OwGameEventsDllWrapper.owgame_events_trigger_event(instance.GetHandle(), ref ev);
         }
