@@ -44,15 +44,15 @@ internal sealed class WeakKey<T> : System.IEquatable<WeakKey<T>> where T : class
             return false;
         }
 
-        var slhs = (T)lhs.reference.Target;
-        var srhs = (T)rhs.reference.Target;
+        var lhsTarget = (T)lhs.reference.Target;
+        var rhsTarget = (T)rhs.reference.Target;
 
         // Collected targets compare unequal, even to themselves.
-        if (slhs == null || srhs == null) {
+        if (lhsTarget == null || rhsTarget == null) {
             return false;
         }
 
         // T is a class, so this compares references.
-        return slhs == srhs;
+        return lhsTarget == rhsTarget;
     }
 }
