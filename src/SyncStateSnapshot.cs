@@ -82,18 +82,18 @@ internal sealed class SyncStateSnapshot : SerializableData
         return primary;
     }
 
-    private void SetPrimary(Dictionary<int, uint> ddd)
+    private void SetPrimary(Dictionary<int, uint> primary)
     {
-        this.primary = ddd;
+        this.primary = primary;
     }
 
     public Dictionary<int, uint> GetSecondary()
     {
         return secondary;
     }
-    private void SetSecondary(Dictionary<int, uint> ds)
+    private void SetSecondary(Dictionary<int, uint> secondary)
     {
-        this.secondary = ds;
+        this.secondary = secondary;
     }
 
     public int GetRevision()
@@ -101,8 +101,8 @@ internal sealed class SyncStateSnapshot : SerializableData
         return this.revision;
     }
 
-    private void SetRevision(int md)
+    private void SetRevision(int revision)
     {
-        this.revision = md;
+        this.revision = revision;
     }
 }
