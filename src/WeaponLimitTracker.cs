@@ -12,7 +12,7 @@ using Svelto.IoC;
 internal sealed class WeaponLimitTracker : IWaitForFrameworkInitialization
 {
     private int activeCategoryCount;
-    private CollisionGrid gameServices;
+    private CollisionGrid machineGrid;
     private ICubeCatalog cubeCatalog;
     private Dictionary<int, uint> itemCounts = new Dictionary<int, uint>();
     private HashSet<EquipmentItem> activeItems = new HashSet<EquipmentItem>();
@@ -30,8 +30,8 @@ internal sealed class WeaponLimitTracker : IWaitForFrameworkInitialization
                 itemCounts[ItemDescriptorKey.GenerateKey(category, size)] = 0u;
             }
         }
-        GameServices.AddCubeChangedListener(OnItemAdded);
-        GameServices.AddCubeRemovedListener((Byte3 position, GridCell cell) =>
+        MachineGrid.AddCubeChangedListener(OnItemAdded);
+        MachineGrid.AddCubeRemovedListener((Byte3 position, GridCell cell) =>
         {
             IItemDescriptor descriptor = cell.GetItem().GetCubeInfo().itemDescriptor;
             if (descriptor != null && descriptor.isActivable)
@@ -49,10 +49,10 @@ internal sealed class WeaponLimitTracker : IWaitForFrameworkInitialization
     }
 
     [Inject]
-    public CollisionGrid GameServices
+    public CollisionGrid MachineGrid
     {
-        private get { return gameServices; }
-        set { gameServices = value; }
+        private get { return machineGrid; }
+        set { machineGrid = value; }
     }
 
     [Inject]
@@ -117,7 +117,7 @@ internal sealed class WeaponLimitTracker : IWaitForFrameworkInitialization
 
     private void CountExistingItems()
     {
-        ICollection<EquipmentItem> items = GameServices.GetActiveCubes();
+        ICollection<EquipmentItem> items = MachineGrid.GetActiveCubes();
         foreach (EquipmentItem item in items)
         {
             AddItem(item);
