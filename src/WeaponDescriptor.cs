@@ -43,7 +43,7 @@ public class WeaponDescriptor : IEquatable<IItemDescriptor>, IEqualityComparer<I
     {
         get
         {
-            return (ItemCategory) m_itemCategory;
+            return m_itemCategory;
         }
         set
         {
@@ -55,7 +55,7 @@ public class WeaponDescriptor : IEquatable<IItemDescriptor>, IEqualityComparer<I
     {
         get
         {
-            return (ItemSize) m_itemSize;
+            return m_itemSize;
         }
         set
         {
