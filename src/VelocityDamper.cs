@@ -110,8 +110,7 @@ sealed class VelocityDamper
     public Vector3 ComputeDampingVelocity(Vector3 currSpeed)
     {
         Vector3 differenceSpeed = currSpeed - _prevFrameInput;
-        Vector3 newSpeed = -(differenceSpeed * _gainVal);
-        return newSpeed;
+        return -(differenceSpeed * _gainVal);
     }
 
     #region private members
