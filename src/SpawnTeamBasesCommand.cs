@@ -163,20 +163,20 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
         baseView.root.SetActive(true);
         AssignTeam(baseView.cubes, spawnData.teamId);
         RegisterBase(baseView, team);
-        GameObject expBase = FindBaseObject(baseView.root);
-        Transform expTransform = expBase.transform;
+        GameObject coreCube = FindBaseObject(baseView.root);
+        Transform coreTransform = coreCube.transform;
         // This must follow FindBaseObject: the placement offset comes from that cube's local
         // position.
-        PositionBase(baseView, setupData.positions[team], setupData.rotations[team], expTransform);
+        PositionBase(baseView, setupData.positions[team], setupData.rotations[team], coreTransform);
         BaseState.SetBasePosition(setupData.positions[team], isCurrentTeam);
         UpdateVisibility(isCurrentTeam, baseView);
-        SwitchBeam(isCurrentTeam, expTransform);
+        SwitchBeam(isCurrentTeam, coreTransform);
         // The beam emitter is only attached when the setup flag is set. Beam switching above
         // happens either way.
         if (setupData.attachBeamEmitters) {
-            AttachBeamEmitter(isCurrentTeam, expTransform);
+            AttachBeamEmitter(isCurrentTeam, coreTransform);
         }
-        BaseCollection.AddBase(team, expBase);
+        BaseCollection.AddBase(team, coreCube);
         TowerStateEvent stateEvent = new TowerStateEvent(team, team, isCurrentTeam, TargetType.TeamBase, baseView, spawnData);
         EventBus.Publish(stateEvent);
     }
