@@ -14,7 +14,7 @@ sealed class TeamBaseAudioAlerts : IWaitForFrameworkDestruction, IWaitForFramewo
     public GameEventRegistry MatchEvents { private get; set; }
 
     [Inject]
-    public ITargetLookup TeamService { private get; set; }
+    public ITargetLookup TargetLookup { private get; set; }
 
     [Inject]
     public CommandBuilder CommandFactory { private get; set; }
@@ -31,7 +31,7 @@ sealed class TeamBaseAudioAlerts : IWaitForFrameworkDestruction, IWaitForFramewo
 
     void OnItemsDamaged(int shooterId, int targetId, FasterList<EquipmentItem> items)
     {
-        if (TeamService.IsTeamBase(targetId))
+        if (TargetLookup.IsTeamBase(targetId))
             PlayAlert(AudioFabricGameEvents.TeamBaseUnderAttack);
     }
 
