@@ -120,7 +120,7 @@ internal sealed class TeslaRamEngine : SingleManagedNodeEngine<TeslaRamNode>, En
     #region Injections
 
     [Inject] internal CubeDamageCalculator DamageCalculator { get; private set; }
-    [Inject] internal ITeamInfo TargetProvider { get; private set; }
+    [Inject] internal ITeamInfo CollisionGrids { get; private set; }
     [Inject] internal RigidbodyRegistry TargetBodyProvider { get; private set; }
     [Inject] internal CommandBuilder InjectionFactory { get; private set; }
     [Inject] internal SessionState TargetValidator { get; private set; }
@@ -262,7 +262,7 @@ internal sealed class TeslaRamEngine : SingleManagedNodeEngine<TeslaRamNode>, En
     {
         Vector3 teslaPos = teslaRamNode.transformComponent.T.position;
         IWeaponOwnerComponent ownerComponent = teslaRamNode.weaponOwnerComponent;
-        CollisionGrid targetMachine = TargetProvider.GetCollisionGrid(teslaTargetComponent.targetType, teslaTargetComponent.machineId);
+        CollisionGrid targetMachine = CollisionGrids.GetCollisionGrid(teslaTargetComponent.targetType, teslaTargetComponent.machineId);
         Rigidbody targetRigidBody = TargetBodyProvider.GetRigidbody(teslaTargetComponent.targetType, teslaTargetComponent.machineId);
         EquipmentItem cube = GetTargetCube(teslaPos, targetRigidBody, targetMachine, teslaTargetComponent.targetType);
 
