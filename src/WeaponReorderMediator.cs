@@ -67,27 +67,27 @@ sealed class WeaponReorderMediator : GuiScreenBase, Svelto.ES.Legacy.IComponent,
     }
     
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void AddButtonsListener(System.Action<WeaponReorderButton[]> a)
+    public void AddButtonsListener(System.Action<WeaponReorderButton[]> listener)
     {
-        _onCancel += a;
+        _onCancel += listener;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void RemoveButtonsListener(System.Action<WeaponReorderButton[]> a)
+    public void RemoveButtonsListener(System.Action<WeaponReorderButton[]> listener)
     {
-        _onCancel -= a;
+        _onCancel -= listener;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void AddItemListener(System.Action<IItemDescriptor> a)
+    public void AddItemListener(System.Action<IItemDescriptor> listener)
     {
-        _onNewEquipment += a;
+        _onNewEquipment += listener;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void RemoveItemListener(System.Action<IItemDescriptor> a)
+    public void RemoveItemListener(System.Action<IItemDescriptor> listener)
     {
-        _onNewEquipment -= a;
+        _onNewEquipment -= listener;
     }
 
     MenuTransitionResult GuiScreenBase.GetMenuState()
