@@ -85,19 +85,19 @@ internal sealed class TeamEventRelay : OWRunTimeDataCollector {
         }
     }
 
-    private void OnChangeEnemyBase(float f) {
+    private void OnChangeEnemyBase(float change) {
         // Fires only for a change of at least 3 and at most once per 5 units of the timer;
         // resetting the timer starts the next throttle window.
-        if (f >= 3f && _enemyBaseEventsTimer >= 5f) {
+        if (change >= 3f && _enemyBaseEventsTimer >= 5f) {
             SendBattleStateEvent(StringLookup.Get(1840006270));
             _enemyBaseEventsTimer = 0f;
         }
     }
 
-    private void OnChangeMyBase(float f) {
+    private void OnChangeMyBase(float change) {
         // Same throttle as the enemy base: change of at least 3, then a 5-unit wait before this
         // event can fire again.
-        if (f >= 3f && _myBaseEventsTimer >= 5f) {
+        if (change >= 3f && _myBaseEventsTimer >= 5f) {
             SendBattleStateEvent(StringLookup.Get(1840006299));
             _myBaseEventsTimer = 0f;
         }
