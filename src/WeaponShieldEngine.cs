@@ -26,7 +26,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, INodesEngine, IWaitForFram
     FasterList<MatchEvents> SHIELD_DISABLING = new FasterList<MatchEvents>();
     FasterList<MatchEvents> _toRemove = new FasterList<MatchEvents>();
 
-    [Inject] internal ITargetLookup PlayerIdentity { private get; set; }
+    [Inject] internal ITargetLookup TargetLookup { private get; set; }
     [Inject] internal NetworkEventSender NetworkEventSender { private get; set; }
 
     [Inject] internal IServiceRequestFactory ServiceFactory { private get; set; }
@@ -218,7 +218,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, INodesEngine, IWaitForFram
     /// </summary>
     void HandlingShieldUse(ItemCategory category, int hudModuleIndex)
     {
-        int localID = PlayerIdentity.GetLocalTargetId();
+        int localID = TargetLookup.GetLocalTargetId();
         if (CanHandleShield(category, hudModuleIndex, localID))
         {
             FasterList<MatchEvents> shieldNodeList = shieldsDictionary[localID];
