@@ -4,18 +4,18 @@
 /// </summary>
 internal sealed class CheatReportAnswer
 {
-    public CheatReportAnswer(float[] subscoreRank, float[] subscoreRatio, int populationType, int matchType, float relativeElo)
+    public CheatReportAnswer(float[] subscoreRank, float[] subscoreRatio, int populationSize, int matchType, float relativeElo)
     {
         SubscoreRank = subscoreRank;
         SubscoreRatio = subscoreRatio;
-        PopulationType = populationType;
+        PopulationSize = populationSize;
         MatchType = matchType;
         RelativeElo = relativeElo;
     }
 
     public float[] SubscoreRank { get; private set; }
     public float[] SubscoreRatio { get; private set; }
-    public int PopulationType { get; private set; }
+    public int PopulationSize { get; private set; }
     public int MatchType { get; private set; }
     public float RelativeElo { get; private set; }
 }

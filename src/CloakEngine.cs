@@ -253,7 +253,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
                     // use, so the order of Add calls fixes the slot numbering.
                     m_CloakSlotList.Add(slot);
 
-                    module.AddOnItemAdded(ToggleCloak);
+                    module.AddUsedListener(ToggleCloak);
 
                     slot.manaDrain.manaDrained.observers += OnManaDrained; 
                 }
@@ -319,7 +319,7 @@ sealed class CloakEngine: INodeEngine<INode>, INodesEngine, IWaitForFrameworkIni
 
                 // This unhooks the same ToggleCloak method group that Add registered, so the
                 // module stops driving this engine.
-                module.RemoveOnItemAdded(ToggleCloak);
+                module.RemoveUsedListener(ToggleCloak);
 
                 asNode.manaDrain.manaDrained.observers -= OnManaDrained;
             }

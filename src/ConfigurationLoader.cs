@@ -78,7 +78,7 @@ sealed class ConfigurationLoader : IWaitForFrameworkInitialization
     /// <summary>
     /// A repeated seqId overwrites the earlier time instead of adding a second entry.
     /// </summary>
-    public void RecordLevelScore(int seqId, uint unityMillSecs)
+    public void RecordLoadingTime(int seqId, uint unityMillSecs)
     {
         _loadingTimeMapping[seqId] = unityMillSecs;
     }

@@ -118,7 +118,7 @@ sealed class LoadPlayerStatsRequest : ServiceRequestBase, IAnswerOnComplete<Chea
         return new CheatReportAnswer(
             GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.SubscoreRank,
             GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.SubscoreRatio,
-            GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.PopulationType,
+            GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.PopulationSize,
             GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.MatchType,
             GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.RelativeElo);
     }
@@ -140,7 +140,7 @@ sealed class LoadPlayerStatsRequest : ServiceRequestBase, IAnswerOnComplete<Chea
                 new CheatReportAnswer(
                                 GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.SubscoreRank,
                                 GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.SubscoreRatio,
-                                GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.PopulationType,
+                                GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.PopulationSize,
                                 GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.MatchType,
                                 GameDataStore.TEMP_CACHED_RESPONSE_ANSWER.RelativeElo));
     }

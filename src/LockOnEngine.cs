@@ -568,7 +568,7 @@ sealed class LockOnEngine : INodeEngine<INode>, EngineBase, IWaitForFrameworkDes
 
 		if (hitCount > 0)
 		{
-			hitItem = grid.GetCubeData(hits[0].hitData.Tint).GetItem();
+			hitItem = grid.GetCubeData(hits[0].hitData.Cell).GetItem();
 			return true;
 		}
 

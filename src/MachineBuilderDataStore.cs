@@ -326,7 +326,7 @@ sealed class MachineBuilderDataStore : CollisionGrid
     
     public Int3 RaycastToCube(RaycastHit hit, int blockOffset)
     {
-        return SweepMath.GetGridCell(hit.point + hit.normal * (blockOffset * TargetConfigs.configs[TargetType.Player].halfValue),
+        return SweepMath.GetGridCell(hit.point + hit.normal * (blockOffset * TargetConfigs.configs[TargetType.Player].halfCubeSize),
                 TargetType.Player);
     }
 

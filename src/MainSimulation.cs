@@ -54,7 +54,7 @@ public abstract class MainSimulation: ICompositionRoot
 
     protected Svelto.ES.UnityEnginesRoot _nodeEnginesRoot;
 
-    internal GuiController SceneController;
+    internal GuiController GuiController;
 
     SceneTransition    _sceneTransition;
     SceneLoader        _sceneLoader;
@@ -474,8 +474,8 @@ public abstract class MainSimulation: ICompositionRoot
         var cursorMode            = container.Build<ICursorMode>();
         var serviceRequestFactory = container.Build<IServiceRequestFactory>();
         // Stored for the RegisterCommands call at the end of this method.
-        SceneController = container.Build<GuiController>();
-        enginesRoot.AddEngine(SceneController);
+        GuiController = container.Build<GuiController>();
+        enginesRoot.AddEngine(GuiController);
         // The plugin order is the order the input engine receives them in.
         var inputEngine = new InputEngine(container.Build<InputFocusState>(), 
                                           new IInputPlugin[]
@@ -542,7 +542,7 @@ public abstract class MainSimulation: ICompositionRoot
         // are in place first.
         SetUpEntitySystemForContextLegacy();
 
-        SceneController.RegisterCommands(new GuiCommandHandler[]{container.Build<GuiCommandHandler>()});
+        GuiController.RegisterCommands(new GuiCommandHandler[]{container.Build<GuiCommandHandler>()});
     }
 
     /// <summary>

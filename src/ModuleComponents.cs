@@ -52,12 +52,12 @@ public sealed class ModuleComponents : MonoBehaviour, ModuleItem, IManaDrainComp
         manaDrained.Dispatch(ref ownerId);
     }
 
-    public void AddOnItemAdded(Action<ItemCategory, int> listener)
+    public void AddUsedListener(Action<ItemCategory, int> listener)
     {
         _used += listener;
     }
 
-    public void RemoveOnItemAdded(Action<ItemCategory, int> listener)
+    public void RemoveUsedListener(Action<ItemCategory, int> listener)
     {
         _used -= listener;
     }

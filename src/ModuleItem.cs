@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 internal interface ModuleItem
 {
-    void AddOnItemAdded(Action<ItemCategory, int> listener);
-    void RemoveOnItemAdded(Action<ItemCategory, int> listener);
+    void AddUsedListener(Action<ItemCategory, int> listener);
+    void RemoveUsedListener(Action<ItemCategory, int> listener);
     ItemCategory GetCategory();
     void SetWeight(float weight);
     float GetWeight();

@@ -64,7 +64,7 @@ sealed class NanoBeamStopCommand : Svelto.Command.IInjectableCommand<object>
     public void Execute()
     {
         int playerId = _param.playerId;
-        Byte3 cubePosition = _param.victimIdentity;
+        Byte3 cubePosition = _param.cubePosition;
 
         GameObject projectile = _objectLocator.GetPlayerCubeObject(cubePosition, playerId);
 

@@ -4,11 +4,11 @@
 sealed class OnGrenadeProjectileImpacted
 {
     public int playerId;
-    public Byte3 victimIdentity;
+    public Byte3 cubePosition;
 
-    public OnGrenadeProjectileImpacted(int playerId, Byte3 victimIdentity)
+    public OnGrenadeProjectileImpacted(int playerId, Byte3 cubePosition)
     {
         this.playerId = playerId;
-        this.victimIdentity = victimIdentity;
+        this.cubePosition = cubePosition;
     }
 }

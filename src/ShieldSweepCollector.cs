@@ -50,8 +50,7 @@ sealed class ShieldSweepCollector
                     continue;
                 }
 
-                // Stores the cell coordinate, not the cell's tint.
-                results[hitCount].hitData.Tint = (Byte3)cell;
+                results[hitCount].hitData.Cell = (Byte3)cell;
                 hitCount++;
             }
         }
@@ -164,6 +163,6 @@ sealed class ShieldSweepCollector
 
     internal struct HitData
     {
-        public Byte3 Tint;
+        public Byte3 Cell;
     }
 }

@@ -8,12 +8,12 @@ static class SweepMath
 {
     public static Vector3 ToGridScale(Vector3 localPosition, TargetType targetType)
     {
-        return localPosition * TargetConfigs.configs[targetType].inverseValue;
+        return localPosition * TargetConfigs.configs[targetType].inverseCubeSize;
     }
 
     public static float ToGridScale(float localLength, TargetType targetType)
     {
-        return localLength * TargetConfigs.configs[targetType].inverseValue;
+        return localLength * TargetConfigs.configs[targetType].inverseCubeSize;
     }
 
     /// <summary>
@@ -30,7 +30,7 @@ static class SweepMath
     /// </summary>
     public static Vector3 GetCubePosition(Byte3 gridPosition, TargetType targetType)
     {
-        float cubeSize = TargetConfigs.configs[targetType].value;
+        float cubeSize = TargetConfigs.configs[targetType].cubeSize;
         return new Vector3(gridPosition.x * cubeSize, gridPosition.y * cubeSize, gridPosition.z * cubeSize);
     }
 
@@ -40,6 +40,6 @@ static class SweepMath
     public static Vector3 GetCubeTopPosition(Byte3 gridPosition, TargetType targetType)
     {
         TargetConfigs.TargetConfig config = TargetConfigs.configs[targetType];
-        return GetCubePosition(gridPosition, targetType) + new Vector3(config.halfValue, config.value, config.halfValue);
+        return GetCubePosition(gridPosition, targetType) + new Vector3(config.halfCubeSize, config.cubeSize, config.halfCubeSize);
     }
 }

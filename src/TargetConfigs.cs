@@ -19,15 +19,15 @@ static class TargetConfigs
 
     internal struct TargetConfig
     {
-        public float value;
-        public float halfValue;
-        public float inverseValue;
+        public float cubeSize;
+        public float halfCubeSize;
+        public float inverseCubeSize;
 
         public TargetConfig(float configValue)
         {
-            value = configValue;
-            halfValue = value * 0.5f;
-            inverseValue = 1f / value;
+            cubeSize = configValue;
+            halfCubeSize = cubeSize * 0.5f;
+            inverseCubeSize = 1f / cubeSize;
         }
     }
 }

@@ -15,7 +15,7 @@ internal sealed class TowerBuilder
         body.root.SetActive(false);
         body.rigidbody = body.root.AddComponent<Rigidbody>();
 
-        float cubeSize = TargetConfigs.configs[TargetType.FusionTower].value;
+        float cubeSize = TargetConfigs.configs[TargetType.FusionTower].cubeSize;
         byte[] model = data.model.GetData();
         data.cubes = new FasterList<EquipmentItem>();
         for (int i = 0; i + 2 < model.Length; i += 3)

@@ -5,11 +5,11 @@ internal class ValueBehaviour : ServiceBehaviour {
 	/// Reads as zero until SetStoredValue runs; only the short range, -32768 to 32767, fits.
 	/// </summary>
 	private short storedValue;
-	public ValueBehaviour(string first, string second) : base(first, second) {
+	public ValueBehaviour(string errorHeader, string errorBody) : base(errorHeader, errorBody) {
 	}
-	public ValueBehaviour(string first, string second, int third) : base(first, second, third) {
+	public ValueBehaviour(string errorHeader, string errorBody, int errorCode) : base(errorHeader, errorBody, errorCode) {
 	}
-	public ValueBehaviour(string first, string second, string third, int fourth) : base(first, second, third, fourth) {
+	public ValueBehaviour(string errorHeader, string errorBody, string alternativeText, int errorCode) : base(errorHeader, errorBody, alternativeText, errorCode) {
 	}
 	public short GetStoredValue() {
 		return storedValue;

@@ -166,7 +166,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, INodesEngine, IWaitForFram
             if (module.GetCategory() == ItemCategory.ShieldModule)
             {
                 _shieldsOnPlayer.Add(module);
-                module.AddOnItemAdded(HandlingShieldUse);
+                module.AddUsedListener(HandlingShieldUse);
             }
         }
     }
@@ -191,7 +191,7 @@ sealed class WeaponShieldEngine : INodeEngine<INode>, INodesEngine, IWaitForFram
             if (module.GetCategory() == ItemCategory.ShieldModule)
             {
                 _shieldsOnPlayer.Remove(module);
-                module.RemoveOnItemAdded(HandlingShieldUse);
+                module.RemoveUsedListener(HandlingShieldUse);
             }
         }
     }

@@ -248,20 +248,20 @@ public class LockOnTests : SceneTest
 
         var hits = new HitResult[20];
         int count = ShieldSweepCollector.SweepHits(request, hits);
-        var found = new List<Byte3>(Array.ConvertAll(hits, hit => hit.hitData.Tint)).GetRange(0, count);
+        var found = new List<Byte3>(Array.ConvertAll(hits, hit => hit.hitData.Cell)).GetRange(0, count);
         Assert.Equal(new[] { new Byte3(1, 1, 1), new Byte3(1, 1, 5), new Byte3(1, 1, 6) }, new HashSet<Byte3>(found));
         Assert.Equal(new Byte3(1, 1, 1), found[0]);
         Assert.Equal(new Byte3(1, 1, 6), found[count - 1]);
 
         hits = new HitResult[1];
         Assert.Equal(1, ShieldSweepCollector.SweepHits(request, hits));
-        Assert.Equal(new Byte3(1, 1, 1), hits[0].hitData.Tint);
+        Assert.Equal(new Byte3(1, 1, 1), hits[0].hitData.Cell);
 
         // The sweep ends where its length, counted from its start, runs out.
         request.Initialize(new Vector3(10.2f, 0.3f, -0.3f), body, new Vector3(0f, 0.3f, -0.3f), Vector3.right, 11f, grid, TargetType.Player, tint);
         hits = new HitResult[20];
         count = ShieldSweepCollector.SweepHits(request, hits);
-        Assert.Equal(new[] { new Byte3(1, 1, 1) }, new HashSet<Byte3>(new List<HitResult>(hits).GetRange(0, count).ConvertAll(hit => hit.hitData.Tint)));
+        Assert.Equal(new[] { new Byte3(1, 1, 1) }, new HashSet<Byte3>(new List<HitResult>(hits).GetRange(0, count).ConvertAll(hit => hit.hitData.Cell)));
     }
 
     [Fact]

@@ -105,7 +105,7 @@ public class MatchContextTests : SceneTest
     [Fact]
     public void ThePauseKeyTogglesThePauseMenuOfTheRunningNetworkGameUnlessShortcutsAreBlocked()
     {
-        GuiController gui = StartMatch().SceneController;
+        GuiController gui = StartMatch().GuiController;
         GameObject window = PlayerLoop.objects.Single(o => o.name == "pause" && o.transform.parent.name == "start(Clone)");
         Action pressPause = () =>
         {

@@ -289,7 +289,7 @@ public class ModuleTests : SceneTest
         ModuleComponents teleport = AddModule(11, ItemCategory.TeleportModule, Me);
         PowerBar powerBar = BuildPowerBar(_nodeRoot, 50f);
         var uses = new List<int>();
-        teleport.AddOnItemAdded((category, slot) => uses.Add(slot));
+        teleport.AddUsedListener((category, slot) => uses.Add(slot));
         _notifier.NotifyFrameworkInitialized();
         PlayerLoop.Frame(Frame);
 

@@ -177,7 +177,7 @@ public class ServerRequestTests : SceneTest
         Assert.Equal(2, answers.Count);
         Assert.NotSame(answers[0], answers[1]);
         Assert.Equal(new[] { 1f, 2.5f }, answers[1].SubscoreRank);
-        Assert.Equal(1000, answers[1].PopulationType);
+        Assert.Equal(1000, answers[1].PopulationSize);
         Assert.Equal(1.25f, answers[1].RelativeElo);
     }
 

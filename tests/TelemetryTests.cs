@@ -180,11 +180,11 @@ public class TelemetryTests : SceneTest
         _notifier.NotifyFrameworkInitialized();
         PlayerLoop.Frames(2, Frame);
 
-        loader.RecordLevelScore(3, 400);
-        loader.RecordLevelScore(0, 1200);
-        loader.RecordLevelScore(1, 500);
-        loader.RecordLevelScore(1, 900);
-        loader.RecordLevelScore(2, 700);
+        loader.RecordLoadingTime(3, 400);
+        loader.RecordLoadingTime(0, 1200);
+        loader.RecordLoadingTime(1, 500);
+        loader.RecordLoadingTime(1, 900);
+        loader.RecordLoadingTime(2, 700);
         _container.Build<ITargetLookup>().RegisterTarget(TargetType.Player, 1, 0);
         string report = SwitchWorld(_container);
 
@@ -203,7 +203,7 @@ public class TelemetryTests : SceneTest
         _notifier.NotifyFrameworkInitialized();
         PlayerLoop.Frames(2, Frame);
 
-        loader.RecordLevelScore(1, 500);
+        loader.RecordLoadingTime(1, 500);
         _container.Build<ITargetLookup>().RegisterTarget(TargetType.Player, 1, 0);
 
         Assert.Contains("Loading stage 2: unfinished ratio 1" + Environment.NewLine, SwitchWorld(_container));
@@ -217,8 +217,8 @@ public class TelemetryTests : SceneTest
         _container.Build<ITargetLookup>().RegisterTarget(TargetType.Player, 1, 0);
         var failed = _container.Inject(new ConfigurationLoader());
         string failure = CaptureOutput(_notifier.NotifyFrameworkInitialized);
-        failed.RecordLevelScore(0, 1000);
-        failed.RecordLevelScore(1, 500);
+        failed.RecordLoadingTime(0, 1000);
+        failed.RecordLoadingTime(1, 500);
         string failedReport = SwitchWorld(_container);
 
         // The stage info arrives, but the local player never enters the map.
@@ -229,8 +229,8 @@ public class TelemetryTests : SceneTest
         var loader = container.Inject(new ConfigurationLoader());
         notifier.NotifyFrameworkInitialized();
         PlayerLoop.Frames(2, Frame);
-        loader.RecordLevelScore(0, 1000);
-        loader.RecordLevelScore(1, 500);
+        loader.RecordLoadingTime(0, 1000);
+        loader.RecordLoadingTime(1, 500);
         string unloadedReport = SwitchWorld(container);
 
         Assert.Contains("Failed to Fetch Loading Stage Data", failure);
