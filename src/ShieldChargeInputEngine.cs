@@ -3,12 +3,12 @@ using Svelto.ES.Legacy;
 using Svelto.IoC;
 
 /// <summary>
-/// Turns fire and laser input into the next cooldown tick declared for the local player, once per
+/// Turns overclock level-up and level-down input into the next cooldown tick declared for the local player, once per
 /// press rather than every frame.
 /// </summary>
 sealed class ShieldChargeInputEngine : IEngine
 {
-    bool _firing;
+    bool _pressed;
 
     [Inject] ChargeStore _cooldownService
     {
@@ -31,7 +31,7 @@ sealed class ShieldChargeInputEngine : IEngine
     }
 
     /// <summary>
-    /// Slots at or above this index get no cooldown declared on fire input.
+    /// Slots at or above this index get no cooldown declared on level-up input.
     /// </summary>
     public static int MaxStacks = 14;
 
@@ -54,15 +54,14 @@ sealed class ShieldChargeInputEngine : IEngine
 
     void InputListener(InputCharacterData data)
     {
-        // Indices 21 and 22 of the input array are read as the fire and laser axes; any value
-        // above zero counts as pressed.
-        float fire = data.data[(int)CharacterInputAxis.OVERCLOCK_LEVEL_UP];
-        float laser = data.data[(int)CharacterInputAxis.OVERCLOCK_LEVEL_DOWN];
-        if (fire > 0)
+        // Any value above zero counts as pressed.
+        float levelUp = data.data[(int)CharacterInputAxis.OVERCLOCK_LEVEL_UP];
+        float levelDown = data.data[(int)CharacterInputAxis.OVERCLOCK_LEVEL_DOWN];
+        if (levelUp > 0)
         {
             // Only the first frame of a press declares a cooldown; the flag stays set until both
             // inputs are released.
-            if (!_firing)
+            if (!_pressed)
             {
                 int currSlot = _cooldownService.GetCurrentWeaponSlotIndex(playerIdentity.GetLocalTargetId());
                 if (currSlot < MaxStacks)
@@ -72,14 +71,14 @@ sealed class ShieldChargeInputEngine : IEngine
                     float nextCDTick =_cooldownService.GetNextCDTickForSlot(currSlot) + 1;
                     _cooldownService.DeclareNextCDTime(playerIdentity.GetLocalTargetId(), nextCDTick, true);
                 }
-                _firing = true;
+                _pressed = true;
             }
         }
-        else if (laser > 0)
+        else if (levelDown > 0)
         {
-            if (!_firing)
+            if (!_pressed)
             {
-                // Laser looks two slots back; if that is below zero the declared tick stays 0.
+                // Level-down looks two slots back; if that is below zero the declared tick stays 0.
                 int lastSlot = _cooldownService.GetCurrentWeaponSlotIndex(playerIdentity.GetLocalTargetId()) - 2;
                 float nextCDTick = 0;
                 if (lastSlot >= 0)
@@ -87,13 +86,13 @@ sealed class ShieldChargeInputEngine : IEngine
                     nextCDTick = _cooldownService.GetNextCDTickForSlot(lastSlot) + 1;
                 }
                 _cooldownService.DeclareNextCDTime(playerIdentity.GetLocalTargetId(), nextCDTick, true);
-                _firing = true;
+                _pressed = true;
             }
         }
         else
         {
             // Releasing both inputs rearms the next press.
-            _firing = false;
+            _pressed = false;
         }
     }
 }
