@@ -245,8 +245,8 @@ internal sealed class SpawnTeamBasesCommand : IInjectableCommand<object> {
     }
 
     private bool IsCurrentTeam(int team) {
-        // Only team indices 0 and 1 are passed here, so only the one matching the cast value
-        // counts as current.
-        return ((int)CurrentTeam.GetTeamId() == team);
+        // Only team indices 0 and 1 are passed here, so only the one matching the team id counts
+        // as current.
+        return (CurrentTeam.GetTeamId() == team);
     }
 }
