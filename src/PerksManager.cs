@@ -4,12 +4,12 @@ using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 using Svelto.Tasks;
 
-internal sealed class WeaponStatsRequest2 : ServiceRequestBase, IAnswerOnComplete<Dictionary<int, WeaponStatsData>>, WeaponStatsRequest,
+internal sealed class LoadWeaponStatsRequest : ServiceRequestBase, IAnswerOnComplete<Dictionary<int, WeaponStatsData>>, WeaponStatsRequest,
                                             IServiceRequest, IAbstractTask, ITask
 {
     private event Action<bool> OnCompleted;
 
-    public WeaponStatsRequest2()
+    public LoadWeaponStatsRequest()
         : base(StringLookup.Get(1840040879), StringLookup.Get(1839995750), 3)
     {
     }

@@ -5,6 +5,6 @@ internal sealed class SimulationServiceFactory : ServiceFactoryHost
 {
     public SimulationServiceFactory()
     {
-        AddRelation<WeaponStatsRequest, WeaponStatsRequest2>();
+        AddRelation<WeaponStatsRequest, LoadWeaponStatsRequest>();
     }
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// Members are numbered from zero in order, so reordering changes their integer values.
 /// </summary>
-internal enum LoginResult2
+internal enum LoginResultCode
 {
     DuplicateLogin,
     GameReady,
